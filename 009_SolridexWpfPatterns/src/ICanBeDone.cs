@@ -1,0 +1,13 @@
+using System.ComponentModel;
+
+
+namespace Solridex.WpfPatterns
+{
+    public interface ICanBeDone : INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Implementers raise PropertyChanged when this changes.
+        /// </summary>
+        bool IsDone { get; }
+    }
+}

@@ -1,0 +1,2322 @@
+using Solridex.FootPedals;
+using Solridex.InScribe.Editor.Common.CDA;
+using Solridex.InScribe.Editor.Common.Spellchecking;
+using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.ServiceProxy.Containers;
+using Solridex.InScribe.Subsystems.AutoText.Entities;
+using Solridex.InScribe.Subsystems.Backup.Entities;
+using Solridex.InScribe.Subsystems.ConnectionSettings.Entities;
+using Solridex.InScribe.Subsystems.Database.Entities;
+using Solridex.InScribe.Subsystems.Dictionary.Entities;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Localization.Entities;
+using Solridex.InScribe.Subsystems.Settings.Entities;
+using Solridex.InScribe.ViewModels;
+using Solridex.InScribe.Windows.Associates;
+using Solridex.InScribe.Windows.Demographics;
+using Solridex.InScribe.Windows.Main;
+using Solridex.ShadowSync.Model;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using AppointmentSearchViewModel = Solridex.InScribe.Windows.Demographics.AppointmentSearchViewModel;
+using PatientSearchViewModel = Solridex.InScribe.Windows.Demographics.PatientSearchViewModel;
+using Associate = Solridex.InScribe.Subsystems.Job.Associate;
+using Authenticator = Solridex.InScribe.Subsystems.Job.Authenticator;
+using CDAOptions = Solridex.InScribe.Editor.Common.CDA.CDAOptions;
+using Dictation = Solridex.InScribe.Subsystems.Job.Dictation;
+using Field = Solridex.InScribe.Subsystems.Job.Field;
+using Patient = Solridex.InScribe.Subsystems.Job.Patient;
+using PatientOrder = Solridex.InScribe.Subsystems.Job.PatientOrder;
+using PatientVisit = Solridex.InScribe.Subsystems.Job.PatientVisit;
+using PoolSettings = Solridex.InScribe.Subsystems.Job.PoolSettings;
+using QAFeedbackRating = Solridex.InScribe.Subsystems.Job.QAFeedbackRating;
+using QARatingSettings = Solridex.InScribe.Subsystems.Job.QARatingSettings;
+using SpellcheckSettings = Solridex.InScribe.Subsystems.Settings.Entities.SpellcheckSettings;
+
+namespace Solridex.InScribe
+{
+    /// <summary>
+    /// A static factory class for creating/converting model classes. This should be used anytime a 
+    /// model object is being created or converted to another model.
+    /// </summary>
+    public static class ModelFactory
+    {
+        #region Public Methods
+        /// <summary>
+        /// Given a work item container, will build a Job model object.
+        /// </summary>
+        /// <param name="workItemContainer">The work item container to use when building the model.</param>
+        public static Job CreateJobFromWorkItem(WorkItemContainer workItemContainer)
+        {
+            WorkItem workItem = workItemContainer.Content;
+
+            // These defaults matter when Data is null: the job then gets empty strings, not nulls.
+            // If Data is present, its own null fields are copied through as null.
+            string orderNumber = string.Empty;
+            string userField1 = string.Empty;
+            string userField2 = string.Empty;
+            string userField3 = string.Empty;
+            string userField4 = string.Empty;
+            string userField5 = string.Empty;
+
+            var data = workItem.Data;
+            if (data != null)
+            {
+                orderNumber = data.OrderNumber;
+                userField1 = data.UserField1;
+                userField2 = data.UserField2;
+                userField3 = data.UserField3;
+                userField4 = data.UserField4;
+                userField5 = data.UserField5;
+            }
+
+            DateTime? appointmentDate = null;
+            DateTime? appointmentTime = null;
+
+            if (workItem.AppointmentDate != null)
+            {
+                // Date drops the clock time and keeps the offset's own local date, so no time zone
+                // conversion happens here.
+                appointmentDate = workItem.AppointmentDate.Value.Date;
+                // The time part is kept apart from the date: adding TimeOfDay to default(DateTime)
+                // yields a DateTime on 0001-01-01 carrying only the clock time, e.g. 2020-03-04
+                // 14:30 gives a date of 2020-03-04 00:00 and a time of 0001-01-01 14:30.
+                // CreateWorkItem joins the two back together.
+                appointmentTime = default(DateTime) + ((DateTimeOffset)workItem.AppointmentDate).TimeOfDay;
+            }
+
+            // Each collection from the work item falls back to an empty list when it is null, so
+            // the job's lists are never null.
+            List<Associate> associates;
+            if (workItem.Associates == null)
+            {
+                associates = new List<Associate>();
+            }
+            else
+            {
+                associates = workItem.Associates.Select(i => CreateAssociate(i, AssociateCreationType.Normal)).ToList();
+            }
+
+            List<Authenticator> authenticators;
+            if (workItem.AdditionalAuthenticators == null)
+            {
+                authenticators = new List<Authenticator>();
+            }
+            else
+            {
+                authenticators = workItem.AdditionalAuthenticators.Select(i => CreateAuthenticator(i)).ToList();
+            }
+
+            List<Uri> tags;
+            if (workItem.Tags == null)
+            {
+                tags = new List<Uri>();
+            }
+            else
+            {
+                // The tags are copied into a new list, so later changes to the job's tags do not
+                // affect the work item's list.
+                tags = new List<Uri>(workItem.Tags);
+            }
+
+            List<Field> fields;
+            if (workItem.OptionalVariables == null)
+            {
+                fields = new List<Field>();
+            }
+            else
+            {
+                fields = workItem.OptionalVariables.Select(i => CreateField(i)).ToList();
+            }
+
+            QARatingSettings qaRatingSettings;
+            if (workItem.QARatingSettings == null)
+            {
+                // With no settings from the server, all QA rating options are off and cannot be
+                // changed, so the job never holds a null QARatingSettings.
+                qaRatingSettings = new QARatingSettings
+                {
+                    CanChangeIsFeedbackGraded = false,
+                    IsFeedbackGraded = false,
+                    RatingsEnabled = false,
+                    Program = null
+                };
+            }
+            else
+            {
+                // Settings that are present are copied field by field, so the server's values pass
+                // through as they are.
+                qaRatingSettings = CreateQARatingSettings(workItem.QARatingSettings);
+            }
+
+            List<PatientOrder> patientOrders;
+            if (workItem.PatientOrders == null)
+            {
+                patientOrders = new List<PatientOrder>();
+            }
+            else
+            {
+                patientOrders = workItem.PatientOrders.Select(i => CreatePatientOrder(i)).ToList();
+            }
+
+            Job job = new Job
+            {
+                PackageURL = workItemContainer.PackageURL,
+                EditMediaURL = workItemContainer.EditMediaURL,
+                DictationURL = workItemContainer.DictationURL,
+                CorrectionDictationURL = workItemContainer.CorrectionDictationURL,
+                TranscriptionURL = workItemContainer.TranscriptionURL,
+                WorkItemHistoryURL = workItemContainer.WorkItemHistoryURL,
+                QAProgramURL = workItemContainer.QAProgramURL,
+                ClientURL = workItemContainer.ClientURL,
+                DateDictated = workItem.DateDictated?.DateTime,
+                AppointmentDate = appointmentDate,
+                AppointmentTime = appointmentTime,
+                Comments = workItem.Comments,
+                DictationLength = workItem.DictationLength,
+                DictationMaxPlaybackPosition = TimeSpan.Zero,
+                IsDone = false,
+                OrderNumber = orderNumber,
+                Patient = workItem.Patient == null ? new Patient() : CreatePatient(workItem.Patient),
+                PatientVisit = workItem.PatientVisit == null ? null : CreatePatientVisit(workItem.PatientVisit),
+                PoolSettings = workItem.PoolSettings == null ? new PoolSettings() : CreatePoolSettings(workItem.PoolSettings),
+                QARatingSettings = qaRatingSettings,
+                RemoteId = workItemContainer.Id,
+                Client = workItem.Client,
+                Author = workItem.Author,
+                DocumentType = workItem.DocumentType,
+                Location = workItem.Location,
+                HeaderConfiguration = workItem.HeaderConfiguration,
+                HeaderConfigurationURL = workItemContainer.HeaderConfigurationURL,
+                PatientLetter = workItem.PatientLetter,
+                TranscriptionID = workItem.TranscriptionID,
+                OriginalTranscriptionID = workItem.OriginalTranscriptionID,
+                AppendTranscriptionID = workItem.AppendTranscriptionID == 0 ? null : workItem.AppendTranscriptionID,
+                CorrectionTranscriptionID = workItem.CorrectionTranscriptionID,
+                DateDictationReceived = workItem.DateDictationReceived,
+                DueDate = workItem.DueDate,
+                Priority = workItem.Priority,
+                UserField1 = userField1,
+                UserField2 = userField2,
+                UserField3 = userField3,
+                UserField4 = userField4,
+                UserField5 = userField5,
+                IsMarkedForClientReview = workItem.IsMarkedForClientReview ?? false,
+                IsMarkedForQA = workItem.IsMarkedForQA ?? false,
+                IsSplit = false,
+                WasSplit = workItem.WasSplit ?? false,
+                WorkflowOverride = workItem.WorkflowOverride,
+                RevisionHistoryInitials = workItem.Initials,
+                RevisionHistoryString = "",
+                IsModified = false,
+                TranscriptionContentType = workItem.ContentType,
+                DictationMediaType = null,
+                CorrectionDictationMediaType = null,
+                MTNotesEntry = null,
+                AutoTextCharacters = 0,
+                TemplateQTVisibleCharacters = 0,
+                TemplateQTNonVisibleCharacters = 0,
+                TotalActiveTime = workItem.TotalActiveTime,
+                InitialIdleTime = workItem.InitialIdleTime,
+                TotalIdleTime = workItem.TotalIdleTime,
+                AudioPlayed = workItem.AudioPlayed,
+                AudioPlayedFully = workItem.AudioPlayedFully,
+
+                Associates = associates,
+                Authenticators = authenticators,
+                Tags = new System.Collections.ObjectModel.ObservableCollection<Uri>(tags),
+                DiscreteDataFields = fields,
+                DictationIndex = workItem.DictationIndex,
+                PatientOrders = new System.Collections.ObjectModel.ObservableCollection<PatientOrder>(patientOrders),
+
+                // Workitem values that are not editable.
+                Description = workItem.Description,
+                AdmitDate = workItem.AdmitDate,
+                DischargeDate = workItem.DischargeDate,
+                AccountNumber = workItem.AccountNumber,
+                Bed = workItem.Bed,
+                Floor = workItem.Floor,
+                PatientLocation = workItem.PatientLocation,
+                Dictation = workItem.Dictation == null ? null : CreateDictation(workItem.Dictation)
+            };
+            return job;
+        }
+
+        /// <summary>
+        /// Converts a ShadowSync Associate to a Job Associate
+        /// </summary>
+        /// <param name="associate">The ShadowSync associate to convert.</param>
+        public static Associate CreateAssociate(Solridex.ShadowSync.Model.Associate associate, AssociateCreationType associateCreationType)
+        {
+            int associateDeliveryType;
+
+            // An unknown or missing delivery type becomes 1. That keeps DeliveryType always set,
+            // so CreateWorkItem can map it back to a Uri.
+            if (associate.DeliveryType == null || !AssociateDeliveryTypes.TryGetValue(associate.DeliveryType, out associateDeliveryType))
+            {
+                // Should always default to be mail if the type can't be matched.
+                associateDeliveryType = 1;
+            }
+
+            return new Associate
+            {
+                Id = associate.Id,
+                AddAssociate = associate.AddToDB ?? false,
+                IsPrimary = associate.IsPrimary ?? false,
+                AutoFax = associate.AutoFax ?? false,
+                BusinessName = associate.BusinessName,
+                Code = associate.Code,
+                Email = associate.Email,
+                Fax = associate.Fax,
+                Phone = associate.Phone,
+                Greeting = associate.Greeting,
+                IsInformal = associate.IsInformal ?? false,
+                IsPCPForPatient = associate.IsPCP ?? false,
+                ReferralLocation = associate.ReferralLocation,
+                ReferralUser = associate.ReferralUser,
+                Specialty = associate.Specialty,
+                FirstName = associate.Name == null ? null : associate.Name.First,
+                MiddleName = associate.Name == null ? null : associate.Name.Middle,
+                LastName = associate.Name == null ? null : associate.Name.Last,
+                FullName = associate.Name == null ? null : associate.Name.FullName,
+                Prefix = associate.Name == null ? null : associate.Name.Prefix,
+                Suffix = associate.Name == null ? null : associate.Name.Suffix,
+                Company = associate.Company == null ? null : associate.Company,
+                Address1 = associate.Address == null ? null : associate.Address.Address1,
+                Address2 = associate.Address == null ? null : associate.Address.Address2,
+                Address3 = associate.Address == null ? null : associate.Address.Address3,
+                City = associate.Address == null ? null : associate.Address.City,
+                State = associate.Address == null ? null : associate.Address.State,
+                ZipCode = associate.Address == null ? null : associate.Address.ZipCode,
+                Country = associate.Address == null ? null : associate.Address.Country,
+                DeliveryType = associateDeliveryType,
+                AssociateTypes = associate.AssociateTypes == null ? null : associate.AssociateTypes.ToList(),
+                AssociateCreationType = associateCreationType
+            };
+        }
+
+        /// <summary>
+        /// Converts a Database ClientAssociate to a Job Associate
+        /// </summary>
+        /// <param name="associate">The database client associate to convert.</param>
+        public static Associate CreateAssociate(ClientAssociate associate, AssociateCreationType associateCreationType)
+        {
+            int associateDeliveryType;
+
+            // This uses the same fallback as the sync-service overload, so associates from both
+            // sources end up with a delivery type.
+            if (associate.DeliveryType == null || !AssociateDeliveryTypes.TryGetValue(associate.DeliveryType, out associateDeliveryType))
+            {
+                // Should always default to be mail if the type can't be matched.
+                associateDeliveryType = 1;
+            }
+
+            return new Associate
+            {
+                Id = associate.Id,
+                AddAssociate = associate.AddAssociate ?? false,
+                IsPrimary = false,
+                AutoFax = associate.AutoFax ?? false,
+                BusinessName = associate.BusinessName,
+                Code = associate.Code,
+                Email = associate.Email,
+                Fax = associate.Fax,
+                Phone = associate.Phone,
+                Greeting = associate.Greeting,
+                IsInformal = associate.IsInformal ?? false,
+                IsPCPForPatient = associate.IsPCPForPatient ?? false,
+                ReferralLocation = associate.ReferralLocation,
+                ReferralUser = associate.ReferralUser,
+                Specialty = associate.Specialty,
+                FirstName = associate.FirstName,
+                MiddleName = associate.MiddleName,
+                LastName = associate.LastName,
+                FullName = associate.FullName,
+                Prefix = associate.Prefix,
+                Suffix = associate.Suffix,
+                Company = associate.Company,
+                Address1 = associate.Address1,
+                Address2 = associate.Address2,
+                Address3 = associate.Address3,
+                City = associate.City,
+                State = associate.State,
+                ZipCode = associate.ZipCode,
+                Country = associate.Country,
+                DeliveryType = associateDeliveryType,
+                AssociateTypes = associate.AssociateTypes == null ? null : associate.AssociateTypes.ToList(),
+                AssociateCreationType = associateCreationType
+            };
+        }
+
+        /// <summary>
+        /// Converts a ShadowSync OptionalVariable to a Job Field.
+        /// </summary>
+        /// <param name="optionalVariable">The ShadowSync optional variable to convert.</param>
+        private static Field CreateField(OptionalVariable optionalVariable)
+        {
+            return new Field { Name = optionalVariable.Name, Value = optionalVariable.Value };
+        }
+
+        /// <summary>
+        /// Converts a ShadowSync Patient to a Job Patient.
+        /// </summary>
+        /// <param name="patient">The ShadowSync patient to convert.</param>
+        public static Patient CreatePatient(ShadowSync.Model.Patient patient)
+        {
+            return new Patient()
+            {
+                Birthdate = patient.Birthdate?.DateTime,
+                Code = patient.Code,
+                Gender = patient.Gender,
+                AppointmentDate = patient.AppointmentDate?.DateTime,
+                HomePhone = patient.HomePhone,
+                WorkPhone = patient.WorkPhone,
+                Company = patient.Company,
+                AddToDB = patient.AddToDB,
+
+                // Name object
+                FullName = (patient.Name == null) ? null : patient.Name.FullName,
+                FirstName = (patient.Name == null) ? null : patient.Name.First,
+                MiddleName = (patient.Name == null) ? null : patient.Name.Middle,
+                LastName = (patient.Name == null) ? null : patient.Name.Last,
+
+                //Address objcet
+                Address1 = (patient.Address == null) ? null : patient.Address.Address1,
+                Address2 = (patient.Address == null) ? null : patient.Address.Address2,
+                Address3 = (patient.Address == null) ? null : patient.Address.Address3,
+                City = (patient.Address == null) ? null : patient.Address.City,
+                State = (patient.Address == null) ? null : patient.Address.State,
+                ZipCode = (patient.Address == null) ? null : patient.Address.ZipCode,
+
+                //UserFields object
+                OrderNumber = (patient.Data == null) ? null : patient.Data.OrderNumber,
+                UserField1 = (patient.Data == null) ? null : patient.Data.UserField1,
+                UserField2 = (patient.Data == null) ? null : patient.Data.UserField2,
+                UserField3 = (patient.Data == null) ? null : patient.Data.UserField3,
+                UserField4 = (patient.Data == null) ? null : patient.Data.UserField4,
+                UserField5 = (patient.Data == null) ? null : patient.Data.UserField5,
+
+                // Properties that are not editable.
+                Id = patient.Id
+            };
+        }
+
+        /// <summary>
+        /// Converts a ShadowSync PatientVisit to a Job PatientVisit.
+        /// </summary>
+        /// <param name="patientVisit">The ShadowSync patient visit to convert.</param>
+        public static PatientVisit CreatePatientVisit(ShadowSync.Model.PatientVisit patientVisit)
+        {
+            return new PatientVisit()
+            {
+                AccountNumber = patientVisit.AccountNumber,
+                AdmitDate = patientVisit.AdmitDate,
+                AdmittingPhysician = patientVisit.AdmittingPhysician,
+                AppointmentDate = patientVisit.AppointmentDate,
+                AppointmentStatusID = patientVisit.AppointmentStatusID,
+                AttendingPhysician = patientVisit.AttendingPhysician,
+                Bed = patientVisit.Bed,
+                ConsultingPhysician = patientVisit.ConsultingPhysician,
+                Description = patientVisit.Description,
+                DischargeDate = patientVisit.DischargeDate,
+                Facility = patientVisit.Facility,
+                Floor = patientVisit.Floor,
+                Id = patientVisit.Id,
+                Location = patientVisit.Location,
+                OrderNumber = patientVisit.OrderNumber,
+                Patient = patientVisit.Patient,
+                PatientClass = patientVisit.PatientClass,
+                PatientLocation = patientVisit.PatientLocation,
+                PatientType = patientVisit.PatientType,
+                PrimaryCarePhysician = patientVisit.PrimaryCarePhysician,
+                ReferringPhysician = patientVisit.ReferringPhysician,
+                Room = patientVisit.Room,
+                Type = patientVisit.Type,
+                UserField1 = patientVisit.UserField1,
+                UserField2 = patientVisit.UserField2,
+                UserField3 = patientVisit.UserField3,
+                UserField4 = patientVisit.UserField4,
+                UserField5 = patientVisit.UserField5,
+                AppointmentClientCode = patientVisit.AppointmentClientCode
+            };
+        }
+
+        /// <summary>
+        /// Converts a Database Patient visit to a Job PatientVisit.
+        /// </summary>
+        /// <param name="patientVisit">The database patient visit to convert.</param>
+        public static PatientVisit CreatePatientVisit(ClientPatientVisit patientVisit)
+        {
+            return new PatientVisit()
+            {
+                AccountNumber = patientVisit.AccountNumber,
+                AdmitDate = patientVisit.AdmitDate,
+                AdmittingPhysician = patientVisit.AdmittingPhysician,
+                AppointmentDate = patientVisit.AppointmentDate,
+                AppointmentStatusID = patientVisit.AppointmentStatusID,
+                AttendingPhysician = patientVisit.AttendingPhysician,
+                Bed = patientVisit.Bed,
+                ConsultingPhysician = patientVisit.ConsultingPhysician,
+                Description = patientVisit.Description,
+                DischargeDate = patientVisit.DischargeDate,
+                Facility = patientVisit.Facility,
+                Floor = patientVisit.Floor,
+                Id = patientVisit.Id,
+                Location = patientVisit.Location,
+                OrderNumber = patientVisit.OrderNumber,
+                Patient = patientVisit.Patient,
+                PatientClass = patientVisit.PatientClass,
+                PatientLocation = patientVisit.PatientLocation,
+                PatientType = patientVisit.PatientType,
+                PrimaryCarePhysician = patientVisit.PrimaryCarePhysician,
+                ReferringPhysician = patientVisit.ReferringPhysician,
+                Room = patientVisit.Room,
+                Type = patientVisit.Type,
+                UserField1 = patientVisit.UserField1,
+                UserField2 = patientVisit.UserField2,
+                UserField3 = patientVisit.UserField3,
+                UserField4 = patientVisit.UserField4,
+                UserField5 = patientVisit.UserField5,
+                AppointmentClientCode = patientVisit.AppointmentClientCode
+            };
+        }
+
+        /// <summary>
+        /// Converts a PatientOrder from a workitem into a Job PatientOrder
+        /// </summary>
+        public static PatientOrder CreatePatientOrder(ShadowSync.Model.PatientOrder patientOrder)
+        {
+            return new PatientOrder()
+            {
+                AccessionNumber = patientOrder.AccessionNumber,
+                AccountNumber = patientOrder.AccountNumber,
+                Appointment = patientOrder.Appointment,
+                DateObserved = patientOrder.DateObserved,
+                DateRequested = patientOrder.DateRequested,
+                Description = patientOrder.Description,
+                Id = patientOrder.Id,
+                ItemCode = patientOrder.ItemCode,
+                Notes = patientOrder.Notes,
+                OrderNumber = patientOrder.OrderNumber,
+                OrderStatusCode = patientOrder.OrderStatusCode,
+                Patient = patientOrder.Patient,
+                UserField1 = patientOrder.UserField1,
+                UserField2 = patientOrder.UserField2,
+                UserField3 = patientOrder.UserField3,
+                UserField4 = patientOrder.UserField4,
+                UserField5 = patientOrder.UserField5,
+                OrderingPhysician = patientOrder.OrderingPhysician
+            };
+        }
+
+        /// <summary>
+        /// Converts the patient order database entity to a job entity.
+        /// </summary>
+        public static PatientOrder CreatePatientOrder(ClientPatientOrder patientOrder)
+        {
+            return new PatientOrder()
+            {
+                AccessionNumber = patientOrder.AccessionNumber,
+                AccountNumber = patientOrder.AccountNumber,
+                Appointment = patientOrder.Appointment,
+                DateObserved = patientOrder.DateObserved,
+                DateRequested = patientOrder.DateRequested,
+                Description = patientOrder.Description,
+                Id = patientOrder.Id,
+                ItemCode = patientOrder.ItemCode,
+                Notes = patientOrder.Notes,
+                OrderNumber = patientOrder.OrderNumber,
+                OrderStatusCode = patientOrder.OrderStatusCode,
+                Patient = patientOrder.Patient,
+                UserField1 = patientOrder.UserField1,
+                UserField2 = patientOrder.UserField2,
+                UserField3 = patientOrder.UserField3,
+                UserField4 = patientOrder.UserField4,
+                UserField5 = patientOrder.UserField5,
+                OrderingPhysician = patientOrder.OrderingPhysician
+            };
+        }
+
+        /// <summary>
+        /// Converts a ShadowSync PoolSettings to a Job PoolSettings.
+        /// </summary>
+        /// <param name="workItemPoolSettings">The ShadowSync pool settings to convert.</param>
+        private static PoolSettings CreatePoolSettings(ShadowSync.Model.PoolSettings workItemPoolSettings)
+        {
+            return new PoolSettings
+            {
+                CanChooseQALevel = workItemPoolSettings.CanChooseQALevel,
+                CanCorrect = workItemPoolSettings.CanCorrect,
+                CanDeliverToClient = workItemPoolSettings.CanDeliverToClient,
+                CanInvalidate = workItemPoolSettings.CanInvalidate,
+                CanViewPrior = workItemPoolSettings.CanViewPrior,
+                CanPrint = workItemPoolSettings.CanPrint,
+                MarkPriorAsQT = workItemPoolSettings.MarkPriorAsQT,
+                QAIsOptional = workItemPoolSettings.QAIsOptional,
+                DefaultWorkflowOverride = workItemPoolSettings.DefaultWorkflowOverride,
+                QAPercent = workItemPoolSettings.QAPercent,
+                AlwaysLoadFirstPatientVisitArtifact = workItemPoolSettings.AlwaysLoadFirstPatientVisitArtifact,
+                AlwaysShowSinglePatientArtifactFromAuthorListing = workItemPoolSettings.AlwaysShowSinglePatientArtifactFromAuthorListing,
+                AlwaysShowSinglePatientRelatedArtifact = workItemPoolSettings.AlwaysShowSinglePatientRelatedArtifact,
+                AlwaysSearchForPatientRelatedArtifactsOnLoad = workItemPoolSettings.AlwaysSearchForPatientRelatedArtifactsOnLoad,
+                AlwaysShowSinglePatientArtifact = workItemPoolSettings.AlwaysShowSinglePatientArtifact
+            };
+        }
+
+        /// <summary>
+        /// Converts a ShadowSync QARatingSettings to a Job QARatingSettings.
+        /// </summary>
+        /// <param name="workItemQARatingSettings">The ShadowSync QA rating settings to convert.</param>
+        private static QARatingSettings CreateQARatingSettings(ShadowSync.Model.QARatingSettings workItemQARatingSettings)
+        {
+            return new QARatingSettings
+            {
+                Program = workItemQARatingSettings.Program,
+                CanChangeIsFeedbackGraded = workItemQARatingSettings.CanChangeIsFeedbackGraded,
+                IsFeedbackGraded = workItemQARatingSettings.IsFeedbackGraded,
+                RatingsEnabled = workItemQARatingSettings.RatingsEnabled
+            };
+        }
+
+        /// <summary>
+        /// Converts a job into a ShadowSync WorkItem.
+        /// </summary>
+        /// <param name="job">The Job to convert to a ShadowSync WorkItem.</param>
+        public static WorkItem CreateWorkItem(Job job)
+        {
+            // This rejoins the date and time that CreateJobFromWorkItem split. With no time, the
+            // stored date goes out as is. The DateTime converts implicitly to DateTimeOffset, so
+            // its Kind decides which offset is used.
+            DateTimeOffset? workItemAppointmentDate = job.AppointmentDate == null ? null : (DateTimeOffset?)(job.AppointmentTime == null ? job.AppointmentDate.Value : job.AppointmentDate.Value.Date + ((DateTime)job.AppointmentTime).TimeOfDay);
+
+            bool? canChooseQALevel = null;
+            bool? canCorrect = null;
+            bool? canDeliverToClient = null;
+            bool? canInvalidate = null;
+            bool? canViewPrior = null;
+            bool? canPrint = null;
+            bool? markPriorAsQT = null;
+            bool? qaOptional = null;
+            int? qaPercent = null;
+            Uri defaultWorkflowOverride = null;
+            bool? alwaysShowSinglePatientRelatedArtifact = null;
+            bool? alwaysShowSinglePatientArtifactFromAuthorListing = null;
+            bool? alwaysLoadFirstPatientVisitArtifact = null;
+            bool? alwaysSearchForPatientRelatedArtifactsOnLoad = null;
+            bool? alwaysShowSinglePatientArtifact = null;
+
+            if (job.PoolSettings != null)
+            {
+                canChooseQALevel = job.PoolSettings.CanChooseQALevel;
+                canCorrect = job.PoolSettings.CanCorrect;
+                canDeliverToClient = job.PoolSettings.CanDeliverToClient;
+                canInvalidate = job.PoolSettings.CanInvalidate;
+                canViewPrior = job.PoolSettings.CanViewPrior;
+                canPrint = job.PoolSettings.CanPrint;
+                markPriorAsQT = job.PoolSettings.MarkPriorAsQT;
+                qaOptional = job.PoolSettings.QAIsOptional;
+                qaPercent = job.PoolSettings.QAPercent;
+                defaultWorkflowOverride = job.PoolSettings.DefaultWorkflowOverride;
+                alwaysShowSinglePatientRelatedArtifact = job.PoolSettings.AlwaysShowSinglePatientRelatedArtifact;
+                alwaysShowSinglePatientArtifactFromAuthorListing = job.PoolSettings.AlwaysShowSinglePatientArtifactFromAuthorListing;
+                alwaysLoadFirstPatientVisitArtifact = job.PoolSettings.AlwaysLoadFirstPatientVisitArtifact;
+                alwaysSearchForPatientRelatedArtifactsOnLoad = job.PoolSettings.AlwaysSearchForPatientRelatedArtifactsOnLoad;
+                alwaysShowSinglePatientArtifact = job.PoolSettings.AlwaysShowSinglePatientArtifact;
+            }
+
+            Uri qaRatingProgram = null;
+            bool? isFeedbackGraded = null;
+            bool? canChangeIsFeedbackGraded = null;
+            bool? ratingsEnabled = null;
+
+            if (job.QARatingSettings != null)
+            {
+                qaRatingProgram = job.QARatingSettings.Program;
+                isFeedbackGraded = job.QARatingSettings.IsFeedbackGraded;
+                canChangeIsFeedbackGraded = job.QARatingSettings.CanChangeIsFeedbackGraded;
+                ratingsEnabled = job.QARatingSettings.RatingsEnabled;
+            }
+
+            WorkItem workItem = new WorkItem
+            {
+                TranscriptionID = job.TranscriptionID,
+                OriginalTranscriptionID = job.OriginalTranscriptionID,
+                AppendTranscriptionID = job.AppendTranscriptionID,
+                CorrectionTranscriptionID = job.CorrectionTranscriptionID,
+                Client = job.Client,
+                Author = job.Author,
+                DocumentType = job.DocumentType,
+                Location = job.Location,
+                PatientLetter = job.PatientLetter,
+                AppointmentDate = workItemAppointmentDate,
+                DateDictated = job.DateDictated,
+                IsMarkedForClientReview = job.IsMarkedForClientReview,
+                IsMarkedForQA = job.IsMarkedForQA,
+                WorkflowOverride = job.WorkflowOverride,
+                IsModified = job.IsModified ?? false,
+                WasSplit = job.WasSplit,
+                ContentType = job.TranscriptionContentType,
+                TotalIdleTime = job.TotalIdleTime,
+                TotalActiveTime = job.TotalActiveTime,
+                InitialIdleTime = job.InitialIdleTime,
+                AudioPlayed = job.AudioPlayed,
+                AudioPlayedFully = job.AudioPlayedFully,
+                Data = new UserFieldsConstruct
+                {
+                    OrderNumber = job.OrderNumber,
+                    UserField1 = job.UserField1,
+                    UserField2 = job.UserField2,
+                    UserField3 = job.UserField3,
+                    UserField4 = job.UserField4,
+                    UserField5 = job.UserField5
+                },
+                PoolSettings = new ShadowSync.Model.PoolSettings
+                {
+                    CanChooseQALevel = canChooseQALevel,
+                    CanCorrect = canCorrect,
+                    CanDeliverToClient = canDeliverToClient,
+                    CanInvalidate = canInvalidate,
+                    CanViewPrior = canViewPrior,
+                    CanPrint = canPrint,
+                    DefaultWorkflowOverride = defaultWorkflowOverride,
+                    MarkPriorAsQT = markPriorAsQT,
+                    QAIsOptional = qaOptional,
+                    QAPercent = qaPercent,
+                    AlwaysLoadFirstPatientVisitArtifact = alwaysLoadFirstPatientVisitArtifact,
+                    AlwaysSearchForPatientRelatedArtifactsOnLoad = alwaysSearchForPatientRelatedArtifactsOnLoad,
+                    AlwaysShowSinglePatientArtifactFromAuthorListing = alwaysShowSinglePatientArtifactFromAuthorListing,
+                    AlwaysShowSinglePatientArtifact = alwaysShowSinglePatientArtifact,
+                    AlwaysShowSinglePatientRelatedArtifact = alwaysShowSinglePatientRelatedArtifact
+                },
+                QARatingSettings = new ShadowSync.Model.QARatingSettings
+                {
+                    CanChangeIsFeedbackGraded = canChangeIsFeedbackGraded,
+                    IsFeedbackGraded = isFeedbackGraded,
+                    Program = qaRatingProgram,
+                    RatingsEnabled = ratingsEnabled
+                },
+                Comments = job.Comments,
+                Tags = job.Tags == null ? null : new List<Uri>(job.Tags),
+                AutoTextCharacters = job.AutoTextCharacters,
+                TemplateQTVisibleCharacters = job.TemplateQTVisibleCharacters,
+                TemplateQTNonVisibleCharacters = job.TemplateQTNonVisibleCharacters,
+                DictationIndex = job.DictationIndex,
+
+                // Workitem values that are not editable.
+                Description = job.Description,
+                AdmitDate = job.AdmitDate,
+                DischargeDate = job.DischargeDate,
+                AccountNumber = job.AccountNumber,
+                Bed = job.Bed,
+                Floor = job.Floor,
+                PatientLocation = job.PatientLocation
+            };
+
+            // Patient, visit and the collections below are set only when the job holds them, so a
+            // null on the job leaves the work item's property unset.
+            if (job.Patient != null)
+            {
+                // Unlike the Job-to-ShadowSync CreatePatient overload, this keeps AddToDB and
+                // passes the dates through without cutting them to the date part.
+                workItem.Patient = new ShadowSync.Model.Patient
+                {
+                    AppointmentDate = job.Patient.AppointmentDate,
+                    Birthdate = job.Patient.Birthdate,
+                    Code = job.Patient.Code,
+                    Id = job.Patient.Id,
+                    Gender = job.Patient.Gender,
+                    WorkPhone = job.Patient.WorkPhone,
+                    HomePhone = job.Patient.HomePhone,
+                    Company = job.Patient.Company,
+                    Name = new NameConstruct()
+                    {
+                        FullName = job.Patient.FullName,
+                        First = job.Patient.FirstName,
+                        Middle = job.Patient.MiddleName,
+                        Last = job.Patient.LastName
+                    },
+                    Address = new AddressConstruct()
+                    {
+                        Address1 = job.Patient.Address1,
+                        Address2 = job.Patient.Address2,
+                        Address3 = job.Patient.Address3,
+                        City = job.Patient.City,
+                        State = job.Patient.State,
+                        ZipCode = job.Patient.ZipCode
+                    },
+                    Data = new UserFieldsConstruct()
+                    {
+                        OrderNumber = job.Patient.OrderNumber,
+                        UserField1 = job.Patient.UserField1,
+                        UserField2 = job.Patient.UserField2,
+                        UserField3 = job.Patient.UserField3,
+                        UserField4 = job.Patient.UserField4,
+                        UserField5 = job.Patient.UserField5
+                    },
+                    AddToDB = job.Patient.AddToDB
+                };
+            }
+
+            if (job.PatientVisit != null)
+            {
+                // Rebuilt by hand here rather than through a helper. Any new PatientVisit field
+                // has to be added both here and in the two CreatePatientVisit overloads.
+                workItem.PatientVisit = new ShadowSync.Model.PatientVisit()
+                {
+                    AccountNumber = job.PatientVisit.AccountNumber,
+                    AdmitDate = job.PatientVisit.AdmitDate,
+                    AdmittingPhysician = job.PatientVisit.AdmittingPhysician,
+                    AppointmentDate = job.PatientVisit.AppointmentDate,
+                    AttendingPhysician = job.PatientVisit.AttendingPhysician,
+                    Bed = job.PatientVisit.Bed,
+                    ConsultingPhysician = job.PatientVisit.ConsultingPhysician,
+                    Description = job.PatientVisit.Description,
+                    DischargeDate = job.PatientVisit.DischargeDate,
+                    Facility = job.PatientVisit.Facility,
+                    Floor = job.PatientVisit.Floor,
+                    Id = job.PatientVisit.Id,
+                    Location = job.PatientVisit.Location,
+                    OrderNumber = job.PatientVisit.OrderNumber,
+                    Patient = job.PatientVisit.Patient,
+                    PatientClass = job.PatientVisit.PatientClass,
+                    PatientLocation = job.PatientVisit.PatientLocation,
+                    PatientType = job.PatientVisit.PatientType,
+                    ReferringPhysician = job.PatientVisit.ReferringPhysician,
+                    Room = job.PatientVisit.Room,
+                    Type = job.PatientVisit.Type,
+                    UserField1 = job.PatientVisit.UserField1,
+                    UserField2 = job.PatientVisit.UserField2,
+                    UserField3 = job.PatientVisit.UserField3,
+                    UserField4 = job.PatientVisit.UserField4,
+                    UserField5 = job.PatientVisit.UserField5,
+                    PrimaryCarePhysician = job.PatientVisit.PrimaryCarePhysician,
+                    AppointmentStatusID = job.PatientVisit.AppointmentStatusID,
+                    AppointmentClientCode = job.PatientVisit.AppointmentClientCode
+                };
+            }
+
+            if (job.Associates != null)
+            {
+                var workItemAssociates = new List<ShadowSync.Model.Associate>();
+                foreach (Associate associate in job.Associates)
+                {
+                    Uri associateDeliveryType;
+
+                    // This is the reverse of the mapping in CreateAssociate. A missing or unmapped
+                    // number goes out as the mail Uri, so the work item never carries a null
+                    // delivery type.
+                    if (!associate.DeliveryType.HasValue || !AssociateDeliveryTypes.TryGetUri(associate.DeliveryType.Value, out associateDeliveryType))
+                    {
+                        associateDeliveryType = AssociateDeliveryTypes.MailUri;
+                    }
+
+                    var workItemAssociate = new ShadowSync.Model.Associate
+                    {
+                        Address = new AddressConstruct()
+                        {
+                            Address1 = associate.Address1,
+                            Address2 = associate.Address2,
+                            Address3 = associate.Address3,
+                            City = associate.City,
+                            State = associate.State,
+                            ZipCode = associate.ZipCode,
+                            Country = associate.Country
+                        },
+                        AddToDB = associate.AddAssociate,
+                        AssociateTypes = associate.AssociateTypes == null ? null : new List<Uri>(associate.AssociateTypes),
+                        AutoFax = associate.AutoFax,
+                        BusinessName = associate.BusinessName,
+                        Company = associate.Company,
+                        Code = associate.Code,
+                        Id = associate.Id,
+                        DeliveryType = associateDeliveryType,
+                        Email = associate.Email,
+                        Fax = associate.Fax,
+                        IsPCP = associate.IsPCPForPatient,
+                        IsInformal = associate.IsInformal,
+                        IsPrimary = associate.IsPrimary,
+                        Greeting = associate.Greeting,
+                        Name = new NameConstruct()
+                        {
+                            First = associate.FirstName,
+                            Middle = associate.MiddleName,
+                            Last = associate.LastName,
+                            FullName = associate.FullName,
+                            Prefix = associate.Prefix,
+                            Suffix = associate.Suffix
+                        },
+                        Phone = associate.Phone,
+                        Specialty = associate.Specialty,
+                        ReferralLocation = associate.ReferralLocation,
+                        ReferralUser = associate.ReferralUser
+                    };
+
+                    workItemAssociates.Add(workItemAssociate);
+                }
+
+                workItem.Associates = workItemAssociates;
+            }
+
+            if (job.DiscreteDataFields != null)
+            {
+                var workItemDiscreteDataFields = new List<OptionalVariable>();
+                foreach (Field field in job.DiscreteDataFields)
+                {
+
+                    OptionalVariable workItemField = new OptionalVariable
+                    {
+                        Name = field.Name,
+                        Value = field.Value
+                    };
+                    workItemDiscreteDataFields.Add(workItemField);
+                }
+
+                workItem.OptionalVariables = workItemDiscreteDataFields;
+            }
+
+            if (job.QAFeedbackRatings != null)
+            {
+                var workItemFeedbackRatings = new List<ShadowSync.Model.QAFeedbackRating>();
+                foreach (QAFeedbackRating rating in job.QAFeedbackRatings)
+                {
+
+                    // Notes on the job map to Comment on the work item, and RatingId maps to
+                    // QARating.
+                    ShadowSync.Model.QAFeedbackRating workItemRating = new ShadowSync.Model.QAFeedbackRating
+                    {
+                        Comment = rating.Notes,
+                        DictationTime = rating.DictationTime,
+                        ErrorMarker = rating.ErrorMarker,
+                        QARating = rating.RatingId
+                    };
+
+                    workItemFeedbackRatings.Add(workItemRating);
+                }
+
+                workItem.QAFeedbackRatings = workItemFeedbackRatings;
+            }
+
+            if (job.Authenticators != null)
+            {
+                var workItemAuthenticators = new List<ShadowSync.Model.Authentication>();
+                foreach (Authenticator authenticator in job.Authenticators)
+                {
+                    // Only the Uri and full name go out. Name parts such as prefix or suffix are
+                    // not sent to the server.
+                    workItemAuthenticators.Add(new ShadowSync.Model.Authentication()
+                    {
+                        Authorizer = authenticator.Uri,
+                        Name = authenticator.FullName
+                    });
+                }
+
+                workItem.AdditionalAuthenticators = workItemAuthenticators;
+            }
+
+            if (job.PatientOrders != null)
+            {
+                var workItemPatientOrders = new List<ShadowSync.Model.PatientOrder>();
+                foreach (PatientOrder patientOrder in job.PatientOrders)
+                {
+                    ShadowSync.Model.PatientOrder workItemPatientOrder = new ShadowSync.Model.PatientOrder
+                    {
+                        AccessionNumber = patientOrder.AccessionNumber,
+                        AccountNumber = patientOrder.AccountNumber,
+                        Appointment = patientOrder.Appointment,
+                        DateObserved = patientOrder.DateObserved,
+                        DateRequested = patientOrder.DateRequested,
+                        Description = patientOrder.Description,
+                        Id = patientOrder.Id,
+                        ItemCode = patientOrder.ItemCode,
+                        Notes = patientOrder.Notes,
+                        OrderNumber = patientOrder.OrderNumber,
+                        OrderStatusCode = patientOrder.OrderStatusCode,
+                        Patient = patientOrder.Patient,
+                        UserField1 = patientOrder.UserField1,
+                        UserField2 = patientOrder.UserField2,
+                        UserField3 = patientOrder.UserField3,
+                        UserField4 = patientOrder.UserField4,
+                        UserField5 = patientOrder.UserField5,
+                        OrderingPhysician = patientOrder.OrderingPhysician
+                    };
+                    workItemPatientOrders.Add(workItemPatientOrder);
+                }
+
+                workItem.PatientOrders = workItemPatientOrders;
+            }
+
+            return workItem;
+        }
+        #endregion
+
+        #region Entities to View Model Instances
+        /// <summary>
+        /// Creates a new appointment search criteria from the appointment search view model.
+        /// </summary>
+        /// <param name="appointmentSearchViewModel">The appointment search viewmodel to convert.</param>
+        public static AppointmentSearch CreateAppointmentSearch(AppointmentSearchViewModel appointmentSearchViewModel)
+        {
+            Appointment searchCriteria = new Appointment
+            {
+                Date = appointmentSearchViewModel.AppointmentDate
+            };
+
+            // Each part of the search is attached only when its input is non-null, so an empty
+            // nested object is never sent as search criteria.
+            if (appointmentSearchViewModel.PatientCode != null)
+                searchCriteria.Patient = new ShadowSync.Model.Patient
+                {
+                    Code = appointmentSearchViewModel.PatientCode
+                };
+
+            if (appointmentSearchViewModel.OrderNumber != null)
+                searchCriteria.Data = new UserFieldsConstruct
+                {
+                    OrderNumber = appointmentSearchViewModel.OrderNumber,
+                };
+
+            if (appointmentSearchViewModel.Author != null && appointmentSearchViewModel.Author.Id != null)
+                searchCriteria.Resource = new Resource
+                {
+                    Id = appointmentSearchViewModel.Author.Id
+                };
+
+            return new AppointmentSearch()
+            {
+                MatchAnyCriteria = false,
+                Criteria = searchCriteria
+            };
+        }
+
+        /// <summary>
+        /// Creates a new patient search entity from the patient search view model.
+        /// </summary>
+        /// <param name="patientSearchViewModel">The patient search viewmodel to convert.</param>
+        public static ShadowSync.Model.Patient CreatePatientSearch(PatientSearchViewModel patientSearchViewModel)
+        {
+            ShadowSync.Model.Patient searchCriteria = new ShadowSync.Model.Patient
+            {
+                Code = patientSearchViewModel.Code,
+                Birthdate = patientSearchViewModel.Birthdate,
+            };
+
+            // The name construct is created only when at least one name part is given. Middle name
+            // is never part of this search.
+            if (patientSearchViewModel.FullName != null || patientSearchViewModel.FirstName != null || patientSearchViewModel.LastName != null)
+                searchCriteria.Name = new NameConstruct
+                {
+                    FullName = patientSearchViewModel.FullName,
+                    First = patientSearchViewModel.FirstName,
+                    Last = patientSearchViewModel.LastName
+                };
+
+            return searchCriteria;
+
+        }
+
+        /// <summary>
+        /// Creates a new patient search entity based on the paramaters.
+        /// </summary>
+        /// <param name="code">The patient code.</param>
+        /// <param name="fullName">The patient name.</param>
+        /// <param name="lastName">The last name.</param>
+        /// <param name="firstName">The first name.</param>
+        /// <param name="birthdate">The birthdate.</param>
+        public static ShadowSync.Model.Patient CreatePatientSearch(string code, string fullName, string lastName, string firstName, DateTimeOffset? birthdate)
+        {
+            ShadowSync.Model.Patient searchCriteria = new ShadowSync.Model.Patient
+            {
+                Code = code,
+                Birthdate = birthdate,
+            };
+
+            if (fullName != null || firstName != null || lastName != null)
+                searchCriteria.Name = new NameConstruct
+                {
+                    FullName = fullName,
+                    First = firstName,
+                    Last = lastName
+                };
+
+            return searchCriteria;
+
+        }
+
+        /// <summary>
+        /// Creates a new associate from the associate search viewmodel.
+        /// </summary>
+        /// <param name="criteriaViewModel">The criteria viewmodel to convert.</param>
+        public static Solridex.ShadowSync.Model.Associate CreateAssociateSearch(AssociateSearchCriteriaViewModel criteriaViewModel)
+        {
+            var searchCriteria = new Solridex.ShadowSync.Model.Associate
+            {
+                Code = criteriaViewModel.Code,
+                Specialty = criteriaViewModel.Specialty
+            };
+
+            // The address and name parts of the search are added only when at least one of their
+            // fields is non-null.
+            if (criteriaViewModel.City != null || criteriaViewModel.State != null || criteriaViewModel.ZipCode != null)
+                searchCriteria.Address = new AddressConstruct
+                {
+                    City = criteriaViewModel.City,
+                    State = criteriaViewModel.State,
+                    ZipCode = criteriaViewModel.ZipCode,
+                };
+
+            if (criteriaViewModel.LastName != null || criteriaViewModel.FirstName != null || criteriaViewModel.FullName != null)
+                searchCriteria.Name = new NameConstruct
+                {
+                    Last = criteriaViewModel.LastName,
+                    First = criteriaViewModel.FirstName,
+                    FullName = criteriaViewModel.FullName
+                };
+
+            return searchCriteria;
+        }
+        public static AutoTextFile CreateAutoTextFile(AutoTextFileViewModel autoTextItemViewModel)
+        {
+            return new AutoTextFile()
+            {
+                Name = autoTextItemViewModel.Name,
+                IsCannedComment = autoTextItemViewModel.IsCannedComment ?? false,
+                AutoTextFilePath = autoTextItemViewModel.AutoTextFilePath,
+                CannedCommentFilePath = autoTextItemViewModel.CannedCommentFilePath
+            };
+        }
+        #endregion
+
+        #region Models to ServiceProxy Entities
+        /// <summary>
+        /// Converts a Job Patient to a ShadowSync Patient.
+        /// </summary>
+        /// <param name="jobPatient">The Job Patient to convert.</param>
+        public static ShadowSync.Model.Patient CreatePatient(Patient jobPatient)
+        {
+            // A null job patient gives a null result rather than an empty patient.
+            if (jobPatient == null)
+                return null;
+
+            var workItemPatient = new ShadowSync.Model.Patient
+            {
+                Id = jobPatient.Id,
+                Code = jobPatient.Code,
+                Birthdate = jobPatient.Birthdate?.Date,
+                Gender = jobPatient.Gender,
+                AppointmentDate = jobPatient.AppointmentDate?.Date,
+                HomePhone = jobPatient.HomePhone,
+                WorkPhone = jobPatient.WorkPhone,
+                Company = jobPatient.Company,
+                AddToDB = false,
+                Name = new NameConstruct
+                {
+                    FullName = jobPatient.FullName,
+                    First = jobPatient.FirstName,
+                    Middle = jobPatient.MiddleName,
+                    Last = jobPatient.LastName,
+                    Suffix = null,
+                    Prefix = null
+                },
+                Address = new AddressConstruct
+                {
+                    Address1 = jobPatient.Address1,
+                    Address2 = jobPatient.Address2,
+                    Address3 = jobPatient.Address3,
+                    City = jobPatient.City,
+                    State = jobPatient.State,
+                    Country = null,
+                    ZipCode = jobPatient.ZipCode,
+                },
+                Data = new UserFieldsConstruct
+                {
+                    OrderNumber = jobPatient.OrderNumber,
+                    UserField1 = jobPatient.UserField1,
+                    UserField2 = jobPatient.UserField2,
+                    UserField3 = jobPatient.UserField3,
+                    UserField4 = jobPatient.UserField4,
+                    UserField5 = jobPatient.UserField5
+                }
+
+            };
+
+            return workItemPatient;
+        }
+        #endregion
+
+        #region ViewModels to ServiceProxy Entities Methods
+        /// <summary>
+        /// Converts a Dictionary File view model object into an entity.
+        /// </summary>
+        public static DictionaryFile CreateDictionaryFile(DictionaryFileViewModel dictionaryFileViewModel)
+        {
+            return new DictionaryFile
+            {
+                Name = dictionaryFileViewModel.Name,
+                FilePath = dictionaryFileViewModel.FilePath,
+                IsCompiledDictionary = dictionaryFileViewModel.IsCompiledDictionary.GetValueOrDefault()
+            };
+        }
+
+        /// <summary>
+        /// Converts the provided editor settings into a representative SpellcheckSettings object.
+        /// </summary>
+        public static Editor.Common.Spellchecking.SpellcheckSettings CreateEditorSpellcheckSettings(EditorSpellcheckSettingsViewModel spellcheckSettings)
+        {
+            return new Editor.Common.Spellchecking.SpellcheckSettings()
+            {
+                AllowAccentedCaps = spellcheckSettings.AllowAccentedCaps,
+                AllowPossives = spellcheckSettings.AllowPossives,
+                CaseSensitive = spellcheckSettings.CaseSensitive,
+                CheckWordParts = spellcheckSettings.CheckWordParts,
+                IgnoreCapitalizedWords = spellcheckSettings.IgnoreCapitalizedWords,
+                IgnoreDomainNames = spellcheckSettings.IgnoreDomainNames,
+                IgnoreMixedCaseWords = spellcheckSettings.IgnoreMixedCaseWords,
+                IgnoreNumbers = spellcheckSettings.IgnoreNumbers,
+                IgnoreWordsInAllCaps = spellcheckSettings.IgnoreWordsInAllCaps,
+                IgnoreWordsWithDigits = spellcheckSettings.IgnoreWordsWithDigits,
+                ReportDoubledWords = spellcheckSettings.ReportDoubledWords,
+                ReportMixedCaseWords = spellcheckSettings.ReportMixedCaseWords,
+                ReportUncapitalizedWords = spellcheckSettings.ReportUncapitalizedWords,
+                ReportWordsWithDigits = spellcheckSettings.ReportWordsWithDigits,
+                SplitContractedWords = spellcheckSettings.SplitContractedWords,
+                SplitHyphenatedWords = spellcheckSettings.SplitHyphenatedWords,
+                SuggestPhoeneticWords = spellcheckSettings.SuggestPhoeneticWords,
+                SuggestSplitWords = spellcheckSettings.SuggestSplitWords,
+                SuggestTypographicalWords = spellcheckSettings.SuggestTypographicalWords
+
+            };
+        }
+
+        /// <summary>
+        /// Converts a BackupSet view model object into an entity.
+        /// </summary>
+        public static BackupSet CreateBackupSet(BackupSetViewModel backupSetViewModel)
+        {
+            return new BackupSet
+            {
+                Name = backupSetViewModel.Name,
+                FilePath = backupSetViewModel.FilePath,
+            };
+        }
+
+        /// <summary>
+        /// Creates a ShadowSync checkout model object from a job.
+        /// </summary>
+        public static Checkout CreateCheckout(List<Uri> checkoutJobs)
+        {
+            var checkout = new Checkout();
+            // Checkouts without a correction item request only header configuration work items.
+            checkout.WorkItemTypes = new List<Uri> { HeaderConfigurationWorkItemType };
+            checkout.LocalWorkItems = checkoutJobs;
+            return checkout;
+        }
+
+        /// <summary>
+        /// Creates a ShadowSync checkout model object from a job.
+        /// </summary>
+        public static Checkout CreateCheckout(List<Uri> checkoutJobs, Uri client, int transcription, int correctionTID)
+        {
+            var checkout = new Checkout();
+            checkout.LocalWorkItems = checkoutJobs;
+            // Correction checkouts set no WorkItemTypes, only the correction item.
+            checkout.CorrectionItem = new CorrectionItem() { Client = client, OriginalTranscriptionID = transcription, CorrectionTranscriptionID = correctionTID };
+
+            return checkout;
+        }
+
+        /// <summary>
+        /// Converts an AuthenticatorViewModel to an Job Authenticator.
+        /// </summary>
+        /// <param name="signature">The view model to convert.</param>
+        public static Solridex.InScribe.Subsystems.Job.Authenticator CreateAuthenticator(AuthenticatorViewModel signature)
+        {
+            return new Authenticator()
+            {
+                FullName = signature.FullName,
+                LastName = signature.LastName,
+                FirstName = signature.FirstName,
+                MiddleName = signature.MiddleName,
+                Prefix = signature.Prefix,
+                Suffix = signature.Suffix,
+                Uri = signature.Id
+            };
+        }
+
+        /// <summary>
+        /// Converts a Database ClientUser to an Job Authenticator.
+        /// </summary>
+        /// <param name="signature">The entity to convert.</param>
+        public static Solridex.InScribe.Subsystems.Job.Authenticator CreateAuthenticator(ClientUser signature)
+        {
+            return new Authenticator()
+            {
+                Uri = signature.Id,
+                FullName = signature.FullName,
+                FirstName = signature.FirstName,
+                MiddleName = signature.MiddleName,
+                LastName = signature.LastName,
+                Prefix = signature.Prefix,
+                Suffix = signature.Suffix,
+                UseCommaBeforeSuffix = signature.UseCommaBeforeSuffix
+            };
+        }
+
+        private static Solridex.InScribe.Subsystems.Job.Authenticator CreateAuthenticator(Authentication authentication)
+        {
+            // Only the name and authorizer Uri are known from a work item, so the name parts stay
+            // unset.
+            return new Authenticator()
+            {
+                FullName = authentication.Name,
+                Uri = authentication.Authorizer
+            };
+        }
+        #endregion
+
+        #region ShadowSync Entities to Non-ShadowSync Entities Methods
+        /// <summary>
+        /// Creates an instance of the given CDA options.
+        /// </summary>
+        /// <param name="cdaOptions">The Shadowsync CDAOptions.</param>
+        public static CDAOptions CreateCDAOptions(ShadowSync.Model.CDAOptions cdaOptions)
+        {
+            // A missing version is handled as version 3. Any unknown number also falls into the
+            // version 3 branch through the default label.
+            var version = cdaOptions.Version ?? 3;
+            switch (version)
+            {
+                case 1:
+                    var version1CDA = new CDAOptionsVersion1() { };
+                    // AvailableSections is enumerated with no null check, so a null list throws
+                    // here in all three branches.
+                    foreach (var section in cdaOptions.AvailableSections)
+                    {
+                        // Version 1 sections carry no section or parent ids, so any hierarchy in
+                        // the source sections is dropped.
+                        version1CDA.AddSection(section.Title, section.Code, section.CodeSystem, section.CodeSystemName);
+                    }
+                    return version1CDA;
+                case 2:
+                    var version2CDA = new CDAOptionsVersion2() { };
+                    foreach (var section in cdaOptions.AvailableSections)
+                    {
+                        version2CDA.AddSection(section.Title, section.Code, section.CodeSystem, section.CodeSystemName, section.SectionId, section.ParentSectionId);
+                    }
+                    return version2CDA;
+                case 3:
+                default:
+                    // Only version 3 carries MaximumDepth.
+                    var version3CDA = new CDAOptionsVersion3() { MaximumDepth = cdaOptions.MaximumDepth };
+                    foreach (var section in cdaOptions.AvailableSections)
+                    {
+                        version3CDA.AddSection(section.Title, section.Code, section.CodeSystem, section.CodeSystemName, section.SectionId, section.ParentSectionId);
+                    }
+                    return version3CDA;
+            }
+        }
+        #endregion
+
+        #region View Models to Non-Entity Instances
+
+        /// <summary>
+        /// Creates a modifier string.
+        /// </summary>
+        private static string GetKeyGesutreModifierString(ModifierKeys modifiers)
+        {
+            // Modifiers are always written in the order Windows, Ctrl, Alt, Shift, each ending in
+            // "+". For example, Ctrl and Shift with key D1 give "Ctrl+Shift+1".
+            var modifierStr = string.Empty;
+
+            if (modifiers.HasFlag(ModifierKeys.Windows))
+            {
+                modifierStr += "Windows+";
+            }
+
+            if (modifiers.HasFlag(ModifierKeys.Control))
+            {
+                modifierStr += "Ctrl+";
+            }
+
+            if (modifiers.HasFlag(ModifierKeys.Alt))
+            {
+                modifierStr += "Alt+";
+            }
+
+            if (modifiers.HasFlag(ModifierKeys.Shift))
+            {
+                modifierStr += "Shift+";
+            }
+
+            return modifierStr;
+        }
+
+        /// <summary>
+        /// Creates a keyGesture string.
+        /// </summary>
+        private static string GetKeyGestureKeyString(Key key)
+        {
+            switch (key)
+            {
+                case Key.Oem6:
+                    return "]";
+                case Key.OemPeriod:
+                    return ".";
+
+                case Key.OemComma:
+                    return ",";
+
+                case Key.Oem4:
+                    return "[";
+
+                case Key.OemPlus:
+                    return "=";
+
+                case Key.Oem5:
+                    return "\\";
+
+                case Key.D0:
+                    return "0";
+
+                case Key.D1:
+                    return "1";
+
+                case Key.D2:
+                    return "2";
+
+                case Key.D3:
+                    return "3";
+
+                case Key.D4:
+                    return "4";
+
+                case Key.D5:
+                    return "5";
+
+                case Key.D6:
+                    return "6";
+
+                case Key.D7:
+                    return "7";
+
+                case Key.D8:
+                    return "8";
+
+                case Key.D9:
+                    return "9";
+
+                case Key.Oem1:
+                    return ";";
+
+                case Key.Oem3:
+                    return "`";
+
+                case Key.Oem2:
+                    return "?";
+            }
+
+            // Keys without a case here use the enum name. For example, Key.A gives "A" and Key.F5
+            // gives "F5".
+            return key.ToString();
+        }
+
+        /// <summary>
+        /// Creates a key gesture using a key and modifiers.
+        /// </summary>
+        /// <param name="key">The key.</param>
+        /// <param name="modifiers">The key modifiers.</param>
+        public static KeyGesture CreateKeyGesture(Key key, ModifierKeys modifiers)
+        {
+            var modifierStr = GetKeyGesutreModifierString(modifiers);
+            var keyStr = GetKeyGestureKeyString(key);
+
+            var name = $"{modifierStr}{keyStr}";
+
+            // The third argument sets only the display string. Matching still uses the key and
+            // modifiers.
+            return new KeyGesture(key, modifiers, name);
+        }
+
+        /// <summary>
+        /// Creates a list of key gestures based on the main view's function keys.
+        /// </summary>
+        public static List<KeyGesture> CreateHotKeys(FunctionKeysViewModel functionKeysViewModel)
+        {
+            // A function key gets an unmodified gesture only when it has a model and that model
+            // reports a valid hot key. F12 is never added here.
+            List<KeyGesture> hotKeys = new List<KeyGesture>();
+
+            if (functionKeysViewModel.F1 != null && functionKeysViewModel.F1.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F1, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F2 != null && functionKeysViewModel.F2.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F2, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F3 != null && functionKeysViewModel.F3.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F3, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F4 != null && functionKeysViewModel.F4.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F4, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F5 != null && functionKeysViewModel.F5.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F5, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F5 != null && functionKeysViewModel.F5.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F5, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F6 != null && functionKeysViewModel.F6.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F6, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F7 != null && functionKeysViewModel.F7.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F7, ModifierKeys.None));
+            }
+            if (functionKeysViewModel.F8 != null && functionKeysViewModel.F8.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F8, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F9 != null && functionKeysViewModel.F9.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F9, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F10 != null && functionKeysViewModel.F10.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F10, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F11 != null && functionKeysViewModel.F11.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F11, ModifierKeys.None));
+            }
+
+            return hotKeys;
+        }
+
+        /// <summary>
+        /// Creates a DeviceConfigurationItem from a Footpedalsettings.
+        /// </summary>
+        /// <param name="buttonSettings">The footpedal settings.</param>
+        public static DeviceConfigurationItem CreateFootPedalConfigurationItem(FootPedalButtonSettings buttonSettings)
+        {
+            // A missing byte position or bit mask becomes 0.
+            return new DeviceConfigurationItem(buttonSettings.BytePosition.GetValueOrDefault(), buttonSettings.BitMask.GetValueOrDefault());
+        }
+
+        /// <summary>
+        /// Creates a DeviceConfiguration from the FootPedalSettings.
+        /// </summary>
+        /// <param name="footPedalSettings">The foot pedal settings.</param>
+        public static DeviceConfiguration CreateFootPedalConfiguration(FootPedalSettings footPedalSettings)
+        {
+            var deviceConfiguration = new DeviceConfiguration();
+            if (footPedalSettings.Play != null)
+            {
+                deviceConfiguration.Play = CreateFootPedalConfigurationItem(footPedalSettings.Play);
+            }
+
+            if (footPedalSettings.Rewind != null)
+            {
+                deviceConfiguration.Rewind = CreateFootPedalConfigurationItem(footPedalSettings.Rewind);
+            }
+
+            if (footPedalSettings.FastForward != null)
+            {
+                deviceConfiguration.FastForward = CreateFootPedalConfigurationItem(footPedalSettings.FastForward);
+            }
+
+            return deviceConfiguration;
+        }
+
+        /// <summary>
+        /// Creates a FootPedalButtonSettings from the DeviceConfigurationItem.
+        /// </summary>
+        /// <param name="deviceConfigurationItem">The device configuration item.</param>
+        public static FootPedalButtonSettings CreateFootPedalButtonSettings(DeviceConfigurationItem deviceConfigurationItem)
+        {
+            return new FootPedalButtonSettings() { BytePosition = deviceConfigurationItem.BytePosition, BitMask = deviceConfigurationItem.BitMask };
+        }
+
+        /// <summary>
+        /// Creates a footpedalsettings entity from a device.
+        /// </summary>
+        /// <param name="device">The device.</param>
+        public static FootPedalSettings CreateFootPedalSettings(Device device)
+        {
+
+            // Buttons that are missing from the device configuration stay unset on the settings.
+            FootPedalSettings footPedalSettings = new FootPedalSettings() { Id = device.Id };
+
+            if (device.Configuration != null)
+            {
+                if (device.Configuration.Play != null)
+                {
+                    footPedalSettings.Play = CreateFootPedalButtonSettings(device.Configuration.Play);
+                }
+
+                if (device.Configuration.Rewind != null)
+                {
+                    footPedalSettings.Rewind = CreateFootPedalButtonSettings(device.Configuration.Rewind);
+                }
+
+                if (device.Configuration.FastForward != null)
+                {
+                    footPedalSettings.FastForward = CreateFootPedalButtonSettings(device.Configuration.FastForward);
+                }
+
+            }
+
+            return footPedalSettings;
+        }
+
+        /// <summary>
+        /// Creates a login credential entity. A login credential is the user's user name and the dbname of what it maps to. For 
+        /// example in the database ExampleUser_1, ExampleUser is the server, for which we do not store as we should know what 
+        /// server we are connecting too. The _1 would be the company code for which we do want to store. This is used later
+        /// when creating server urls.
+        /// </summary>
+        /// <param name="userName">The user name of the credential we are creating, example ExampleUser.</param>
+        /// <param name="companyCode">The company code the username maps to, example 1</param>
+        /// <param name="lastLogin">The date and time the user successfully logged in to the given company.</param>
+        /// <param name="serverId">The id of the server with which this company code relates.</param>
+        public static LoginCredentials CreateLoginCredential(string userName, string companyCode, DateTime? lastLogin, string serverId)
+        {
+            // First lets make sure that the db uesrname or company code aren't valid. as we use underscore _ to delimit this info.
+            if (userName.Contains("_") || companyCode.Contains("_"))
+            {
+                // A null result tells the caller the credential was rejected. Because the check
+                // runs before trimming, a name that holds an underscore is refused even when it is
+                // also padded with spaces.
+                return null;
+            }
+
+            // In addition we should trim the usernames and dbs to eliminate accidental spaces.
+            userName = userName.Trim();
+            // Trimming happens only after the underscore check, so trimming never brings an
+            // underscore into view. A null userName or companyCode throws at the Contains call
+            // above, before this point.
+            companyCode = companyCode.Trim();
+
+            // We also need make our id all uppercase to make the system no longer care about CaSe.
+            string id = String.Format("{0}_{1}", userName, companyCode).ToUpperInvariant();
+
+            // The id is the name and company code joined by an underscore and uppercased. For
+            // example, " ExampleUser " and "1" give the id "EXAMPLEUSER_1", while UserName keeps
+            // its original case.
+            return new LoginCredentials()
+            {
+                Id = id,
+                UserName = userName,
+                CompanyCode = companyCode,
+                LastLogin = lastLogin,
+                ServerId = serverId
+            };
+        }
+
+        /// <summary>
+        /// Creates a server entity for us to store the address of a server. We store this so that the application can auto connect to it next time the application starts.
+        /// This makes connecting easier for the end user. No need to keep entering a name and password.
+        /// </summary>
+        /// <param name="id">The server id is the address of the server but replacing characters that are invalid for rethinkdb with underscore.</param>
+        /// <param name="name">The server name is the same as the id except it is cleansed of the protocol and ending syntax.</param>
+        /// <param name="address">The server address is what we use to connect.</param>
+        /// <param name="lastConnection">The date/time the user successfully logged in.</param>
+        public static Server CreateServer(string id, string name, Uri address, DateTime? lastConnection)
+        {
+            return new Server()
+            {
+                Id = id,
+                Name = name,
+                Address = address,
+                LastConnection = lastConnection,
+            };
+        }
+
+        public static Ticket CreateTicket(Uri application, Uri user, string emailAddress, string phone, string comments, int? transcriptionID)
+        {
+            return new Ticket()
+            {
+                Application = application,
+                User = user,
+                EmailAddress = emailAddress,
+                PhoneNumber = phone,
+                Message = comments,
+                TranscriptionID = transcriptionID
+            };
+        }
+
+        public static TicketAttachment CreateTicketAttachment(string name)
+        {
+            return new TicketAttachment()
+            {
+                Name = name,
+            };
+        }
+
+        /// <summary>
+        /// These are the default command names for F1 to F12, used when the user has no saved
+        /// assignments.
+        /// </summary>
+        public static FunctionKeyAssignments CreateDefaultFunctionKeyAssignments()
+        {
+            return new FunctionKeyAssignments()
+            {
+                F1 = "NextField",
+                F2 = "Play",
+                F3 = "Rewind",
+                F4 = "FastForward",
+                F5 = "AddAssociate",
+                F6 = "CopyDictation",
+                F7 = "CompleteTranscription",
+                F8 = "MarkForClientReview",
+                F9 = "Save",
+                F10 = "ShowAutoText",
+                F11 = "ShowPool",
+                F12 = "Next"
+            };
+        }
+
+        /// <summary>
+        /// Creates auto text field labels containing the default localized labels.
+        /// </summary>
+        /// <param name="labels">The localized strings.</param>
+        private static AutoTextFieldLabels CreateAutoTextFieldLabels(LocalizedStrings labels)
+        {
+            return new AutoTextFieldLabels()
+            {
+                Encounter = null,
+                AppointmentDate = labels.GlobalStrings.DefaultAppointmentDateLabel,
+                AppointmentTime = labels.GlobalStrings.DefaultAppointmentTimeLabel,
+                BirthDate = labels.GlobalStrings.DefaultBirthDateLabel,
+                Dictator = labels.GlobalStrings.DefaultAuthorLabel,
+                Gender = labels.GlobalStrings.DefaultGenderLabel,
+                OrderNumber = labels.GlobalStrings.DefaultOrderNumberLabel,
+                PatientId = labels.GlobalStrings.DefaultPatientIDLabel,
+                PatientName = labels.GlobalStrings.DefaultPatientNameLabel,
+                PatientLetter = labels.GlobalStrings.DefaultPatientLetterLabel,
+                UserField1 = labels.GlobalStrings.DefaultUserField1Label,
+                UserField2 = labels.GlobalStrings.DefaultUserField2Label,
+                UserField3 = labels.GlobalStrings.DefaultUserField3Label,
+                UserField4 = labels.GlobalStrings.DefaultUserField4Label,
+                UserField5 = labels.GlobalStrings.DefaultUserField5Label,
+                DateDictated = labels.GlobalStrings.DefaultDictationDateLabel
+            };
+        }
+        /// <summary>
+        /// Creates auto text field labels containing the default localized labels and a given labels if given.
+        /// </summary>
+        /// <param name="labels">Field labels.</param>
+        /// <param name="localizedStrings">The localized strings.</param>
+        public static AutoTextFieldLabels CreateAutoTextFieldLabels(ClientLabelsViewModel labels, LocalizedStrings localizedStrings)
+        {
+            // The localized defaults are filled in first, then each client label that is non-null
+            // replaces its default. Encounter stays null, and DateDictated always keeps its
+            // default.
+            AutoTextFieldLabels autoTextFieldLabels = CreateAutoTextFieldLabels(localizedStrings);
+            if (labels != null)
+            {
+                autoTextFieldLabels.AppointmentDate = labels.AppointmentDate ?? autoTextFieldLabels.AppointmentDate;
+                autoTextFieldLabels.AppointmentTime = labels.AppointmentTime ?? autoTextFieldLabels.AppointmentTime;
+                autoTextFieldLabels.BirthDate = labels.BirthDate ?? autoTextFieldLabels.BirthDate;
+                autoTextFieldLabels.Dictator = labels.Dictator ?? autoTextFieldLabels.Dictator;
+                autoTextFieldLabels.Gender = labels.Gender ?? autoTextFieldLabels.Gender;
+                autoTextFieldLabels.OrderNumber = labels.OrderNumber ?? autoTextFieldLabels.OrderNumber;
+                autoTextFieldLabels.PatientId = labels.PatientId ?? autoTextFieldLabels.PatientId;
+                autoTextFieldLabels.PatientName = labels.PatientName ?? autoTextFieldLabels.PatientName;
+                autoTextFieldLabels.PatientLetter = labels.PatientLetter ?? autoTextFieldLabels.PatientLetter;
+                autoTextFieldLabels.UserField1 = labels.UserField1 ?? autoTextFieldLabels.UserField1;
+                autoTextFieldLabels.UserField2 = labels.UserField2 ?? autoTextFieldLabels.UserField2;
+                autoTextFieldLabels.UserField3 = labels.UserField3 ?? autoTextFieldLabels.UserField3;
+                autoTextFieldLabels.UserField4 = labels.UserField4 ?? autoTextFieldLabels.UserField4;
+                autoTextFieldLabels.UserField5 = labels.UserField5 ?? autoTextFieldLabels.UserField5;
+            }
+            return autoTextFieldLabels;
+        }
+
+        /// <summary>
+        /// Create AutoTextSettings entity from the autoTextSettingsViewModel.
+        /// </summary>
+        /// <param name="autoTextSettingsViewModel"> AutoTextSettings view model.</param>
+        public static AutoTextSettings CreateAutoTextSettingsEntity(AutoTextSettingsViewModel autoTextSettingsViewModel)
+        {
+            return new AutoTextSettings()
+            {
+                AutomaticallyExpand = autoTextSettingsViewModel.AutomaticallyExpand,
+                JumpToNextBracket = autoTextSettingsViewModel.JumpToNextBracket,
+                SetCursorToStart = autoTextSettingsViewModel.SetCursorToStart,
+                ShowAutoTextInComments = autoTextSettingsViewModel.ShowAutoTextInComments,
+                UseAllAutoTextAsCannedComments = autoTextSettingsViewModel.UseAllAutoTextAsCannedComments,
+                UseDoubleSpaceAfterSentence = autoTextSettingsViewModel.UseDoubleSpaceAfterSentence
+            };
+        }
+
+        /// <summary>
+        /// Create FunctionKeyAssignments entity from the functionKeyAssignmentsViewModel.
+        /// </summary>
+        /// <param name="functionKeyAssignmentsViewModel"> FunctionKeyAssignments view model.</param>
+        public static FunctionKeyAssignments CreateFunctionKeyAssignmentsEntity(FunctionKeyAssignmentsViewModel functionKeyAssignmentsViewModel)
+        {
+            return new FunctionKeyAssignments()
+            {
+                F1 = functionKeyAssignmentsViewModel.F1,
+                F2 = functionKeyAssignmentsViewModel.F2,
+                F3 = functionKeyAssignmentsViewModel.F3,
+                F4 = functionKeyAssignmentsViewModel.F4,
+                F5 = functionKeyAssignmentsViewModel.F5,
+                F6 = functionKeyAssignmentsViewModel.F6,
+                F7 = functionKeyAssignmentsViewModel.F7,
+                F8 = functionKeyAssignmentsViewModel.F8,
+                F9 = functionKeyAssignmentsViewModel.F9,
+                F10 = functionKeyAssignmentsViewModel.F10,
+                F11 = functionKeyAssignmentsViewModel.F11,
+                F12 = functionKeyAssignmentsViewModel.F12
+            };
+        }
+
+        /// <summary>
+        /// Create MTNoteSettings entity from the view models.
+        /// </summary>
+        /// <param name="mtNoteSettingsViewModel"> MTNoteSettings view model.</param>
+        public static MTNoteSettings CreateMTNoteSettingsViewModel(MTNoteSettingsViewModel mtNoteSettingsViewModel)
+        {
+            return new MTNoteSettings()
+            {
+                Id = mtNoteSettingsViewModel.Id,
+                IsHidden = mtNoteSettingsViewModel.IsHidden,
+                LastUpdate = mtNoteSettingsViewModel.LastUpdate
+            };
+        }
+
+        /// <summary>
+        /// Create PlaybackSettings entity from the view models.
+        /// </summary>
+        /// <param name="playbackSettingsViewModel"> PlaybackSettings view model.</param>
+        public static PlaybackSettings CreatePlaybackSettingsEntity(PlaybackSettingsViewModel playbackSettingsViewModel)
+        {
+            return new PlaybackSettings()
+            {
+                AttachVoiceCursorOnJumpToIndex = playbackSettingsViewModel.AttachVoiceCursorOnJumpToIndex,
+                AttachVoiceCursorOnPlay = playbackSettingsViewModel.AttachVoiceCursorOnPlay,
+                AttachVoiceCursorOnRewindAndFastForward = playbackSettingsViewModel.AttachVoiceCursorOnRewindAndFastForward,
+                AudioPlayerPath = playbackSettingsViewModel.AudioPlayerPath,
+                AudioPlayerType = playbackSettingsViewModel.AudioPlayerType,
+                ContinuePlaybackAfterRewindOrForward = playbackSettingsViewModel.ContinuePlaybackAfterRewindOrForward,
+                FastForwardIntervalInSeconds = playbackSettingsViewModel.FastForwardIntervalInSeconds,
+                PauseIntervalInSeconds = playbackSettingsViewModel.PauseIntervalInSeconds,
+                Rate = playbackSettingsViewModel.Rate,
+                RememberVolumeAndRateByAuthor = playbackSettingsViewModel.RememberVolumeAndRateByAuthor,
+                RewindIntervalInSeconds = playbackSettingsViewModel.RewindIntervalInSeconds,
+                SeparatePlayAndPause = playbackSettingsViewModel.SeparatePlayAndPause,
+                VoiceCursorColor = playbackSettingsViewModel.VoiceCursorColor,
+                Volume = playbackSettingsViewModel.Volume,
+                WavePlayerType = playbackSettingsViewModel.WavePlayerType
+            };
+        }
+
+        /// <summary>
+        /// Create AuthorPlaybackSettings entity from the viewModel.
+        /// </summary>
+        /// <param name="authorPlaybackSettingsViewModel"> AuthorPlaybackSettings view model.</param>
+        public static AuthorPlaybackSettings CreateAuthorPlaybackSettingsEntity(AuthorPlaybackSettingsViewModel authorPlaybackSettingsViewModel)
+        {
+            return new AuthorPlaybackSettings()
+            {
+                Author = authorPlaybackSettingsViewModel.Author,
+                Rate = authorPlaybackSettingsViewModel.Rate,
+                Volume = authorPlaybackSettingsViewModel.Volume
+            };
+        }
+
+        /// <summary>
+        /// Create ProblemListSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="problemListSettingsViewModel"> ProblemListSettings view model.</param>
+        public static ProblemListSettings CreateProblemListSettingsEntity(ProblemListSettingsViewModel problemListSettingsViewModel)
+        {
+            return new ProblemListSettings()
+            {
+                AutomaticallyInvalidate = problemListSettingsViewModel.AutomaticallyInvalidate,
+                AutomaticallySpellCheck = problemListSettingsViewModel.AutomaticallySpellCheck,
+            };
+        }
+
+        /// <summary>
+        /// Create PromptSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="promptSettingsViewModel"> PromptSettings view model.</param>
+        public static PromptSettings CreatePromptSettingsEntity(PromptSettingsViewModel promptSettingsViewModel)
+        {
+            return new PromptSettings()
+            {
+                AppointmentDateAfterDictationDate = promptSettingsViewModel.AppointmentDateAfterDictationDate,
+                AuthorFieldChanged = promptSettingsViewModel.AuthorFieldChanged,
+                DictationNotFinishedPlaying = promptSettingsViewModel.DictationNotFinishedPlaying,
+                DictationNotFinishedPlayingTimeInSeconds = promptSettingsViewModel.DictationNotFinishedPlayingTimeInSeconds,
+                HighPriorityJobRecieved = promptSettingsViewModel.HighPriorityJobRecieved,
+                MarkForQA = promptSettingsViewModel.MarkForQA,
+                MarkForQAForCommentsOrCommentTags = promptSettingsViewModel.MarkForQAForCommentsOrCommentTags,
+                QueueIsEmptyAndNewWorkExists = promptSettingsViewModel.QueueIsEmptyAndNewWorkExists,
+                ShowShutdownConfirmation = promptSettingsViewModel.ShowShutdownConfirmation,
+                UnselectedJobRemovedFromPool = promptSettingsViewModel.UnselectedJobRemovedFromPool
+            };
+
+        }
+
+        /// <summary>
+        /// Create QAFeedbackSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="feedbackSettingsViewModel"> QAFeedbackSettings view model.</param>
+        public static QAFeedbackSettings CreateQAFeedbackSettingsEntity(QAFeedbackSettingsViewModel feedbackSettingsViewModel)
+        {
+            return new QAFeedbackSettings()
+            {
+                Height = feedbackSettingsViewModel.Height,
+                Width = feedbackSettingsViewModel.Width,
+                IsMaximized = feedbackSettingsViewModel.IsMaximized,
+                Left = feedbackSettingsViewModel.Left,
+                Top = feedbackSettingsViewModel.Top
+            };
+        }
+
+        /// <summary>
+        /// Create SearchSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="searchSettingsViewModel"> Search Settings view model.</param>
+        public static SearchSettings CreateSearchSettingsEntity(SearchSettingsViewModel searchSettingsViewModel)
+        {
+            return new SearchSettings()
+            {
+
+                AutoLoadFirstAppointment = searchSettingsViewModel.AutoLoadFirstAppointment,
+                ShowSinglePatientArtifactFromAuthorListing = searchSettingsViewModel.ShowSinglePatientArtifactFromAuthorListing,
+                SearchForPatientRelatedArtifactsOnLoadAtTranscriptionLevel = searchSettingsViewModel.SearchForPatientRelatedArtifactsOnLoadAtTranscriptionLevel,
+                SearchForPatientRelatedArtifactsOnLoadAtQALevel = searchSettingsViewModel.SearchForPatientRelatedArtifactsOnLoadAtQALevel,
+                ShowSinglePatientRelatedArtifacts = searchSettingsViewModel.ShowSinglePatientRelatedArtifacts,
+                ShowSinglePatientForPartialMatch = searchSettingsViewModel.ShowSinglePatientForPartialMatch
+            };
+        }
+
+        /// <summary>
+        /// Create ShortcutSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="shortcutSettingsViewModel"> Shortcut Settings view model.</param>
+        public static ShortcutSettings CreateShortcutSettingsEntity(ShortcutSettingsViewModel shortcutSettingsViewModel)
+        {
+            return new ShortcutSettings()
+            {
+                AddAuthenticatorSelected = shortcutSettingsViewModel.AddAuthenticatorSelected,
+                AddCCSelected = shortcutSettingsViewModel.AddCCSelected,
+                AddCommentTagSelected = shortcutSettingsViewModel.AddCommentTagSelected,
+                AdditionalOptionsSectionExpanded = shortcutSettingsViewModel.AdditionalOptionsSectionExpanded,
+                AddQARatingSelected = shortcutSettingsViewModel.AddQARatingSelected,
+                AddSectionSelected = shortcutSettingsViewModel.AddSectionSelected,
+                AddSubsectionSelected = shortcutSettingsViewModel.AddSubsectionSelected,
+                AlignCenterSelected = shortcutSettingsViewModel.AlignCenterSelected,
+                AlignJustifySelected = shortcutSettingsViewModel.AlignJustifySelected,
+                AlignLeftSelected = shortcutSettingsViewModel.AlignLeftSelected,
+                AlignRightSelected = shortcutSettingsViewModel.AlignRightSelected,
+                AppendByTIDSelected = shortcutSettingsViewModel.AppendByTIDSelected,
+                AttachVoiceCursorToEditCursorSelected = shortcutSettingsViewModel.AttachVoiceCursorToEditCursorSelected,
+                BackupPersonalFilesSelected = shortcutSettingsViewModel.BackupPersonalFilesSelected,
+                BoldSelected = shortcutSettingsViewModel.BoldSelected,
+                BulletedListSelected = shortcutSettingsViewModel.BulletedListSelected,
+                ClearCommentsSelected = shortcutSettingsViewModel.ClearCommentsSelected,
+                ClearDictationIndexSelected = shortcutSettingsViewModel.ClearDictationIndexSelected,
+                ClearRemainingFieldsSelected = shortcutSettingsViewModel.ClearRemainingFieldsSelected,
+                CompleteTranscriptionSelected = shortcutSettingsViewModel.CompleteTranscriptionSelected,
+                CopyDictationAndHeaderSelected = shortcutSettingsViewModel.CopyDictationAndHeaderSelected,
+                CopyDictationSelected = shortcutSettingsViewModel.CopyDictationSelected,
+                CopySelected = shortcutSettingsViewModel.CopySelected,
+                CopyTranscriptionSelected = shortcutSettingsViewModel.CopyTranscriptionSelected,
+                CreatePatientAssociateSelected = shortcutSettingsViewModel.CreatePatientAssociateSelected,
+                CutSelected = shortcutSettingsViewModel.CutSelected,
+                DecreaseZoomLevelSelected = shortcutSettingsViewModel.DecreaseZoomLevelSelected,
+                DeleteAuthenticatorSelected = shortcutSettingsViewModel.DeleteAuthenticatorSelected,
+                DeleteCCSelected = shortcutSettingsViewModel.DeleteCCSelected,
+                DeleteCellSelected = shortcutSettingsViewModel.DeleteCellSelected,
+                DeleteColumnSelected = shortcutSettingsViewModel.DeleteColumnSelected,
+                DeleteCommentTagSelected = shortcutSettingsViewModel.DeleteCommentTagSelected,
+                DeleteDiscreteDataSelected = shortcutSettingsViewModel.DeleteDiscreteDataSelected,
+                DeleteNextWordSelected = shortcutSettingsViewModel.DeleteNextWordSelected,
+                DeletePreviousWordSelected = shortcutSettingsViewModel.DeletePreviousWordSelected,
+                DeleteRowSelected = shortcutSettingsViewModel.DeleteRowSelected,
+                DeleteTableSelected = shortcutSettingsViewModel.DeleteTableSelected,
+                DemoteSectionSelected = shortcutSettingsViewModel.DemoteSectionSelected,
+                DisableShortcutsforRepoolAndInvalidate = shortcutSettingsViewModel.DisableShortcutsforRepoolAndInvalidate,
+                DownloadNextJobSelected = shortcutSettingsViewModel.DownloadNextJobSelected,
+                EditCCSelected = shortcutSettingsViewModel.EditCCSelected,
+                EditDiscreteDataSelected = shortcutSettingsViewModel.EditDiscreteDataSelected,
+                EditingSectionExpanded = shortcutSettingsViewModel.EditingSectionExpanded,
+                EditPatientSelected = shortcutSettingsViewModel.EditPatientSelected,
+                EditProblemListSelected = shortcutSettingsViewModel.EditProblemListSelected,
+                EditWithWordSelected = shortcutSettingsViewModel.EditWithWordSelected,
+                ExitSelected = shortcutSettingsViewModel.ExitSelected,
+                ExplorePersonalFilesSelected = shortcutSettingsViewModel.ExplorePersonalFilesSelected,
+                FastForwardSelected = shortcutSettingsViewModel.FastForwardSelected,
+                FindSelected = shortcutSettingsViewModel.FindSelected,
+                FormattingSectionExpanded = shortcutSettingsViewModel.FormattingSectionExpanded,
+                GetCharacterCountSelected = shortcutSettingsViewModel.GetCharacterCountSelected,
+                GetDictationTemplatesSelected = shortcutSettingsViewModel.GetDictationTemplatesSelected,
+                GetDocumentTemplatesSelected = shortcutSettingsViewModel.GetDocumentTemplatesSelected,
+                IncreaseZoomLevelSelected = shortcutSettingsViewModel.IncreaseZoomLevelSelected,
+                IndentSelected = shortcutSettingsViewModel.IndentSelected,
+                InsertAuthorSelected = shortcutSettingsViewModel.InsertAuthorSelected,
+                InsertAutoTextSelected = shortcutSettingsViewModel.InsertAutoTextSelected,
+                InsertCannedCommentSelected = shortcutSettingsViewModel.InsertCannedCommentSelected,
+                InsertCellAfterSelected = shortcutSettingsViewModel.InsertCellAfterSelected,
+                InsertCellBeforeSelected = shortcutSettingsViewModel.InsertCellBeforeSelected,
+                InsertColumnAfterSelected = shortcutSettingsViewModel.InsertColumnAfterSelected,
+                InsertColumnBeforeSelected = shortcutSettingsViewModel.InsertColumnBeforeSelected,
+                InsertDictationIndexSelected = shortcutSettingsViewModel.InsertDictationIndexSelected,
+                InsertHorizontalRuleSelected = shortcutSettingsViewModel.InsertHorizontalRuleSelected,
+                InsertPageBreakSelected = shortcutSettingsViewModel.InsertPageBreakSelected,
+                InsertProblemListSelected = shortcutSettingsViewModel.InsertProblemListSelected,
+                InsertRowAfterSelected = shortcutSettingsViewModel.InsertRowAfterSelected,
+                InsertRowBeforeSelected = shortcutSettingsViewModel.InsertRowBeforeSelected,
+                InsertTableSelected = shortcutSettingsViewModel.InsertTableSelected,
+                InsertToWhomSelected = shortcutSettingsViewModel.InsertToWhomSelected,
+                InvalidateTranscriptionSelected = shortcutSettingsViewModel.InvalidateTranscriptionSelected,
+                ItalicSelected = shortcutSettingsViewModel.ItalicSelected,
+                JumpSectionExpanded = shortcutSettingsViewModel.JumpSectionExpanded,
+                JumpSelected = shortcutSettingsViewModel.JumpSelected,
+                JumpToAppointmentDateSelected = shortcutSettingsViewModel.JumpToAppointmentDateSelected,
+                JumpToAssociatesSelected = shortcutSettingsViewModel.JumpToAssociatesSelected,
+                JumpToAuthorSelected = shortcutSettingsViewModel.JumpToAuthorSelected,
+                JumpToBirthDateSelected = shortcutSettingsViewModel.JumpToBirthDateSelected,
+                JumpToCommentsSelected = shortcutSettingsViewModel.JumpToCommentsSelected,
+                JumpToCommentTagsSelected = shortcutSettingsViewModel.JumpToCommentTagsSelected,
+                JumpToDictationIndexSelected = shortcutSettingsViewModel.JumpToDictationIndexSelected,
+                JumpToDocumentTypeSelected = shortcutSettingsViewModel.JumpToDocumentTypeSelected,
+                JumpToEditorSelected = shortcutSettingsViewModel.JumpToEditorSelected,
+                JumpToGenderSelected = shortcutSettingsViewModel.JumpToGenderSelected,
+                JumpToLocationSelected = shortcutSettingsViewModel.JumpToLocationSelected,
+                JumpToNextFieldSelected = shortcutSettingsViewModel.JumpToNextFieldSelected,
+                JumpToOrderNumberSelected = shortcutSettingsViewModel.JumpToOrderNumberSelected,
+                JumpToPatientIDSelected = shortcutSettingsViewModel.JumpToPatientIDSelected,
+                JumpToPatientLetterSelected = shortcutSettingsViewModel.JumpToPatientLetterSelected,
+                JumpToPatientNameSelected = shortcutSettingsViewModel.JumpToPatientNameSelected,
+                JumpToRatingsSelected = shortcutSettingsViewModel.JumpToRatingsSelected,
+                JumpToSignaturesSelected = shortcutSettingsViewModel.JumpToSignaturesSelected,
+                JumpToUserField1Selected = shortcutSettingsViewModel.JumpToUserField1Selected,
+                JumpToUserField2Selected = shortcutSettingsViewModel.JumpToUserField2Selected,
+                JumpToUserField3Selected = shortcutSettingsViewModel.JumpToUserField3Selected,
+                JumpToUserField4Selected = shortcutSettingsViewModel.JumpToUserField4Selected,
+                JumpToUserField5Selected = shortcutSettingsViewModel.JumpToUserField5Selected,
+                ListDocumentTypesByDescriptionChangedSelected = shortcutSettingsViewModel.ListDocumentTypesByDescriptionChangedSelected,
+                LockTranscriptionSelected = shortcutSettingsViewModel.LockTranscriptionSelected,
+                MakeAssociatePrimarySelected = shortcutSettingsViewModel.MakeAssociatePrimarySelected,
+                MarkDictationIndexSelected = shortcutSettingsViewModel.MarkDictationIndexSelected,
+                MarkForQASelected = shortcutSettingsViewModel.MarkForQASelected,
+                MarkForReviewSelected = shortcutSettingsViewModel.MarkForReviewSelected,
+                MaximizeEditorSelected = shortcutSettingsViewModel.MaximizeEditorSelected,
+                MergeCellDownSelected = shortcutSettingsViewModel.MergeCellDownSelected,
+                MergeCellRightSelected = shortcutSettingsViewModel.MergeCellRightSelected,
+                MergeCellSelected = shortcutSettingsViewModel.MergeCellSelected,
+                MoveAuthenticatorDownSelected = shortcutSettingsViewModel.MoveAuthenticatorDownSelected,
+                MoveAuthenticatorUpSelected = shortcutSettingsViewModel.MoveAuthenticatorUpSelected,
+                MoveSectionContentDownSelected = shortcutSettingsViewModel.MoveSectionContentDownSelected,
+                MoveSectionContentUpSelected = shortcutSettingsViewModel.MoveSectionContentUpSelected,
+                MoveSectionDownSelected = shortcutSettingsViewModel.MoveSectionDownSelected,
+                MoveSectionUpSelected = shortcutSettingsViewModel.MoveSectionUpSelected,
+                MoveToBottomOfReportOrSectionSelected = shortcutSettingsViewModel.MoveToBottomOfReportOrSectionSelected,
+                MoveToEndOfLineSelected = shortcutSettingsViewModel.MoveToEndOfLineSelected,
+                MoveToNextParagraphSelected = shortcutSettingsViewModel.MoveToNextParagraphSelected,
+                MoveToNextWordSelected = shortcutSettingsViewModel.MoveToNextWordSelected,
+                MoveToPreviousParagraphSelected = shortcutSettingsViewModel.MoveToPreviousParagraphSelected,
+                MoveToPreviousWordSelected = shortcutSettingsViewModel.MoveToPreviousWordSelected,
+                MoveToStartOfLineSelected = shortcutSettingsViewModel.MoveToStartOfLineSelected,
+                MoveToTopOfReportOrSectionSelected = shortcutSettingsViewModel.MoveToTopOfReportOrSectionSelected,
+                MoveVoiceToEditCursorSelected = shortcutSettingsViewModel.MoveVoiceToEditCursorSelected,
+                NavigationSectionExpanded = shortcutSettingsViewModel.NavigationSectionExpanded,
+                NewTranscriptionSelected = shortcutSettingsViewModel.NewTranscriptionSelected,
+                NumberedListSelected = shortcutSettingsViewModel.NumberedListSelected,
+                OutdentSelected = shortcutSettingsViewModel.OutdentSelected,
+                PasteSelected = shortcutSettingsViewModel.PasteSelected,
+                PauseSelected = shortcutSettingsViewModel.PauseSelected,
+                PlaybackSectionExpanded = shortcutSettingsViewModel.PlaybackSectionExpanded,
+                PlaySelected = shortcutSettingsViewModel.PlaySelected,
+                PreviewTranscriptionSelected = shortcutSettingsViewModel.PreviewTranscriptionSelected,
+                PromoteSectionSelected = shortcutSettingsViewModel.PromoteSectionSelected,
+                RedoSelected = shortcutSettingsViewModel.RedoSelected,
+                RemoveContentAfterCursorSelected = shortcutSettingsViewModel.RemoveContentAfterCursorSelected,
+                RemoveFormatSelected = shortcutSettingsViewModel.RemoveFormatSelected,
+                RemoveQARatingSelected = shortcutSettingsViewModel.RemoveQARatingSelected,
+                RemoveSectionContentsSelected = shortcutSettingsViewModel.RemoveSectionContentsSelected,
+                RemoveSectionSelected = shortcutSettingsViewModel.RemoveSectionSelected,
+                ReplaceSelected = shortcutSettingsViewModel.ReplaceSelected,
+                RepoolTranscriptionSelected = shortcutSettingsViewModel.RepoolTranscriptionSelected,
+                ResetPanelSizesSelected = shortcutSettingsViewModel.ResetPanelSizesSelected,
+                RestartDictationSelected = shortcutSettingsViewModel.RestartDictationSelected,
+                RestorePersonalFilesSelected = shortcutSettingsViewModel.RestorePersonalFilesSelected,
+                RewindSelected = shortcutSettingsViewModel.RewindSelected,
+                SaveSelected = shortcutSettingsViewModel.SaveSelected,
+                ScrollToBottomOfReportSelected = shortcutSettingsViewModel.ScrollToBottomOfReportSelected,
+                ScrollToTopOfReportSelected = shortcutSettingsViewModel.ScrollToTopOfReportSelected,
+                SearchAppointmentsByAuthorSelected = shortcutSettingsViewModel.SearchAppointmentsByAuthorSelected,
+                SearchAppointmentsByOrderNumberSelected = shortcutSettingsViewModel.SearchAppointmentsByOrderNumberSelected,
+                SearchAppointmentsByPatientSelected = shortcutSettingsViewModel.SearchAppointmentsByPatientSelected,
+                SearchAssociateByFullNameSelected = shortcutSettingsViewModel.SearchAssociateByFullNameSelected,
+                SearchPatientsByFullNameSelected = shortcutSettingsViewModel.SearchPatientsByFullNameSelected,
+                SearchPatientsByIDSelected = shortcutSettingsViewModel.SearchPatientsByIDSelected,
+                SearchPatientsByNameSelected = shortcutSettingsViewModel.SearchPatientsByNameSelected,
+                SectionPropertiesSelected = shortcutSettingsViewModel.SectionPropertiesSelected,
+                SelectAllSelected = shortcutSettingsViewModel.SelectAllSelected,
+                SelectEndOfLineSelected = shortcutSettingsViewModel.SelectEndOfLineSelected,
+                SelectNextJobSelected = shortcutSettingsViewModel.SelectNextJobSelected,
+                SelectNextParagraphSelected = shortcutSettingsViewModel.SelectNextParagraphSelected,
+                SelectNextWordSelected = shortcutSettingsViewModel.SelectNextWordSelected,
+                SelectPreviousJobSelected = shortcutSettingsViewModel.SelectPreviousJobSelected,
+                SelectPreviousParagraphSelected = shortcutSettingsViewModel.SelectPreviousParagraphSelected,
+                SelectPreviousWordSelected = shortcutSettingsViewModel.SelectPreviousWordSelected,
+                SelectStartOfLineSelected = shortcutSettingsViewModel.SelectStartOfLineSelected,
+                SetBackgroundColorSelected = shortcutSettingsViewModel.SetBackgroundColorSelected,
+                SetDefaultZoomLevelSelected = shortcutSettingsViewModel.SetDefaultZoomLevelSelected,
+                SetFontFamilySelected = shortcutSettingsViewModel.SetFontFamilySelected,
+                SetFontSizeSelected = shortcutSettingsViewModel.SetFontSizeSelected,
+                SetPlaybackRateFasterSelected = shortcutSettingsViewModel.SetPlaybackRateFasterSelected,
+                SetPlaybackRateSelected = shortcutSettingsViewModel.SetPlaybackRateSelected,
+                SetPlaybackRateSlowerSelected = shortcutSettingsViewModel.SetPlaybackRateSlowerSelected,
+                SetPlaybackRateToNormalSelected = shortcutSettingsViewModel.SetPlaybackRateToNormalSelected,
+                SetStyleSelected = shortcutSettingsViewModel.SetStyleSelected,
+                SetTextColorSelected = shortcutSettingsViewModel.SetTextColorSelected,
+                SetVolumeLouderSelected = shortcutSettingsViewModel.SetVolumeLouderSelected,
+                SetVolumeSelected = shortcutSettingsViewModel.SetVolumeSelected,
+                SetVolumeSofterSelected = shortcutSettingsViewModel.SetVolumeSofterSelected,
+                SetZoomLevelSelected = shortcutSettingsViewModel.SetZoomLevelSelected,
+                ShowAutoTextSelected = shortcutSettingsViewModel.ShowAutoTextSelected,
+                ShowCellPropertiesSelected = shortcutSettingsViewModel.ShowCellPropertiesSelected,
+                ShowCharacterMapSelected = shortcutSettingsViewModel.ShowCharacterMapSelected,
+                ShowCommentsSelected = shortcutSettingsViewModel.ShowCommentsSelected,
+                ShowDiscreteDataSelected = shortcutSettingsViewModel.ShowDiscreteDataSelected,
+                ShowGlyphsSelected = shortcutSettingsViewModel.ShowGlyphsSelected,
+                ShowMTNotesSelected = shortcutSettingsViewModel.ShowMTNotesSelected,
+                ShowOptionsSelected = shortcutSettingsViewModel.ShowOptionsSelected,
+                ShowPoolSelected = shortcutSettingsViewModel.ShowPoolSelected,
+                ShowShortcutKeyListSelected = shortcutSettingsViewModel.ShowShortcutKeyListSelected,
+                ShowTablePropertiesSelected = shortcutSettingsViewModel.ShowTablePropertiesSelected,
+                ShowTranscriptionLogSelected = shortcutSettingsViewModel.ShowTranscriptionLogSelected,
+                SpellCheckOptionsSelected = shortcutSettingsViewModel.SpellCheckOptionsSelected,
+                SpellCheckSelected = shortcutSettingsViewModel.SpellCheckSelected,
+                SplitCellHorizontallySelected = shortcutSettingsViewModel.SplitCellHorizontallySelected,
+                SplitCellVerticallySelected = shortcutSettingsViewModel.SplitCellVerticallySelected,
+                SplitTranscriptionSelected = shortcutSettingsViewModel.SplitTranscriptionSelected,
+                StopDownloadsSelected = shortcutSettingsViewModel.StopDownloadsSelected,
+                StopSelected = shortcutSettingsViewModel.StopSelected,
+                StrikeSelected = shortcutSettingsViewModel.StrikeSelected,
+                SubscriptSelected = shortcutSettingsViewModel.SubscriptSelected,
+                SuperscriptSelected = shortcutSettingsViewModel.SuperscriptSelected,
+                ToggleCaseSelected = shortcutSettingsViewModel.ToggleCaseSelected,
+                ToggleCorrectionPlaybackSelected = shortcutSettingsViewModel.ToggleCorrectionPlaybackSelected,
+                ToggleScaytSelected = shortcutSettingsViewModel.ToggleScaytSelected,
+                UnderlineSelected = shortcutSettingsViewModel.UnderlineSelected,
+                UndoSelected = shortcutSettingsViewModel.UndoSelected,
+                UploadJobsSelected = shortcutSettingsViewModel.UploadJobsSelected,
+                ViewFeedbackSelected = shortcutSettingsViewModel.ViewFeedbackSelected,
+                ViewPriorTranscriptionsSelected = shortcutSettingsViewModel.ViewPriorTranscriptionsSelected,
+                FixEditorLagSelected = shortcutSettingsViewModel.FixEditorLagSelected,
+                GoToStartSelected = shortcutSettingsViewModel.GoToStartSelected,
+                GoToEndSelected = shortcutSettingsViewModel.GoToEndSelected,
+                ShowDictationDetailsSelected = shortcutSettingsViewModel.ShowDictationDetailsSelected,
+                Shortcuts = shortcutSettingsViewModel.Shortcuts,
+                FontSize = shortcutSettingsViewModel.FontSize,
+                ShowFavorites = shortcutSettingsViewModel.ShowFavorites
+            };
+        }
+
+        /// <summary>
+        /// Create SpellcheckSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="spellcheckSettingsViewModel"> Spell Check Settings view model.</param>
+        public static SpellcheckSettings CreateSpellcheckSettingsEntity(SpellcheckSettingsViewModel spellcheckSettingsViewModel)
+        {
+            return new SpellcheckSettings()
+            {
+                CapitalizeFirstLetterOfSentence = spellcheckSettingsViewModel.CapitalizeFirstLetterOfSentence,
+                SpellcheckAsYouType = spellcheckSettingsViewModel.SpellcheckAsYouType
+            };
+        }
+
+        /// <summary>
+        /// Create ToolbarConfiguration entity from the viewmodel.
+        /// </summary>
+        /// <param name="toolbarConfigurationViewModel">Toolbar configuration view model.</param>
+        public static ToolBarConfiguration CreateToolbarConfigurationEntity(ToolBarConfigurationViewModel toolbarConfigurationViewModel)
+        {
+            return new ToolBarConfiguration()
+            {
+
+                ShowDemographics = toolbarConfigurationViewModel.ShowDemographics,
+                ShowEditor = toolbarConfigurationViewModel.ShowEditor,
+                ShowLists = toolbarConfigurationViewModel.ShowLists,
+                ShowRatings = toolbarConfigurationViewModel.ShowRatings,
+                ShowStatusBar = toolbarConfigurationViewModel.ShowStatusBar
+
+            };
+        }
+
+        /// <summary>
+        /// Create WindowConfiguration entity from the viewmodel.
+        /// </summary>
+        /// <param name="windowConfigurationViewModel"> WindowConfiguration view model.</param>
+        public static WindowConfiguration CreateWindowConfigurationEntity(WindowConfigurationViewModel windowConfigurationViewModel)
+        {
+            return new WindowConfiguration()
+            {
+
+                Left = windowConfigurationViewModel.Left,
+                Top = windowConfigurationViewModel.Top,
+                Height = windowConfigurationViewModel.Height,
+                Width = windowConfigurationViewModel.Width,
+                IsMaximized = windowConfigurationViewModel.IsMaximized,
+                ShowDiscreteData = windowConfigurationViewModel.ShowDiscreteData,
+                MaximizeEditor = windowConfigurationViewModel.MaximizeEditor,
+                DemographicsColumnWidth = windowConfigurationViewModel.DemographicsColumnWidth,
+                DemographicsLabelsColumnWidth = windowConfigurationViewModel.DemographicsLabelsColumnWidth,
+                AvailableJobsHeight = windowConfigurationViewModel.AvailableJobsHeight,
+                AdditionalPanelsHeight = windowConfigurationViewModel.AdditionalPanelsHeight,
+                OrdersPanelHeight = windowConfigurationViewModel.OrdersPanelHeight,
+                AssociatesPanelWidth = windowConfigurationViewModel.AssociatesPanelWidth,
+                AuthorizersPanelWidth = windowConfigurationViewModel.AuthorizersPanelWidth,
+                CommentTagsPanelWidth = windowConfigurationViewModel.CommentTagsPanelWidth,
+                CommentsPanelWidth = windowConfigurationViewModel.CommentsPanelWidth,
+                PriorityColumnWidth = windowConfigurationViewModel.PriorityColumnWidth,
+                TIDColumnWidth = windowConfigurationViewModel.TIDColumnWidth,
+                ClientColumnWidth = windowConfigurationViewModel.ClientColumnWidth,
+                DocumentTypeColumnWidth = windowConfigurationViewModel.DocumentTypeColumnWidth,
+                AuthorColumnWidth = windowConfigurationViewModel.AuthorColumnWidth,
+                LocationColumnWidth = windowConfigurationViewModel.LocationColumnWidth,
+                DateDictatedColumnWidth = windowConfigurationViewModel.DateDictatedColumnWidth,
+                DictationLengthColumnWidth = windowConfigurationViewModel.DictationLengthColumnWidth,
+                DueDateColumnWidth = windowConfigurationViewModel.DueDateColumnWidth,
+                StatusColumnWidth = windowConfigurationViewModel.StatusColumnWidth,
+                LessonNameColumnWidth = windowConfigurationViewModel.LessonNameColumnWidth,
+                LessonTopicColumnWidth = windowConfigurationViewModel.LessonTopicColumnWidth
+
+            };
+        }
+
+        /// <summary>
+        /// Create AssociateSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="associateSettingsViewModel"> AssociateSettings view model.</param>
+        public static AssociateSettings CreateAssociateSettingsEntity(AssociateSettingsViewModel associateSettingsViewModel)
+        {
+            return new AssociateSettings()
+            {
+
+                AutoSearchOnNewCopy = associateSettingsViewModel.AutoSearchOnNewCopy,
+                PunctuateGreeting = associateSettingsViewModel.PunctuateGreeting
+
+            };
+        }
+
+        /// <summary>
+        /// Create PriorTranscriptionsSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="priorTranscriptionsSettingsViewModel"> PriorTranscriptionsSettings view model.</param>
+        public static PriorTranscriptionsSettings CreatePriorTranscriptionsSettingsEntity(PriorTranscriptionsSettingsViewModel priorTranscriptionsSettingsViewModel)
+        {
+            return new PriorTranscriptionsSettings()
+            {
+                ByPatient = priorTranscriptionsSettingsViewModel.ByPatient,
+                ByAuthor = priorTranscriptionsSettingsViewModel.ByAuthor,
+                ByDocumentType = priorTranscriptionsSettingsViewModel.ByDocumentType,
+                Width = priorTranscriptionsSettingsViewModel.Width,
+                Height = priorTranscriptionsSettingsViewModel.Height,
+                Top = priorTranscriptionsSettingsViewModel.Top,
+                Left = priorTranscriptionsSettingsViewModel.Left,
+                IsMaximized = priorTranscriptionsSettingsViewModel.IsMaximized,
+                ViewWithTemplate = priorTranscriptionsSettingsViewModel.ViewWithTemplate,
+                ViewInNewWindow = priorTranscriptionsSettingsViewModel.ViewInNewWindow
+            };
+        }
+
+        /// <summary>
+        /// Create PreviewTranscriptionSettings entity from the viewmodel.
+        /// </summary>
+        /// <param name="previewTranscriptionSettingsViewModel"> PreviewTranscriptionSettings view model.</param>
+        public static PreviewTranscriptionSettings CreatePreviewTranscriptionSettingsEntity(PreviewTranscriptionSettingsViewModel previewTranscriptionSettingsViewModel)
+        {
+            return new PreviewTranscriptionSettings()
+            {
+                Width = previewTranscriptionSettingsViewModel.Width,
+                Height = previewTranscriptionSettingsViewModel.Height,
+                Top = previewTranscriptionSettingsViewModel.Top,
+                Left = previewTranscriptionSettingsViewModel.Left,
+                IsMaximized = previewTranscriptionSettingsViewModel.IsMaximized
+            };
+        }
+        #endregion
+
+        #region Create Job Submodels from Other Entities or ShadowSync Entities Methods
+        /// <summary>
+        /// Creates an MTNotesEntry from an IMTNotesTemplate.
+        /// </summary>
+        public static MTNotesEntry CreateMTNotesEntry(IMTNotesTemplate template)
+        {
+            return new MTNotesEntry()
+            {
+                TemplateId = template.Id,
+                CanDismiss = template.CanDismiss,
+                LastMTNotesUpdate = template.LastMTNotesUpdate,
+                MTNotes = template.MTNotes
+            };
+        }
+
+        /// <summary>
+        /// Converts a ShadowSync.Model.DictationInfo into a Job.Dictation
+        /// </summary>
+        public static Dictation CreateDictation(ShadowSync.Model.DictationInfo dictationInfo)
+        {
+            // A null dictation info gives null. Null Data leaves the order number and user fields
+            // null.
+            Dictation dictation = null;
+            if (dictationInfo != null)
+            {
+                dictation = new Dictation()
+                {
+                    AccountNumber = dictationInfo.AccountNumber,
+                    AppointmentDate = dictationInfo.AppointmentDate,
+                    Client = dictationInfo.Client,
+                    Comment = dictationInfo.Comment,
+                    DictationSource = dictationInfo.DictationSource,
+                    DocumentType = dictationInfo.DocumentType,
+                    IsStat = dictationInfo.IsStat,
+                    Location = dictationInfo.Location,
+                    OrderNumber = dictationInfo.Data?.OrderNumber,
+                    PatientId = dictationInfo.Patient,
+                    User = dictationInfo.User,
+                    UserField1 = dictationInfo.Data?.UserField1,
+                    UserField2 = dictationInfo.Data?.UserField2,
+                    UserField3 = dictationInfo.Data?.UserField3,
+                    UserField4 = dictationInfo.Data?.UserField4,
+                    UserField5 = dictationInfo.Data?.UserField5
+                };
+            }
+
+            return dictation;
+        }
+        #endregion
+
+        /// <summary>
+        /// The Header Configuration URI.
+        /// </summary>
+        public static readonly Uri HeaderConfigurationWorkItemType = new Uri("http://atom.solridex.com/WorkItemType/HeaderConfiguration");
+    }
+}

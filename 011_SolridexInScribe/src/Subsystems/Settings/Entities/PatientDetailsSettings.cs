@@ -1,0 +1,15 @@
+namespace Solridex.InScribe.Subsystems.Settings.Entities {
+	/// <summary>
+	/// Stored position, size and maximized state of the patient details window; null fields mean
+	/// nothing saved.
+	/// </summary>
+	public class PatientDetailsSettings
+		: IWindowState {
+
+		public double? Left { get; set; }
+		public double? Top { get; set; }
+		public double? Height { get; set; }
+		public double? Width { get; set; }
+		public bool? IsMaximized { get; set; }
+	}
+}
