@@ -91,10 +91,8 @@ namespace Solridex.Model.HeaderConfiguration
 		}
 		public bool Equals(IData other)
 		{
-			// Data is read from the other instance, so a null Data on that side throws rather than
-			// comparing false.
 			var datum = other as TextData;
-			return ((datum != null) && (datum.Data.Equals(Data)));
+			return ((datum != null) && Equals(datum.Data, Data));
 		}
 	}
 
@@ -207,8 +205,7 @@ namespace Solridex.Model.HeaderConfiguration
 		public bool Equals(IData other)
 		{
 			var datum = other as UriData;
-			// As in TextData, the other side's Data is dereferenced, so a null Uri there throws.
-			return ((datum != null) && (datum.Data.Equals(Data)));
+			return ((datum != null) && Equals(datum.Data, Data));
 		}
 	}
 
