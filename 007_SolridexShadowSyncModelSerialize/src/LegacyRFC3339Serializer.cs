@@ -196,14 +196,15 @@ namespace Solridex.ShadowSync.Model.Serializers
 
             if (ByteScanner.TryScanByte(bytes, ByteScanner.BYTE_PLUS, ref index))
             {
+                int offsetStart = index;
                 var offsetHourMinute = ByteScanner.ScanInt32(bytes, ref index, length);
                 // A compact offset with no colon is split by digit count. "+5" or "+05" means 5
                 // hours. "+0530" or "+530" means 5h30.
                 if (index == length)
                 {
-                    // Works from the integer's text, so leading zeros are already gone: "+0530"
-                    // scans as 530, giving "5" hours and "30" minutes.
-                    var str = offsetHourMinute.ToString();
+                    // Works from the digits as written, so leading zeros count: "+0030" is 0h30,
+                    // not 30 hours.
+                    var str = Encoding.ASCII.GetString(bytes, offsetStart, index - offsetStart);
                     int strLen = str.Length;
                     if (strLen == 1 || strLen == 2)
                     {
@@ -255,10 +256,11 @@ namespace Solridex.ShadowSync.Model.Serializers
             {
                 // Mirrors the '+' branch; the offset is negated afterwards. For example, "-0330"
                 // gives -3h30.
+                int offsetStart = index;
                 var offsetHourMinute = ByteScanner.ScanInt32(bytes, ref index, length);
                 if (index == length)
                 {
-                    var str = offsetHourMinute.ToString();
+                    var str = Encoding.ASCII.GetString(bytes, offsetStart, index - offsetStart);
                     int strLen = str.Length;
                     if (strLen == 1 || strLen == 2)
                     {

@@ -9,10 +9,9 @@ namespace Solridex.ShadowSync.Model.Serializers
     public class TimeSpanSerializer : IXmlSerializer<TimeSpan?>
     {
         /// <summary>
-        /// The day pattern is tried first, then hh:mm:ss and mm:ss. Its middle colon is unescaped,
-        /// unlike the others.
+        /// The day pattern is tried first, then hh:mm:ss and mm:ss.
         /// </summary>
-        private const string DAY_HOUR_MINUTE_SECOND_FORMAT = @"dd:\hh:\mm\:ss";
+        private const string DAY_HOUR_MINUTE_SECOND_FORMAT = @"dd\:hh\:mm\:ss";
         private const string HOUR_MINUTE_SECOND_FORMAT = @"hh\:mm\:ss";
         private const string MINUTE_SECOND_FORMAT = @"mm\:ss";
         private const string TOTALHOUR_MINUTE_SECOND_STRINGFORMAT = "{0:00}:{1:00}:{2:00}";

@@ -197,26 +197,22 @@ namespace Solridex.ShadowSync.Model.Serializers
 
             if (data.User != null)
             {
-                // The caller writes the wrapper element and the nested writer fills only its
-                // content, the reverse of the reader, where nested readers consume their own
-                // wrapper.
+                // The caller writes the wrapper's start tag; the nested writer fills its content
+                // and writes the end tag, as XmlModelObjectSerializer does.
                 xmlWriter.WriteStartElement("User", "http://solridex.com/ShadowSync");
                 await WriteClientUserAsync(data.User, xmlWriter);
-                xmlWriter.WriteEndElement();
             }
 
             if (data.Location != null)
             {
                 xmlWriter.WriteStartElement("Location", "http://solridex.com/ShadowSync");
                 await WriteLocationAsync(data.Location, xmlWriter);
-                xmlWriter.WriteEndElement();
             }
 
             if (data.Patient != null)
             {
                 xmlWriter.WriteStartElement("Patient", "http://solridex.com/ShadowSync");
                 await WritePatientAsync(data.Patient, xmlWriter);
-                xmlWriter.WriteEndElement();
             }
 
             if (data.Data != null)
@@ -225,7 +221,6 @@ namespace Solridex.ShadowSync.Model.Serializers
                 // branch picks it up.
                 xmlWriter.WriteStartElement("Data", "http://solridex.com/Transcription/LegacyUserFields");
                 await WriteUserFieldsConstructAsync(data.Data, xmlWriter);
-                xmlWriter.WriteEndElement();
             }
 
             if (data.Comment != null)
@@ -235,14 +230,12 @@ namespace Solridex.ShadowSync.Model.Serializers
             {
                 xmlWriter.WriteStartElement("CurrentSignature", "http://solridex.com/ShadowSync");
                 await WriteAuthenticationAsync(data.CurrentSignature, xmlWriter);
-                xmlWriter.WriteEndElement();
             }
 
             if (data.WorkType != null)
             {
                 xmlWriter.WriteStartElement("WorkType", "http://solridex.com/ShadowSync");
                 await WriteDocumentTypeAsync(data.WorkType, xmlWriter);
-                xmlWriter.WriteEndElement();
             }
 
             if (data.Actions != null)
@@ -270,7 +263,6 @@ namespace Solridex.ShadowSync.Model.Serializers
             {
                 xmlWriter.WriteStartElement("Appends", "http://solridex.com/ShadowSync");
                 await WriteTranscriptionAppendsAsync(data.Appends, xmlWriter);
-                xmlWriter.WriteEndElement();
             }
 
             if (data.ReceiptCode != null)

@@ -1,0 +1,7 @@
+namespace Solridex.ShadowSync.Model
+{
+	public class TicketAttachment
+	{
+		public string Name { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Solridex.ShadowSync.Model
+{
+	public class TranscriptionAppends
+	{
+		public int? Count { get; set; }
+	}
+}
