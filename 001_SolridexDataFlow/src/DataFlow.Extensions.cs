@@ -32,8 +32,8 @@ namespace Solridex.DataFlow
         /// <param name="flow2">New flow to add</param>
         public static IFlow<Tuple<T0, T1, T2>> JoinWith<T0, T1, T2>(this IFlow<Tuple<T0, T1>> flow01, IFlow<T2> flow2)
         {
-            // Unpacks the earlier pair into three meters rather than nesting tuples, so the result
-            // is a flat triple.
+            // Unpacks the earlier pair into the first two items rather than nesting tuples, so the
+            // result is a flat triple.
             return new JoinedFlow<T0, T1, T2>(flow01, flow2);
         }
     }

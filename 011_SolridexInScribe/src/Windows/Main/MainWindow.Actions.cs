@@ -74,7 +74,6 @@ using Solridex.Core;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using ScribeSession = Solridex.InScribe.Subsystems.Session.Session;
 using Solridex.Model.HeaderConfiguration;
-using Solridex.DataFlow.Fields;
 using Solridex.Model.HeaderConfiguration.Documenting;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Searching;
