@@ -334,8 +334,8 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             try
             {
-                // Any content type other than Cda gets the ASR template.
-                string documentTemplateName = ContentFormat.Cda == contentType ? "EmptyCDA.html" : "EmptyASR.html";
+                // Any content type other than CDA gets the ASR template.
+                string documentTemplateName = ContentFormat.CDA == contentType ? "EmptyCDA.html" : "EmptyASR.html";
 
                 using (
                     Stream documentTemplateStream =

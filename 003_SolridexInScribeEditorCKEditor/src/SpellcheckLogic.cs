@@ -861,7 +861,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                                 var needFocus = checkResult.Status != CheckResultStatus.AutoChange;
                                 if (needFocus)
                                 {
-                                    producer.Action = SpellcheckAction.None;
+                                    producer.Action = SpellcheckAction.Default;
                                     Task uiTask = producer.RequestUiAsync(); //requests UI
                                     consumer.OnShowUI(producer);
                                     // The UI is first asked to show itself, and only after that
@@ -871,7 +871,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
                                     SelectText(badWord, checkResult.Word);
 
-                                    producer.Action = SpellcheckAction.None;
+                                    producer.Action = SpellcheckAction.Default;
                                     producer.NewWord = checkResult.Replacement;
                                     Task task = producer.RequestActionAsync(); //requests user to perform an action on the UI
                                     consumer.OnBadWord(checkResult);
@@ -879,7 +879,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                                     // No choice from the user defaults to the suggested fix:
                                     // deletion for a doubled word (its replacement is empty),
                                     // otherwise replacement.
-                                    if (producer.Action == SpellcheckAction.None)
+                                    if (producer.Action == SpellcheckAction.Default)
                                     {
                                         if (checkResult.Status == CheckResultStatus.DoubledWord)
                                         {
@@ -887,30 +887,30 @@ namespace Solridex.InScribe.Editor.CKEditor
                                         }
                                         else
                                         {
-                                            producer.Action = SpellcheckAction.Replace;
+                                            producer.Action = SpellcheckAction.Change;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    producer.Action = SpellcheckAction.ContinueChecking;
+                                    producer.Action = SpellcheckAction.AutoCorrect;
                                 }
                                 switch (producer.Action)
                                 {
-                                    case SpellcheckAction.AddWordToDictionary:
+                                    case SpellcheckAction.Add:
                                         producer.AddToDictionary(producer.NewWord);
                                         consumer.OnWordAddedToDictionary();
-                                        // Adding to the dictionary still goes through Replace,
+                                        // Adding to the dictionary still goes through Change,
                                         // with NewWord holding the word the user entered.
-                                        goto case SpellcheckAction.Replace;
+                                        goto case SpellcheckAction.Change;
                                     case SpellcheckAction.ChangeAll:
                                         producer.AddToChangeAll(checkResult.Word, producer.NewWord);
-                                        goto case SpellcheckAction.Replace;
+                                        goto case SpellcheckAction.Change;
                                     case SpellcheckAction.Delete:
                                         producer.NewWord = string.Empty;
-                                        goto case SpellcheckAction.Replace;
-                                    case SpellcheckAction.Replace:
-                                    case SpellcheckAction.ContinueChecking:
+                                        goto case SpellcheckAction.Change;
+                                    case SpellcheckAction.Change:
+                                    case SpellcheckAction.AutoCorrect:
                                         SelectAndReplaceText(badWord, producer.NewWord); //replaces and sets selection
                                         // Resumes right after the inserted text. For example,
                                         // replacing a 4-letter word at 10 with a 6-letter one

@@ -5,9 +5,13 @@ namespace Solridex.InScribe.Editor.Common.Fields
     /// </summary>
     public enum TextCase
     {
+        /// <summary>"LEFT KNEE"</summary>
         Upper,
+        /// <summary>"left knee"</summary>
         Lower,
+        /// <summary>Each word capitalized: "Left Knee"</summary>
         Title,
+        /// <summary>Only the first letter capitalized: "Left knee"</summary>
         Sentence
     }
 }

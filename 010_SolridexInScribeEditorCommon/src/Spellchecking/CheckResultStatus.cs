@@ -1,18 +1,21 @@
 namespace Solridex.InScribe.Editor.Common.Spellchecking
 {
     /// <summary>
-    /// Outcome of checking one word; EndOfFile marks that checking ran past the last word.
+    /// Outcome of checking one word, named after the spelling engine's result codes; EndOfText
+    /// marks that checking ran past the last word.
     /// </summary>
     public enum CheckResultStatus
     {
-        OK,
+        NoErrors,
         Misspelled,
-        AutoCorrect,
-        Uncapitalized,
+        AutoChange,
+        ConditionalChange,
+        Capitalization,
         MixedCase,
         MixedDigits,
-        DoubleWord,
-        EndOfFile,
+        DoubledWord,
+        Hyphenation,
+        EndOfText,
         Error,
         Unknown
     }

@@ -468,14 +468,14 @@ namespace Solridex.InScribe.Windows.Main
                 {
                     switch (fieldFunction.Value)
                     {
-                        case TextCase.Lowercase:
+                        case TextCase.Lower:
                             StringValue = StringValue.ToLowerInvariant();
                             break;
-                        case TextCase.Uppercase:
+                        case TextCase.Upper:
                             StringValue = StringValue.ToUpperInvariant();
                             break;
-                        case TextCase.Capitalize:
-                            // Capitalize affects the whole string: "hELLO wORLD" becomes "Hello
+                        case TextCase.Sentence:
+                            // Sentence affects the whole string: "hELLO wORLD" becomes "Hello
                             // world".
                             string capitalized =
                                 new String(StringValue.Select((ch, index) => index == 0
@@ -483,7 +483,7 @@ namespace Solridex.InScribe.Windows.Main
                                                                  : Char.ToLowerInvariant(ch)).ToArray());
                             StringValue = capitalized;
                             break;
-                        case TextCase.CapitalizeWord:
+                        case TextCase.Title:
                             // Splits on single spaces only, so repeated spaces are kept as empty
                             // words: "left  KNEE" becomes "Left  Knee". An empty string yields one
                             // empty word and stays empty.
