@@ -18,7 +18,6 @@ using System.Windows.Threading;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Editor.Common.CDA;
 using Solridex.InScribe.Editor.Common.Fields;
-using Solridex.InScribe.Editor.Common.Internationalization;
 using Solridex.InScribe.Editor.Common.Spellchecking;
 using static Solridex.InScribe.Editor.CKEditor.Interop.IE;
 using static Solridex.InScribe.Editor.CKEditor.Interop.User32;

@@ -18,8 +18,6 @@ using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Editor.Common.AutoText;
 using Solridex.InScribe.Editor.Common.CDA;
 using Solridex.InScribe.Editor.Common.Fields;
-using Solridex.InScribe.Editor.Common.Fields.RunFields;
-using Solridex.InScribe.Editor.Common.Fields.SmartList;
 using Solridex.InScribe.Editor.Common.VoiceCursor;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy;

@@ -16,7 +16,6 @@ using Solridex.Editor.Html;
 using Solridex.Encryption;
 using Solridex.FootPedals;
 using Solridex.InScribe.Editor.Common;
-using Solridex.InScribe.Editor.Common.Section;
 using Solridex.InScribe.Editor.CKEditor;
 using Solridex.InScribe.Logic;
 using Solridex.InScribe.ServiceProxy;

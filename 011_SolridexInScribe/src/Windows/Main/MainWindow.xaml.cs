@@ -7,8 +7,6 @@ using Solridex.FootPedals.Infinity.Authentic2016USB;
 using Solridex.Himalaya.ServiceProxy.Contracts.Models;
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.Editor.Common;
-using Solridex.InScribe.Editor.Common.Commands;
-using Solridex.InScribe.Editor.Common.Service.Models;
 using Solridex.InScribe.ModelBinding.Transfer;
 using Solridex.InScribe.Orders;
 using Solridex.InScribe.Properties;
