@@ -18,7 +18,6 @@ using System.Windows.Threading;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Editor.Common.CDA;
 using Solridex.InScribe.Editor.Common.Fields;
-using Solridex.InScribe.Editor.Common.Internationalization;
 using Solridex.InScribe.Editor.Common.Spellchecking;
 using static Solridex.InScribe.Editor.CKEditor.Interop.IE;
 using static Solridex.InScribe.Editor.CKEditor.Interop.User32;
@@ -334,8 +333,8 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             try
             {
-                // Any content type other than Cda gets the ASR template.
-                string documentTemplateName = ContentFormat.Cda == contentType ? "EmptyCDA.html" : "EmptyASR.html";
+                // Any content type other than CDA gets the ASR template.
+                string documentTemplateName = ContentFormat.CDA == contentType ? "EmptyCDA.html" : "EmptyASR.html";
 
                 using (
                     Stream documentTemplateStream =
