@@ -206,11 +206,6 @@ namespace Solridex.InScribe.Editor.CKEditor
 
     internal bool SuspendAutotext { get; set; }
 
-    internal Task<object> InvokeScriptAsync(string scriptName, params object[] args)
-    {
-      return Task.Run(() => DirectInvokeScript(scriptName, args));
-    }
-
     internal IHTMLElement GetActiveHtmlElement()
     {
       IHTMLDocument2 document = (IHTMLDocument2)webBrowser.Document;
@@ -251,11 +246,12 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
           IsDoubleSpaceAfterSentenceEnabled
         });
+        // The same tri-state and function names as the property change callbacks send.
         webBrowser.InvokeScript("setScaytState", new object[]
         {
-          IsScaytEnabled
+          IsScaytEnabled ? CKEditorTriState.On : CKEditorTriState.Off
         });
-        webBrowser.InvokeScript("setCopyPriorTranscriptionAsQT", new object[]
+        webBrowser.InvokeScript("setCopyPriorTranscriptionAsQTEnabled", new object[]
         {
           IsCopyPriorTranscriptionAsQTEnabled
         });

@@ -2,7 +2,7 @@ namespace Solridex.InScribe.Editor.CKEditor {
 	using Solridex.InScribe.Editor.Common;
 	using Solridex.InScribe.Editor.Common.Spellchecking;
 	using Solridex.InScribe.Editor.CKEditor.Interop;
-	using Solridex.InScribe.Editor.CKEditor.Interop.IE;
+	using static Solridex.InScribe.Editor.CKEditor.Interop.IE;
 	using System;
 	using System.ComponentModel;
 	using System.Diagnostics;
@@ -160,7 +160,11 @@ namespace Solridex.InScribe.Editor.CKEditor {
 
 		#region Others
 
-		private async Task IeLagWorkaroundV2Async(bool rebarWorkaround = false) {
+		/// <summary>
+		/// Reloads the content in place (keeping the caret through a bookmark and the scroll
+		/// offsets), which clears the slowness IE builds up over a long editing session.
+		/// </summary>
+		public async Task FixSlownessAsync() {
 			// A braced GUID keeps the bookmark name from matching anything already in the
 			// document.
 			string bookmarkString = Guid.NewGuid().ToString("B");

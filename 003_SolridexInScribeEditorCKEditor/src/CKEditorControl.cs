@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Web.Script.Serialization;
+using System.Text.Json;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -62,6 +62,20 @@ namespace Solridex.InScribe.Editor.CKEditor
             this.traceSource = new TraceSource(this.GetType().Name);
 
             this.MouseHookCallback = this.OnMouseHook;
+
+            // Without this Focus() does nothing and GotFocus below never forwards focus to the
+            // page.
+            this.Focusable = true;
+
+            // The application's edit commands run as the page's commands, enabled by the command
+            // states the page reports (OnCommandStateChange).
+            this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Undo, "undo"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Redo, "redo"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Cut, "cut"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Copy, "copy"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Paste, "paste"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Find, "find"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Replace, "replace"));
 
             // Alltime nicest hack
             this.PreviewMouseWheel += (sender, e) =>
@@ -260,9 +274,12 @@ namespace Solridex.InScribe.Editor.CKEditor
             }
             finally
             {
-                // Runs even when loading throws; if the temp file was never written the name is
-                // still empty and the delete call throws out of the finally block.
-                File.Delete(tempTempFileName);
+                // Runs even when loading throws; when the temp file was never written there is
+                // nothing to delete.
+                if (tempTempFileName.Length > 0)
+                {
+                    File.Delete(tempTempFileName);
+                }
                 // Loading the document may change the process working directory, so it is put back
                 // whatever the outcome.
                 Directory.SetCurrentDirectory(currentDir);
@@ -295,30 +312,32 @@ namespace Solridex.InScribe.Editor.CKEditor
                 // system default; with the default encoding the string is written as it is.
                 var convertedHtml = (Encoding.Default == encoding) ? htmlOutput : encoding.GetString(Encoding.Convert(Encoding.Default, encoding, Encoding.Default.GetBytes(htmlOutput)));
                          
-            using (
-                var writer = new StreamWriter(stream, encoding, STREAM_BUFFER_SIZE,
-                                              true))
+            // When the editor hands back a file path instead of markup, the file bytes are
+            // copied straight into the stream and bypass both the writer and the encoding
+            // conversion, so the file must already be in the target encoding. No writer is made
+            // for it: one would add the encoding's byte-order mark after the copied content.
+            if (uri != null && uri.IsAbsoluteUri && uri.IsFile)
             {
-                // When the editor hands back a file path instead of markup, the file bytes are
-                // copied straight into the stream and bypass both the writer and the encoding
-                // conversion, so the file must already be in the target encoding.
-                if (uri != null && uri.IsAbsoluteUri && uri.IsFile)
+                using (var reader = File.OpenText(uri.LocalPath))
                 {
-                    using (var reader = File.OpenText(uri.LocalPath))
-                    {
-                        await reader.BaseStream.CopyToAsync(stream);
-                    }
+                    await reader.BaseStream.CopyToAsync(stream);
                 }
-                else
+            }
+            else
+            {
+                using (
+                    var writer = new StreamWriter(stream, encoding, STREAM_BUFFER_SIZE,
+                                                  true))
                 {
                     await
                         writer.WriteAsync(convertedHtml);
                 }
-
-                // A saved document is expected to be longer than 200 bytes; the assert reports the
-                // raw editor output when a shorter result is written.
-                Trace.Assert(stream.Position > 200, string.Format("{0}", htmlOutput));
             }
+
+            // A saved document is expected to be longer than 200 bytes; the assert reports the
+            // raw editor output when a shorter result is written. It runs after the writer has
+            // flushed, so the position counts what was written.
+            Trace.Assert(stream.Position > 200, string.Format("{0}", htmlOutput));
 
             // Clearing the flag also resets the editor's own dirty state, so IsDirty reads false
             // until the next edit.
@@ -458,33 +477,9 @@ namespace Solridex.InScribe.Editor.CKEditor
 
             try
             {
-                // The first call, or a call after the logic was never set up, builds a new spell
-                // check pipeline bound to this consumer; later calls reuse it.
-                if (this._spellcheckLogic == null || this._spellcheckTask == null)
-                {
-                    this._spellcheckLogic =
-                        new SpellcheckLogic(new SpellcheckAdapter(this), new SpellcheckParser(), consumer);
-                    this._spellcheckTask =
-                        this.PerformAsync(this._spellcheckLogic.SpellCheckAsync, ref this._setEditorContentCompletionSource);
-                }
-                else
-                {
-                    // A spell check that is still running and not blocked is asked to stop, and
-                    // awaited, before the next run starts from offset zero; a blocked run is not
-                    // waited for, because it would not finish.
-                    if (!this._spellcheckTask.IsCompleted && !this._spellcheckLogic.IsBlocked)
-                    {
-                        this._spellcheckLogic.Cancel = true;
-                        await this._spellcheckTask;
-                    }
-
-                    this._spellcheckLogic.Cancel = false;
-                    // The consumer is replaced on each call, so results always go to the most
-                    // recent caller.
-                    this._spellcheckLogic.Consumer = consumer;
-                    this._spellcheckLogic.StartOffset = 0;
-                    this._spellcheckTask = this._spellcheckLogic.SpellCheckAsync();
-                }
+                // The interactive session of SpellcheckLogic; it reports its own errors to the
+                // sinks.
+                await this.ExecuteSpellcheck(consumer);
             }
             finally
             {
@@ -667,8 +662,8 @@ namespace Solridex.InScribe.Editor.CKEditor
 
             try
             {
-                var serializer = new JavaScriptSerializer();
-                var cdaOptionsJson = serializer.Serialize(cdaOptions);
+                // Serialized as its runtime type, so the sections of the derived version go too.
+                var cdaOptionsJson = JsonSerializer.Serialize<object>(cdaOptions);
 
                 this.webBrowser.InvokeScript("setCdaOptions", cdaOptionsJson);
             }
@@ -832,12 +827,24 @@ namespace Solridex.InScribe.Editor.CKEditor
            "ZoomLevel",
            typeof(double),
            typeof(CKEditorControl),
-           new PropertyMetadata(1.0));
+           new PropertyMetadata(1.0, OnZoomLevelChanged));
 
         public double ZoomLevel
         {
             get { return (double)GetValue(ZoomLevelProperty); }
             set { SetValue(ZoomLevelProperty, value); }
+        }
+
+        private static void OnZoomLevelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var ckeditorControl = (CKEditorControl)d;
+
+            if (!ckeditorControl.IsEditorInstaceReady())
+            {
+                return;
+            }
+
+            ckeditorControl.DirectInvokeScript("setZoomLevel", (double)e.NewValue);
         }
 
         public static readonly DependencyProperty IsAutoCapitalizationEnabledProperty =
@@ -864,6 +871,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
             bool newValue = (bool)e.NewValue;
             bool oldValue = (bool)e.OldValue;
+            ckeditorControl.DirectInvokeScript("setCapitalize", newValue);
         }
 
         public static readonly DependencyProperty IsDoubleSpaceAfterSentenceEnabledProperty =
@@ -889,6 +897,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
             bool newValue = (bool)e.NewValue;
             bool oldValue = (bool)e.OldValue;
+            ckeditorControl.DirectInvokeScript("setDoubleSpaceSentences", newValue);
         }
 
         public static readonly DependencyProperty IsScaytEnabledProperty = DependencyProperty.Register(
@@ -1103,9 +1112,11 @@ namespace Solridex.InScribe.Editor.CKEditor
                                                                                    return;
                                                                                }
 
+                                                                               // CSS takes #RRGGBB; Color.ToString() gives #AARRGGBB.
+                                                                               var color = (Color)args.NewValue;
                                                                                ckeditor.DirectInvokeScript(
                                                                                    "setVrCursorColor",
-                                                                                   args.NewValue.ToString());
+                                                                                   string.Format("#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B));
                                                                            }));
 
         public static readonly DependencyProperty IsVoiceCursorAttachedProperty =

@@ -263,6 +263,28 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         private Solridex.InScribe.Editor.Spellchecking.Sentry.SentrySpellChecker _spellCheckerEngine;
         private IEditorComponentHost _editor;
+        private CancellationTokenSource _cancellation;
+
+        /// <summary>
+        /// True while the session waits for the user, who may have moved the focus to the
+        /// consumer's dialog.
+        /// </summary>
+        public bool IsBlocked { get; private set; }
+
+        /// <summary>
+        /// Setting true cancels the running session.
+        /// </summary>
+        public bool Cancel
+        {
+            get { return this._cancellation != null && this._cancellation.IsCancellationRequested; }
+            set
+            {
+                if (value && this._cancellation != null)
+                {
+                    this._cancellation.Cancel();
+                }
+            }
+        }
 
         public SpellcheckLogic(CKEditorControl editor)
         {
@@ -366,7 +388,8 @@ namespace Solridex.InScribe.Editor.CKEditor
 
             bool succeeded = false;
 
-            var producer = new SpellcheckProducer(_editor, _spellCheckerEngine, token);
+            _cancellation = CancellationTokenSource.CreateLinkedTokenSource(token);
+            var producer = new SpellcheckProducer(_editor, _spellCheckerEngine, _cancellation.Token);
 
             IHTMLDocument2 document = (IHTMLDocument2)_editor.CkeDomDocument;
 
@@ -405,7 +428,15 @@ namespace Solridex.InScribe.Editor.CKEditor
                         // The outer await picks whichever finishes first, the user's answer or
                         // cancellation. The inner await then surfaces that task's result, so a
                         // cancelled request throws OperationCanceledException here.
-                        await await Task.WhenAny(requestTask, cancellationTask);  //wait for user to do something
+                        IsBlocked = true;
+                        try
+                        {
+                            await await Task.WhenAny(requestTask, cancellationTask);  //wait for user to do something
+                        }
+                        finally
+                        {
+                            IsBlocked = false;
+                        }
                         // Yields once more before reading the version, so pending editor work from
                         // the user's action can settle before the document is compared.
                         await TaskExtras.TimerYield(0, producer.Token);
@@ -554,6 +585,8 @@ namespace Solridex.InScribe.Editor.CKEditor
                                 case CheckResultStatus.Capitalization:
                                 case CheckResultStatus.Hyphenation:
                                 case CheckResultStatus.DoubledWord:
+                                case CheckResultStatus.MixedCase:
+                                case CheckResultStatus.MixedDigits:
                                     if (checkResult.Status == CheckResultStatus.DoubledWord)
                                     {
                                         // A doubled word is fixed by removing it, so its

@@ -10,11 +10,10 @@ namespace Solridex.InScribe.Editor.CKEditor
     using System.Threading;
     using System.Windows.Documents;
     using System.Windows.Interop;
-    using System.Web.Script.Serialization;
     using DiffMatchPatch;
     using Solridex.InScribe.Editor.Common;
     using Solridex.InScribe.Editor.CKEditor.Interop;
-    using Solridex.InScribe.Editor.CKEditor.Interop.IE;
+    using static Solridex.InScribe.Editor.CKEditor.Interop.IE;
 
     /// <summary>
     /// Exposed to script through COM and registered as an IHTMLChangeSink, so MSHTML calls Notify
