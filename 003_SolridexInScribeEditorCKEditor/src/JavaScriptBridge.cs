@@ -16,7 +16,7 @@ namespace Solridex.InScribe.Editor.CKEditor
     /// </summary>
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    internal interface IScriptingUndoManager
+    public interface IScriptingUndoManager
     {
         void SaveSnapshot(bool onContentOnly);
         void UpdateSnapshot();

@@ -15,6 +15,13 @@ namespace Solridex.InScribe.Editor.CKEditor
         private bool _isCursorAttached;
         private DomEventHandler _doubleClickHandler;
 
+        /// <summary>
+        /// Non-public, as the host's component search (InitializeComponents) asks for.
+        /// </summary>
+        internal VoiceCursorLogic()
+        {
+        }
+
         public event EventHandler VoiceCursorDetached;
 
         public void Initialize(IEditorComponentHost editorHost)

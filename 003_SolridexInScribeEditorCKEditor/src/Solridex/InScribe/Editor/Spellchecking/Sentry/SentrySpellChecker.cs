@@ -156,60 +156,32 @@ namespace Solridex.InScribe.Editor.Spellchecking.Sentry
 
         /// <summary>
         /// The engine's result is a set of bits, or a negative error code; the strongest finding
-        /// gives the status.
+        /// (the first in this list) gives the status.
         /// </summary>
+        private static readonly Tuple<short, CheckResultStatus, string>[] StatusByResult =
+        {
+            Tuple.Create(SpellingCheckerEngine.END_OF_TEXT_RSLT, CheckResultStatus.EndOfText, "END_OF_TEXT_RSLT"),
+            Tuple.Create(SpellingCheckerEngine.DOUBLED_WORD_RSLT, CheckResultStatus.DoubledWord, "DOUBLED_WORD_RSLT"),
+            Tuple.Create(SpellingCheckerEngine.AUTO_CHANGE_WORD_RSLT, CheckResultStatus.AutoChange, "AUTO_CHANGE_WORD_RSLT"),
+            Tuple.Create(SpellingCheckerEngine.CONDITIONALLY_CHANGE_WORD_RSLT, CheckResultStatus.ConditionalChange, "CONDITIONALLY_CHANGE_WORD_RSLT"),
+            Tuple.Create(SpellingCheckerEngine.MISSPELLED_WORD_RSLT, CheckResultStatus.Misspelled, "MISSPELLED_WORD_RSLT"),
+            Tuple.Create(SpellingCheckerEngine.UNCAPPED_WORD_RSLT, CheckResultStatus.Capitalization, "UNCAPPED_WORD_RSLT"),
+            Tuple.Create(SpellingCheckerEngine.MIXED_CASE_WORD_RSLT, CheckResultStatus.MixedCase, "MIXED_CASE_WORD_RSLT"),
+            Tuple.Create(SpellingCheckerEngine.MIXED_DIGITS_WORD_RSLT, CheckResultStatus.MixedDigits, "MIXED_DIGITS_WORD_RSLT"),
+        };
+
         private static void SetStatus(CheckResult result, short code)
         {
             if (code < 0)
             {
                 result.Status = CheckResultStatus.Error;
                 result.StatusName = code.ToString();
+                return;
             }
-            else if ((code & SpellingCheckerEngine.END_OF_TEXT_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.EndOfText;
-                result.StatusName = "END_OF_TEXT_RSLT";
-            }
-            else if ((code & SpellingCheckerEngine.DOUBLED_WORD_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.DoubledWord;
-                result.StatusName = "DOUBLED_WORD_RSLT";
-            }
-            else if ((code & SpellingCheckerEngine.AUTO_CHANGE_WORD_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.AutoChange;
-                result.StatusName = "AUTO_CHANGE_WORD_RSLT";
-            }
-            else if ((code & SpellingCheckerEngine.CONDITIONALLY_CHANGE_WORD_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.ConditionalChange;
-                result.StatusName = "CONDITIONALLY_CHANGE_WORD_RSLT";
-            }
-            else if ((code & SpellingCheckerEngine.MISSPELLED_WORD_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.Misspelled;
-                result.StatusName = "MISSPELLED_WORD_RSLT";
-            }
-            else if ((code & SpellingCheckerEngine.UNCAPPED_WORD_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.Capitalization;
-                result.StatusName = "UNCAPPED_WORD_RSLT";
-            }
-            else if ((code & SpellingCheckerEngine.MIXED_CASE_WORD_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.MixedCase;
-                result.StatusName = "MIXED_CASE_WORD_RSLT";
-            }
-            else if ((code & SpellingCheckerEngine.MIXED_DIGITS_WORD_RSLT) != 0)
-            {
-                result.Status = CheckResultStatus.MixedDigits;
-                result.StatusName = "MIXED_DIGITS_WORD_RSLT";
-            }
-            else
-            {
-                result.Status = CheckResultStatus.NoErrors;
-                result.StatusName = "OK_RSLT";
-            }
+
+            var found = StatusByResult.FirstOrDefault(s => (code & s.Item1) != 0);
+            result.Status = found == null ? CheckResultStatus.NoErrors : found.Item2;
+            result.StatusName = found == null ? "OK_RSLT" : found.Item3;
         }
 
         /// <summary>
