@@ -1,14 +1,11 @@
 namespace Solridex.InScribe.ServiceProxy
 {
     using Containers;
-    using Core.IO;
     using Data;
     using Solridex.Atom;
     using Solridex.Model.HeaderConfiguration.Searching;
-    using Messages;
     using Model.HeaderConfiguration;
     using ShadowSync.Model;
-    using ShadowSync.TranscriptionPackage;
     using System;
     using System.Collections.Generic;
     using System.Net.Http.Headers;

@@ -1,0 +1,117 @@
+using System;
+using Solridex.Atom;
+using Solridex.Model.HeaderConfiguration;
+using Solridex.Model.HeaderConfiguration.Searching;
+using Solridex.ShadowSync.Model;
+
+namespace Solridex.InScribe.ServiceProxy.Containers
+{
+    // One container per resource the service returns: the Atom entry's id, its content as the
+    // model type of the same name, and the links the callers follow, each as a ...URL property
+    // named after the link's title (the proxy fills them by that name).
+    public class AppointmentContainer : Container<Appointment> { }
+    public class AssociateContainer : Container<Associate> { }
+    public class AssociateTypeContainer : Container<AssociateType> { }
+    public class CDAOptionsContainer : Container<CDAOptions> { }
+    public class ClientContainer : Container<Client> { }
+    public class ClientAddressConfigurationContainer : Container<AddressConfiguration> { }
+    public class ClientLabelsContainer : Container<ClientLabels> { }
+    public class ClientProblemListCategoryContainer : Container<ProblemListCategory> { }
+    public class ClientSettingsContainer : Container<ClientSettings> { }
+    public class ClientUserContainer : Container<ClientUser> { }
+    public class ClientUserSettingsContainer : Container<ClientUserSettings> { }
+    public class CompanyContainer : Container<Company> { }
+    public class CompanyClientRelationshipContainer : Container<CompanyClientRelationship> { }
+    public class CompanySupportInformationContainer : Container<CompanySupportInformation> { }
+    public class CompanyUserContainer : Container<CompanyUser>
+    {
+        public Uri ClientsURL { get; set; }
+    }
+    public class CompanyUserContactInfoContainer : Container<CompanyUserContactInfo> { }
+    public class CompanyUserSettingsContainer : Container<CompanyUserSettings> { }
+    public class DictationTemplateInfoContainer : Container<DictationTemplateInfo> { }
+    public class DocumentTemplateInfoContainer : Container<DocumentTemplateInfo> { }
+    public class DocumentTypeContainer : Container<DocumentType> { }
+    public class DocumentTypeGroupContainer : Container<DocumentTypeGroup> { }
+    public class DocumentTypeLocationContainer : Container<UriKeyValueConstruct> { }
+    public class DocumentTypePatientLetterContainer : Container<UriKeyValueConstruct> { }
+    public class DocumentTypeProgramContainer : Container<UriKeyValueConstruct> { }
+    public class DocumentTypeSettingsContainer : Container<DocumentTypeSettings> { }
+    public class FeedbackCountsContainer : Container<FeedbackCounts> { }
+    public class LocationContainer : Container<Location> { }
+    public class PasswordComplexitySettingsContainer : Container<PasswordComplexitySettings> { }
+    public class PatientContainer : Container<Patient>
+    {
+        public Uri ProblemListURL { get; set; }
+    }
+    public class PatientLetterContainer : Container<PatientLetter> { }
+    public class PatientOrderContainer : Container<PatientOrder> { }
+    public class PatientProblemListCategoryContainer : Container<ProblemListCategory> { }
+    public class PatientVisitContainer : Container<PatientVisit> { }
+    public class PoolCountsContainer : Container<PoolCounts> { }
+    public class PoolSettingsContainer : Container<PoolSettings> { }
+    public class ProgramContainer : Container<Program> { }
+    public class ProgramVersionContainer : Container<ProgramVersion> { }
+    public class QACategoryContainer : Container<QACategory> { }
+    public class QAProgramContainer : Container<QAProgram> { }
+    public class QARatingContainer : Container<QARating> { }
+    public class TicketAttachmentContainer : Container<TicketAttachment> { }
+    public class TicketsContainer : Container<Ticket> { }
+    public class TranscriptionContainer : Container<Transcription>
+    {
+        public Uri TranscriptionPreviewURL { get; set; }
+        public Uri TranscriptionDocumentVersionFormatURL { get; set; }
+        public Uri TranscriptionContentVersionFormatURL { get; set; }
+    }
+    public class TranscriptionCountsContainer : Container<TranscriptionCounts> { }
+    public class TranscriptionReportEntryContainer : Container<TranscriptionReportEntry> { }
+    public class TranscriptionTagContainer : Container<TranscriptionTag> { }
+    public class WorkItemContainer : Container<WorkItem>
+    {
+        public Uri ClientURL { get; set; }
+        public Uri DictationURL { get; set; }
+        public Uri CorrectionDictationURL { get; set; }
+        public Uri HeaderConfigurationURL { get; set; }
+        public Uri PackageURL { get; set; }
+        public Uri QAProgramURL { get; set; }
+        public Uri TranscriptionURL { get; set; }
+        public Uri WorkItemHistoryURL { get; set; }
+    }
+    public class WorkItemLogEntryContainer : Container<WorkItemLogEntry> { }
+
+    public class HeaderConfigurationSearchRowContainer : Container<Row> { }
+
+    /// <summary>
+    /// A header configuration's content is its model, not a ShadowSync type.
+    /// </summary>
+    public class HeaderConfigurationContainer : Container
+    {
+        public HeaderConfigurationModel Model { get; set; }
+        public Uri ConfigurationURL { get; set; }
+
+        internal override void ReadContent(Content content)
+        {
+            this.Model = ModelXml.Read<HeaderConfigurationModel>(content.Element);
+        }
+    }
+
+    /// <summary>
+    /// A preview's content is the rendered document as text.
+    /// </summary>
+    public class TranscriptionPreviewContainer : Container
+    {
+        public Uri TranscriptionPreviewURL { get; set; }
+        public Uri TranscriptionPreviewContentURL { get; set; }
+        public Uri TranscriptionPreviewCountsURL { get; set; }
+        public string TranscriptionPreviewContentString { get; set; }
+
+        internal override void ReadContent(Content content)
+        {
+            this.TranscriptionPreviewContentString = content.Text;
+        }
+    }
+
+    // The version format files are fetched through EditMediaURL; the entries carry nothing else.
+    public class TranscriptionDocumentVersionFormatContainer : Container { }
+    public class TranscriptionContentVersionFormatContainer : Container { }
+}

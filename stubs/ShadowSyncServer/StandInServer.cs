@@ -1,0 +1,270 @@
+// Stand-in for the transcription web service: the HTTP side. It speaks the protocol that
+// Solridex.InScribe.ServiceProxy.Proxy speaks (Atom entries and feeds whose content is ShadowSync
+// model XML, links by title, a session key in the Authorization header) and computes every answer
+// from what the Store holds and what the request sends.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using System.Xml;
+using System.Xml.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Solridex.Atom;
+using Solridex.Atom.Serializer;
+using Solridex.ShadowSync.Model;
+
+namespace ShadowSyncServer
+{
+    public static class StandInServer
+    {
+        public const string NAMESPACE_Session = "http://solridex.com/ShadowSync/Session";
+        public const string ENTRY_MEDIA_TYPE = "application/atom+xml;type=entry";
+        public const string FEED_MEDIA_TYPE = "application/atom+xml;type=feed";
+
+        /// <summary>
+        /// Builds the server on the addresses given with --urls; the seed file defaults to
+        /// Data/seed.xml beside the program.
+        /// </summary>
+        public static WebApplication Create(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            var app = builder.Build();
+            var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "Data", "seed.xml"));
+
+            app.MapPost("/Sessions", context => LoginAsync(store, context));
+            app.MapPost("/PasswordResets", context => ResetPasswordAsync(store, context));
+            app.MapGet("/Programs/{id:int}", context => GetProgramAsync(store, context));
+            app.MapGet("/Programs/{id:int}/Versions/{version}", context => GetProgramVersionAsync(store, context));
+            app.Map("/{**path}", context => HandleResourceAsync(store, context));
+            return app;
+        }
+
+        #region | Login |
+
+        private static async Task LoginAsync(Store store, HttpContext context)
+        {
+            var form = await context.Request.ReadFormAsync();
+            var login = FindLogin(store, form["companyCode"], form["userCode"]);
+            if (login == null || login.Password != form["password"])
+            {
+                context.Response.StatusCode = StatusCodes.Status401Unauthorized;
+                return;
+            }
+
+            string newPassword = form["newPassword"];
+            if (!string.IsNullOrEmpty(newPassword))
+            {
+                login.Password = newPassword;
+                login.PasswordChanged = DateTime.UtcNow;
+            }
+
+            // An expired password gets no key: nothing but a login with a new password can follow.
+            bool isExpired = login.PasswordDaysLeft <= 0;
+            string key = null;
+            if (!isExpired)
+            {
+                key = Guid.NewGuid().ToString("N");
+                store.Sessions[key] = login;
+            }
+
+            var session = new XElement(XName.Get("Session", NAMESPACE_Session),
+                (key != null) ? new XElement(XName.Get("Key", NAMESPACE_Session), key) : null,
+                new XElement(XName.Get("IsPasswordExpired", NAMESPACE_Session), isExpired),
+                new XElement(XName.Get("PasswordDaysLeft", NAMESPACE_Session), Math.Max(0, login.PasswordDaysLeft)),
+                new XElement(XName.Get("ServerId", NAMESPACE_Session), Environment.MachineName));
+            if (login.LastLogin.HasValue)
+            {
+                session.Add(new XElement(XName.Get("LastLogin", NAMESPACE_Session), login.LastLogin.Value));
+            }
+            if (!isExpired) login.LastLogin = DateTime.UtcNow;
+
+            var entry = new Entry() { Title = "Session", Content = new Content() { Type = "application/xml", Element = session } };
+            entry.Links.AddRange(login.Links);
+            await WriteAtomAsync(context, entry);
+        }
+
+        /// <summary>
+        /// A reset with the user's reset key makes that key the password and expires it, so the
+        /// next login must choose a new one.
+        /// </summary>
+        private static async Task ResetPasswordAsync(Store store, HttpContext context)
+        {
+            var form = await context.Request.ReadFormAsync();
+            var login = FindLogin(store, form["companyCode"], form["userCode"]);
+            if (login == null || login.ResetKey == null || login.ResetKey != form["resetKey"])
+            {
+                context.Response.StatusCode = StatusCodes.Status403Forbidden;
+                return;
+            }
+            login.Password = login.ResetKey;
+            login.PasswordChanged = DateTime.MinValue;
+            context.Response.StatusCode = StatusCodes.Status204NoContent;
+        }
+
+        private static Login FindLogin(Store store, string company, string user)
+        {
+            return store.Logins.FirstOrDefault(l =>
+                string.Equals(l.Company, company, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(l.User, user, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static Login GetSessionLogin(Store store, HttpContext context)
+        {
+            string authorization = context.Request.Headers.Authorization;
+            const string scheme = "Session ";
+            Login login;
+            if (authorization != null && authorization.StartsWith(scheme, StringComparison.Ordinal)
+                && store.Sessions.TryGetValue(authorization.Substring(scheme.Length), out login))
+            {
+                return login;
+            }
+            return null;
+        }
+
+        #endregion
+
+        #region | Programs |
+
+        private static Task GetProgramAsync(Store store, HttpContext context)
+        {
+            int id = int.Parse((string)context.Request.RouteValues["id"], CultureInfo.InvariantCulture);
+            if (!store.Programs.ContainsKey(id))
+            {
+                context.Response.StatusCode = StatusCodes.Status404NotFound;
+                return Task.CompletedTask;
+            }
+            return WriteAtomAsync(context, ToEntry(context, context.Request.Path.Value.TrimStart('/'), new Resource() { Content = new Solridex.ShadowSync.Model.Program() }));
+        }
+
+        /// <summary>
+        /// Tells a program's version whether a newer one exists and whether it is too old to run.
+        /// </summary>
+        private static Task GetProgramVersionAsync(Store store, HttpContext context)
+        {
+            int id = int.Parse((string)context.Request.RouteValues["id"], CultureInfo.InvariantCulture);
+            ProgramRelease release;
+            Version version;
+            if (!store.Programs.TryGetValue(id, out release) || !Version.TryParse((string)context.Request.RouteValues["version"], out version))
+            {
+                context.Response.StatusCode = StatusCodes.Status404NotFound;
+                return Task.CompletedTask;
+            }
+            var programVersion = new ProgramVersion()
+            {
+                VersionNumber = version.ToString(),
+                IsUpgradeAvailable = version < release.Latest,
+                IsUpgradeRequired = version < release.Minimum,
+                Info = "Latest version: " + release.Latest
+            };
+            return WriteAtomAsync(context, ToEntry(context, context.Request.Path.Value.TrimStart('/'), new Resource() { Content = programVersion }));
+        }
+
+        #endregion
+
+        #region | Resources |
+
+        private static async Task HandleResourceAsync(Store store, HttpContext context)
+        {
+            var login = GetSessionLogin(store, context);
+            if (login == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status401Unauthorized;
+                return;
+            }
+
+            string path = context.Request.Path.Value.TrimStart('/');
+            if (HttpMethods.IsPut(context.Request.Method) && IsPasswordOf(login, path))
+            {
+                // The body is the new password in the encoding its content type names.
+                var encoding = Encoding.GetEncoding(context.Request.GetTypedHeaders().ContentType?.Charset.Value ?? "utf-8");
+                using (var reader = new StreamReader(context.Request.Body, encoding))
+                {
+                    login.Password = await reader.ReadToEndAsync();
+                }
+                login.PasswordChanged = DateTime.UtcNow;
+                context.Response.StatusCode = StatusCodes.Status204NoContent;
+                return;
+            }
+
+            Resource resource;
+            if (!HttpMethods.IsGet(context.Request.Method) || !store.Resources.TryGetValue(path, out resource))
+            {
+                context.Response.StatusCode = HttpMethods.IsGet(context.Request.Method) ? StatusCodes.Status404NotFound : StatusCodes.Status405MethodNotAllowed;
+                return;
+            }
+
+            if (resource.Media != null)
+            {
+                context.Response.ContentType = resource.MediaType;
+                context.Response.ContentLength = resource.Media.Length;
+                await context.Response.Body.WriteAsync(resource.Media, 0, resource.Media.Length);
+            }
+            else if (resource.Items != null)
+            {
+                var feed = new Feed() { Id = ToUri(context, path), Title = path };
+                feed.Entries.AddRange(resource.Items.Where(store.Resources.ContainsKey).Select(i => ToEntry(context, i, store.Resources[i])));
+                await WriteAtomAsync(context, feed);
+            }
+            else
+            {
+                await WriteAtomAsync(context, ToEntry(context, path, resource));
+            }
+        }
+
+        /// <summary>
+        /// The password resource is the "Password" link of the signed-in user's own entry.
+        /// </summary>
+        private static bool IsPasswordOf(Login login, string path)
+        {
+            var user = login.Links.FirstOrDefault(l => l.Title == "User");
+            return user != null && string.Equals(path, user.Href.OriginalString + "/Password", StringComparison.OrdinalIgnoreCase);
+        }
+
+        #endregion
+
+        #region | Atom |
+
+        private static Entry ToEntry(HttpContext context, string path, Resource resource)
+        {
+            var entry = new Entry()
+            {
+                Id = ToUri(context, path),
+                Title = resource.Content.GetType().Name,
+                Content = new Content() { Type = "application/xml", Element = Store.WriteModel(resource.Content) }
+            };
+            entry.Links.AddRange(resource.Links);
+            return entry;
+        }
+
+        private static Uri ToUri(HttpContext context, string path)
+        {
+            return new Uri(new Uri(string.Format(CultureInfo.InvariantCulture, "{0}://{1}/", context.Request.Scheme, context.Request.Host)), path);
+        }
+
+        /// <summary>
+        /// Writes the document with every link made absolute against this server's address.
+        /// </summary>
+        private static async Task WriteAtomAsync(HttpContext context, Document document)
+        {
+            var documents = new List<Document>() { document };
+            var feed = document as Feed;
+            if (feed != null) documents.AddRange(feed.Entries);
+            foreach (var item in documents)
+            {
+                item.Links = item.Links.Select(l => new Link() { Rel = l.Rel, Title = l.Title, Type = l.Type, Href = l.Href.IsAbsoluteUri ? l.Href : ToUri(context, l.Href.OriginalString) }).ToList();
+            }
+
+            context.Response.ContentType = (feed != null) ? FEED_MEDIA_TYPE : ENTRY_MEDIA_TYPE;
+            await using (var writer = XmlWriter.Create(context.Response.Body, new XmlWriterSettings() { Async = true, CloseOutput = false }))
+            {
+                await new AtomXmlSerializer().SerializeAsync(document, writer);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,174 @@
+// Stand-in for the transcription web service: the data it holds, in memory, loaded at start from
+// Data/seed.xml. Nothing here is the real service's storage.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Xml;
+using System.Xml.Linq;
+using Solridex.Atom;
+using Solridex.Core;
+using Solridex.ShadowSync.Model.Serializers;
+
+namespace ShadowSyncServer
+{
+    /// <summary>
+    /// One addressable resource: an entry holds a model object and its links, a feed lists the
+    /// paths of its entries, a media resource holds bytes. Link hrefs are paths relative to the
+    /// server's base address.
+    /// </summary>
+    public class Resource
+    {
+        public object Content { get; set; }
+        public List<Link> Links { get; } = new List<Link>();
+        public List<string> Items { get; set; }
+        public byte[] Media { get; set; }
+        public string MediaType { get; set; }
+    }
+
+    /// <summary>
+    /// A user's credentials. The password expires PasswordLifetimeDays after it was last set;
+    /// ResetKey is what a password reset must present.
+    /// </summary>
+    public class Login
+    {
+        public string Company { get; set; }
+        public string User { get; set; }
+        public string Password { get; set; }
+        public DateTime PasswordChanged { get; set; }
+        public int PasswordLifetimeDays { get; set; }
+        public string ResetKey { get; set; }
+        public DateTime? LastLogin { get; set; }
+        public List<Link> Links { get; } = new List<Link>();
+
+        public int PasswordDaysLeft
+        {
+            get { return PasswordLifetimeDays - (int)(DateTime.UtcNow - PasswordChanged).TotalDays; }
+        }
+    }
+
+    /// <summary>
+    /// A program the service knows, with the newest version and the oldest one still allowed.
+    /// </summary>
+    public class ProgramRelease
+    {
+        public Version Latest { get; set; }
+        public Version Minimum { get; set; }
+    }
+
+    public class Store
+    {
+        public const string NAMESPACE_Seed = "http://solridex.com/ShadowSync/StandIn";
+
+        private static readonly XmlModelObjectSerializer serializer = new XmlModelObjectSerializer();
+
+        public Dictionary<string, Resource> Resources { get; } = new Dictionary<string, Resource>(StringComparer.OrdinalIgnoreCase);
+        public List<Login> Logins { get; } = new List<Login>();
+        public Dictionary<int, ProgramRelease> Programs { get; } = new Dictionary<int, ProgramRelease>();
+        public Dictionary<string, Login> Sessions { get; } = new Dictionary<string, Login>();
+
+        public static Store Load(string seedPath)
+        {
+            var store = new Store();
+            var folder = Path.GetDirectoryName(seedPath);
+            var root = XDocument.Load(seedPath).Root;
+            XNamespace ns = NAMESPACE_Seed;
+
+            foreach (var element in root.Elements(ns + "Login"))
+            {
+                var login = new Login()
+                {
+                    Company = (string)element.Attribute("Company"),
+                    User = (string)element.Attribute("User"),
+                    Password = (string)element.Attribute("Password"),
+                    PasswordChanged = DateTime.UtcNow.AddDays(-(int)element.Attribute("PasswordAgeDays")),
+                    PasswordLifetimeDays = (int)element.Attribute("PasswordLifetimeDays"),
+                    ResetKey = (string)element.Attribute("ResetKey")
+                };
+                login.Links.AddRange(ReadLinks(element));
+                store.Logins.Add(login);
+            }
+            foreach (var element in root.Elements(ns + "Program"))
+            {
+                store.Programs[(int)element.Attribute("Id")] = new ProgramRelease()
+                {
+                    Latest = Version.Parse((string)element.Attribute("Latest")),
+                    Minimum = Version.Parse((string)element.Attribute("Minimum"))
+                };
+            }
+            foreach (var element in root.Elements(ns + "Entry"))
+            {
+                var resource = new Resource() { Content = ReadModel(element.Elements().Single(e => e.Name.Namespace != ns)) };
+                resource.Links.AddRange(ReadLinks(element));
+                store.Resources[(string)element.Attribute("Path")] = resource;
+            }
+            foreach (var element in root.Elements(ns + "Feed"))
+            {
+                store.Resources[(string)element.Attribute("Path")] = new Resource()
+                {
+                    Items = element.Elements(ns + "Item").Select(i => (string)i.Attribute("Href")).ToList()
+                };
+            }
+            foreach (var element in root.Elements(ns + "Media"))
+            {
+                store.Resources[(string)element.Attribute("Path")] = new Resource()
+                {
+                    MediaType = (string)element.Attribute("Type"),
+                    Media = File.ReadAllBytes(Path.Combine(folder, (string)element.Attribute("File")))
+                };
+            }
+            return store;
+        }
+
+        private static IEnumerable<Link> ReadLinks(XElement element)
+        {
+            return element.Elements(XName.Get("Link", NAMESPACE_Seed)).Select(l => new Link()
+            {
+                Rel = (string)l.Attribute("Rel") ?? "related",
+                Title = (string)l.Attribute("Title"),
+                Href = new Uri((string)l.Attribute("Href"), UriKind.Relative)
+            });
+        }
+
+        /// <summary>
+        /// Reads a ShadowSync model element into the model type of the same name.
+        /// </summary>
+        public static object ReadModel(XElement element)
+        {
+            var serializerType = GetSerializerType(element.Name.LocalName);
+            // The serializers skip unknown elements asynchronously, which a reader over the tree itself
+            // does not support, so the element is read back from its text.
+            using (var reader = XmlReader.Create(new StringReader(element.ToString()), new XmlReaderSettings() { Async = true }))
+            {
+                reader.MoveToContent();
+                var task = (Task)serializerType.GetMethod("DeserializeAsync").Invoke(serializer, new object[] { reader });
+                task.GetAwaiter().GetResult();
+                return task.GetType().GetProperty("Result").GetValue(task);
+            }
+        }
+
+        /// <summary>
+        /// Writes a model object as the ShadowSync element named after its type.
+        /// </summary>
+        public static XElement WriteModel(object model)
+        {
+            var name = model.GetType().Name;
+            var document = new XDocument();
+            using (var writer = document.CreateWriter())
+            {
+                writer.WriteStartElement(name, XmlModelObjectSerializer.NAMESPACE_ShadowSync);
+                var task = (Task)GetSerializerType(name).GetMethod("SerializeAsync").Invoke(serializer, new object[] { model, writer });
+                task.GetAwaiter().GetResult();
+            }
+            return document.Root;
+        }
+
+        private static Type GetSerializerType(string modelName)
+        {
+            var modelType = typeof(XmlModelObjectSerializer).Assembly.GetType("Solridex.ShadowSync.Model." + modelName, true);
+            return typeof(IXmlSerializer<>).MakeGenericType(modelType);
+        }
+    }
+}
