@@ -23,6 +23,7 @@ using Solridex.Model.HeaderConfiguration.Searching;
 using CompanyUser = Solridex.ShadowSync.Model.CompanyUser;
 using CompanyUserContactInfo = Solridex.ShadowSync.Model.CompanyUserContactInfo;
 using HeaderConfigurationContainer = Solridex.InScribe.ServiceProxy.Containers.HeaderConfigurationContainer;
+using WorkItem = Solridex.ShadowSync.Model.WorkItem;
 
 namespace Solridex.InScribe.TrainingProxy
 {
@@ -144,7 +145,10 @@ namespace Solridex.InScribe.TrainingProxy
             if( patient != null && client != null && patient.Code != null)
             {
                 var patientContainer = TrainingModelFactory.Create(GetPatient(i => i.Client == client.Id && i.Code != null && String.Equals(i.Code.Trim(), patient.Code.Trim(), StringComparison.CurrentCultureIgnoreCase)));
-                return Task.FromResult((IEnumerable<PatientContainer>)(new List<PatientContainer>(){patientContainer}));
+                if (patientContainer != null)
+                {
+                    return Task.FromResult((IEnumerable<PatientContainer>)(new List<PatientContainer>(){patientContainer}));
+                }
             }
             return Task.FromResult(Enumerable.Empty<PatientContainer>());
 
@@ -265,7 +269,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         public Task UploadPatientProblemListCategoryContentAsync(Stream stream, MediaTypeHeaderValue mediaType, Uri patientProblemContentURL, Session session, CancellationToken cancellationToken)
         {
-            return Task.FromResult(0);
+            return KeepUploadAsync(stream, mediaType, patientProblemContentURL);
         }
 
         public Task UploadTicketAttachmentAsync(Stream stream, MediaTypeHeaderValue mediaType, Uri ticketAttachmentMediaURL, Session session, CancellationToken cancellationToken)
@@ -275,7 +279,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         public Task UploadTranscriptionAsync(Stream stream, MediaTypeHeaderValue mediaType, Uri transcriptionURL, Session session, CancellationToken cancellationToken)
         {
-            return Task.FromResult(0);
+            return KeepUploadAsync(stream, mediaType, transcriptionURL);
         }
 
         public Task UploadTranscriptionPackageAsync(WorkItem workItem, string content, MediaTypeHeaderValue contentMediaType, Uri packageURL, Session session, CancellationToken cancellationToken)

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Xml;
+using Solridex.Core;
+using Solridex.InScribe.TrainingProxy;
+using Solridex.InScribe.TrainingProxy.Entities;
+using Solridex.Model.HeaderConfiguration;
+using Solridex.Model.HeaderConfiguration.Searching;
+using Xunit;
+using Sync = Solridex.ShadowSync.Model;
+
+namespace Solridex.InScribe.Tests
+{
+    /// <summary>
+    /// The training proxy over a training folder written here: one program with a client, a
+    /// document type, a patient, a lesson and a pool item whose dictation is the lesson's file.
+    /// </summary>
+    public class TrainingProxyTests : IDisposable
+    {
+        private static readonly Uri ProgramId = new Uri("urn:test:program:1");
+        private static readonly Uri ClientId = new Uri("urn:test:client:1");
+        private static readonly Uri LessonId = new Uri("urn:test:lesson:1");
+        private static readonly Uri PoolItemId = new Uri("urn:test:poolitem:1");
+        private static readonly Uri ArtifactSearchURL = new Uri("urn:test:client:1:artifactsearch");
+        private static readonly byte[] Dictation = { 0x49, 0x44, 0x33, 1, 2, 3 };
+
+        private readonly string directory = Path.Combine(Path.GetTempPath(), "training-" + Guid.NewGuid().ToString("N"));
+        private readonly TrainingProxy.TrainingProxy proxy = new TrainingProxy.TrainingProxy();
+
+        public TrainingProxyTests()
+        {
+            Directory.CreateDirectory(Path.Combine(this.directory, "Lessons"));
+            File.WriteAllBytes(Path.Combine(this.directory, "Lessons", "lesson1.mp3"), Dictation);
+            var program = new Program
+            {
+                Id = ProgramId,
+                Name = "Basics",
+                Lessons = new List<Lesson> { new Lesson { Id = LessonId, Name = "First note", Number = 1, FilePath = "Lessons", FileName = "lesson1.mp3" } },
+                Clients = new List<Client> { new Client { Id = ClientId, Code = "CL1", Name = "Clinic", ArtifactSearchURL = ArtifactSearchURL } },
+                DocumentTypes = new List<DocumentType> { new DocumentType { Id = new Uri("urn:test:doctype:1"), Client = ClientId, Content = new Sync.DocumentType { Code = "HP", Name = "History" } } },
+                Patients = new List<ClientPatient>
+                {
+                    new ClientPatient
+                    {
+                        Id = new Uri("urn:test:patient:1"), Client = ClientId, Code = "MRN1",
+                        Content = new Sync.Patient { Code = "MRN1", Name = new Sync.NameConstruct { First = "John", Last = "Doe", FullName = "John Doe" } }
+                    }
+                },
+                PoolItems = new List<WorkItem> { new WorkItem { Id = PoolItemId, Lesson = LessonId, Content = new Sync.WorkItem { Client = ClientId, Description = "First note" } } }
+            };
+            using (var xmlWriter = XmlWriter.Create(Path.Combine(this.directory, "basics.xml"), new XmlWriterSettings { Async = true }))
+            {
+                xmlWriter.WriteStartElement("Program", TrainingProgramXmlObjectSerializer.NAMESPACE_Training);
+                ((IXmlSerializer<Program>)new TrainingProgramXmlObjectSerializer()).SerializeAsync(program, xmlWriter).GetAwaiter().GetResult();
+            }
+            this.proxy.LoadProgramsAsync(this.directory).GetAwaiter().GetResult();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.directory, true);
+        }
+
+        [Fact]
+        public void LoadedProgramIsListedAndFoundById()
+        {
+            var program = Assert.Single(this.proxy.GetPrograms());
+            Assert.Equal("Basics", program.Name);
+
+            Program found;
+            Assert.True(this.proxy.TryGetProgram(ProgramId, out found));
+            Assert.Equal("First note", Assert.Single(found.Lessons).Name);
+            Assert.Equal("History", Assert.Single(found.DocumentTypes).Content.Name);
+            Assert.False(this.proxy.TryGetProgram(new Uri("urn:test:program:2"), out found));
+        }
+
+        [Fact]
+        public async Task CheckoutHandsOutThePoolItemWithItsLessonDictation()
+        {
+            var session = await this.proxy.LoginAsync("TRAIN", "student", "any", "WS1", "6.1.0", "127.0.0.1", null, CancellationToken.None);
+
+            var workItem = await this.proxy.CheckoutWorkItemAsync(new Sync.Checkout(), null, session, CancellationToken.None);
+            Assert.Equal(PoolItemId, workItem.Id);
+            Assert.Equal("First note", workItem.Content.Description);
+
+            var dictation = await this.proxy.GetDictationFileAsync(workItem.DictationURL, null, session, CancellationToken.None);
+            Assert.Equal(Dictation, dictation.ContentBytes);
+            Assert.Equal("audio/mpeg", dictation.MediaType, ignoreCase: true);
+
+            // The only pool item is out, until it is checked back in.
+            Assert.Null(await this.proxy.CheckoutWorkItemAsync(new Sync.Checkout(), null, session, CancellationToken.None));
+            await this.proxy.CheckInWorkItemAsync(workItem.Id, session, CancellationToken.None);
+            Assert.NotNull(await this.proxy.CheckoutWorkItemAsync(new Sync.Checkout(), null, session, CancellationToken.None));
+        }
+
+        [Fact]
+        public async Task ArtifactSearchFindsThePatientAndRefusesAQueryWithoutCriteria()
+        {
+            var fullName = new Field { Source = Sources.Patient, Attribute = "FullName" };
+            Func<string, Query> query = lastName => new Query
+            {
+                Sources = new List<string> { Sources.Patient },
+                Columns = new List<Field> { fullName },
+                Parameters = new List<QueryParameterFieldData>
+                {
+                    new QueryParameterFieldData { Field = new Field { Source = Sources.Patient, Attribute = "LastName" }, Data = new TextData { Data = lastName } }
+                }
+            };
+
+            var rows = await this.proxy.PostArtifactSearchAsync(query(" doe"), ArtifactSearchURL, null, CancellationToken.None);
+            var row = Assert.Single(rows);
+            Assert.Equal("John Doe", ((TextData)Assert.Single(row.Content.Fields).Data).Data);
+
+            Assert.Empty(await this.proxy.PostArtifactSearchAsync(query("Roe"), ArtifactSearchURL, null, CancellationToken.None));
+            var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => this.proxy.PostArtifactSearchAsync(query(""), ArtifactSearchURL, null, CancellationToken.None));
+            Assert.Equal("No Criteria Specified", refused.Message);
+        }
+    }
+}
