@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
 using Solridex.Core;
+using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.TrainingProxy;
 using Solridex.InScribe.TrainingProxy.Entities;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Searching;
+using Solridex.ShadowSync.Model.Serializers;
 using Xunit;
 using Sync = Solridex.ShadowSync.Model;
 
@@ -118,6 +121,33 @@ namespace Solridex.InScribe.Tests
             Assert.Empty(await this.proxy.PostArtifactSearchAsync(query("Roe"), ArtifactSearchURL, null, CancellationToken.None));
             var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => this.proxy.PostArtifactSearchAsync(query(""), ArtifactSearchURL, null, CancellationToken.None));
             Assert.Equal("No Criteria Specified", refused.Message);
+        }
+
+        [Fact]
+        public async Task CdaPreviewIsRenderedThroughTheEmbeddedStylesheet()
+        {
+            var package = new MemoryStream();
+            using (var zip = new ZipArchive(package, ZipArchiveMode.Create, true))
+            {
+                using (var data = zip.CreateEntry("Data").Open())
+                using (var xmlWriter = XmlWriter.Create(data, new XmlWriterSettings { Async = true }))
+                {
+                    var workItem = new Sync.WorkItem { ContentType = ContentTypes.CDAUri, Patient = new Sync.Patient { Code = "MRN1", Name = new Sync.NameConstruct { FullName = "John Doe" } } };
+                    xmlWriter.WriteStartElement("WorkItem", XmlModelObjectSerializer.NAMESPACE_ShadowSync);
+                    await ((IXmlSerializer<Sync.WorkItem>)new XmlModelObjectSerializer()).SerializeAsync(workItem, xmlWriter);
+                }
+                using (var content = new StreamWriter(zip.CreateEntry("Content").Open()))
+                {
+                    content.Write("<ClinicalDocument xmlns='urn:hl7-org:v3'><component><structuredBody><component><section><title>Assessment</title><text><paragraph>Stable &amp; improving.</paragraph></text></section></component></structuredBody></component></ClinicalDocument>");
+                }
+            }
+            package.Position = 0;
+
+            var preview = await this.proxy.PostTranscriptionPreviewAsync(package, null, null, null, CancellationToken.None);
+
+            Assert.Contains("<h3>Assessment</h3><div><p>Stable &amp; improving.</p></div>", preview.TranscriptionPreviewContentString);
+            Assert.Contains("John Doe", preview.TranscriptionPreviewContentString);
+            Assert.Same(preview, await this.proxy.GetTranscriptionPreviewAsync(preview.TranscriptionPreviewURL, null, CancellationToken.None));
         }
     }
 }

@@ -45,7 +45,6 @@ using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Training;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.TrainingProxy;
-using Solridex.InScribe.TrainingProxy.Entities;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Tickets;
 using Solridex.InScribe.Windows.Training;
