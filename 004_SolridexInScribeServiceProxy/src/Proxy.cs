@@ -667,10 +667,14 @@ namespace Solridex.InScribe.ServiceProxy
             }
         }
 
+        /// <summary>
+        /// No content (204) means the document was never written, which the callers take as null.
+        /// </summary>
         private async Task<StringMediaContent> GetStringMediaAsync(Uri uri, Session session, CancellationToken cancellationToken)
         {
             using (var response = await this.SendForResponseAsync(HttpMethod.Get, uri, session, null, HttpCompletionOption.ResponseContentRead, cancellationToken))
             {
+                if (response.StatusCode == HttpStatusCode.NoContent) return null;
                 return new StringMediaContent()
                 {
                     ContentString = await response.Content.ReadAsStringAsync(cancellationToken),

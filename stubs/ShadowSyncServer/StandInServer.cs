@@ -16,10 +16,11 @@ using Microsoft.AspNetCore.Http;
 using Solridex.Atom;
 using Solridex.Atom.Serializer;
 using Solridex.ShadowSync.Model;
+using Solridex.ShadowSync.Model.Serializers;
 
 namespace ShadowSyncServer
 {
-    public static class StandInServer
+    public static partial class StandInServer
     {
         public const string NAMESPACE_Session = "http://solridex.com/ShadowSync/Session";
         public const string ENTRY_MEDIA_TYPE = "application/atom+xml;type=entry";
@@ -39,6 +40,8 @@ namespace ShadowSyncServer
             app.MapPost("/PasswordResets", context => ResetPasswordAsync(store, context));
             app.MapGet("/Programs/{id:int}", context => GetProgramAsync(store, context));
             app.MapGet("/Programs/{id:int}/Versions/{version}", context => GetProgramVersionAsync(store, context));
+            app.MapGet("/EmailVerifications/{key}", context => VerifyEmail(store, context));
+            MapUserRoutes(app, store);
             app.Map("/{**path}", context => HandleResourceAsync(store, context));
             return app;
         }
@@ -191,28 +194,86 @@ namespace ShadowSyncServer
             }
 
             Resource resource;
-            if (!HttpMethods.IsGet(context.Request.Method) || !store.Resources.TryGetValue(path, out resource))
+            if (HttpMethods.IsPost(context.Request.Method) && path.EndsWith("/Search", StringComparison.OrdinalIgnoreCase))
             {
-                context.Response.StatusCode = HttpMethods.IsGet(context.Request.Method) ? StatusCodes.Status404NotFound : StatusCodes.Status405MethodNotAllowed;
+                await SearchAsync(store, context, path.Substring(0, path.Length - "/Search".Length));
+                return;
+            }
+            if (!store.Resources.TryGetValue(path, out resource))
+            {
+                context.Response.StatusCode = StatusCodes.Status404NotFound;
+                return;
+            }
+            if (HttpMethods.IsPost(context.Request.Method) && resource.Items != null)
+            {
+                await CreateAsync(store, context, path, await ReadModelAsync(context));
+                return;
+            }
+            if (HttpMethods.IsPut(context.Request.Method))
+            {
+                await ReplaceAsync(context, resource);
+                return;
+            }
+            if (!HttpMethods.IsGet(context.Request.Method))
+            {
+                context.Response.StatusCode = StatusCodes.Status405MethodNotAllowed;
                 return;
             }
 
             if (resource.Media != null)
             {
+                // Media nothing was written to yet (a new attachment) has no content to give.
+                if (resource.Media.Length == 0)
+                {
+                    context.Response.StatusCode = StatusCodes.Status204NoContent;
+                    return;
+                }
                 context.Response.ContentType = resource.MediaType;
                 context.Response.ContentLength = resource.Media.Length;
                 await context.Response.Body.WriteAsync(resource.Media, 0, resource.Media.Length);
             }
             else if (resource.Items != null)
             {
-                var feed = new Feed() { Id = ToUri(context, path), Title = path };
-                feed.Entries.AddRange(resource.Items.Where(store.Resources.ContainsKey).Select(i => ToEntry(context, i, store.Resources[i])));
-                await WriteAtomAsync(context, feed);
+                await WriteFeedAsync(store, context, path, resource.Items);
             }
             else
             {
                 await WriteAtomAsync(context, ToEntry(context, path, resource));
             }
+        }
+
+        private static Task WriteFeedAsync(Store store, HttpContext context, string path, IEnumerable<string> items)
+        {
+            var feed = new Feed() { Id = ToUri(context, path), Title = path };
+            feed.Entries.AddRange(items.Where(store.Resources.ContainsKey).Select(i => ToEntry(context, i, store.Resources[i])));
+            return WriteAtomAsync(context, feed);
+        }
+
+        /// <summary>
+        /// A PUT replaces media with the bytes sent and an entry's model with the one sent, which
+        /// must be of the same type.
+        /// </summary>
+        private static async Task ReplaceAsync(HttpContext context, Resource resource)
+        {
+            if (resource.Media != null)
+            {
+                using (var body = await ReadBodyAsync(context))
+                {
+                    resource.Media = body.ToArray();
+                }
+                resource.MediaType = context.Request.ContentType;
+            }
+            else
+            {
+                var model = await ReadModelAsync(context);
+                if (resource.Content == null || model == null || model.GetType() != resource.Content.GetType())
+                {
+                    context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                    return;
+                }
+                resource.Content = model;
+            }
+            context.Response.StatusCode = StatusCodes.Status204NoContent;
         }
 
         /// <summary>
@@ -230,14 +291,47 @@ namespace ShadowSyncServer
 
         private static Entry ToEntry(HttpContext context, string path, Resource resource)
         {
+            // Held XML (a header configuration) goes out as it is, text (a preview) as text.
+            var element = resource.Content as XElement;
+            var text = resource.Content as string;
             var entry = new Entry()
             {
                 Id = ToUri(context, path),
-                Title = resource.Content.GetType().Name,
-                Content = new Content() { Type = "application/xml", Element = Store.WriteModel(resource.Content) }
+                Title = (element != null) ? element.Name.LocalName : resource.Content.GetType().Name,
+                Content = (text != null) ? new Content() { Type = "html", Text = text }
+                    : new Content() { Type = "application/xml", Element = element ?? Store.WriteModel(resource.Content) }
             };
             entry.Links.AddRange(resource.Links);
             return entry;
+        }
+
+        /// <summary>
+        /// Reads the model that the request's entry holds; content that is not ShadowSync model XML
+        /// comes back as its element.
+        /// </summary>
+        private static async Task<object> ReadModelAsync(HttpContext context)
+        {
+            Document document;
+            using (var body = await ReadBodyAsync(context))
+            using (var reader = XmlReader.Create(body, new XmlReaderSettings() { Async = true }))
+            {
+                document = await new AtomXmlSerializer().DeserializeAsync(reader);
+            }
+            var element = (document as Entry)?.Content?.Element;
+            if (element == null) return null;
+            return (element.Name.NamespaceName == XmlModelObjectSerializer.NAMESPACE_ShadowSync) ? Store.ReadModel(element) : element;
+        }
+
+        /// <summary>
+        /// The request body in memory: the readers below read synchronously, which the server's
+        /// own stream does not allow.
+        /// </summary>
+        private static async Task<MemoryStream> ReadBodyAsync(HttpContext context)
+        {
+            var body = new MemoryStream();
+            await context.Request.Body.CopyToAsync(body);
+            body.Position = 0;
+            return body;
         }
 
         private static Uri ToUri(HttpContext context, string path)

@@ -10,6 +10,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Solridex.Atom;
 using Solridex.Core;
+using Solridex.ShadowSync.Model;
 using Solridex.ShadowSync.Model.Serializers;
 
 namespace ShadowSyncServer
@@ -26,6 +27,18 @@ namespace ShadowSyncServer
         public List<string> Items { get; set; }
         public byte[] Media { get; set; }
         public string MediaType { get; set; }
+    }
+
+    /// <summary>
+    /// A finished transcription as the transcription log reports it, with what the log is
+    /// searched by.
+    /// </summary>
+    public class LogRecord
+    {
+        public string UserPath { get; set; }
+        public string ClientCode { get; set; }
+        public DateTimeOffset DateTranscribed { get; set; }
+        public TranscriptionReportEntry Entry { get; set; }
     }
 
     /// <summary>
@@ -69,6 +82,43 @@ namespace ShadowSyncServer
         public Dictionary<int, ProgramRelease> Programs { get; } = new Dictionary<int, ProgramRelease>();
         public Dictionary<string, Login> Sessions { get; } = new Dictionary<string, Login>();
 
+        /// <summary>
+        /// The work items checked out: work item path to the path of the user who holds it.
+        /// </summary>
+        public Dictionary<string, string> Checkouts { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        public List<LogRecord> Log { get; } = new List<LogRecord>();
+
+        /// <summary>
+        /// Addresses whose owners followed the link of a verification mail, and the key each sent
+        /// mail carries (key to address).
+        /// </summary>
+        public HashSet<string> VerifiedEmails { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        public Dictionary<string, string> EmailVerificationKeys { get; } = new Dictionary<string, string>();
+
+        private int lastId = 100;
+
+        /// <summary>
+        /// A new path beneath a collection, numbered past everything seeded.
+        /// </summary>
+        public string NewPath(string collectionPath)
+        {
+            return collectionPath + "/" + (++this.lastId).ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The feed at the path, made empty when it does not exist yet.
+        /// </summary>
+        public List<string> GetFeedItems(string path)
+        {
+            Resource feed;
+            if (!this.Resources.TryGetValue(path, out feed) || feed.Items == null)
+            {
+                feed = new Resource() { Items = new List<string>() };
+                this.Resources[path] = feed;
+            }
+            return feed.Items;
+        }
+
         public static Store Load(string seedPath)
         {
             var store = new Store();
@@ -87,6 +137,8 @@ namespace ShadowSyncServer
                     PasswordLifetimeDays = (int)element.Attribute("PasswordLifetimeDays"),
                     ResetKey = (string)element.Attribute("ResetKey")
                 };
+                var verifiedEmail = (string)element.Attribute("VerifiedEmail");
+                if (verifiedEmail != null) store.VerifiedEmails.Add(verifiedEmail);
                 login.Links.AddRange(ReadLinks(element));
                 store.Logins.Add(login);
             }
@@ -100,7 +152,9 @@ namespace ShadowSyncServer
             }
             foreach (var element in root.Elements(ns + "Entry"))
             {
-                var resource = new Resource() { Content = ReadModel(element.Elements().Single(e => e.Name.Namespace != ns)) };
+                // Content that is not ShadowSync model XML (a header configuration) is held as it is.
+                var content = element.Elements().Single(e => e.Name.Namespace != ns);
+                var resource = new Resource() { Content = (content.Name.NamespaceName == XmlModelObjectSerializer.NAMESPACE_ShadowSync) ? ReadModel(content) : content };
                 resource.Links.AddRange(ReadLinks(element));
                 store.Resources[(string)element.Attribute("Path")] = resource;
             }

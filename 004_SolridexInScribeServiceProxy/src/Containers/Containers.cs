@@ -13,7 +13,10 @@ namespace Solridex.InScribe.ServiceProxy.Containers
     public class AssociateContainer : Container<Associate> { }
     public class AssociateTypeContainer : Container<AssociateType> { }
     public class CDAOptionsContainer : Container<CDAOptions> { }
-    public class ClientContainer : Container<Client> { }
+    public class ClientContainer : Container<Client>
+    {
+        public Uri PatientsSearchURL { get; set; }
+    }
     public class ClientAddressConfigurationContainer : Container<AddressConfiguration> { }
     public class ClientLabelsContainer : Container<ClientLabels> { }
     public class ClientProblemListCategoryContainer : Container<ProblemListCategory> { }
@@ -26,6 +29,10 @@ namespace Solridex.InScribe.ServiceProxy.Containers
     public class CompanyUserContainer : Container<CompanyUser>
     {
         public Uri ClientsURL { get; set; }
+        public Uri CheckoutWorkItemsURL { get; set; }
+        public Uri WorkItemsURL { get; set; }
+        public Uri IncomingPackagesURL { get; set; }
+        public Uri TranscriptionPreviewsURL { get; set; }
     }
     public class CompanyUserContactInfoContainer : Container<CompanyUserContactInfo> { }
     public class CompanyUserSettingsContainer : Container<CompanyUserSettings> { }

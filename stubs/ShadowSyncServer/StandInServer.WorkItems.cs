@@ -1,0 +1,465 @@
+// Stand-in for the transcription web service: the signed-in user's own operations (checking work
+// items out and in, finished transcription packages, previews and their counts, the transcription
+// log, e-mail verification). Every answer is worked out from the Store and the request.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Solridex.Atom;
+using Solridex.ShadowSync;
+using Solridex.ShadowSync.Model;
+
+namespace ShadowSyncServer
+{
+    public static partial class StandInServer
+    {
+        // Work items waiting to be transcribed, in the order they are handed out.
+        private const string POOL_PATH = "Pool";
+        private const string WORKITEMS_PATH = "WorkItems/";
+        private const string ALL_CHARACTERS_COUNT_TYPE = "http://atom.solridex.com/CharacterCountType/AllCharacters";
+        // The characters that make one line of a count.
+        private const int CHARACTERS_PER_LINE = 65;
+
+        private static void MapUserRoutes(WebApplication app, Store store)
+        {
+            app.MapPost("/Users/{user}/CheckoutWorkItems", context => ForUserAsync(store, context, CheckoutAsync));
+            app.MapPost("/Users/{user}/WorkItems", context => ForUserAsync(store, context, PostWorkItemAsync));
+            app.MapDelete("/Users/{user}/WorkItems", context => ForUserAsync(store, context, CheckInAllAsync));
+            app.MapGet("/Users/{user}/WorkItems/{id}", context => ForUserAsync(store, context, GetCheckedOutAsync));
+            app.MapPut("/Users/{user}/WorkItems/{id}", context => ForUserAsync(store, context, PutCheckedOutAsync));
+            app.MapDelete("/Users/{user}/WorkItems/{id}", context => ForUserAsync(store, context, CheckInAsync));
+            app.MapPost("/Users/{user}/IncomingPackages", context => ForUserAsync(store, context, ReceivePackageAsync));
+            app.MapPost("/Users/{user}/TranscriptionPreviews", context => ForUserAsync(store, context, PostPreviewAsync));
+            app.MapDelete("/Users/{user}/TranscriptionPreviews/{id}", context => ForUserAsync(store, context, DeletePreviewAsync));
+            app.MapPost("/Users/{user}/TranscriptionLog", context => ForUserAsync(store, context, SearchLogAsync));
+            app.MapGet("/Users/{user}/EmailVerificationStatus", context => ForUserAsync(store, context, GetEmailVerificationStatusAsync));
+            app.MapPost("/Users/{user}/EmailVerificationStatus", context => ForUserAsync(store, context, SendEmailVerificationAsync));
+        }
+
+        /// <summary>
+        /// Runs the handler for the user the path names, who must be the session's own user.
+        /// </summary>
+        private static Task ForUserAsync(Store store, HttpContext context, Func<Store, HttpContext, string, Task> handler)
+        {
+            var login = GetSessionLogin(store, context);
+            if (login == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status401Unauthorized;
+                return Task.CompletedTask;
+            }
+            string userPath = "Users/" + (string)context.Request.RouteValues["user"];
+            if (!login.Links.Any(l => l.Title == "User" && string.Equals(l.Href.OriginalString, userPath, StringComparison.OrdinalIgnoreCase)))
+            {
+                context.Response.StatusCode = StatusCodes.Status403Forbidden;
+                return Task.CompletedTask;
+            }
+            return handler(store, context, userPath);
+        }
+
+        #region | Work items |
+
+        /// <summary>
+        /// Hands out the first work item of the pool that nobody holds and that is not among the
+        /// ones the client says it already has; a correction checkout takes only the work item of
+        /// the transcription it corrects. No such work item answers 204.
+        /// </summary>
+        private static async Task CheckoutAsync(Store store, HttpContext context, string userPath)
+        {
+            var checkout = await ReadModelAsync(context) as Checkout;
+            if (checkout == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                return;
+            }
+            var local = new HashSet<Uri>(checkout.LocalWorkItems ?? new List<Uri>());
+            var next = store.GetFeedItems(POOL_PATH).FirstOrDefault(p =>
+                store.Resources.ContainsKey(p) && !store.Checkouts.ContainsKey(p) && !local.Contains(ToUri(context, p))
+                && (checkout.CorrectionItem == null || ((WorkItem)store.Resources[p].Content).TranscriptionID == checkout.CorrectionItem.OriginalTranscriptionID));
+            if (next == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status204NoContent;
+                return;
+            }
+            CheckOut(store, next, userPath);
+            await WriteAtomAsync(context, ToEntry(context, next, store.Resources[next]));
+        }
+
+        /// <summary>
+        /// The holder's copy of a work item (its edit-media link) is where it is checked in, updated
+        /// and looked for.
+        /// </summary>
+        private static void CheckOut(Store store, string workItemPath, string userPath)
+        {
+            store.Checkouts[workItemPath] = userPath;
+            store.GetFeedItems(userPath + "/WorkItems").Add(workItemPath);
+            var editMedia = userPath + "/" + workItemPath;
+            store.Resources[workItemPath].Links.Add(new Link() { Rel = "edit-media", Href = new Uri(editMedia, UriKind.Relative) });
+        }
+
+        private static void Release(Store store, string workItemPath)
+        {
+            string userPath;
+            if (!store.Checkouts.Remove(workItemPath, out userPath)) return;
+            store.GetFeedItems(userPath + "/WorkItems").Remove(workItemPath);
+            store.Resources[workItemPath].Links.RemoveAll(l => l.Rel == "edit-media");
+        }
+
+        /// <summary>
+        /// The work item the route names when this user holds it, else null with 404 set.
+        /// </summary>
+        private static string GetHeldWorkItem(Store store, HttpContext context, string userPath)
+        {
+            string workItemPath = WORKITEMS_PATH + (string)context.Request.RouteValues["id"];
+            string holder;
+            if (store.Checkouts.TryGetValue(workItemPath, out holder) && holder == userPath) return workItemPath;
+            context.Response.StatusCode = StatusCodes.Status404NotFound;
+            return null;
+        }
+
+        private static Task GetCheckedOutAsync(Store store, HttpContext context, string userPath)
+        {
+            var workItemPath = GetHeldWorkItem(store, context, userPath);
+            return (workItemPath == null) ? Task.CompletedTask : WriteAtomAsync(context, ToEntry(context, workItemPath, store.Resources[workItemPath]));
+        }
+
+        private static Task PutCheckedOutAsync(Store store, HttpContext context, string userPath)
+        {
+            var workItemPath = GetHeldWorkItem(store, context, userPath);
+            return (workItemPath == null) ? Task.CompletedTask : ReplaceAsync(context, store.Resources[workItemPath]);
+        }
+
+        private static Task CheckInAsync(Store store, HttpContext context, string userPath)
+        {
+            var workItemPath = GetHeldWorkItem(store, context, userPath);
+            if (workItemPath != null)
+            {
+                Release(store, workItemPath);
+                context.Response.StatusCode = StatusCodes.Status204NoContent;
+            }
+            return Task.CompletedTask;
+        }
+
+        private static Task CheckInAllAsync(Store store, HttpContext context, string userPath)
+        {
+            foreach (var workItemPath in store.GetFeedItems(userPath + "/WorkItems").ToList())
+            {
+                Release(store, workItemPath);
+            }
+            context.Response.StatusCode = StatusCodes.Status204NoContent;
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A work item the client makes itself (no dictation) is held by that user at once, with an
+        /// empty transcription to upload to.
+        /// </summary>
+        private static async Task PostWorkItemAsync(Store store, HttpContext context, string userPath)
+        {
+            var workItem = await ReadModelAsync(context) as WorkItem;
+            if (workItem == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                return;
+            }
+            var path = store.NewPath(WORKITEMS_PATH.TrimEnd('/'));
+            var resource = new Resource() { Content = workItem };
+            resource.Links.Add(new Link() { Rel = "related", Title = "Transcription", Href = new Uri(path + "/Transcription", UriKind.Relative) });
+            store.Resources[path] = resource;
+            store.Resources[path + "/Transcription"] = new Resource() { Media = Array.Empty<byte>(), MediaType = "text/html" };
+            CheckOut(store, path, userPath);
+            context.Response.StatusCode = StatusCodes.Status201Created;
+            await WriteAtomAsync(context, ToEntry(context, path, resource));
+        }
+
+        /// <summary>
+        /// Takes a transcription package for a work item the user holds (found by its transcription
+        /// id): the work item and the transcription are replaced by the ones sent. A completed work
+        /// item leaves the pool and its holder and goes into the transcription log.
+        /// </summary>
+        private static async Task ReceivePackageAsync(Store store, HttpContext context, string userPath)
+        {
+            TranscriptionPackage package;
+            try
+            {
+                using (var body = await ReadBodyAsync(context))
+                {
+                    package = await TranscriptionPackage.ReadPackageAsync(body);
+                }
+            }
+            catch (Exception e) when (e is InvalidOperationException || e is IOException || e is System.Xml.XmlException)
+            {
+                context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                return;
+            }
+
+            var workItemPath = store.GetFeedItems(userPath + "/WorkItems").FirstOrDefault(p =>
+                ((WorkItem)store.Resources[p].Content).TranscriptionID == package.WorkItem.TranscriptionID);
+            if (workItemPath == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status404NotFound;
+                return;
+            }
+
+            var resource = store.Resources[workItemPath];
+            // The client does not send the receipt code back; it stays the one the work item had.
+            package.WorkItem.ReceiptCode = ((WorkItem)resource.Content).ReceiptCode;
+            resource.Content = package.WorkItem;
+            var transcription = resource.Links.FirstOrDefault(l => l.Title == "Transcription");
+            if (transcription != null)
+            {
+                store.Resources[transcription.Href.OriginalString] = new Resource()
+                {
+                    Media = Encoding.UTF8.GetBytes(package.Content),
+                    MediaType = package.ContentMediaType.MediaType
+                };
+            }
+
+            if (package.WorkItem.IsCompleted == true)
+            {
+                Release(store, workItemPath);
+                store.GetFeedItems(POOL_PATH).Remove(workItemPath);
+                store.Log.Add(ToLogRecord(store, userPath, package.WorkItem, package.Content));
+            }
+            context.Response.StatusCode = StatusCodes.Status204NoContent;
+        }
+
+        private static LogRecord ToLogRecord(Store store, string userPath, WorkItem workItem, string content)
+        {
+            var client = store.Resources.Values.Select(r => r.Content).OfType<Client>().FirstOrDefault(c => c.Id != null && c.Id == workItem.Client);
+            var name = workItem.Patient?.Name;
+            return new LogRecord()
+            {
+                UserPath = userPath,
+                ClientCode = client?.Code,
+                DateTranscribed = DateTimeOffset.UtcNow,
+                Entry = new TranscriptionReportEntry()
+                {
+                    TranscriptionId = workItem.TranscriptionID,
+                    ReceiptCode = workItem.ReceiptCode,
+                    PatientId = workItem.Patient?.Code,
+                    PatientName = name?.FullName ?? ((name != null) ? name.Last + ", " + name.First : null),
+                    DocumentType = workItem.DocumentType?.ToString(),
+                    Location = workItem.Location?.ToString(),
+                    Author = workItem.Author?.ToString(),
+                    Lines = CountLines(CountCharacters(content)),
+                    QTLines = 0,
+                    IsStat = workItem.Priority == 1
+                }
+            };
+        }
+
+        /// <summary>
+        /// The user's finished transcriptions for the client code asked for, transcribed (which is
+        /// also when the stand-in delivers them) within the ranges asked for.
+        /// </summary>
+        private static async Task SearchLogAsync(Store store, HttpContext context, string userPath)
+        {
+            var search = await ReadModelAsync(context) as TranscriptionReportSearch;
+            if (search == null)
+            {
+                context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                return;
+            }
+            var path = userPath + "/TranscriptionLog";
+            var feed = new Feed() { Id = ToUri(context, path), Title = path };
+            feed.Entries.AddRange(store.Log
+                .Where(r => r.UserPath == userPath
+                    && (search.ClientCode == null || string.Equals(search.ClientCode, r.ClientCode, StringComparison.OrdinalIgnoreCase))
+                    && MatchesValue(search.DateTranscribed ?? new DateRangeConstruct(), r.DateTranscribed)
+                    && MatchesValue(search.DateDelivered ?? new DateRangeConstruct(), r.DateTranscribed))
+                .Select(r => ToEntry(context, path + "/" + r.Entry.TranscriptionId, new Resource() { Content = r.Entry })));
+            await WriteAtomAsync(context, feed);
+        }
+
+        #endregion
+
+        #region | Previews |
+
+        /// <summary>
+        /// Renders a preview from the posted zip ("Data" the WorkItem, "Content" the document) and
+        /// keeps it with its counts until it is deleted.
+        /// </summary>
+        private static async Task PostPreviewAsync(Store store, HttpContext context, string userPath)
+        {
+            WorkItem workItem;
+            string document;
+            string documentType;
+            try
+            {
+                using (var body = await ReadBodyAsync(context))
+                using (var zip = new ZipArchive(body, ZipArchiveMode.Read))
+                {
+                    using (var data = zip.GetEntry("Data").Open())
+                    {
+                        workItem = (WorkItem)Store.ReadModel(XElement.Load(data));
+                    }
+                    using (var reader = new StreamReader(zip.GetEntry("Content").Open(), Encoding.UTF8))
+                    {
+                        document = reader.ReadToEnd();
+                    }
+                    documentType = GetZipContentType(zip, "Content") ?? "text/html";
+                }
+            }
+            catch (Exception e) when (e is InvalidDataException || e is NullReferenceException || e is System.Xml.XmlException || e is InvalidCastException)
+            {
+                context.Response.StatusCode = StatusCodes.Status400BadRequest;
+                return;
+            }
+
+            var path = store.NewPath(userPath + "/TranscriptionPreviews");
+            var html = RenderPreview(workItem, document, documentType);
+            var preview = new Resource() { Content = html };
+            preview.Links.Add(new Link() { Rel = "related", Title = "TranscriptionPreview", Href = new Uri(path, UriKind.Relative) });
+            preview.Links.Add(new Link() { Rel = "related", Title = "TranscriptionPreviewContent", Href = new Uri(path + "/Content", UriKind.Relative) });
+            preview.Links.Add(new Link() { Rel = "related", Title = "TranscriptionPreviewCounts", Href = new Uri(path + "/Counts", UriKind.Relative) });
+            store.Resources[path] = preview;
+            store.Resources[path + "/Content"] = new Resource() { Media = Encoding.UTF8.GetBytes(html), MediaType = "text/html" };
+
+            int characters = CountCharacters(document);
+            store.Resources[path + "/Counts"] = new Resource()
+            {
+                Content = new TranscriptionCounts()
+                {
+                    CharacterCountType = new Uri(ALL_CHARACTERS_COUNT_TYPE),
+                    CharactersPerUnit = CHARACTERS_PER_LINE,
+                    TotalCharacterCount = characters,
+                    StandardCharacterCount = characters,
+                    QTCharacterCount = 0,
+                    TotalLineCount = CountLines(characters),
+                    StandardLineCount = CountLines(characters),
+                    QTLineCount = 0,
+                    UseAAMT = false,
+                    UseQT = false
+                }
+            };
+            context.Response.StatusCode = StatusCodes.Status201Created;
+            await WriteAtomAsync(context, ToEntry(context, path, preview));
+        }
+
+        private static Task DeletePreviewAsync(Store store, HttpContext context, string userPath)
+        {
+            var path = userPath + "/TranscriptionPreviews/" + (string)context.Request.RouteValues["id"];
+            context.Response.StatusCode = store.Resources.Remove(path) ? StatusCodes.Status204NoContent : StatusCodes.Status404NotFound;
+            store.Resources.Remove(path + "/Content");
+            store.Resources.Remove(path + "/Counts");
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The type that the zip's content-types part gives the entry, if any.
+        /// </summary>
+        private static string GetZipContentType(ZipArchive zip, string entryName)
+        {
+            var types = zip.GetEntry("[Content_Types].xml");
+            if (types == null) return null;
+            using (var stream = types.Open())
+            {
+                return XElement.Load(stream).Elements()
+                    .Where(e => e.Name.LocalName == "Override" && (string)e.Attribute("PartName") == "/" + entryName)
+                    .Select(e => ((string)e.Attribute("ContentType")).Split(';')[0].Trim())
+                    .FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// A page with the patient's header above the document (HTML as it is, other text escaped).
+        /// </summary>
+        private static string RenderPreview(WorkItem workItem, string document, string documentType)
+        {
+            var patient = workItem.Patient ?? new Patient();
+            var body = (documentType == "text/html") ? document : "<pre>" + WebUtility.HtmlEncode(document) + "</pre>";
+            return string.Format(CultureInfo.InvariantCulture,
+                "<!DOCTYPE html><html><head><meta charset=\"utf-8\" /></head><body><table>"
+                + "<tr><td>Patient:</td><td>{0}</td><td>MRN:</td><td>{1}</td></tr>"
+                + "<tr><td>Date of birth:</td><td>{2:d}</td><td>Date of service:</td><td>{3:d}</td></tr>"
+                + "</table>{4}</body></html>",
+                WebUtility.HtmlEncode(patient.Name?.FullName ?? patient.Name?.Last), WebUtility.HtmlEncode(patient.Code),
+                patient.Birthdate, workItem.AppointmentDate, body);
+        }
+
+        /// <summary>
+        /// The characters of the document's text: tags dropped, entities decoded, runs of white
+        /// space counted as one.
+        /// </summary>
+        private static int CountCharacters(string document)
+        {
+            var text = WebUtility.HtmlDecode(Regex.Replace(document ?? string.Empty, "<[^>]*>", " "));
+            return Regex.Replace(text, @"\s+", " ").Trim().Length;
+        }
+
+        private static int CountLines(int characters)
+        {
+            return (characters + CHARACTERS_PER_LINE - 1) / CHARACTERS_PER_LINE;
+        }
+
+        #endregion
+
+        #region | E-mail verification |
+
+        // The states the verification status reports; 3 is the one the program treats as verified.
+        private const int EMAIL_NONE = 0;
+        private const int EMAIL_NOT_VERIFIED = 1;
+        private const int EMAIL_SENT = 2;
+        private const int EMAIL_VERIFIED = 3;
+
+        private static string GetContactEmail(Store store, string userPath)
+        {
+            Resource contactInfo;
+            return store.Resources.TryGetValue(userPath + "/ContactInfo", out contactInfo) ? (contactInfo.Content as CompanyUserContactInfo)?.Email : null;
+        }
+
+        private static Task GetEmailVerificationStatusAsync(Store store, HttpContext context, string userPath)
+        {
+            var email = GetContactEmail(store, userPath);
+            int status = string.IsNullOrEmpty(email) ? EMAIL_NONE
+                : store.VerifiedEmails.Contains(email) ? EMAIL_VERIFIED
+                : store.EmailVerificationKeys.ContainsValue(email) ? EMAIL_SENT
+                : EMAIL_NOT_VERIFIED;
+            context.Response.ContentType = "text/plain";
+            return context.Response.WriteAsync(status.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// "Sends" the mail by writing its verification link to the console; following the link
+        /// verifies the address.
+        /// </summary>
+        private static Task SendEmailVerificationAsync(Store store, HttpContext context, string userPath)
+        {
+            var email = GetContactEmail(store, userPath);
+            if (string.IsNullOrEmpty(email))
+            {
+                context.Response.StatusCode = StatusCodes.Status409Conflict;
+                return Task.CompletedTask;
+            }
+            var key = Guid.NewGuid().ToString("N");
+            store.EmailVerificationKeys[key] = email;
+            Console.WriteLine("Verification mail to {0}: {1}", email, ToUri(context, "EmailVerifications/" + key));
+            context.Response.StatusCode = StatusCodes.Status204NoContent;
+            return Task.CompletedTask;
+        }
+
+        private static Task VerifyEmail(Store store, HttpContext context)
+        {
+            string email;
+            if (!store.EmailVerificationKeys.Remove((string)context.Request.RouteValues["key"], out email))
+            {
+                context.Response.StatusCode = StatusCodes.Status404NotFound;
+                return Task.CompletedTask;
+            }
+            store.VerifiedEmails.Add(email);
+            context.Response.ContentType = "text/plain";
+            return context.Response.WriteAsync(email + " is verified.");
+        }
+
+        #endregion
+    }
+}
