@@ -31,6 +31,9 @@ namespace ShadowSyncServer
 
         private static void MapUserRoutes(WebApplication app, Store store)
         {
+            app.MapGet("/" + POOL_PATH, context => ForUserAsync(store, context, GetPoolAsync));
+            app.MapGet("/Users/{user}/PoolCounts", context => ForUserAsync(store, context, GetPoolCountsAsync));
+            app.MapPost("/Users/{user}/QAFeedbackCounts", context => ForUserAsync(store, context, PostFeedbackCountsAsync));
             app.MapPost("/Users/{user}/CheckoutWorkItems", context => ForUserAsync(store, context, CheckoutAsync));
             app.MapPost("/Users/{user}/WorkItems", context => ForUserAsync(store, context, PostWorkItemAsync));
             app.MapDelete("/Users/{user}/WorkItems", context => ForUserAsync(store, context, CheckInAllAsync));
@@ -56,14 +59,58 @@ namespace ShadowSyncServer
                 context.Response.StatusCode = StatusCodes.Status401Unauthorized;
                 return Task.CompletedTask;
             }
-            string userPath = "Users/" + (string)context.Request.RouteValues["user"];
-            if (!login.Links.Any(l => l.Title == "User" && string.Equals(l.Href.OriginalString, userPath, StringComparison.OrdinalIgnoreCase)))
+            // A route without a user (the pool) is the session user's own view.
+            var userLink = login.Links.First(l => l.Title == "User");
+            string userPath = context.Request.RouteValues.ContainsKey("user") ? "Users/" + (string)context.Request.RouteValues["user"] : userLink.Href.OriginalString;
+            if (!string.Equals(userLink.Href.OriginalString, userPath, StringComparison.OrdinalIgnoreCase))
             {
                 context.Response.StatusCode = StatusCodes.Status403Forbidden;
                 return Task.CompletedTask;
             }
             return handler(store, context, userPath);
         }
+
+        #region | Pool |
+
+        private static List<string> GetFreeWorkItems(Store store)
+        {
+            return store.GetFeedItems(POOL_PATH).Where(p => store.Resources.ContainsKey(p) && !store.Checkouts.ContainsKey(p)).ToList();
+        }
+
+        /// <summary>
+        /// The pool shows the work items that nobody holds.
+        /// </summary>
+        private static Task GetPoolAsync(Store store, HttpContext context, string userPath)
+        {
+            return WriteFeedAsync(store, context, POOL_PATH, GetFreeWorkItems(store));
+        }
+
+        private static Task GetPoolCountsAsync(Store store, HttpContext context, string userPath)
+        {
+            var counts = new PoolCounts() { PoolCount = GetFreeWorkItems(store).Count, LastChecked = DateTimeOffset.UtcNow };
+            return WriteAtomAsync(context, ToEntry(context, context.Request.Path.Value.TrimStart('/'), new Resource() { Content = counts }));
+        }
+
+        /// <summary>
+        /// Counts the QA feedback the user has not seen: the held feedback counts when their newest
+        /// item came after the time the client last checked, else none.
+        /// </summary>
+        private static async Task PostFeedbackCountsAsync(Store store, HttpContext context, string userPath)
+        {
+            var asked = await ReadModelAsync(context) as FeedbackCounts;
+            Resource resource;
+            if (asked == null || !store.Resources.TryGetValue(userPath + "/QAFeedbackCounts", out resource))
+            {
+                context.Response.StatusCode = asked == null ? StatusCodes.Status400BadRequest : StatusCodes.Status404NotFound;
+                return;
+            }
+            var held = (FeedbackCounts)resource.Content;
+            bool isNew = asked.LastChecked == null || held.NewestItemDate > asked.LastChecked;
+            var counts = new FeedbackCounts() { FeedbackCount = isNew ? held.FeedbackCount : 0, NewestItemDate = held.NewestItemDate, LastChecked = DateTimeOffset.UtcNow };
+            await WriteAtomAsync(context, ToEntry(context, userPath + "/QAFeedbackCounts", new Resource() { Content = counts }));
+        }
+
+        #endregion
 
         #region | Work items |
 
@@ -131,10 +178,19 @@ namespace ShadowSyncServer
             return (workItemPath == null) ? Task.CompletedTask : WriteAtomAsync(context, ToEntry(context, workItemPath, store.Resources[workItemPath]));
         }
 
-        private static Task PutCheckedOutAsync(Store store, HttpContext context, string userPath)
+        /// <summary>
+        /// Updates the held work item; one put back invalidated leaves its holder and the pool.
+        /// </summary>
+        private static async Task PutCheckedOutAsync(Store store, HttpContext context, string userPath)
         {
             var workItemPath = GetHeldWorkItem(store, context, userPath);
-            return (workItemPath == null) ? Task.CompletedTask : ReplaceAsync(context, store.Resources[workItemPath]);
+            if (workItemPath == null) return;
+            await ReplaceAsync(context, store.Resources[workItemPath]);
+            if (((WorkItem)store.Resources[workItemPath].Content).IsInvalidated == true)
+            {
+                Release(store, workItemPath);
+                store.GetFeedItems(POOL_PATH).Remove(workItemPath);
+            }
         }
 
         private static Task CheckInAsync(Store store, HttpContext context, string userPath)
@@ -228,6 +284,7 @@ namespace ShadowSyncServer
                 Release(store, workItemPath);
                 store.GetFeedItems(POOL_PATH).Remove(workItemPath);
                 store.Log.Add(ToLogRecord(store, userPath, package.WorkItem, package.Content));
+                AddTranscription(store, package.WorkItem);
             }
             context.Response.StatusCode = StatusCodes.Status204NoContent;
         }
@@ -255,6 +312,28 @@ namespace ShadowSyncServer
                     IsStat = workItem.Priority == 1
                 }
             };
+        }
+
+        /// <summary>
+        /// A finished work item becomes a transcription that the transcription search finds.
+        /// </summary>
+        private static void AddTranscription(Store store, WorkItem workItem)
+        {
+            var path = "Transcriptions/" + workItem.TranscriptionID?.ToString(CultureInfo.InvariantCulture);
+            store.Resources[path] = new Resource()
+            {
+                Content = new Transcription()
+                {
+                    Id = workItem.TranscriptionID,
+                    ReceiptCode = workItem.ReceiptCode,
+                    Patient = workItem.Patient,
+                    DateDictated = workItem.DateDictated,
+                    AppointmentDate = workItem.AppointmentDate,
+                    Data = workItem.Data
+                }
+            };
+            var transcriptions = store.GetFeedItems("Transcriptions");
+            if (!transcriptions.Contains(path)) transcriptions.Add(path);
         }
 
         /// <summary>
