@@ -149,7 +149,35 @@ namespace ShadowSyncServer
             store.Checkouts[workItemPath] = userPath;
             store.GetFeedItems(userPath + "/WorkItems").Add(workItemPath);
             var editMedia = userPath + "/" + workItemPath;
-            store.Resources[workItemPath].Links.Add(new Link() { Rel = "edit-media", Href = new Uri(editMedia, UriKind.Relative) });
+            var resource = store.Resources[workItemPath];
+            resource.Links.Add(new Link() { Rel = "edit-media", Href = new Uri(editMedia, UriKind.Relative) });
+            AddToHistory(store, workItemPath, resource, userPath);
+        }
+
+        /// <summary>
+        /// A work item's history lists each user who has held it.
+        /// </summary>
+        private static void AddToHistory(Store store, string workItemPath, Resource resource, string userPath)
+        {
+            var history = workItemPath + "/History";
+            if (!resource.Links.Any(l => l.Title == "WorkItemHistory"))
+            {
+                resource.Links.Add(new Link() { Rel = "related", Title = "WorkItemHistory", Href = new Uri(history, UriKind.Relative) });
+            }
+            var user = store.Resources[userPath].Content as CompanyUser;
+            var entryPath = history + "/" + userPath.Substring(userPath.LastIndexOf('/') + 1);
+            if (user == null || store.Resources.ContainsKey(entryPath)) return;
+            store.Resources[entryPath] = new Resource()
+            {
+                Content = new WorkItemLogEntry()
+                {
+                    UserId = user.UserId,
+                    UserName = user.UserName,
+                    Name = user.Name,
+                    Initials = string.Concat(new[] { user.Name?.First, user.Name?.Last }.Where(n => !string.IsNullOrEmpty(n)).Select(n => n.Substring(0, 1)))
+                }
+            };
+            store.GetFeedItems(history).Add(entryPath);
         }
 
         private static void Release(Store store, string workItemPath)
