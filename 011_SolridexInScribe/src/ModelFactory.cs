@@ -41,7 +41,7 @@ namespace Solridex.InScribe
     /// A static factory class for creating/converting model classes. This should be used anytime a 
     /// model object is being created or converted to another model.
     /// </summary>
-    public static class ModelFactory
+    public static partial class ModelFactory
     {
         #region Public Methods
         /// <summary>
@@ -1666,29 +1666,6 @@ namespace Solridex.InScribe
             return new TicketAttachment()
             {
                 Name = name,
-            };
-        }
-
-        /// <summary>
-        /// These are the default command names for F1 to F12, used when the user has no saved
-        /// assignments.
-        /// </summary>
-        public static FunctionKeyAssignments CreateDefaultFunctionKeyAssignments()
-        {
-            return new FunctionKeyAssignments()
-            {
-                F1 = "NextField",
-                F2 = "Play",
-                F3 = "Rewind",
-                F4 = "FastForward",
-                F5 = "AddAssociate",
-                F6 = "CopyDictation",
-                F7 = "CompleteTranscription",
-                F8 = "MarkForClientReview",
-                F9 = "Save",
-                F10 = "ShowAutoText",
-                F11 = "ShowPool",
-                F12 = "Next"
             };
         }
 

@@ -13,7 +13,7 @@ namespace Solridex.InScribe.Extensions
         /// Rejects empty or all-zero data so that a blank write cannot pass verification by
         /// matching another blank file.
         /// </summary>
-        public static byte[] GetCheckSum(byte[] fileBytes)
+        public static byte[] GetCheckSum(this byte[] fileBytes)
         {
             if (fileBytes.Length == 0)
                 throw new InvalidOperationException("Empty File");
@@ -34,7 +34,7 @@ namespace Solridex.InScribe.Extensions
         /// against the checksum of the bytes written, restoring the backup on mismatch.
         /// </summary>
         public static async Task SaveToDiskWithVerificationAsync(
-            string destinationfileName,
+            this string destinationfileName,
             byte[] salt,
             byte[] password,
             byte[] iv,

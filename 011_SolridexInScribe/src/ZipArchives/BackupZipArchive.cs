@@ -14,8 +14,8 @@ namespace Solridex.InScribe.ZipArchives
 {
     /// <summary>
     /// Zip archive holding a backup of auto-text and dictionary files, with a "BackupContent" XML
-    /// index and a content-types manifest. It is opened in Update mode with leaveOpen set, so
-    /// disposing the archive leaves the caller's stream open.
+    /// index and a content-types manifest. It is opened in Update mode unless another mode is
+    /// given, with leaveOpen set, so disposing the archive leaves the caller's stream open.
     /// </summary>
     public class BackupZipArchive : ZipArchive
     {
@@ -45,6 +45,14 @@ namespace Solridex.InScribe.ZipArchives
         /// </summary>
         /// <param name="stream">The stream on which the ZipArchive is built.</param>
         public BackupZipArchive(Stream stream) : base(stream, ZipArchiveMode.Update, true)
+        {
+        }
+
+        /// <summary>
+        /// Opens the archive in the given mode; a restore reads in Read mode, so the user's backup
+        /// file is left as it is.
+        /// </summary>
+        public BackupZipArchive(Stream stream, ZipArchiveMode mode) : base(stream, mode, true)
         {
         }
 

@@ -10,8 +10,9 @@ using System.Xml;
 namespace Solridex.InScribe.ZipArchives
 {
     /// <summary>
-    /// Zip archive for one job. "Document" holds the document bytes, "Data" the job XML and the
-    /// optional "Dictation" the audio, plus a content-types manifest. The caller's stream stays
+    /// Zip archive for one job. "Document" holds the document bytes, "Data" the job XML, the
+    /// optional "Dictation" the audio and the optional "CorrectionDictation" the correction audio,
+    /// plus a content-types manifest. The caller's stream stays
     /// open after dispose.
     /// </summary>
     public class JobZipArchive : ZipArchive
@@ -19,7 +20,7 @@ namespace Solridex.InScribe.ZipArchives
         #region Constants
 
         // Namespace Constants
-        private const string NS_JOBS = "http://solridex.com/InScribe/6/Jobs";
+        private const string NS_JOBS = JobXmlObjectSerializer.NAMESPACE_Jobs;
         
         // Element Constants
         private const string JOB_ELEMENT = "Job";
@@ -28,6 +29,7 @@ namespace Solridex.InScribe.ZipArchives
         private const string ZIPARCHIVE_DATA_ENTRY = "Data";
         private const string ZIPARCHIVE_DOCUMENT_ENTRY = "Document";
         private const string ZIPARCHIVE_DICTATION_ENTRY = "Dictation";
+        private const string ZIPARCHIVE_CORRECTION_DICTATION_ENTRY = "CorrectionDictation";
 
         private const string ZIPARCHIVE_XML_FORMAT = "application/xml";
         private const string ZIPARCHIVE_OCTET_FORMAT = "application/octet-stream";
@@ -86,6 +88,19 @@ namespace Solridex.InScribe.ZipArchives
                 }
             }
 
+            ZipArchiveEntry correctionDictationEntry = null;
+            using (var correctionDictationStream = job.GetCorrectDictationStream())
+            {
+                if (correctionDictationStream != null)
+                {
+                    correctionDictationEntry = this.CreateEntry(ZIPARCHIVE_CORRECTION_DICTATION_ENTRY);
+                    using (var correctionDictationEntryStream = correctionDictationEntry.Open())
+                    {
+                        await correctionDictationStream.CopyToAsync(correctionDictationEntryStream);
+                    }
+                }
+            }
+
             var contentTypesList = new List<ZipArchiveEntryContentType>();
             contentTypesList.Add(documentEntry.ToZipArchiveEntryContentType(ZIPARCHIVE_OCTET_FORMAT));
             contentTypesList.Add(dataEntry.ToZipArchiveEntryContentType(ZIPARCHIVE_XML_FORMAT));
@@ -93,14 +108,18 @@ namespace Solridex.InScribe.ZipArchives
             {
                 contentTypesList.Add(dictationEntry.ToZipArchiveEntryContentType(ZIPARCHIVE_OCTET_FORMAT));
             }
+            if (correctionDictationEntry != null)
+            {
+                contentTypesList.Add(correctionDictationEntry.ToZipArchiveEntryContentType(ZIPARCHIVE_OCTET_FORMAT));
+            }
             this.CreateContentTypeEntry(contentTypesList);
         }
 
         /// <summary>
         /// "Data" and "Document" are required, and InvalidDataException is thrown if either is
         /// missing. The Data root must be a Job element, or InvalidOperationException is thrown.
-        /// The document and dictation load into the job built from Data, so that job is read first.
-        /// Dictation is optional.
+        /// The document and dictations load into the job built from Data, so that job is read first.
+        /// Dictation and correction dictation are optional.
         /// </summary>
         public async Task<Job> GetJobAsync()
         {
@@ -150,6 +169,15 @@ namespace Solridex.InScribe.ZipArchives
                 using (Stream stream = dictationEntry.Open())
                 {
                     await job.LoadDictationAsync(stream);
+                }
+            }
+
+            var correctionDictationEntry = this.GetEntry(ZIPARCHIVE_CORRECTION_DICTATION_ENTRY);
+            if (correctionDictationEntry != null)
+            {
+                using (Stream stream = correctionDictationEntry.Open())
+                {
+                    await job.LoadCorrectionDictationAsync(stream);
                 }
             }
 

@@ -170,8 +170,8 @@ namespace Solridex.InScribe.Subsystems.Backup
                 Directory.CreateDirectory(userDictionaryDirectory);
                 Directory.CreateDirectory(compiledDictionaryDirectory);
 
-                using (var backupZipArchiveStream = new FileStream(backupFilename, FileMode.Open, FileAccess.ReadWrite))
-                using (var backupZipArchive = new BackupZipArchive(backupZipArchiveStream))
+                using (var backupZipArchiveStream = new FileStream(backupFilename, FileMode.Open, FileAccess.Read))
+                using (var backupZipArchive = new BackupZipArchive(backupZipArchiveStream, System.IO.Compression.ZipArchiveMode.Read))
                 {
                     await backupZipArchive.LoadFromBackupAsync(autoTextDirectory, compiledDictionaryDirectory, userDictionaryDirectory, cancellationToken);
                 }

@@ -80,7 +80,7 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings
                 else if(this.legacySubsystem != null)
                 {
                     var legacyConnectionSettings = this.legacySubsystem.GetLegacyInScribeConnectionSettings();
-                    if (connectionSettings != null)
+                    if (legacyConnectionSettings != null)
                     {
                         UpdateSettings(legacyConnectionSettings);
                     }

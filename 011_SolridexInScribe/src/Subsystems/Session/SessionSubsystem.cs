@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Data;
-using Solridex.WpfPatterns.Threading;
 
 namespace Solridex.InScribe.Subsystems.Session
 {
@@ -218,6 +217,11 @@ namespace Solridex.InScribe.Subsystems.Session
         public Session GetCurrentSession()
         {
             return currentSession;
+        }
+
+        public Session CurrentSession
+        {
+            get { return this.currentSession; }
         }
 
         #endregion

@@ -14,7 +14,6 @@ using Solridex.InScribe.Extensions;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Legacy;
 using Solridex.InScribe.Windows.Shortcuts;
-using Solridex.InScribe.Subsystems.Settings.Xml;
 
 namespace Solridex.InScribe.Subsystems.Settings
 {
@@ -294,7 +293,8 @@ namespace Solridex.InScribe.Subsystems.Settings
                         throw new InvalidOperationException( "Unable to read settings." );
                     }
 
-                    var newSettings = await new SettingsXmlObjectSerializer().DeserializeAsync( reader );
+                    IXmlSerializer<Entities.Settings> serializer = new SettingsXmlObjectSerializer();
+                    var newSettings = await serializer.DeserializeAsync( reader );
 
                     //Migrate to new settings.
                     var userSettings = newSettings.InScribeUser;
@@ -402,7 +402,7 @@ namespace Solridex.InScribe.Subsystems.Settings
             {
                 using ( var writer = XmlWriter.Create( stream, new XmlWriterSettings { Indent = true, Async = true } ) )
                 {
-                    var serializer = new SettingsXmlObjectSerializer();
+                    IXmlSerializer<Entities.Settings> serializer = new SettingsXmlObjectSerializer();
 
                     writer.WriteStartElement( "Settings", NS_SETTINGS );
                     await serializer.SerializeAsync( settings, writer );

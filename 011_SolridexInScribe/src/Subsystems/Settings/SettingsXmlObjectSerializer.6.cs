@@ -527,6 +527,26 @@ namespace Solridex.InScribe.Subsystems.Settings
                 xmlWriter.WriteStartElement("PreviewTranscriptionSettings", NAMESPACE_Settings);
                 await ((IXmlSerializer<PreviewTranscriptionSettings>)this).SerializeAsync(element.PreviewTranscriptionSettings, xmlWriter);
             }
+            if ((element.AssociateSearchSettings != null))
+            {
+                xmlWriter.WriteStartElement("AssociateSearchSettings", NAMESPACE_Settings);
+                await ((IXmlSerializer<AssociateSearchSettings>)this).SerializeAsync(element.AssociateSearchSettings, xmlWriter);
+            }
+            if ((element.ArtifactSearchSettings != null))
+            {
+                xmlWriter.WriteStartElement("ArtifactSearchSettings", NAMESPACE_Settings);
+                await ((IXmlSerializer<ArtifactSearchSettings>)this).SerializeAsync(element.ArtifactSearchSettings, xmlWriter);
+            }
+            if ((element.PatientDetailsSettings != null))
+            {
+                xmlWriter.WriteStartElement("PatientDetailsSettings", NAMESPACE_Settings);
+                await ((IXmlSerializer<PatientDetailsSettings>)this).SerializeAsync(element.PatientDetailsSettings, xmlWriter);
+            }
+            if ((element.AssociateDetailsSettings != null))
+            {
+                xmlWriter.WriteStartElement("AssociateDetailsSettings", NAMESPACE_Settings);
+                await ((IXmlSerializer<AssociateDetailsSettings>)this).SerializeAsync(element.AssociateDetailsSettings, xmlWriter);
+            }
             if ((element.HeaderConfigurationSettings != null))
             {
                 xmlWriter.WriteStartElement("HeaderConfigurationSettings", NAMESPACE_Settings);

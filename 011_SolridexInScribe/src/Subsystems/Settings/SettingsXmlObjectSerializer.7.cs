@@ -6,7 +6,6 @@ namespace Solridex.InScribe.Subsystems.Settings
     using System.Windows.Threading;
     using System.Xml;
     using Solridex.Core;
-    using Solridex.Diagnostics;
     using Solridex.InScribe.Subsystems.Settings.Entities;
     using Solridex.WpfPatterns;
 
@@ -258,6 +257,22 @@ namespace Solridex.InScribe.Subsystems.Settings
 
                                         case "PreviewTranscriptionSettings":
                                             data.PreviewTranscriptionSettings = (await ((IXmlSerializer<PreviewTranscriptionSettings>)this).DeserializeAsync(xmlReader));
+                                            continue;
+
+                                        case "AssociateSearchSettings":
+                                            data.AssociateSearchSettings = (await ((IXmlSerializer<AssociateSearchSettings>)this).DeserializeAsync(xmlReader));
+                                            continue;
+
+                                        case "ArtifactSearchSettings":
+                                            data.ArtifactSearchSettings = (await ((IXmlSerializer<ArtifactSearchSettings>)this).DeserializeAsync(xmlReader));
+                                            continue;
+
+                                        case "PatientDetailsSettings":
+                                            data.PatientDetailsSettings = (await ((IXmlSerializer<PatientDetailsSettings>)this).DeserializeAsync(xmlReader));
+                                            continue;
+
+                                        case "AssociateDetailsSettings":
+                                            data.AssociateDetailsSettings = (await ((IXmlSerializer<AssociateDetailsSettings>)this).DeserializeAsync(xmlReader));
                                             continue;
 
                                         case "HeaderConfigurationSettings":

@@ -36,7 +36,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
         /// <summary>
         /// The XML namespace that all XML is deserialized as.
         /// </summary>
-        public const string NAMESPACE_Jobs = "http://transcription.example/InScribe/6/Jobs";
+        public const string NAMESPACE_Jobs = "http://solridex.com/InScribe/6/Jobs";
         
         /// <summary>
         /// Helper serializers are built once per instance and shared by every call. The list
@@ -552,7 +552,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "AppointmentDate":
                                         data.AppointmentDate = await this.externalSerializer2.DeserializeAsync(xmlReader);
@@ -989,7 +989,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "LastName":
                                         data.LastName = xmlReader.ReadElementContentAsString();
@@ -1163,7 +1163,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "FullName":
                                         data.FullName = xmlReader.ReadElementContentAsString();
@@ -1332,7 +1332,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "Id":
                                         data.Id = xmlReader.ReadElementContentAsUri();
@@ -1456,7 +1456,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "Name":
                                         data.Name = xmlReader.ReadElementContentAsString();
@@ -1564,7 +1564,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "QAIsOptional":
                                         data.QAIsOptional = xmlReader.ReadElementContentAsNullableBoolean();
@@ -1676,7 +1676,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "Id":
                                         data.Id = xmlReader.ReadElementContentAsUri();
@@ -1752,7 +1752,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "TemplateId":
                                         data.TemplateId = xmlReader.ReadElementContentAsUri();
@@ -1821,7 +1821,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "Program":
                                         data.Program = xmlReader.ReadElementContentAsUri();
@@ -1950,7 +1950,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "Id":
                                         data.Id = xmlReader.ReadElementContentAsUri();
@@ -2165,7 +2165,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "Id":
                                         data.Id = xmlReader.ReadElementContentAsUri();
@@ -2359,7 +2359,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                 switch (xmlReader.NodeType) {
                     case XmlNodeType.Element:
                         switch (xmlReader.NamespaceURI) {
-                            case "http://transcription.example/InScribe/6/Jobs":
+                            case NAMESPACE_Jobs:
                                 switch (xmlReader.LocalName) {
                                     case "AccountNumber":
                                         data.AccountNumber = xmlReader.ReadElementContentAsString();
@@ -2466,7 +2466,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                     switch (xmlReader.NodeType) {
                         case XmlNodeType.Element:
                             switch (xmlReader.NamespaceURI) {
-                                case "http://transcription.example/InScribe/6/Jobs":
+                                case NAMESPACE_Jobs:
                                     switch (xmlReader.LocalName) {
                                         case "Associate":
                                             // The parent's reader consumes the whole Associate
@@ -2529,7 +2529,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                     switch (xmlReader.NodeType) {
                         case XmlNodeType.Element:
                             switch (xmlReader.NamespaceURI) {
-                                case "http://transcription.example/InScribe/6/Jobs":
+                                case NAMESPACE_Jobs:
                                     switch (xmlReader.LocalName) {
                                         case "Authenticator":
                                             Authenticator tmp1 = (await ((IXmlSerializer<Authenticator>)(this.parent)).DeserializeAsync(xmlReader));
@@ -2589,7 +2589,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                     switch (xmlReader.NodeType) {
                         case XmlNodeType.Element:
                             switch (xmlReader.NamespaceURI) {
-                                case "http://transcription.example/InScribe/6/Jobs":
+                                case NAMESPACE_Jobs:
                                     switch (xmlReader.LocalName) {
                                         case "Field":
                                             Field tmp2 = (await ((IXmlSerializer<Field>)(this.parent)).DeserializeAsync(xmlReader));
@@ -2649,7 +2649,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                     switch (xmlReader.NodeType) {
                         case XmlNodeType.Element:
                             switch (xmlReader.NamespaceURI) {
-                                case "http://transcription.example/InScribe/6/Jobs":
+                                case NAMESPACE_Jobs:
                                     switch (xmlReader.LocalName) {
                                         case "QAFeedbackRating":
                                             QAFeedbackRating tmp3 = (await ((IXmlSerializer<QAFeedbackRating>)(this.parent)).DeserializeAsync(xmlReader));
@@ -2707,7 +2707,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                     switch (xmlReader.NodeType) {
                         case XmlNodeType.Element:
                             switch (xmlReader.NamespaceURI) {
-                                case "http://transcription.example/InScribe/6/Jobs":
+                                case NAMESPACE_Jobs:
                                     switch (xmlReader.LocalName) {
                                         case "AssociateType":
                                             System.Uri tmp4 = (xmlReader.ReadElementContentAsUri());
@@ -2766,7 +2766,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                     switch (xmlReader.NodeType) {
                         case XmlNodeType.Element:
                             switch (xmlReader.NamespaceURI) {
-                                case "http://transcription.example/InScribe/6/Jobs":
+                                case NAMESPACE_Jobs:
                                     switch (xmlReader.LocalName) {
                                         case "PatientOrder":
                                             PatientOrder tmp5 = (await ((IXmlSerializer<PatientOrder>)(this.parent)).DeserializeAsync(xmlReader));
@@ -2824,7 +2824,7 @@ namespace Solridex.InScribe.Subsystems.Storage {
                     switch (xmlReader.NodeType) {
                         case XmlNodeType.Element:
                             switch (xmlReader.NamespaceURI) {
-                                case "http://transcription.example/InScribe/6/Jobs":
+                                case NAMESPACE_Jobs:
                                     switch (xmlReader.LocalName) {
                                         case "Tag":
                                             System.Uri tmp6 = (xmlReader.ReadElementContentAsUri());

@@ -369,7 +369,11 @@ namespace Solridex.InScribe.Subsystems.Storage
             return null;
         }
 
-        public void PurgeArchivedJobs(Session.Session session, DateTime? purgeStartDate, DateTime? purgeEndDate)
+        /// <summary>
+        /// Deletes the archive's date folders dated strictly between the two dates. A bound left
+        /// null is open, so with neither every dated folder goes.
+        /// </summary>
+        public void PurgeArchivedJobs(Session.Session session, DateTime? purgeStartDate = null, DateTime? purgeEndDate = null)
         {
             traceSource.TraceEvent(TraceEventType.Start, 0, "PurgeArchivedJobs");
 

@@ -205,7 +205,7 @@ namespace Solridex.InScribe.Windows.Main
             traceSource.TraceEvent(TraceEventType.Start, 0, "GetUnfinishedJobsForSessionAsync");
             try
             {
-                List<Job> jobs = await StorageSubsystem.GetActiveJobsForUserAsync(session);
+                IEnumerable<Job> jobs = await StorageSubsystem.GetActiveJobsForUserAsync(session);
                 foreach (Job job in jobs)
                 {
                     await JobSubsystem.AddJobAsync(job, cancellationToken);
@@ -236,9 +236,9 @@ namespace Solridex.InScribe.Windows.Main
                 // time.
                 var archivedBefore = DateTime.MinValue;
                 var modifiedBefore = DateTime.Today.AddDays(-14);
-                // The returned value is discarded and not awaited, so the purge runs without
-                // blocking session start, and its failures are not seen here.
-                var _ = StorageSubsystem.PurgeArchivedJobs(session, archivedBefore, modifiedBefore);
+                // The purge runs on the thread pool and is not awaited, so it does not block
+                // session start, and its failures are not seen here.
+                var _ = Task.Run(() => StorageSubsystem.PurgeArchivedJobs(session, archivedBefore, modifiedBefore));
             }
             finally
             {

@@ -4,7 +4,6 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings.Entities
     using System.Collections.Generic;
 
     using Solridex.Encryption;
-    using Solridex.InScribe.Model;
 
     public class ConnectionSettings
     {
