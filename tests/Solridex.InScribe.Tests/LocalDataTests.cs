@@ -86,6 +86,8 @@ namespace Solridex.InScribe.Tests
             // A plain zip starts with "PK"; the stored file is the cipher of one.
             Assert.False(stored[0] == (byte)'P' && stored[1] == (byte)'K');
 
+            // A file that does not decrypt is passed over; the other jobs still load.
+            File.WriteAllBytes(Path.Combine(jobsFolder, Guid.NewGuid().ToString("B") + ".enc"), new byte[] { 1, 2, 3 });
             Job read = (await storage.GetActiveJobsForUserAsync(session)).Single();
             Assert.Equal(job.LocalId, read.LocalId);
             Assert.Equal(42, read.TranscriptionID);

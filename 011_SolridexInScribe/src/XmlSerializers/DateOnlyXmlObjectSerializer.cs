@@ -1,36 +1,12 @@
-using System;
-using System.Globalization;
-using System.Threading.Tasks;
-using System.Xml;
-using Solridex.Core;
-
 namespace Solridex.InScribe.XmlSerializers
 {
     /// <summary>
-    /// The date part only, as yyyy-MM-dd. Empty or malformed text reads as null.
+    /// The date part only, as yyyy-MM-dd.
     /// </summary>
-    public class DateOnlyXmlObjectSerializer : IXmlSerializer<DateTime?>
+    public class DateOnlyXmlObjectSerializer : ExactFormatDateTimeXmlSerializer
     {
-        private const string FORMAT = "yyyy-MM-dd";
-
-        Task IXmlSerializer<DateTime?>.SerializeAsync(DateTime? element, XmlWriter xmlWriter)
+        public DateOnlyXmlObjectSerializer() : base("yyyy-MM-dd")
         {
-            if (element.HasValue)
-            {
-                xmlWriter.WriteString(element.Value.ToString(FORMAT, CultureInfo.InvariantCulture));
-            }
-            xmlWriter.WriteEndElement();
-            return Task.CompletedTask;
-        }
-
-        Task<DateTime?> IXmlSerializer<DateTime?>.DeserializeAsync(XmlReader xmlReader)
-        {
-            DateTime result;
-            if (DateTime.TryParseExact(xmlReader.ReadElementContentAsString(), FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
-            {
-                return Task.FromResult<DateTime?>(result);
-            }
-            return Task.FromResult<DateTime?>(null);
         }
     }
 }

@@ -1,37 +1,12 @@
-using System;
-using System.Globalization;
-using System.Threading.Tasks;
-using System.Xml;
-using Solridex.Core;
-
 namespace Solridex.InScribe.XmlSerializers
 {
     /// <summary>
-    /// Date and time to the tick, as yyyy-MM-dd HH:mm:ss.fffffff. Empty or malformed text reads
-    /// as null.
+    /// Date and time to the tick, as yyyy-MM-dd HH:mm:ss.fffffff.
     /// </summary>
-    public class DateTimeXmlObjectSerializer : IXmlSerializer<DateTime?>
+    public class DateTimeXmlObjectSerializer : ExactFormatDateTimeXmlSerializer
     {
-        private const string FORMAT = "yyyy-MM-dd HH:mm:ss.fffffff";
-
-        Task IXmlSerializer<DateTime?>.SerializeAsync(DateTime? element, XmlWriter xmlWriter)
+        public DateTimeXmlObjectSerializer() : base("yyyy-MM-dd HH:mm:ss.fffffff")
         {
-            if (element.HasValue)
-            {
-                xmlWriter.WriteString(element.Value.ToString(FORMAT, CultureInfo.InvariantCulture));
-            }
-            xmlWriter.WriteEndElement();
-            return Task.CompletedTask;
-        }
-
-        Task<DateTime?> IXmlSerializer<DateTime?>.DeserializeAsync(XmlReader xmlReader)
-        {
-            DateTime result;
-            if (DateTime.TryParseExact(xmlReader.ReadElementContentAsString(), FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
-            {
-                return Task.FromResult<DateTime?>(result);
-            }
-            return Task.FromResult<DateTime?>(null);
         }
     }
 }
