@@ -96,7 +96,7 @@ namespace Solridex.FootPedals
 
                 // A zero handle means registration failed; the field stays zero so a later call
                 // can try again.
-                if (result.ToInt32() == 0)
+                if (result == IntPtr.Zero)
                 {
                     this.traceSource.TraceEvent(TraceEventType.Warning, 0, "Unable to register device notifications: {0}", result);
                     throw new InvalidOperationException("Unable to RegisterForDeviceNotification");
@@ -210,6 +210,9 @@ namespace Solridex.FootPedals
 
                         if (pedalDevice != null)
                         {
+                            // The token ends every reader of the device when it is unplugged, so
+                            // it is in place before anyone can configure or start the device.
+                            pedalDevice.DeviceCancellationTokenSource = new CancellationTokenSource();
                             // The path is the key, so a device that comes back on the same path
                             // while still mapped is not created or announced again.
                             deviceMap[path] = pedalDevice;
@@ -291,9 +294,7 @@ namespace Solridex.FootPedals
                 // learning path even if a valid configuration was set before.
                 footPedalDevice.Configuration = null;
 
-                // Learning runs on the existing device token, so a device whose
-                // DeviceCancellationTokenSource was never set throws here and the failure goes to
-                // the sink.
+                // Learning runs on the device token, so unplugging the device ends it.
                 StartDeviceAsync(footPedalDevice, footPedalDevice.DeviceCancellationTokenSource.Token, deviceSink, sink);
             }
             catch (Exception exc)
@@ -359,28 +360,6 @@ namespace Solridex.FootPedals
             }
         }
 
-        private Microsoft.Win32.SafeHandles.SafeFileHandle CreateFileHandle(Device footPedalDevice)
-        {
-            traceSource.TraceEvent(TraceEventType.Start, 0, nameof(CreateFileHandle));
-
-            try
-            {
-                // The handle is opened for overlapped I/O so the FileStream below can be created
-                // as asynchronous and its reads can be cancelled.
-                return Kernel32.CreateFile(footPedalDevice.HIDDevicePath,
-                            Kernel32.GenericAccessRights.Read,
-                            Kernel32.ShareMode.ReadWrite,
-                            IntPtr.Zero,
-                            Kernel32.CreateDisposition.OpenExisting,
-                            Kernel32.FileFlags.Overlapped,
-                            IntPtr.Zero);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
-        }
-
         /// <summary>
         /// Reads the device input until no data has been read for a ceratin duration or is cancelled.
         /// When a device connection is first established it can send down and up commands.  The callback
@@ -433,7 +412,7 @@ namespace Solridex.FootPedals
                     //
                     var result = await deviceStream.ReadAsync(inputBuffer, 0, inputReportLength, linkedToken);
                 }
-                while (currentTime.Add(waitDuration) < DateTime.Now);
+                while (DateTime.Now < currentTime.Add(waitDuration));
             }
             catch (IOException)
             {
@@ -663,9 +642,9 @@ namespace Solridex.FootPedals
                     //
                     // Only attempt to start devices which have a valid HID path
                     //
-                    var handle = CreateFileHandle(footPedalDevice);
+                    var deviceStream = HID.OpenInputStream(footPedalDevice.HIDDevicePath, footPedalDevice.InputReportLength);
 
-                    if (handle.IsInvalid)
+                    if (deviceStream == null)
                     {
                         this.traceSource.TraceEvent(TraceEventType.Information, 0, "File handle is invalid.");
                         return;
@@ -676,12 +655,11 @@ namespace Solridex.FootPedals
                     if (!footPedalDevice.IsConfigurationValid() && configurationSink == null)
                     {
                         this.traceSource.TraceEvent(TraceEventType.Information, 0, "Configuration is invalid and sink is null.");
+                        deviceStream.Dispose();
                         return;
                     }
 
-                    // The buffer size equals the report length, so each read of the stream matches
-                    // one HID report.
-                    using (var deviceStream = new FileStream(handle, FileAccess.Read, footPedalDevice.InputReportLength, true))
+                    using (deviceStream)
                     {
                         //
                         // Many HID devices, immediately emit down and up events, and using the API there is no means

@@ -111,7 +111,7 @@ namespace Solridex.InScribe.Windows.Main
                     // In toggle mode each press flips between play and pause and nothing waits for
                     // release. Otherwise this is hold-to-play: the press plays and ReleasedButton
                     // pauses.
-                    case FootPedalButton.Start:
+                    case FootPedalButton.Play:
                         {
                             if (MainWindowViewModel.UseToggleForFootPedalPlay)
                             {
@@ -137,14 +137,14 @@ namespace Solridex.InScribe.Windows.Main
 
                     // Rewind and fast-forward run once now and then keep repeating until the pedal
                     // is released.
-                    case FootPedalButton.Left:
+                    case FootPedalButton.Rewind:
                         {
                             startWaitForButtonRelease = true;
                             command = MainWindowViewModel.Rewind;
                         }
                         break;
 
-                    case FootPedalButton.Middle:
+                    case FootPedalButton.FastForward:
                         {
                             startWaitForButtonRelease = true;
                             command = MainWindowViewModel.FastForward;
@@ -199,15 +199,15 @@ namespace Solridex.InScribe.Windows.Main
                     await Task.Delay(250, cancellationToken);
                     cancellationToken.ThrowIfCancellationRequested();
 
-                    // The Start button never reaches here, because it doesn't request a release
+                    // The Play button never reaches here, because it doesn't request a release
                     // wait, so it has no case.
                     switch (button)
                     {
-                        case FootPedalButton.Left:
+                        case FootPedalButton.Rewind:
                             MainWindowViewModel.Rewind.Execute(null);
                             break;
 
-                        case FootPedalButton.Middle:
+                        case FootPedalButton.FastForward:
                             MainWindowViewModel.FastForward.Execute(null);
                             break;
                     }
@@ -241,7 +241,7 @@ namespace Solridex.InScribe.Windows.Main
 
                 // Pause on release applies only to hold-to-play mode. In toggle mode the press has
                 // already decided.
-                if (button == FootPedalButton.Start
+                if (button == FootPedalButton.Play
                     && !MainWindowViewModel.UseToggleForFootPedalPlay)
                 {
                     MainWindowViewModel.Pause.Execute(null);
