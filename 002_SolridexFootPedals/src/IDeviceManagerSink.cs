@@ -1,25 +1,10 @@
-using System;
-
 namespace Solridex.FootPedals
 {
     /// <summary>
-    /// A listener added with DeviceManager.AddListener. Calls are synchronous, on the thread that
-    /// enumerated or read the device.
+    /// A listener added with DeviceManager.AddListener: it is told all that DeviceManager is told
+    /// as the devices' sink. Calls are synchronous, on the thread that enumerated or read the device.
     /// </summary>
-    public interface IDeviceManagerSink
+    public interface IDeviceManagerSink : IDeviceHandlerSink
     {
-        void DeviceConnected(Device device);
-
-        void DeviceDisconnected(Device device);
-
-        void PressedButton(Device device, FootPedalButton footPedalButton);
-
-        void ReleasedButton(Device device, FootPedalButton footPedalButton);
-
-        void DeviceConfigurationChanged(Device device);
-
-        void DeviceError(Device device, Exception exc);
-
-        void DeviceEnumerationError(Exception exc);
     }
 }
