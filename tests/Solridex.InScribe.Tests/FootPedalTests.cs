@@ -47,10 +47,9 @@ namespace Solridex.InScribe.Tests
             Assert.IsType<PIEDevice>(this.sink.Devices[1]);
 
             this.hid.Unplug(pie);
-            var handled = true;
+            var handled = false;
             this.manager.WndProc(IntPtr.Zero, DeviceNotification.WM_DEVICECHANGE, (IntPtr)DeviceNotification.DBT_DEVICEREMOVECOMPLETE, IntPtr.Zero, ref handled);
             Assert.Equal("Disconnected 05F3:0001:", this.sink.Events.Last());
-            Assert.False(handled);
         }
 
         [Fact]

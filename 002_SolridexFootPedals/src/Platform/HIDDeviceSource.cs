@@ -48,7 +48,7 @@ namespace Solridex.FootPedals.Platform
         }
 
         /// <summary>
-        /// Devices that give no product or serial string fail the request; they are listed without it.
+        /// Devices that give no product or serial string, or refuse the request, are listed without it.
         /// </summary>
         private String ReadString(Func<String> read)
         {
@@ -56,7 +56,7 @@ namespace Solridex.FootPedals.Platform
             {
                 return read();
             }
-            catch (IOException exc)
+            catch (Exception exc) when (exc is IOException || exc is UnauthorizedAccessException)
             {
                 this.traceSource.TraceEvent(TraceEventType.Verbose, 0, "HID string not read: {0}", exc.Message);
                 return null;
