@@ -64,18 +64,17 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
         #region | Document dispinterface |
 
         /// <summary>
-        /// The document members newer than IHTMLDocument4, called late-bound by DispId like
-        /// DispHtmlElement.
+        /// The document members newer than IHTMLDocument4, called late-bound like
+        /// DispHtmlElement. The selectors carry the DispIds IDocumentSelector declares; the two
+        /// mode properties carry none, so the runtime asks the document for their ids by name.
         /// </summary>
         [ComImport]
         [Guid("00020400-0000-0000-C000-000000000046")]
         [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
         public interface DispHtmlDocument : IE.IDispatch
         {
-            [DispId(1094)]
             string compatMode { get; }
 
-            [DispId(1101)]
             object documentMode { get; }
 
             [DispId(1105)]
