@@ -39,8 +39,8 @@ namespace Solridex.InScribe.Editor.CKEditor
             this._editor = editor;
             this._recheckTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(RECHECK_DELAY_MILLISECONDS) };
             this._recheckTimer.Tick += this.OnRecheckTimerTick;
-            this._editor.AfterSetContent += this.OnContentChanged;
-            ((IIgnoreWordsList)this._editor).Changed += this.OnContentChanged;
+            this._editor.AfterSetContent += this.OnAfterSetContent;
+            ((IIgnoreWordsList)this._editor).Changed += this.OnIgnoreWordsChanged;
 
             // Until the first content is set there is no editable document to watch.
             if (this._editor.IsEditorInteractive())
@@ -58,8 +58,8 @@ namespace Solridex.InScribe.Editor.CKEditor
 
             this._disposed = true;
             this._recheckTimer.Stop();
-            this._editor.AfterSetContent -= this.OnContentChanged;
-            ((IIgnoreWordsList)this._editor).Changed -= this.OnContentChanged;
+            this._editor.AfterSetContent -= this.OnAfterSetContent;
+            ((IIgnoreWordsList)this._editor).Changed -= this.OnIgnoreWordsChanged;
             ComExt.ComTryInvoke(this.Detach);
         }
 
@@ -118,17 +118,17 @@ namespace Solridex.InScribe.Editor.CKEditor
             this._document = null;
         }
 
-        private void OnContentChanged(object sender, EventArgs e)
+        /// <summary>
+        /// A new document came with the content.
+        /// </summary>
+        private void OnAfterSetContent(object sender, EventArgs e)
         {
-            if (sender is CKEditorControl)
-            {
-                // A new document came with the content.
-                ComExt.ComTryInvoke(this.Attach);
-            }
-            else
-            {
-                this.ScheduleRecheck();
-            }
+            ComExt.ComTryInvoke(this.Attach);
+        }
+
+        private void OnIgnoreWordsChanged(object sender, EventArgs e)
+        {
+            this.ScheduleRecheck();
         }
 
         private void ScheduleRecheck()
