@@ -16,7 +16,7 @@ namespace Solridex.InScribe.ServiceProxy
     /// have none, so they go through a data contract with their interface-typed members' classes
     /// known.
     /// </summary>
-    internal static class ModelXml
+    public static class ModelXml
     {
         private static readonly XmlModelObjectSerializer serializer = new XmlModelObjectSerializer();
 

@@ -15,15 +15,37 @@ namespace Solridex.InScribe.ServiceProxy.Containers
     public class CDAOptionsContainer : Container<CDAOptions> { }
     public class ClientContainer : Container<Client>
     {
+        public Uri UsersURL { get; set; }
+        public Uri DocumentTypesURL { get; set; }
+        public Uri LocationsURL { get; set; }
+        public Uri ClientSettingsURL { get; set; }
+        public Uri LabelsURL { get; set; }
+        public Uri TranscriptionTagsURL { get; set; }
+        public Uri AssociateTypesURL { get; set; }
+        public Uri CompanyClientRelationshipURL { get; set; }
+        public Uri DocumentTypeLocationsURL { get; set; }
+        public Uri DocumentTypeQAProgramsURL { get; set; }
+        public Uri DocumentTypeGroupsURL { get; set; }
+        public Uri PatientLettersURL { get; set; }
+        public Uri PatientsURL { get; set; }
         public Uri PatientsSearchURL { get; set; }
+        public Uri AssociatesSearchURL { get; set; }
     }
     public class ClientAddressConfigurationContainer : Container<AddressConfiguration> { }
     public class ClientLabelsContainer : Container<ClientLabels> { }
     public class ClientProblemListCategoryContainer : Container<ProblemListCategory> { }
     public class ClientSettingsContainer : Container<ClientSettings> { }
-    public class ClientUserContainer : Container<ClientUser> { }
+    public class ClientUserContainer : Container<ClientUser>
+    {
+        public Uri SettingsURL { get; set; }
+        public Uri AssociatesURL { get; set; }
+        public Uri AuthenticatorsURL { get; set; }
+    }
     public class ClientUserSettingsContainer : Container<ClientUserSettings> { }
-    public class CompanyContainer : Container<Company> { }
+    public class CompanyContainer : Container<Company>
+    {
+        public Uri QAProgramsURL { get; set; }
+    }
     public class CompanyClientRelationshipContainer : Container<CompanyClientRelationship> { }
     public class CompanySupportInformationContainer : Container<CompanySupportInformation> { }
     public class CompanyUserContainer : Container<CompanyUser>
@@ -33,12 +55,19 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri WorkItemsURL { get; set; }
         public Uri IncomingPackagesURL { get; set; }
         public Uri TranscriptionPreviewsURL { get; set; }
+        public Uri ContactInfoURL { get; set; }
+        public Uri SettingsURL { get; set; }
+        public Uri TicketsURL { get; set; }
+        public Uri TranscriptionsSearchURL { get; set; }
     }
     public class CompanyUserContactInfoContainer : Container<CompanyUserContactInfo> { }
     public class CompanyUserSettingsContainer : Container<CompanyUserSettings> { }
     public class DictationTemplateInfoContainer : Container<DictationTemplateInfo> { }
     public class DocumentTemplateInfoContainer : Container<DocumentTemplateInfo> { }
-    public class DocumentTypeContainer : Container<DocumentType> { }
+    public class DocumentTypeContainer : Container<DocumentType>
+    {
+        public Uri SettingsURL { get; set; }
+    }
     public class DocumentTypeGroupContainer : Container<DocumentTypeGroup> { }
     public class DocumentTypeLocationContainer : Container<UriKeyValueConstruct> { }
     public class DocumentTypePatientLetterContainer : Container<UriKeyValueConstruct> { }
@@ -60,7 +89,11 @@ namespace Solridex.InScribe.ServiceProxy.Containers
     public class ProgramContainer : Container<Program> { }
     public class ProgramVersionContainer : Container<ProgramVersion> { }
     public class QACategoryContainer : Container<QACategory> { }
-    public class QAProgramContainer : Container<QAProgram> { }
+    public class QAProgramContainer : Container<QAProgram>
+    {
+        public Uri CategoriesURL { get; set; }
+        public Uri RatingsURL { get; set; }
+    }
     public class QARatingContainer : Container<QARating> { }
     public class TicketAttachmentContainer : Container<TicketAttachment> { }
     public class TicketsContainer : Container<Ticket> { }

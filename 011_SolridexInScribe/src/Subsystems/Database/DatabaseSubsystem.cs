@@ -11,7 +11,7 @@ namespace Solridex.InScribe.Subsystems.Database
     using System.Threading.Tasks;
     using System.Xml;
     using Solridex.Encryption;
-    using Solridex.InScribe.Common;
+    using Solridex.InScribe.ServiceProxy.Containers;
     using System.Diagnostics;
 
     public partial class DatabaseSubsystem
@@ -21,7 +21,7 @@ namespace Solridex.InScribe.Subsystems.Database
 
         private TraceSource traceSource;
 
-        public const string NS_DATABASE = "http://vendor.example/InScribe/6/Database";
+        public const string NS_DATABASE = "http://solridex.com/InScribe/6/Database";
 
         public DatabaseSubsystem()
         {

@@ -40,6 +40,10 @@ namespace Solridex.InScribe.Subsystems.Training
 
 				this.connectionSettingsSubsystem = connectionSettingsSubsystem;
 				this.connectionSettingsSubsystem.AddListener(this);
+
+				// A proxy set before this subsystem listened is taken up here, as the transfer
+				// subsystem does.
+				((IConnectionSettingsSubsystemSink)this).ProxyChanged(connectionSettingsSubsystem.GetProxy());
 			}
 			finally
 			{

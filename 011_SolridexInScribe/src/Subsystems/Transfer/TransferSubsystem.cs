@@ -2,7 +2,6 @@ using Solridex.DataFlow;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.ServiceProxy.Data;
-using Solridex.InScribe.ServiceProxy.Query;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
@@ -18,6 +17,7 @@ using System.Linq;
 using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
+using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
 
 namespace Solridex.InScribe.Subsystems.Transfer
 {
@@ -25,14 +25,13 @@ namespace Solridex.InScribe.Subsystems.Transfer
 		IConnectionSettingsSubsystemSink,
 		ISessionSubsystemSink
 	{
-		private TraceSource traceSource;
+		private TraceSource traceSource = new TraceSource(typeof(TransferSubsystem).FullName);
 		private ConnectionSettingsSubsystem connectionSettingsSubsystem;
 		private SessionSubsystem sessionSubsystem;
 		private StorageSubsystem storageSubsystem;
 		private DatabaseSubsystem databaseSubsystem;
 		private Session.Session session;
 		private Uri sessionCheckoutWorkItemsURL;
-		private TaskScheduler taskScheduler;
 		private ServiceProxy.IProxy privateProxy;
 
 		private HashSet<GroundedJobFlow> _groundedJobFlows = new HashSet<GroundedJobFlow>();
@@ -145,8 +144,6 @@ namespace Solridex.InScribe.Subsystems.Transfer
 			DatabaseSubsystem databaseSubsystem,
 			StorageSubsystem storageSubsystem)
 		{
-			traceSource = new TraceSource(GetType().FullName);
-
 			this.databaseSubsystem = databaseSubsystem;
 			this.storageSubsystem = storageSubsystem;
 
@@ -155,8 +152,6 @@ namespace Solridex.InScribe.Subsystems.Transfer
 
 			this.sessionSubsystem = sessionSubsystem;
 			this.sessionSubsystem.AddListener(this);
-
-			taskScheduler = TaskScheduler.FromCurrentSynchronizationContext();
 
 			var proxy = connectionSettingsSubsystem.GetProxy();
 			SetProxy(proxy);
@@ -404,7 +399,7 @@ namespace Solridex.InScribe.Subsystems.Transfer
 				{
 					string correctionComments = $"Corrections made as dictated in TID {job.CorrectionTranscriptionID}";
 					if (job.Comments != null)
-						job.Comments = $"{job.Comments}{correctionComments}";
+						job.Comments = $"{job.Comments}{Environment.NewLine}{correctionComments}";
 					else
 						job.Comments = correctionComments;
 				}

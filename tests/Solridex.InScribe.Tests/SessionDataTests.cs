@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using ShadowSyncServer;
+using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.Caching;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Operation;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.Subsystems.Transfer;
+using Xunit;
+
+namespace Solridex.InScribe.Tests
+{
+    /// <summary>
+    /// The session's data and transfer: the subsystems joined as the program joins them, talking
+    /// through Proxy to the service's stand-in, started in-process on a free loopback port.
+    /// </summary>
+    public class SessionDataTests : IAsyncLifetime
+    {
+        private const string DATABASE_FILE = "Database.xml";
+        private static readonly CancellationToken none = CancellationToken.None;
+        private static readonly Uri clientId = new Uri("http://clients.example/1");
+
+        private readonly string root = Path.Combine(Path.GetTempPath(), "SessionDataTests", Guid.NewGuid().ToString("N"));
+        private WebApplication server;
+        private Proxy proxy;
+        private Session session;
+        private readonly ConnectionSettingsSubsystem connectionSettings = new ConnectionSettingsSubsystem();
+        private readonly SessionSubsystem sessions = new SessionSubsystem();
+        private readonly DatabaseSubsystem database = new DatabaseSubsystem();
+        private readonly CachingSubsystem caching = new CachingSubsystem();
+        private readonly TransferSubsystem transfer = new TransferSubsystem();
+        private readonly Sink sink = new Sink();
+
+        public async Task InitializeAsync()
+        {
+            this.server = StandInServer.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            await this.server.StartAsync();
+            this.proxy = new Proxy(new Uri(this.server.Urls.First() + "/"));
+            var token = await this.proxy.LoginAsync("DEMO", "mt1", "Dictate-1", "WS1", "6.1.0", "127.0.0.1", null, none);
+            this.session = new Session(token, token.UserURL, "DEMO", "mt1", "Dictate-1", 1, false, "WS1");
+
+            // A listener added before Initialize is kept (the trace source is made up front).
+            this.transfer.AddListener(this.sink);
+            this.connectionSettings.SetProxy(this.proxy);
+            await this.database.InitializeAsync(this.root, DATABASE_FILE, this.session);
+            this.caching.Initialize(this.connectionSettings, this.sessions, this.database);
+            this.transfer.Initialize(this.connectionSettings, this.sessions, this.database, new StorageSubsystem());
+            Assert.True(await this.sessions.SetSessionAsync(this.session));
+        }
+
+        public async Task DisposeAsync()
+        {
+            this.proxy.Dispose();
+            await this.server.DisposeAsync();
+            if (Directory.Exists(this.root))
+            {
+                Directory.Delete(this.root, true);
+            }
+        }
+
+        [Fact]
+        public async Task AJobIsDownloadedWithItsDictationAndTranscriptionThenUploadedFinished()
+        {
+            await this.transfer.DownloadMoreJobsAsync(none);
+
+            var job = Assert.Single(this.sink.Downloaded);
+            Assert.Same(job, Assert.Single(this.sink.Finished));
+            Assert.Equal("audio/x-wav", job.DictationMediaType);
+            Assert.True(job.GetDictationStream().Length > 0);
+            Assert.Contains("HISTORY OF PRESENT ILLNESS", await GetDocumentAsync(job));
+
+            job.IsDone = true;
+            await job.LoadDocumentAsync(new MemoryStream(Encoding.UTF8.GetBytes("<p>Ankle is healing.</p>")));
+            Assert.True(await this.transfer.UploadJobAsync(job, none));
+
+            var held = await this.proxy.GetWorkItemAsync(job.RemoteId, this.session.Token, none);
+            Assert.True(held.Content.IsCompleted);
+        }
+
+        [Fact]
+        public async Task TheDatabaseFilledFromTheServiceIsSavedAndLoadedAgainForTheSession()
+        {
+            Assert.True(this.database.TryGetCompanyUser(this.session.Identity, out var companyUser));
+            this.database.Update(companyUser, await this.proxy.GetClientsAsync(companyUser.ClientsURL, this.session.Token, none));
+            await this.database.SaveAsync();
+
+            var loaded = new DatabaseSubsystem();
+            await loaded.InitializeAsync(this.root, DATABASE_FILE, this.session);
+
+            Assert.True(loaded.TryGetClient(clientId, out var client));
+            Assert.Equal("Riverside Clinic", client.Name);
+            Assert.NotNull(client.DocumentTypesURL);
+            Assert.True(loaded.TryGetClientsForCompanyUser(companyUser.Id, out var clients));
+            Assert.Equal(clientId, Assert.Single(clients).Id);
+        }
+
+        [Fact]
+        public async Task TheCacheAnswersASecondReadFromTheDatabaseWithoutTheService()
+        {
+            var client = await this.caching.GetClientAsync(clientId, new Uri(this.server.Urls.First() + "/Clients/1"), none);
+            var first = await this.caching.GetClientDocumentTypesAsync(client, none);
+
+            await this.server.StopAsync();
+
+            var second = await this.caching.GetClientDocumentTypesAsync(client, none);
+            Assert.Equal(2, second.Count());
+            Assert.Equal(first.Select(i => i.Id), second.Select(i => i.Id));
+            Assert.Same(client, await this.caching.GetClientAsync(clientId, null, none));
+        }
+
+        [Fact]
+        public async Task AnOperationIsRefusedWhileAnotherRunsUnlessItWaits()
+        {
+            var operations = new OperationSubsystem();
+            var running = new Operation() { Description = "Download" };
+            await operations.StartOperationAsync(running, none);
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => operations.StartOperationAsync(new Operation() { Description = "Upload" }, none));
+            var waiting = new Operation() { Description = "Save", ShouldWaitWhenBusy = true };
+            var waited = operations.StartOperationAsync(waiting, none);
+            Assert.False(waited.IsCompleted);
+
+            await operations.CompleteOperationAsync(running);
+            await waited;
+            Assert.Same(waiting, operations.CurrentOperation);
+        }
+
+        private static async Task<string> GetDocumentAsync(Job job)
+        {
+            using (var stream = new MemoryStream())
+            {
+                await job.SaveDocumentAsync(stream);
+                return Encoding.UTF8.GetString(stream.ToArray());
+            }
+        }
+
+        /// <summary>
+        /// Takes one job per batch and keeps what it hears.
+        /// </summary>
+        private class Sink : ITransferSubsystemSink
+        {
+            public List<Job> Downloaded { get; } = new List<Job>();
+            public List<Job> Finished { get; } = new List<Job>();
+
+            public IEnumerable<Uri> GetLocalWorkItems() => this.Downloaded.Select(i => i.RemoteId);
+            public bool ShouldFetchMoreJobs(int countDownloadedJobs) => countDownloadedJobs < 1;
+            public Task StartingDownloadsAsync() => Task.CompletedTask;
+            public Task DownloadingJobAsync(Job job) => Task.CompletedTask;
+            public void DownloadProgressUpdate(Job job, int transferredBytes, int totalBytes) { }
+
+            public Task DownloadedJobAsync(Job job)
+            {
+                this.Downloaded.Add(job);
+                return Task.CompletedTask;
+            }
+
+            public Task FinishedDownloadsAsync(List<Job> downloadedJobs)
+            {
+                this.Finished.AddRange(downloadedJobs);
+                return Task.CompletedTask;
+            }
+        }
+    }
+}
