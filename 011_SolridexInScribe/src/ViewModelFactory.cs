@@ -1,5 +1,9 @@
 using Solridex.InScribe.Subsystems.AutoText.Entities;
 using Solridex.InScribe.Subsystems.Database.Entities;
+using Client = Solridex.InScribe.Subsystems.Database.Entities.Client;
+using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
+using ClientLabels = Solridex.InScribe.Subsystems.Database.Entities.ClientLabels;
+using TranscriptionTag = Solridex.InScribe.Subsystems.Database.Entities.TranscriptionTag;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.TrainingProxy;

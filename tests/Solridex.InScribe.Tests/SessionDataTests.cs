@@ -15,6 +15,7 @@ using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.Subsystems.Training;
 using Solridex.InScribe.Subsystems.Transfer;
 using Xunit;
 
@@ -133,6 +134,21 @@ namespace Solridex.InScribe.Tests
             await operations.CompleteOperationAsync(running);
             await waited;
             Assert.Same(waiting, operations.CurrentOperation);
+        }
+
+        [Fact]
+        public async Task ATrainingLoginTakesUpTheTrainingProxySetBeforeInitialize()
+        {
+            var connection = new ConnectionSettingsSubsystem();
+            var trainingProxy = new TrainingProxy.TrainingProxy();
+            connection.SetProxy(trainingProxy);
+            var trainingSessions = new SessionSubsystem();
+            var training = new TrainingSubsystem();
+            training.Initialize(Path.Combine(this.root, "Training"), trainingSessions, connection);
+
+            var token = new ServiceProxy.Data.Session() { UserURL = new Uri("http://training.test/users/1") };
+            Assert.True(await trainingSessions.SetSessionAsync(new Session(token, token.UserURL, "DEMO", "mt1", null, 1, true, "WS1")));
+            Assert.Same(trainingProxy, training.GetProxy());
         }
 
         private static async Task<string> GetDocumentAsync(Job job)

@@ -18,6 +18,11 @@ namespace Solridex.InScribe.Windows.Main
     using Solridex.InScribe.Subsystems.ConnectionSettings;
     using Solridex.InScribe.Subsystems.Database;
     using Solridex.InScribe.Subsystems.Database.Entities;
+    using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
+    using Company = Solridex.InScribe.Subsystems.Database.Entities.Company;
+    using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
+    using ClientLabels = Solridex.InScribe.Subsystems.Database.Entities.ClientLabels;
+    using TranscriptionTag = Solridex.InScribe.Subsystems.Database.Entities.TranscriptionTag;
     using Solridex.InScribe.Subsystems.FootPedal;
     using Solridex.InScribe.Subsystems.HotKeys;
     using Solridex.InScribe.Subsystems.Job;

@@ -33,6 +33,8 @@ using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
+using Client = Solridex.InScribe.Subsystems.Database.Entities.Client;
+using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Inactivity;

@@ -12,6 +12,7 @@ using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
+using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
 using Solridex.InScribe.Subsystems.DevExpress;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.History;
