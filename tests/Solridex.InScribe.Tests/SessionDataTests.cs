@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using ShadowSyncServer;
+using Solridex.DataFlow;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
@@ -80,9 +81,16 @@ namespace Solridex.InScribe.Tests
             Assert.True(job.GetDictationStream().Length > 0);
             Assert.Contains("HISTORY OF PRESENT ILLNESS", await GetDocumentAsync(job));
 
+            // A grounded flow of the job stops while the job uploads and flows again after.
+            var source = new Source<Job>();
+            source.Fill(job);
+            var meter = new Meter();
+            this.transfer.CreateGroundedJobFlow(source).Attach(meter);
+
             job.IsDone = true;
             await job.LoadDocumentAsync(new MemoryStream(Encoding.UTF8.GetBytes("<p>Ankle is healing.</p>")));
             Assert.True(await this.transfer.UploadJobAsync(job, none));
+            Assert.Equal(new[] { "Flowing", "Stopped", "Flowing" }, meter.Events);
 
             var held = await this.proxy.GetWorkItemAsync(job.RemoteId, this.session.Token, none);
             Assert.True(held.Content.IsCompleted);
@@ -93,6 +101,9 @@ namespace Solridex.InScribe.Tests
         {
             Assert.True(this.database.TryGetCompanyUser(this.session.Identity, out var companyUser));
             this.database.Update(companyUser, await this.proxy.GetClientsAsync(companyUser.ClientsURL, this.session.Token, none));
+            var headerConfigurationId = new Uri("http://clients.example/1/HeaderConfigurations/1");
+            this.database.Update(headerConfigurationId, await this.proxy.GetClientHeaderConfigurationAsync(
+                new Uri(this.server.Urls.First() + "/Clients/1/HeaderConfigurations/1"), this.session.Token, none));
             await this.database.SaveAsync();
 
             var loaded = new DatabaseSubsystem();
@@ -103,6 +114,8 @@ namespace Solridex.InScribe.Tests
             Assert.NotNull(client.DocumentTypesURL);
             Assert.True(loaded.TryGetClientsForCompanyUser(companyUser.Id, out var clients));
             Assert.Equal(clientId, Assert.Single(clients).Id);
+            Assert.True(loaded.TryGetHeaderConfigurationContainer(headerConfigurationId, out var headerConfiguration));
+            Assert.NotNull(headerConfiguration.Model);
         }
 
         [Fact]
@@ -158,6 +171,14 @@ namespace Solridex.InScribe.Tests
                 await job.SaveDocumentAsync(stream);
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
+        }
+
+        private class Meter : IFlowMeter<Job>
+        {
+            public List<string> Events { get; } = new List<string>();
+
+            public void Flowing(Job value) => this.Events.Add("Flowing");
+            public void Stopped() => this.Events.Add("Stopped");
         }
 
         /// <summary>

@@ -300,13 +300,13 @@ namespace Solridex.InScribe.Subsystems.Database
         private Task DeserializeRelationshipItemsAsync(string relationshipName, XmlReader reader)
         {
             var table = (Dictionary<Uri, IEnumerable<Uri>>)GetTables("relationship_").FirstOrDefault(i => i.Key == relationshipName).Value;
-            return DeserializeRelationshipItemsAsync(reader, (key, key2, ids) => table?.Add(key, ids));
+            return DeserializeRelationshipItemsAsync(reader, (key, key2, ids) => { if (table != null) table[key] = ids; });
         }
 
         private Task DeserializeCompositeRelationshipItemsAsync(string relationshipName, XmlReader reader)
         {
             var table = (Dictionary<Tuple<Uri, Uri>, IEnumerable<Uri>>)GetTables("compositeRelationship_").FirstOrDefault(i => i.Key == relationshipName).Value;
-            return DeserializeRelationshipItemsAsync(reader, (key, key2, ids) => table?.Add(Tuple.Create(key, key2), ids));
+            return DeserializeRelationshipItemsAsync(reader, (key, key2, ids) => { if (table != null) table[Tuple.Create(key, key2)] = ids; });
         }
 
         private static async Task DeserializeRelationshipItemsAsync(XmlReader reader, Action<Uri, Uri, List<Uri>> add)
