@@ -61,7 +61,11 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri TranscriptionsSearchURL { get; set; }
     }
     public class CompanyUserContactInfoContainer : Container<CompanyUserContactInfo> { }
-    public class CompanyUserSettingsContainer : Container<CompanyUserSettings> { }
+    public class CompanyUserSettingsContainer : Container<CompanyUserSettings>
+    {
+        public Uri EditorURL { get; set; }
+        public Uri SoftwareURL { get; set; }
+    }
     public class DictationTemplateInfoContainer : Container<DictationTemplateInfo> { }
     public class DocumentTemplateInfoContainer : Container<DocumentTemplateInfo> { }
     public class DocumentTypeContainer : Container<DocumentType>

@@ -222,7 +222,9 @@ namespace Solridex.InScribe.Subsystems.Database
                 EmailVerificationPolicy = model.EmailVerificationPolicy,
                 MaximumIncompleteLocalWorkItemCount = model.MaximumIncompleteLocalWorkItemCount,
                 MaximumLocalWorkItemCount = model.MaximumLocalWorkItemCount,
-                QALevel = model.QALevel
+                QALevel = model.QALevel,
+                EditorURL = container.EditorURL,
+                SoftwareURL = container.SoftwareURL
             };
         }
 

@@ -21,5 +21,7 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
         public bool? CanDismiss { get; set; }
         public string MTNotes { get; set; }
         public DateTimeOffset? LastMTNotesUpdate { get; set; }
+        public Uri EditMediaURL { get; set; }
+        public Uri DictationTemplateURL { get; set; }
     }
 }

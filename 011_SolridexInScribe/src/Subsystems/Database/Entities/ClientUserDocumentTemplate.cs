@@ -21,5 +21,8 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
         public bool? CanDismiss { get; set; }
         public string MTNotes { get; set; }
         public DateTimeOffset? LastMTNotesUpdate { get; set; }
+        public Uri EditMediaURL { get; set; }
+        public Uri DocumentTemplateURL { get; set; }
+        public Uri CDAOptionsURL { get; set; }
     }
 }

@@ -21,5 +21,7 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
         public int? MaximumIncompleteLocalWorkItemCount { get; set; }
         public int? MaximumLocalWorkItemCount { get; set; }
         public int? QALevel { get; set; }
+        public Uri EditorURL { get; set; }
+        public Uri SoftwareURL { get; set; }
     }
 }
