@@ -12,6 +12,7 @@ using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
@@ -122,14 +123,32 @@ namespace Solridex.InScribe.Tests
         public async Task TheCacheAnswersASecondReadFromTheDatabaseWithoutTheService()
         {
             var client = await this.caching.GetClientAsync(clientId, new Uri(this.server.Urls.First() + "/Clients/1"), none);
-            var first = await this.caching.GetClientDocumentTypesAsync(client, none);
+            Assert.Equal("2 1 1 0 1 0 0 MRN True 2", await LoadClientAsync(client));
 
             await this.server.StopAsync();
 
-            var second = await this.caching.GetClientDocumentTypesAsync(client, none);
-            Assert.Equal(2, second.Count());
-            Assert.Equal(first.Select(i => i.Id), second.Select(i => i.Id));
+            Assert.Equal("2 1 1 0 1 0 0 MRN True 2", await LoadClientAsync(client));
             Assert.Same(client, await this.caching.GetClientAsync(clientId, null, none));
+        }
+
+        /// <summary>
+        /// What the main window reads through the cache for a job's client, told in short.
+        /// </summary>
+        private async Task<string> LoadClientAsync(Client client)
+        {
+            var documentTypes = await this.caching.GetClientDocumentTypesAsync(client, none);
+            var locations = await this.caching.GetClientLocationsAsync(client, none);
+            var documentTypeLocations = await this.caching.GetClientDocumentTypeLocations(client, none);
+            var programs = await this.caching.GetClientDocumentTypePrograms(client, none);
+            var authors = await this.caching.GetClientUsersAsync(client, none);
+            var tags = await this.caching.GetClientTranscriptionTagsAsync(client, none);
+            var associateTypes = await this.caching.GetClientAssociateTypesAsync(client, none);
+            var labels = await this.caching.GetClientLabelsAsync(client, none);
+            var relationship = await this.caching.GetCompanyClientRelationshipAsync(client, none);
+            await this.caching.GetClientSettingsAsync(client, none);
+            var authorDocumentTypes = await this.caching.GetDocumentTypesForClientUserAsync(client, authors.Single(), none);
+            return string.Join(" ", documentTypes.Count(), locations.Count(), documentTypeLocations.Count(), programs.Count(), authors.Count(),
+                               tags.Count(), associateTypes.Count(), labels.PatientId, relationship.CanKeepWorkLocal, authorDocumentTypes.Count());
         }
 
         [Fact]
