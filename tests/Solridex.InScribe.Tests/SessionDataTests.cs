@@ -183,6 +183,26 @@ namespace Solridex.InScribe.Tests
             Assert.Same(trainingProxy, training.GetProxy());
         }
 
+        [Fact]
+        public async Task AJobThatFailsToActivateIsNotCurrentAndARemovedJobIsRecent()
+        {
+            var jobs = new JobSubsystem();
+            var refusing = new RefusingJobSink();
+            jobs.AddListener(refusing);
+            var job = new Job() { RemoteId = new Uri("http://service.test/WorkItems/1") };
+            await jobs.AddJobAsync(job, none);
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => jobs.ActivateJobAsync(job, none));
+            Assert.Same(job, refusing.Failed);
+            Assert.Null(jobs.GetCurrentJob());
+
+            await jobs.RemoveJobAsync(job, none);
+            Assert.Empty(jobs.GetLoadedJobs());
+            Assert.Equal(job.RemoteId, Assert.Single(jobs.GetRecentJobs()));
+            jobs.PurgeRecentJobs(null);
+            Assert.Empty(jobs.GetRecentJobs());
+        }
+
         private static async Task<string> GetDocumentAsync(Job job)
         {
             using (var stream = new MemoryStream())
@@ -190,6 +210,29 @@ namespace Solridex.InScribe.Tests
                 await job.SaveDocumentAsync(stream);
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
+        }
+
+        /// <summary>
+        /// Refuses every activation and keeps the job whose activation failed.
+        /// </summary>
+        private class RefusingJobSink : IJobSubsystemSink
+        {
+            public Job Failed { get; private set; }
+
+            public Task ActivatingJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken) => throw new InvalidOperationException("Refused");
+            public Task ActivatingJobFailedAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken)
+            {
+                this.Failed = job;
+                return Task.CompletedTask;
+            }
+            public Task AddingJobAsync(JobSubsystem subsystem, Job job) => Task.CompletedTask;
+            public Task RemovingJobAsync(JobSubsystem subsystem, Job job) => Task.CompletedTask;
+            public Task ActivatedJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken) => Task.CompletedTask;
+            public Task DeactivatingJobAsync(JobSubsystem subsystem, Job job) => Task.CompletedTask;
+            public Task<bool> CompletingJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken) => Task.FromResult(true);
+            public Task CompletedJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken) => Task.CompletedTask;
+            public Task UncompletedJobAsync(JobSubsystem jobSubsystem, Job job) => Task.CompletedTask;
+            public Task<bool> QueuingJobAsync(JobSubsystem jobSubsystem, Job uploadJob, CancellationToken cancellationToken) => Task.FromResult(true);
         }
 
         private class Meter : IFlowMeter<Job>
