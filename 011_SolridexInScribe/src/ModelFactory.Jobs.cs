@@ -60,14 +60,14 @@ namespace Solridex.InScribe
 
             if (workItem.AppointmentDate != null)
             {
-                // Date drops the clock time and keeps the offset's own local date, so no time zone
-                // conversion happens here.
-                appointmentDate = workItem.AppointmentDate.Value.Date;
+                // Taken as this machine's local time, the zone in which CreateWorkItem turns the
+                // job's dates back into moments, so the moment is kept.
+                appointmentDate = workItem.AppointmentDate.Value.LocalDateTime.Date;
                 // The time part is kept apart from the date: adding TimeOfDay to default(DateTime)
                 // yields a DateTime on 0001-01-01 carrying only the clock time, e.g. 2020-03-04
                 // 14:30 gives a date of 2020-03-04 00:00 and a time of 0001-01-01 14:30.
                 // CreateWorkItem joins the two back together.
-                appointmentTime = default(DateTime) + ((DateTimeOffset)workItem.AppointmentDate).TimeOfDay;
+                appointmentTime = default(DateTime) + workItem.AppointmentDate.Value.LocalDateTime.TimeOfDay;
             }
 
             // Each collection from the work item falls back to an empty list when it is null, so
@@ -154,7 +154,7 @@ namespace Solridex.InScribe
                 WorkItemHistoryURL = workItemContainer.WorkItemHistoryURL,
                 QAProgramURL = workItemContainer.QAProgramURL,
                 ClientURL = workItemContainer.ClientURL,
-                DateDictated = workItem.DateDictated?.DateTime,
+                DateDictated = workItem.DateDictated?.LocalDateTime,
                 AppointmentDate = appointmentDate,
                 AppointmentTime = appointmentTime,
                 Comments = workItem.Comments,

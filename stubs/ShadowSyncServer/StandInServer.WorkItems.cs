@@ -266,7 +266,7 @@ namespace ShadowSyncServer
 
         /// <summary>
         /// Takes a transcription package for a work item the user holds (found by its transcription
-        /// id): the work item and the transcription are replaced by the ones sent. A completed work
+        /// id): the work item takes the values sent and the transcription is replaced. A completed work
         /// item leaves the pool and its holder and goes into the transcription log.
         /// </summary>
         private static async Task ReceivePackageAsync(Store store, HttpContext context, string userPath)
@@ -294,8 +294,12 @@ namespace ShadowSyncServer
             }
 
             var resource = store.Resources[workItemPath];
-            // The client does not send the receipt code back; it stays the one the work item had.
-            package.WorkItem.ReceiptCode = ((WorkItem)resource.Content).ReceiptCode;
+            // The client sends back only what it may change: what it leaves empty (the receipt
+            // code, the priority, ...) stays what the work item had.
+            foreach (var property in typeof(WorkItem).GetProperties().Where(p => p.GetValue(package.WorkItem) == null))
+            {
+                property.SetValue(package.WorkItem, property.GetValue(resource.Content));
+            }
             resource.Content = package.WorkItem;
             var transcription = resource.Links.FirstOrDefault(l => l.Title == "Transcription");
             if (transcription != null)

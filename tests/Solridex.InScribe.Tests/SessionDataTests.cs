@@ -95,6 +95,10 @@ namespace Solridex.InScribe.Tests
 
             var held = await this.proxy.GetWorkItemAsync(job.RemoteId, this.session.Token, none);
             Assert.True(held.Content.IsCompleted);
+            // What the upload leaves out stays the service's, and the moments stay whatever the zone.
+            Assert.Equal(1, held.Content.Priority);
+            Assert.Equal(new DateTimeOffset(2026, 12, 1, 15, 0, 0, TimeSpan.Zero), held.Content.DateDictated);
+            Assert.Equal(new DateTimeOffset(2026, 12, 1, 15, 30, 0, TimeSpan.Zero), held.Content.AppointmentDate);
         }
 
         [Fact]
