@@ -664,20 +664,120 @@ namespace Solridex.ShadowSync.Model.Serializers
 			}
 		}
 
+		// Writes a client's AddressConfiguration: one caption per address field.
+		Task IXmlSerializer<AddressConfiguration>.SerializeAsync(AddressConfiguration element, XmlWriter xmlWriter)
+		{
+			if (xmlWriter.LookupPrefix(NAMESPACE_ShadowSync) == null)
+			{
+				xmlWriter.WriteAttributeString("xmlns", "ShadowSync", null, NAMESPACE_ShadowSync);
+			}
+			if (element.Address1Label != null)
+			{
+				xmlWriter.WriteElementString("Address1Label", NAMESPACE_ShadowSync, element.Address1Label.RemoveInvalidXmlCharacters());
+			}
+			if (element.Address2Label != null)
+			{
+				xmlWriter.WriteElementString("Address2Label", NAMESPACE_ShadowSync, element.Address2Label.RemoveInvalidXmlCharacters());
+			}
+			if (element.Address3Label != null)
+			{
+				xmlWriter.WriteElementString("Address3Label", NAMESPACE_ShadowSync, element.Address3Label.RemoveInvalidXmlCharacters());
+			}
+			if (element.CityLabel != null)
+			{
+				xmlWriter.WriteElementString("CityLabel", NAMESPACE_ShadowSync, element.CityLabel.RemoveInvalidXmlCharacters());
+			}
+			if (element.StateLabel != null)
+			{
+				xmlWriter.WriteElementString("StateLabel", NAMESPACE_ShadowSync, element.StateLabel.RemoveInvalidXmlCharacters());
+			}
+			if (element.ZipLabel != null)
+			{
+				xmlWriter.WriteElementString("ZipLabel", NAMESPACE_ShadowSync, element.ZipLabel.RemoveInvalidXmlCharacters());
+			}
+			if (element.CompanyLabel != null)
+			{
+				xmlWriter.WriteElementString("CompanyLabel", NAMESPACE_ShadowSync, element.CompanyLabel.RemoveInvalidXmlCharacters());
+			}
+			if (element.CountryLabel != null)
+			{
+				xmlWriter.WriteElementString("CountryLabel", NAMESPACE_ShadowSync, element.CountryLabel.RemoveInvalidXmlCharacters());
+			}
+			xmlWriter.WriteEndElement();
+			return Task.CompletedTask;
+		}
+
+		// Reads an AddressConfiguration.
+		async Task<AddressConfiguration> IXmlSerializer<AddressConfiguration>.DeserializeAsync(XmlReader xmlReader)
+		{
+			AddressConfiguration data = new AddressConfiguration();
+			if (!xmlReader.IsStartElement())
+			{
+				throw new InvalidOperationException();
+			}
+			bool isEmptyElement = xmlReader.IsEmptyElement;
+			if (!xmlReader.Read() || isEmptyElement)
+			{
+				return data;
+			}
+			while (true)
+			{
+				switch (xmlReader.NodeType)
+				{
+					case XmlNodeType.Element:
+						switch (xmlReader.NamespaceURI)
+						{
+							case NAMESPACE_ShadowSync:
+								switch (xmlReader.LocalName)
+								{
+									case "Address1Label":
+										data.Address1Label = xmlReader.ReadElementContentAsString();
+										break;
+									case "Address2Label":
+										data.Address2Label = xmlReader.ReadElementContentAsString();
+										break;
+									case "Address3Label":
+										data.Address3Label = xmlReader.ReadElementContentAsString();
+										break;
+									case "CityLabel":
+										data.CityLabel = xmlReader.ReadElementContentAsString();
+										break;
+									case "StateLabel":
+										data.StateLabel = xmlReader.ReadElementContentAsString();
+										break;
+									case "ZipLabel":
+										data.ZipLabel = xmlReader.ReadElementContentAsString();
+										break;
+									case "CompanyLabel":
+										data.CompanyLabel = xmlReader.ReadElementContentAsString();
+										break;
+									case "CountryLabel":
+										data.CountryLabel = xmlReader.ReadElementContentAsString();
+										break;
+									default:
+										await xmlReader.SkipAsync();
+										break;
+								}
+								break;
+							default:
+								await xmlReader.SkipAsync();
+								break;
+						}
+						break;
+					case XmlNodeType.EndElement:
+						xmlReader.ReadEndElement();
+						return data;
+					default:
+						await xmlReader.SkipAsync();
+						break;
+				}
+			}
+		}
+
 		#region | Types with no known members |
 
 		// These types are named in the interface list, but no caller reads or sets a member of
 		// them yet: each is written as an empty element, and reading one skips its content.
-
-		Task IXmlSerializer<AddressConfiguration>.SerializeAsync(AddressConfiguration element, XmlWriter xmlWriter)
-		{
-			xmlWriter.WriteEndElement();
-			return Task.CompletedTask;
-		}
-		Task<AddressConfiguration> IXmlSerializer<AddressConfiguration>.DeserializeAsync(XmlReader xmlReader)
-		{
-			return SkipElementAsync<AddressConfiguration>(xmlReader);
-		}
 
 		Task IXmlSerializer<ClientSupportInformation>.SerializeAsync(ClientSupportInformation element, XmlWriter xmlWriter)
 		{

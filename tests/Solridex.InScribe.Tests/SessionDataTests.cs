@@ -135,6 +135,24 @@ namespace Solridex.InScribe.Tests
             Assert.Same(client, await this.caching.GetClientAsync(clientId, null, none));
         }
 
+        [Fact]
+        public async Task TheCacheAnswersTheClientsAddressConfigurationAlsoWithoutTheService()
+        {
+            var client = await this.caching.GetClientAsync(clientId, new Uri(this.server.Urls.First() + "/Clients/1"), none);
+            var configuration = await this.caching.GetClientAddressConfigurationAsync(client, none);
+            Assert.Equal("Suite", configuration.Address2Label);
+            await this.database.SaveAsync();
+
+            await this.server.StopAsync();
+
+            Assert.Same(configuration, await this.caching.GetClientAddressConfigurationAsync(client, none));
+            // Adding a carbon-copy associate looks it up by the job's client, also in a later session.
+            var loaded = new DatabaseSubsystem();
+            await loaded.InitializeAsync(this.root, DATABASE_FILE, this.session);
+            Assert.True(loaded.TryGetClientAddressConfigurationForClient(clientId, out var held));
+            Assert.Equal("ZIP code", held.ZipLabel);
+        }
+
         /// <summary>
         /// What the main window reads through the cache for a job's client, told in short.
         /// </summary>

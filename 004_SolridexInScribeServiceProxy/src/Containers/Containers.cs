@@ -23,6 +23,7 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri TranscriptionTagsURL { get; set; }
         public Uri AssociateTypesURL { get; set; }
         public Uri CompanyClientRelationshipURL { get; set; }
+        public Uri AddressConfigurationURL { get; set; }
         public Uri DocumentTypeLocationsURL { get; set; }
         public Uri DocumentTypeQAProgramsURL { get; set; }
         public Uri DocumentTypeGroupsURL { get; set; }

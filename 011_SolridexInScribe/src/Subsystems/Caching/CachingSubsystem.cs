@@ -49,35 +49,35 @@ namespace Solridex.InScribe.Subsystems.Caching
             this.proxy = connectionSettingsSubsystem.GetProxy();
         }
 
-        #region | Getters |
+        #region Getters
 
         public Task<Client> GetClientAsync(Uri id, Uri url, CancellationToken cancellationToken)
         {
-            return GetAsync<Client>(this.databaseSubsystem.TryGetClient, id,
+            return GetAsync<Client>(nameof(GetClientAsync), this.databaseSubsystem.TryGetClient, id,
                 async (proxy, token) => this.databaseSubsystem.Update(await proxy.GetClientAsync(url, token, cancellationToken)));
         }
 
         public Task<IEnumerable<ClientUser>> GetClientUsersAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<ClientUser>>(this.databaseSubsystem.TryGetClientUsersForClient, client.Id,
+            return GetAsync<IEnumerable<ClientUser>>(nameof(GetClientUsersAsync), this.databaseSubsystem.TryGetClientUsersForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientUsersAsync(client.UsersURL, token, cancellationToken)));
         }
 
         public Task<IEnumerable<ClientLocation>> GetClientLocationsAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<ClientLocation>>(this.databaseSubsystem.TryGetClientLocationsForClient, client.Id,
+            return GetAsync<IEnumerable<ClientLocation>>(nameof(GetClientLocationsAsync), this.databaseSubsystem.TryGetClientLocationsForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetLocationsAsync(client.LocationsURL, token, cancellationToken)));
         }
 
         public Task<IEnumerable<ClientDocumentType>> GetClientDocumentTypesAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<ClientDocumentType>>(this.databaseSubsystem.TryGetClientDocumentTypesForClient, client.Id,
+            return GetAsync<IEnumerable<ClientDocumentType>>(nameof(GetClientDocumentTypesAsync), this.databaseSubsystem.TryGetClientDocumentTypesForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetDocumentTypesAsync(client.DocumentTypesURL, token, cancellationToken)));
         }
 
         public Task<IEnumerable<ClientDocumentTypeLocation>> GetClientDocumentTypeLocations(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<ClientDocumentTypeLocation>>(this.databaseSubsystem.TryGetClientDocumentTypeLocationsForClient, client.Id,
+            return GetAsync<IEnumerable<ClientDocumentTypeLocation>>(nameof(GetClientDocumentTypeLocations), this.databaseSubsystem.TryGetClientDocumentTypeLocationsForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientDocumentTypeLocationsAsync(client.DocumentTypeLocationsURL, token, cancellationToken)));
         }
 
@@ -87,7 +87,7 @@ namespace Solridex.InScribe.Subsystems.Caching
         public Task<IEnumerable<ClientDocumentTypeProgram>> GetClientDocumentTypePrograms(Client client, CancellationToken cancellationToken)
         {
             var companyUser = GetCompanyUser();
-            return GetAsync<IEnumerable<ClientDocumentTypeProgram>>(
+            return GetAsync<IEnumerable<ClientDocumentTypeProgram>>(nameof(GetClientDocumentTypePrograms), 
                 (Uri key, out IEnumerable<ClientDocumentTypeProgram> items) => this.databaseSubsystem.TryGetClientDocumentTypeProgramsForCompanyUserAndClient(companyUser.Id, key, out items),
                 client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(companyUser, client, await proxy.GetClientDocumentTypeProgramsAsync(client.DocumentTypeQAProgramsURL, token, cancellationToken)));
@@ -95,32 +95,41 @@ namespace Solridex.InScribe.Subsystems.Caching
 
         public Task<IEnumerable<TranscriptionTag>> GetClientTranscriptionTagsAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<TranscriptionTag>>(this.databaseSubsystem.TryGetTranscriptionTagsForClient, client.Id,
+            return GetAsync<IEnumerable<TranscriptionTag>>(nameof(GetClientTranscriptionTagsAsync), this.databaseSubsystem.TryGetTranscriptionTagsForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientTranscriptionTagsAsync(client.TranscriptionTagsURL, token, cancellationToken)));
         }
 
         public Task<IEnumerable<ClientAssociateType>> GetClientAssociateTypesAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<ClientAssociateType>>(this.databaseSubsystem.TryGetClientAssociateTypesForClient, client.Id,
+            return GetAsync<IEnumerable<ClientAssociateType>>(nameof(GetClientAssociateTypesAsync), this.databaseSubsystem.TryGetClientAssociateTypesForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientAssociateTypesAsync(client.AssociateTypesURL, token, cancellationToken)));
         }
 
         public Task<ClientSettings> GetClientSettingsAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<ClientSettings>(this.databaseSubsystem.TryGetClientSettingsForClient, client.Id,
+            return GetAsync<ClientSettings>(nameof(GetClientSettingsAsync), this.databaseSubsystem.TryGetClientSettingsForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientSettingsAsync(client.ClientSettingsURL, token, cancellationToken)));
         }
 
         public Task<ClientLabels> GetClientLabelsAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<ClientLabels>(this.databaseSubsystem.TryGetClientLabelsForClient, client.Id,
+            return GetAsync<ClientLabels>(nameof(GetClientLabelsAsync), this.databaseSubsystem.TryGetClientLabelsForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientLabels(client.LabelsURL, token, cancellationToken)));
         }
 
         public Task<CompanyClientRelationship> GetCompanyClientRelationshipAsync(Client client, CancellationToken cancellationToken)
         {
-            return GetAsync<CompanyClientRelationship>(this.databaseSubsystem.TryGetCompanyClientRelationshipForClient, client.Id,
+            return GetAsync<CompanyClientRelationship>(nameof(GetCompanyClientRelationshipAsync), this.databaseSubsystem.TryGetCompanyClientRelationshipForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetCompanyClientRelationshipAsync(client.CompanyClientRelationshipURL, token, cancellationToken)));
+        }
+
+        /// <summary>
+        /// The captions of the client's address fields, which the associate forms show.
+        /// </summary>
+        public Task<ClientAddressConfiguration> GetClientAddressConfigurationAsync(Client client, CancellationToken cancellationToken)
+        {
+            return GetAsync<ClientAddressConfiguration>(nameof(GetClientAddressConfigurationAsync), this.databaseSubsystem.TryGetClientAddressConfigurationForClient, client.Id,
+                async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientAddressConfigurationAsync(client.AddressConfigurationURL, token, cancellationToken)));
         }
 
         /// <summary>
@@ -135,7 +144,7 @@ namespace Solridex.InScribe.Subsystems.Caching
                 return documentTypes;
             }
 
-            var groups = await GetAsync<IEnumerable<ClientDocumentTypeGroup>>(this.databaseSubsystem.TryGetClientDocumentTypeGroupsForClient, client.Id,
+            var groups = await GetAsync<IEnumerable<ClientDocumentTypeGroup>>(nameof(GetDocumentTypesForClientUserAsync), this.databaseSubsystem.TryGetClientDocumentTypeGroupsForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetClientDocumentTypeGroupsAsync(client.DocumentTypeGroupsURL, token, cancellationToken)));
             var userGroups = groups.Where(i => i.Users != null && i.Users.Contains(clientUser.Id)).ToList();
             return documentTypes.Where(i => userGroups.Any(group => group.DocumentTypes != null && group.DocumentTypes.Contains(i.Id))).ToList();
@@ -148,56 +157,56 @@ namespace Solridex.InScribe.Subsystems.Caching
                 return letters;
             }
 
-            var clientLetters = await GetAsync<IEnumerable<ClientPatientLetter>>(this.databaseSubsystem.TryGetClientPatientLettersForClient, client.Id,
+            var clientLetters = await GetAsync<IEnumerable<ClientPatientLetter>>(nameof(GetClientDocumentTypePatientLettersAsync), this.databaseSubsystem.TryGetClientPatientLettersForClient, client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(client, await proxy.GetPatientLettersAsync(client.PatientLettersURL, token, cancellationToken)));
             return clientLetters.Where(i => i.DocumentType == documentType.Id).ToList();
         }
 
         public Task<Company> GetCompanyAsync(CompanyUser companyUser, CancellationToken cancellationToken)
         {
-            return GetAsync<Company>(this.databaseSubsystem.TryGetCompanyForCompanyUser, companyUser.Id,
+            return GetAsync<Company>(nameof(GetCompanyAsync), this.databaseSubsystem.TryGetCompanyForCompanyUser, companyUser.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(companyUser, await proxy.GetCompanyAsync(token.CompanyURL, token, cancellationToken)));
         }
 
         public Task<CompanyUserSettings> GetCompanyUserSettingsAsync(CompanyUser companyUser, CancellationToken cancellationToken)
         {
-            return GetAsync<CompanyUserSettings>(this.databaseSubsystem.TryGetCompanyUserSettingsForCompanyUser, companyUser.Id,
+            return GetAsync<CompanyUserSettings>(nameof(GetCompanyUserSettingsAsync), this.databaseSubsystem.TryGetCompanyUserSettingsForCompanyUser, companyUser.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(companyUser, await proxy.GetCompanyUserSettingsAsync(companyUser.SettingsURL, token, cancellationToken)));
         }
 
         public Task<IEnumerable<CompanyQAProgram>> GetCompanyQAProgramsAsync(Company company, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<CompanyQAProgram>>(this.databaseSubsystem.TryGetCompanyQAProgramsForCompany, company.Id,
+            return GetAsync<IEnumerable<CompanyQAProgram>>(nameof(GetCompanyQAProgramsAsync), this.databaseSubsystem.TryGetCompanyQAProgramsForCompany, company.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(company, await proxy.GetCompanyQAProgramsAsync(company.QAProgramsURL, token, cancellationToken)));
         }
 
         public Task<IEnumerable<CompanyQACategory>> GetQAProgramCategoriesAsync(CompanyQAProgram program, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<CompanyQACategory>>(this.databaseSubsystem.TryGetCompanyQACategoriesForCompanyQAProgram, program.Id,
+            return GetAsync<IEnumerable<CompanyQACategory>>(nameof(GetQAProgramCategoriesAsync), this.databaseSubsystem.TryGetCompanyQACategoriesForCompanyQAProgram, program.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(program, await proxy.GetCompanyQACategoriesAsync(program.CategoriesURL, token, cancellationToken)));
         }
 
         public Task<IEnumerable<CompanyQARating>> GetQAProgramRatingsAsync(CompanyQAProgram program, CancellationToken cancellationToken)
         {
-            return GetAsync<IEnumerable<CompanyQARating>>(this.databaseSubsystem.TryGetCompanyQARatingsForCompanyQAProgram, program.Id,
+            return GetAsync<IEnumerable<CompanyQARating>>(nameof(GetQAProgramRatingsAsync), this.databaseSubsystem.TryGetCompanyQARatingsForCompanyQAProgram, program.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(program, await proxy.GetCompanyQAProgramRatingsAsync(program.RatingsURL, token, cancellationToken)));
         }
 
         public Task<HeaderConfigurationContainer> GetHeaderConfigurationContainerAsync(Uri id, Uri url, CancellationToken cancellationToken)
         {
-            return GetAsync<HeaderConfigurationContainer>(this.databaseSubsystem.TryGetHeaderConfigurationContainer, id,
+            return GetAsync<HeaderConfigurationContainer>(nameof(GetHeaderConfigurationContainerAsync), this.databaseSubsystem.TryGetHeaderConfigurationContainer, id,
                 async (proxy, token) => this.databaseSubsystem.Update(id, await proxy.GetClientHeaderConfigurationAsync(url, token, cancellationToken)));
         }
 
         public Task<ClientUserSettings> GetClientUserSettingsAsync(ClientUser clientUser, CancellationToken cancellationToken)
         {
-            return GetAsync<ClientUserSettings>(this.databaseSubsystem.TryGetClientUserSettingsForClientUser, clientUser.Id,
+            return GetAsync<ClientUserSettings>(nameof(GetClientUserSettingsAsync), this.databaseSubsystem.TryGetClientUserSettingsForClientUser, clientUser.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(clientUser, await proxy.GetClientUserSettingsAsync(clientUser.SettingsURL, token, cancellationToken)));
         }
 
         public Task<ClientDocumentTypeSettings> GetClientDocumentTypeSettingsAsync(ClientDocumentType documentType, CancellationToken cancellationToken)
         {
-            return GetAsync<ClientDocumentTypeSettings>(this.databaseSubsystem.TryGetClientDocumentTypeSettingsForClientDocumentType, documentType.Id,
+            return GetAsync<ClientDocumentTypeSettings>(nameof(GetClientDocumentTypeSettingsAsync), this.databaseSubsystem.TryGetClientDocumentTypeSettingsForClientDocumentType, documentType.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(documentType, await proxy.GetDocumentTypeSettingsAsync(documentType.SettingsURL, token, cancellationToken)));
         }
 
@@ -207,7 +216,7 @@ namespace Solridex.InScribe.Subsystems.Caching
         public Task<IEnumerable<ClientAssociate>> GetClientUserAssociatesAsync(Uri clientUser, CancellationToken cancellationToken)
         {
             var author = GetClientUser(clientUser);
-            return GetAsync<IEnumerable<ClientAssociate>>(this.databaseSubsystem.TryGetClientAssociatesForClientUser, author.Id,
+            return GetAsync<IEnumerable<ClientAssociate>>(nameof(GetClientUserAssociatesAsync), this.databaseSubsystem.TryGetClientAssociatesForClientUser, author.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(author, await proxy.GetClientUserAssociatesAsync(author.AssociatesURL, token, cancellationToken)));
         }
 
@@ -217,21 +226,33 @@ namespace Solridex.InScribe.Subsystems.Caching
         public Task<IEnumerable<ClientUser>> GetClientUserAuthenticatorsAsync(Uri clientUser, CancellationToken cancellationToken)
         {
             var author = GetClientUser(clientUser);
-            return GetAsync<IEnumerable<ClientUser>>(this.databaseSubsystem.TryGetAuthenticatorsForClientUser, author.Id,
+            return GetAsync<IEnumerable<ClientUser>>(nameof(GetClientUserAuthenticatorsAsync), this.databaseSubsystem.TryGetAuthenticatorsForClientUser, author.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(author, await proxy.GetClientUserAuthenticatorsAsync(author.AuthenticatorsURL, token, cancellationToken)));
         }
 
-        private async Task<T> GetAsync<T>(TryGetDelegate<T> tryGet, Uri key, Func<IProxy, ServiceProxy.Data.Session, Task<T>> fetchAndStore)
+        /// <summary>
+        /// Answers from the database, else fetches and stores; traced under the name of the public
+        /// getter that asks.
+        /// </summary>
+        private async Task<T> GetAsync<T>(string name, TryGetDelegate<T> tryGet, Uri key, Func<IProxy, ServiceProxy.Data.Session, Task<T>> fetchAndStore)
         {
-            if (tryGet(key, out var item))
+            traceSource.TraceEvent(TraceEventType.Start, 0, "{0}: {1}", name, key);
+            try
             {
-                return item;
-            }
+                if (tryGet(key, out var item))
+                {
+                    return item;
+                }
 
-            traceSource.TraceEvent(TraceEventType.Information, 0, "Fetching {0} for {1}", typeof(T).Name, key);
-            var session = this.sessionSubsystem.GetCurrentSession()
-                ?? throw new InvalidOperationException("No session to fetch with.");
-            return await fetchAndStore(this.proxy, session.Token);
+                traceSource.TraceEvent(TraceEventType.Information, 0, "Fetching {0} for {1}", typeof(T).Name, key);
+                var session = this.sessionSubsystem.GetCurrentSession()
+                    ?? throw new InvalidOperationException("No session to fetch with.");
+                return await fetchAndStore(this.proxy, session.Token);
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
         }
 
         private CompanyUser GetCompanyUser()
@@ -255,7 +276,7 @@ namespace Solridex.InScribe.Subsystems.Caching
 
         #endregion
 
-        #region | ISessionSubsystemSink |
+        #region ISessionSubsystemSink
 
         async Task ISessionSubsystemSink.StartingSessionAsync(SessionSubsystem subsystem, Session.Session session)
         {
@@ -277,7 +298,7 @@ namespace Solridex.InScribe.Subsystems.Caching
 
         #endregion
 
-        #region | IConnectionSettingsSubsystemSink |
+        #region IConnectionSettingsSubsystemSink
 
         void IConnectionSettingsSubsystemSink.ProxyChanged(IProxy proxy)
         {

@@ -102,6 +102,7 @@ namespace Solridex.InScribe.Subsystems.Database
                 TranscriptionTagsURL = container.TranscriptionTagsURL,
                 AssociateTypesURL = container.AssociateTypesURL,
                 CompanyClientRelationshipURL = container.CompanyClientRelationshipURL,
+                AddressConfigurationURL = container.AddressConfigurationURL,
                 DocumentTypeLocationsURL = container.DocumentTypeLocationsURL,
                 DocumentTypeQAProgramsURL = container.DocumentTypeQAProgramsURL,
                 DocumentTypeGroupsURL = container.DocumentTypeGroupsURL,
@@ -302,6 +303,23 @@ namespace Solridex.InScribe.Subsystems.Database
                 QABeforeRelease = model.QABeforeRelease,
                 QAIsOptional = model.QAIsOptional,
                 StatusLevels = model.StatusLevels
+            };
+        }
+
+        private static ClientAddressConfiguration Create(ClientAddressConfigurationContainer container)
+        {
+            var model = container.Content;
+            return new ClientAddressConfiguration()
+            {
+                Id = container.Id,
+                Address1Label = model.Address1Label,
+                Address2Label = model.Address2Label,
+                Address3Label = model.Address3Label,
+                CityLabel = model.CityLabel,
+                StateLabel = model.StateLabel,
+                ZipLabel = model.ZipLabel,
+                CompanyLabel = model.CompanyLabel,
+                CountryLabel = model.CountryLabel
             };
         }
 

@@ -136,6 +136,7 @@ namespace Solridex.InScribe.Windows.Main
                     IEnumerable<TranscriptionTag> tagEntities = await CachingSubsystem.GetClientTranscriptionTagsAsync(clientEntity, cancellationToken);
                     IEnumerable<ClientAssociateType> associateTypeEntities = await CachingSubsystem.GetClientAssociateTypesAsync(clientEntity, cancellationToken);
                     await CachingSubsystem.GetCompanyClientRelationshipAsync(clientEntity, cancellationToken);
+                    await CachingSubsystem.GetClientAddressConfigurationAsync(clientEntity, cancellationToken);
 
                     // The author is matched by Uri equality against the client's users. If no user
                     // matches, including when the job's author is null, the document type list is

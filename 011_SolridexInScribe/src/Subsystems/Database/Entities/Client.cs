@@ -26,6 +26,7 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
         public Uri TranscriptionTagsURL { get; set; }
         public Uri AssociateTypesURL { get; set; }
         public Uri CompanyClientRelationshipURL { get; set; }
+        public Uri AddressConfigurationURL { get; set; }
         public Uri DocumentTypeLocationsURL { get; set; }
         public Uri DocumentTypeQAProgramsURL { get; set; }
         public Uri DocumentTypeGroupsURL { get; set; }
