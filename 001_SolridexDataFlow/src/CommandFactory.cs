@@ -11,7 +11,7 @@ namespace Solridex.DataFlow
     /// </summary>
     public static class CommandFactory
     {
-        #region | With the command parameter |
+        #region With the command parameter
 
         public static ICommand Create<P0>(IFlow<P0> flow0, Action<object, P0> action)
         {
@@ -56,7 +56,7 @@ namespace Solridex.DataFlow
 
         #endregion
 
-        #region | Without the command parameter |
+        #region Without the command parameter
 
         public static ICommand Create<P0>(IFlow<P0> flow0, Action<P0> action)
         {

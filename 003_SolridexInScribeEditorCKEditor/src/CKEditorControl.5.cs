@@ -29,7 +29,7 @@ namespace Solridex.InScribe.Editor.CKEditor
     /// </summary>
     public partial class CKEditorControl
     {
-        #region | Fields |
+        #region Fields
 
         private readonly HashSet<IEditorSink> editorSinks;
         private readonly List<IEditorComponent> _components = new List<IEditorComponent>();
@@ -48,7 +48,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Page load |
+        #region Page load
 
         /// <summary>
         /// Builds the components, shows the page (or the landing page the registry names instead)
@@ -150,7 +150,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Content |
+        #region Content
 
         private string SaveTempContent(string content)
         {
@@ -179,7 +179,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Commands and scripts |
+        #region Commands and scripts
 
         internal dynamic ExecuteCommand(string command)
         {
@@ -281,7 +281,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Sinks |
+        #region Sinks
 
         private IEditorSink[] GetSinks()
         {
@@ -327,7 +327,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Editor events of the page |
+        #region Editor events of the page
 
         /// <summary>
         /// The payload of a page event: the data of the CKEditor event passed as first argument.
@@ -530,7 +530,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Spellcheck |
+        #region Spellcheck
 
         private SpellcheckLogic EnsureSpellcheckLogic()
         {
@@ -569,7 +569,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Services and the script bridge |
+        #region Services and the script bridge
 
         public object GetService(Type serviceType)
         {
@@ -615,7 +615,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Ignore words |
+        #region Ignore words
 
         public event EventHandler Changed;
 
@@ -641,7 +641,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Voice cursor |
+        #region Voice cursor
 
         public Color VoiceCursorColor
         {
@@ -687,7 +687,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         #endregion
 
-        #region | Wait cursor |
+        #region Wait cursor
 
         /// <summary>
         /// Shows the wait cursor over the application from construction (or Begin) to End or

@@ -53,7 +53,7 @@ namespace Solridex.InScribe.ServiceProxy
             this.httpClient.Dispose();
         }
 
-        #region | IProxy |
+        #region IProxy
 
         public Task<Session> LoginAsync(string companyCode, string userCode, string password, string workstation, string version, string ipAddress, WorkstationParameters workstationParameters, CancellationToken cancellationToken)
         {
@@ -574,7 +574,7 @@ namespace Solridex.InScribe.ServiceProxy
         }
         #endregion
 
-        #region | Requests |
+        #region Requests
 
         private async Task<Session> PostLoginAsync(string companyCode, string userCode, string password, string newPassword,
                                                    string workstation, string version, string ipAddress, CancellationToken cancellationToken)
@@ -769,7 +769,7 @@ namespace Solridex.InScribe.ServiceProxy
 
         #endregion
 
-        #region | Atom |
+        #region Atom
 
         private static HttpContent ToEntryContent<T>(T model) where T : class
         {

@@ -178,7 +178,7 @@ namespace Solridex.InScribe.TrainingProxy
         Task IXmlSerializer<CompanyUserContactInfo>.SerializeAsync(CompanyUserContactInfo element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
         Task<CompanyUserContactInfo> IXmlSerializer<CompanyUserContactInfo>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CompanyUserContactInfo>(xmlReader);
 
-        #region | Records |
+        #region Records
 
         // Reads the record the reader is on, one child per member, and leaves the reader past its
         // end tag. Children in other namespaces or naming no settable member are skipped.

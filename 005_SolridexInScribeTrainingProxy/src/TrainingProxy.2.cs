@@ -59,7 +59,7 @@ namespace Solridex.InScribe.TrainingProxy
             this.traceSource = new TraceSource(this.GetType().FullName);
         }
 
-        #region | Programs and session |
+        #region Programs and session
 
         public void SetSessionSettings(Uri identity, string userName, int userId, Uri userURL, string companyCode)
         {
@@ -121,7 +121,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Lookups |
+        #region Lookups
 
         private IEnumerable<T> All<T>(Func<Program, IEnumerable<T>> select)
         {
@@ -165,7 +165,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Artifact search |
+        #region Artifact search
 
         private IEnumerable<Artifact> SearchPatientArtifacts(ArtifactSearchParameters searchParameters)
         {
@@ -212,7 +212,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Login |
+        #region Login
 
         // Training has no accounts: any user of any company may practise. The session's links
         // point back at the training proxy, which answers them from the programs.
@@ -252,7 +252,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Company |
+        #region Company
 
         public Task<PasswordComplexitySettingsContainer> GetCompanyPasswordComplexitySettingsAsync(Uri uri, Session session, CancellationToken cancellationToken)
         {
@@ -333,7 +333,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Client |
+        #region Client
 
         public Task<IEnumerable<ClientContainer>> GetClientsAsync(Uri uri, Session session, CancellationToken cancellationToken)
         {
@@ -501,7 +501,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Patients |
+        #region Patients
 
         public Task<PatientContainer> GetPatientAsync(Uri url, Session session, CancellationToken cancellationToken)
         {
@@ -549,7 +549,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Work items |
+        #region Work items
 
         private IEnumerable<Entities.WorkItem> GetPoolItems()
         {
@@ -642,7 +642,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Media content |
+        #region Media content
 
         private StringMediaContent GetUploadedContent(Uri uri)
         {
@@ -693,7 +693,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | Previews |
+        #region Previews
 
         public Task<TranscriptionPreviewContainer> GetTranscriptionPreviewAsync(Uri transcriptionPreviewURL, Session session, CancellationToken cancellationToken)
         {
@@ -749,7 +749,7 @@ namespace Solridex.InScribe.TrainingProxy
 
         #endregion
 
-        #region | QA, programs, tickets, history |
+        #region QA, programs, tickets, history
 
         public Task<IEnumerable<QAProgramContainer>> GetCompanyQAProgramsAsync(Uri uri, Session session, CancellationToken cancellationToken)
         {

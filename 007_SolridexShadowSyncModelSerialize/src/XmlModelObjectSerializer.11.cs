@@ -774,7 +774,7 @@ namespace Solridex.ShadowSync.Model.Serializers
 			}
 		}
 
-		#region | Types with no known members |
+		#region Types with no known members
 
 		// These types are named in the interface list, but no caller reads or sets a member of
 		// them yet: each is written as an empty element, and reading one skips its content.
@@ -913,7 +913,7 @@ namespace Solridex.ShadowSync.Model.Serializers
 
 		#endregion
 
-		#region | List serializers |
+		#region List serializers
 
 		// A list is written as its items in the ShadowSync namespace, inside the list element the
 		// caller opened. Items of a model type take the type's name as element name (Associate,

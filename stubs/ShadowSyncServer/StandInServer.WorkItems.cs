@@ -70,7 +70,7 @@ namespace ShadowSyncServer
             return handler(store, context, userPath);
         }
 
-        #region | Pool |
+        #region Pool
 
         private static List<string> GetFreeWorkItems(Store store)
         {
@@ -112,7 +112,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Work items |
+        #region Work items
 
         /// <summary>
         /// Hands out the first work item of the pool that nobody holds and that is not among the
@@ -393,7 +393,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Previews |
+        #region Previews
 
         /// <summary>
         /// Renders a preview from the posted zip ("Data" the WorkItem, "Content" the document) and
@@ -514,7 +514,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | E-mail verification |
+        #region E-mail verification
 
         // The states the verification status reports; 3 is the one the program treats as verified.
         private const int EMAIL_NONE = 0;

@@ -46,7 +46,7 @@ namespace ShadowSyncServer
             return app;
         }
 
-        #region | Login |
+        #region Login
 
         private static async Task LoginAsync(Store store, HttpContext context)
         {
@@ -130,7 +130,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Programs |
+        #region Programs
 
         private static Task GetProgramAsync(Store store, HttpContext context)
         {
@@ -168,7 +168,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Resources |
+        #region Resources
 
         private static async Task HandleResourceAsync(Store store, HttpContext context)
         {
@@ -287,7 +287,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Atom |
+        #region Atom
 
         private static Entry ToEntry(HttpContext context, string path, Resource resource)
         {

@@ -10,7 +10,7 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
     /// </summary>
     public static partial class IE
     {
-        #region | Base interfaces |
+        #region Base interfaces
 
         /// <summary>
         /// Member-less on purpose: a [ComImport] base interface contributes no vtable slots, so every
@@ -37,7 +37,7 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
 
         #endregion
 
-        #region | Cast helpers |
+        #region Cast helpers
 
         /// <summary>
         /// A QueryInterface through the runtime callable wrapper: null when the object does not
@@ -61,7 +61,7 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
 
         #endregion
 
-        #region | Document dispinterface |
+        #region Document dispinterface
 
         /// <summary>
         /// The document members newer than IHTMLDocument4, called late-bound like
@@ -86,7 +86,7 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
 
         #endregion
 
-        #region | Interfaces named only as member types |
+        #region Interfaces named only as member types
 
         [ComImport, Guid("163BB1E0-6E00-11CF-837A-48DC04C10000"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
         public interface IHTMLLocation : IE.IDispatch
@@ -115,7 +115,7 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
 
         #endregion
 
-        #region | Enums and structs |
+        #region Enums and structs
 
         public enum _ELEMENT_TAG_ID
         {

@@ -35,7 +35,7 @@ namespace Solridex.InScribe.Editor.Common.Fields
     /// </summary>
     public static class BracketedFieldParser
     {
-        #region | Names |
+        #region Names
 
         private const string FieldKeyword = "FIELD";
         private const string DemographicsKeyword = "DEMOGRAPHICS";
@@ -68,7 +68,7 @@ namespace Solridex.InScribe.Editor.Common.Fields
 
         #endregion
 
-        #region | Writing |
+        #region Writing
 
         /// <summary>
         /// Gets the bracket text of a field with its functions, e.g. [FIELD Side|TEXTCASE(Upper)].
@@ -171,7 +171,7 @@ namespace Solridex.InScribe.Editor.Common.Fields
 
         #endregion
 
-        #region | Parsing |
+        #region Parsing
 
         /// <summary>
         /// Reads the bracket text of a field, the inverse of GetFieldString.
