@@ -35,6 +35,7 @@ namespace ShadowSyncServer
             var builder = WebApplication.CreateBuilder(args);
             var app = builder.Build();
             var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "Data", "seed.xml"));
+            app.Use(store.RunExclusiveAsync);
 
             app.MapPost("/Sessions", context => LoginAsync(store, context));
             app.MapPost("/PasswordResets", context => ResetPasswordAsync(store, context));

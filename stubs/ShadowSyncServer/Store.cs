@@ -5,9 +5,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Linq;
+using Microsoft.AspNetCore.Http;
 using Solridex.Atom;
 using Solridex.Core;
 using Solridex.ShadowSync.Model;
@@ -96,6 +98,26 @@ namespace ShadowSyncServer
         public Dictionary<string, string> EmailVerificationKeys { get; } = new Dictionary<string, string>();
 
         private int lastId = 100;
+
+        // The program's transfers and timers send requests side by side, and even a read changes
+        // the store (a feed is made on first use): one request at a time has it.
+        private readonly SemaphoreSlim gate = new SemaphoreSlim(1, 1);
+
+        /// <summary>
+        /// Runs the rest of the request's handling with the store to itself.
+        /// </summary>
+        public async Task RunExclusiveAsync(HttpContext context, RequestDelegate next)
+        {
+            await this.gate.WaitAsync(context.RequestAborted);
+            try
+            {
+                await next(context);
+            }
+            finally
+            {
+                this.gate.Release();
+            }
+        }
 
         /// <summary>
         /// A new path beneath a collection, numbered past everything seeded.
