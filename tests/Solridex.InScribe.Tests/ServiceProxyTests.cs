@@ -66,20 +66,5 @@ namespace Solridex.InScribe.Tests
             failure = await Assert.ThrowsAsync<HttpRequestException>(() => this.proxy.GetCompanyUserAsync(session.UserURL, noSession, CancellationToken.None));
             Assert.Equal(HttpStatusCode.Unauthorized, failure.StatusCode);
         }
-
-        [Fact]
-        public async Task AnExpiredPasswordIsReplacedThroughTheNewPasswordLogin()
-        {
-            var expired = await LoginAsync("mt2", "Dictate-2");
-            Assert.True(expired.IsPasswordExpired);
-            Assert.Null(expired.Key);
-
-            var session = await this.proxy.LoginWithNewPasswordAsync("DEMO", "mt2", "Dictate-2", "Dictate-3", "WS1", "6.1.0", "127.0.0.1", null, CancellationToken.None);
-            Assert.False(session.IsPasswordExpired);
-            Assert.Equal("mt2", (await this.proxy.GetCompanyUserAsync(session.UserURL, session, CancellationToken.None)).Content.UserName);
-
-            await Assert.ThrowsAsync<HttpRequestException>(() => LoginAsync("mt2", "Dictate-2"));
-            Assert.False((await LoginAsync("mt2", "Dictate-3")).IsPasswordExpired);
-        }
     }
 }

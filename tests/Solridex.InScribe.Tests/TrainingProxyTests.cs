@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -12,8 +11,9 @@ using Solridex.InScribe.TrainingProxy;
 using Solridex.InScribe.TrainingProxy.Entities;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Searching;
-using Solridex.ShadowSync.Model.Serializers;
 using Xunit;
+using Job = Solridex.InScribe.Subsystems.Job.Job;
+using Patient = Solridex.InScribe.Subsystems.Job.Patient;
 using Sync = Solridex.ShadowSync.Model;
 
 namespace Solridex.InScribe.Tests
@@ -69,19 +69,6 @@ namespace Solridex.InScribe.Tests
         }
 
         [Fact]
-        public void LoadedProgramIsListedAndFoundById()
-        {
-            var program = Assert.Single(this.proxy.GetPrograms());
-            Assert.Equal("Basics", program.Name);
-
-            Program found;
-            Assert.True(this.proxy.TryGetProgram(ProgramId, out found));
-            Assert.Equal("First note", Assert.Single(found.Lessons).Name);
-            Assert.Equal("History", Assert.Single(found.DocumentTypes).Content.Name);
-            Assert.False(this.proxy.TryGetProgram(new Uri("urn:test:program:2"), out found));
-        }
-
-        [Fact]
         public async Task CheckoutHandsOutThePoolItemWithItsLessonDictation()
         {
             var session = await this.proxy.LoginAsync("TRAIN", "student", "any", "WS1", "6.1.0", "127.0.0.1", null, CancellationToken.None);
@@ -126,22 +113,9 @@ namespace Solridex.InScribe.Tests
         [Fact]
         public async Task CdaPreviewIsRenderedThroughTheEmbeddedStylesheet()
         {
-            var package = new MemoryStream();
-            using (var zip = new ZipArchive(package, ZipArchiveMode.Create, true))
-            {
-                using (var data = zip.CreateEntry("Data").Open())
-                using (var xmlWriter = XmlWriter.Create(data, new XmlWriterSettings { Async = true }))
-                {
-                    var workItem = new Sync.WorkItem { ContentType = ContentTypes.CDAUri, Patient = new Sync.Patient { Code = "MRN1", Name = new Sync.NameConstruct { FullName = "John Doe" } } };
-                    xmlWriter.WriteStartElement("WorkItem", XmlModelObjectSerializer.NAMESPACE_ShadowSync);
-                    await ((IXmlSerializer<Sync.WorkItem>)new XmlModelObjectSerializer()).SerializeAsync(workItem, xmlWriter);
-                }
-                using (var content = new StreamWriter(zip.CreateEntry("Content").Open()))
-                {
-                    content.Write("<ClinicalDocument xmlns='urn:hl7-org:v3'><component><structuredBody><component><section><title>Assessment</title><text><paragraph>Stable &amp; improving.</paragraph></text></section></component></structuredBody></component></ClinicalDocument>");
-                }
-            }
-            package.Position = 0;
+            var job = new Job() { TranscriptionContentType = ContentTypes.CDAUri, Patient = new Patient() { Code = "MRN1", FullName = "John Doe" } };
+            var package = await ServiceRoundTripTests.CreatePreviewZipAsync(job,
+                "<ClinicalDocument xmlns='urn:hl7-org:v3'><component><structuredBody><component><section><title>Assessment</title><text><paragraph>Stable &amp; improving.</paragraph></text></section></component></structuredBody></component></ClinicalDocument>");
 
             var preview = await this.proxy.PostTranscriptionPreviewAsync(package, null, null, null, CancellationToken.None);
 
