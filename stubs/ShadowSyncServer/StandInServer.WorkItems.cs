@@ -266,8 +266,8 @@ namespace ShadowSyncServer
 
         /// <summary>
         /// Takes a transcription package for a work item the user holds (found by its transcription
-        /// id): the work item takes the values sent and the transcription is replaced. A completed work
-        /// item leaves the pool and its holder and goes into the transcription log.
+        /// id): the work item takes the values sent and the transcription is replaced. A completed
+        /// work item leaves the pool and its holder and goes into the transcription log.
         /// </summary>
         private static async Task ReceivePackageAsync(Store store, HttpContext context, string userPath)
         {

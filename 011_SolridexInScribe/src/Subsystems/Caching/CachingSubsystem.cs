@@ -87,7 +87,7 @@ namespace Solridex.InScribe.Subsystems.Caching
         public Task<IEnumerable<ClientDocumentTypeProgram>> GetClientDocumentTypePrograms(Client client, CancellationToken cancellationToken)
         {
             var companyUser = GetCompanyUser();
-            return GetAsync<IEnumerable<ClientDocumentTypeProgram>>(nameof(GetClientDocumentTypePrograms), 
+            return GetAsync<IEnumerable<ClientDocumentTypeProgram>>(nameof(GetClientDocumentTypePrograms),
                 (Uri key, out IEnumerable<ClientDocumentTypeProgram> items) => this.databaseSubsystem.TryGetClientDocumentTypeProgramsForCompanyUserAndClient(companyUser.Id, key, out items),
                 client.Id,
                 async (proxy, token) => this.databaseSubsystem.Update(companyUser, client, await proxy.GetClientDocumentTypeProgramsAsync(client.DocumentTypeQAProgramsURL, token, cancellationToken)));
