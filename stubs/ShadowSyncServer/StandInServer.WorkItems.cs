@@ -70,7 +70,7 @@ namespace ShadowSyncServer
             return handler(store, context, userPath);
         }
 
-        #region | Pool |
+        #region Pool
 
         private static List<string> GetFreeWorkItems(Store store)
         {
@@ -112,7 +112,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Work items |
+        #region Work items
 
         /// <summary>
         /// Hands out the first work item of the pool that nobody holds and that is not among the
@@ -266,8 +266,8 @@ namespace ShadowSyncServer
 
         /// <summary>
         /// Takes a transcription package for a work item the user holds (found by its transcription
-        /// id): the work item and the transcription are replaced by the ones sent. A completed work
-        /// item leaves the pool and its holder and goes into the transcription log.
+        /// id): the work item takes the values sent and the transcription is replaced. A completed
+        /// work item leaves the pool and its holder and goes into the transcription log.
         /// </summary>
         private static async Task ReceivePackageAsync(Store store, HttpContext context, string userPath)
         {
@@ -294,8 +294,12 @@ namespace ShadowSyncServer
             }
 
             var resource = store.Resources[workItemPath];
-            // The client does not send the receipt code back; it stays the one the work item had.
-            package.WorkItem.ReceiptCode = ((WorkItem)resource.Content).ReceiptCode;
+            // The client sends back only what it may change: what it leaves empty (the receipt
+            // code, the priority, ...) stays what the work item had.
+            foreach (var property in typeof(WorkItem).GetProperties().Where(p => p.GetValue(package.WorkItem) == null))
+            {
+                property.SetValue(package.WorkItem, property.GetValue(resource.Content));
+            }
             resource.Content = package.WorkItem;
             var transcription = resource.Links.FirstOrDefault(l => l.Title == "Transcription");
             if (transcription != null)
@@ -389,7 +393,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Previews |
+        #region Previews
 
         /// <summary>
         /// Renders a preview from the posted zip ("Data" the WorkItem, "Content" the document) and
@@ -510,7 +514,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | E-mail verification |
+        #region E-mail verification
 
         // The states the verification status reports; 3 is the one the program treats as verified.
         private const int EMAIL_NONE = 0;

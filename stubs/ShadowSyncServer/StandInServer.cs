@@ -35,6 +35,7 @@ namespace ShadowSyncServer
             var builder = WebApplication.CreateBuilder(args);
             var app = builder.Build();
             var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "Data", "seed.xml"));
+            app.Use(store.RunExclusiveAsync);
 
             app.MapPost("/Sessions", context => LoginAsync(store, context));
             app.MapPost("/PasswordResets", context => ResetPasswordAsync(store, context));
@@ -46,7 +47,7 @@ namespace ShadowSyncServer
             return app;
         }
 
-        #region | Login |
+        #region Login
 
         private static async Task LoginAsync(Store store, HttpContext context)
         {
@@ -130,7 +131,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Programs |
+        #region Programs
 
         private static Task GetProgramAsync(Store store, HttpContext context)
         {
@@ -168,7 +169,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Resources |
+        #region Resources
 
         private static async Task HandleResourceAsync(Store store, HttpContext context)
         {
@@ -287,7 +288,7 @@ namespace ShadowSyncServer
 
         #endregion
 
-        #region | Atom |
+        #region Atom
 
         private static Entry ToEntry(HttpContext context, string path, Resource resource)
         {

@@ -95,6 +95,10 @@ namespace Solridex.InScribe.Tests
 
             var held = await this.proxy.GetWorkItemAsync(job.RemoteId, this.session.Token, none);
             Assert.True(held.Content.IsCompleted);
+            // What the upload leaves out stays the service's, and the moments stay whatever the zone.
+            Assert.Equal(1, held.Content.Priority);
+            Assert.Equal(new DateTimeOffset(2026, 12, 1, 15, 0, 0, TimeSpan.Zero), held.Content.DateDictated);
+            Assert.Equal(new DateTimeOffset(2026, 12, 1, 15, 30, 0, TimeSpan.Zero), held.Content.AppointmentDate);
         }
 
         [Fact]
@@ -129,6 +133,24 @@ namespace Solridex.InScribe.Tests
 
             Assert.Equal("2 1 1 0 1 0 0 MRN True 2", await LoadClientAsync(client));
             Assert.Same(client, await this.caching.GetClientAsync(clientId, null, none));
+        }
+
+        [Fact]
+        public async Task TheCacheAnswersTheClientsAddressConfigurationAlsoWithoutTheService()
+        {
+            var client = await this.caching.GetClientAsync(clientId, new Uri(this.server.Urls.First() + "/Clients/1"), none);
+            var configuration = await this.caching.GetClientAddressConfigurationAsync(client, none);
+            Assert.Equal("Suite", configuration.Address2Label);
+            await this.database.SaveAsync();
+
+            await this.server.StopAsync();
+
+            Assert.Same(configuration, await this.caching.GetClientAddressConfigurationAsync(client, none));
+            // Adding a carbon-copy associate looks it up by the job's client, also in a later session.
+            var loaded = new DatabaseSubsystem();
+            await loaded.InitializeAsync(this.root, DATABASE_FILE, this.session);
+            Assert.True(loaded.TryGetClientAddressConfigurationForClient(clientId, out var held));
+            Assert.Equal("ZIP code", held.ZipLabel);
         }
 
         /// <summary>
