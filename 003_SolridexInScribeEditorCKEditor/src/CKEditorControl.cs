@@ -76,6 +76,9 @@ namespace Solridex.InScribe.Editor.CKEditor
             this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Paste, "paste"));
             this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Find, "find"));
             this.CommandBindings.Add(new CKEditorCommandBinding(ApplicationCommands.Replace, "replace"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(EditorCommands.Indent, "indent"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(EditorCommands.Outdent, "outdent"));
+            this.CommandBindings.Add(new CKEditorCommandBinding(EditorCommands.BulletedList, "bulletedlist"));
 
             // Alltime nicest hack
             this.PreviewMouseWheel += (sender, e) =>

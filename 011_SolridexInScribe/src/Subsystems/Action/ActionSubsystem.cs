@@ -46,8 +46,8 @@ namespace Solridex.InScribe.Subsystems.Action
         public const string Associate_DeleteAssociate_ID = "DeleteAssociate";
         public const string Associate_EditAssociate_ID = "EditAssociate";
         public const string Demographics_ShowComments_ID = "ShowComments";
-        public const string Demographics_DeleteDataField_ID = "DeleteDataField";
-        public const string Demographics_EditDataField_ID = "EditDataField";
+        public const string Demographics_DeleteDataField_ID = "DeleteDiscreteData";
+        public const string Demographics_EditDataField_ID = "EditDiscreteData";
         public const string Demographics_EditPatient_ID = "EditPatient";
         public const string Demographics_EditProblemList_ID = "EditProblemList";
         public const string Demographics_InsertProblemList_ID = "InsertProblemList";
@@ -240,6 +240,7 @@ namespace Solridex.InScribe.Subsystems.Action
         public const string Transcription_LockTranscription_Label = "Lock Transcription";
         public const string Transcription_MaximizeEditor_Label = "Maximize Editor";
         public const string Transcription_JumpToEditor_Label = "Jump To Editor";
+        public const string Transcription_ShowDictationDetails_Label = "Show Dictation Details";
 
         #endregion Labels
 
@@ -384,6 +385,7 @@ namespace Solridex.InScribe.Subsystems.Action
                 AddToDictionary(CreateActionViewModel(Transcription_LockTranscription_ID, Transcription_LockTranscription_Label, Transcription_Group, false));
                 AddToDictionary(CreateActionViewModel(Transcription_MaximizeEditor_ID, Transcription_MaximizeEditor_Label, Transcription_Group, false));
                 AddToDictionary(CreateActionViewModel(Transcription_JumpToEditor_ID, Transcription_JumpToEditor_Label, Transcription_Group, false));
+                AddToDictionary(CreateActionViewModel(Transcription_ShowDictationDetails_ID, Transcription_ShowDictationDetails_Label, Transcription_Group, false));
             }
             finally
             {

@@ -197,6 +197,18 @@ namespace Solridex.InScribe.Windows.Main {
       return result;
     }
 
+    /// <summary>
+    /// Prints the shortcuts as the list window shows them, under the window's title.
+    /// </summary>
+    private void PrintShortcutKeyList(ShortcutKeyListWindow shortcutWindow, ShortcutKeyListViewModel shortcutKeyListViewModel) {
+      traceSource.TraceEvent(TraceEventType.Start, 0, nameof(PrintShortcutKeyList));
+      try {
+        ReportingSubsystem.PrintReport(new Subsystems.Reporting.FlowDocumentReports.ShortcutReport(CreateShortcutReportEntities(shortcutWindow), shortcutWindow.Title));
+      } finally {
+        traceSource.TraceEvent(TraceEventType.Stop, 0);
+      }
+    }
+
     private ShortcutKeyListViewModel CreateShortcutKeyListViewModel(Subsystems.Settings.Entities.User userSettings, ShortcutKeysViewModel shortcutKeys) {
       ShortcutKeyListViewModel viewModel = new ShortcutKeyListViewModel {
         ShortcutKeys = shortcutKeys,
