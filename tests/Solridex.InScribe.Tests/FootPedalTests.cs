@@ -16,6 +16,7 @@ namespace Solridex.InScribe.Tests
     /// are async void and run until the pedal is unplugged, so the tests that start one leave
     /// xunit's context, which would wait for them before Dispose unplugs the pedal.
     /// </summary>
+    [Collection("Foot pedals")]
     public class FootPedalTests : IDisposable
     {
         private readonly StandInHID hid = new StandInHID();

@@ -10,6 +10,7 @@ using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Dictionary;
+using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Localization;
@@ -51,6 +52,7 @@ namespace Solridex.InScribe.Windows.Main {
         TransferSubsystem TransferSubsystem { get; }
         AnalyticsSubsystem AnalyticsSubsystem { get; }
         AudioPlayerSubsystem AudioPlayerSubsystem { get; }
+        FootPedalSubsystem FootPedalSubsystem { get; }
 
         /// <summary>
         /// Flags and complexity settings are passed through so the prompt can adapt to expiry and

@@ -1,4 +1,3 @@
-using Solridex.Audio.MediaPlayer;
 using Solridex.Core;
 using Solridex.InScribe.Adapters;
 using Solridex.InScribe.Controllers;

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
 using System.Windows.Threading;
-using Solridex.Audio.MediaPlayerControl;
 using Solridex.Core;
 using Solridex.Diagnostics.GoogleAnalytics;
 using Solridex.FootPedals;

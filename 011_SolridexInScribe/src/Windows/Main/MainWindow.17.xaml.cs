@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
-using Solridex.Audio.MediaPlayer;
 using Solridex.Diagnostics.GoogleAnalytics;
 using Solridex.DataFlow;
 using Solridex.Encryption;
@@ -106,6 +105,7 @@ namespace Solridex.InScribe.Windows.Main
                 TransferSubsystem = sink.TransferSubsystem;
                 AnalyticsSubsystem = sink.AnalyticsSubsystem;
                 AudioPlayerSubsystem = sink.AudioPlayerSubsystem;
+                FootPedalSubsystem = sink.FootPedalSubsystem;
 
                 #endregion
 

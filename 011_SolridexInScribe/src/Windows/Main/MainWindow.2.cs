@@ -1,4 +1,3 @@
-using Solridex.Audio.MediaPlayer;
 using Solridex.Diagnostics;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Editor.CKEditor;

@@ -1,5 +1,4 @@
 using Solridex.Audio;
-using Solridex.Audio.MediaPlayer;
 using Solridex.Core;
 using Solridex.Diagnostics.GoogleAnalytics;
 using Solridex.FootPedals;

@@ -1,6 +1,5 @@
 #region Usings
 
-using Solridex.Audio.MediaPlayer;
 using Solridex.Core.ExtensionMethods;
 using Solridex.DataFlow;
 using Solridex.Diagnostics.BaseClasses;

@@ -87,7 +87,6 @@ using Timer = Solridex.InScribe.Subsystems.Analytics.Timer;
 using Path = System.IO.Path;
 using System.Security.Cryptography;
 using Solridex.InScribe.Subsystems.AudioPlayer.AudioPlayers;
-using Solridex.Audio.MediaPlayer;
 using Solridex.BenchmarkKb;
 using Solridex.InScribe.Application;
 using Solridex.InScribe.ViewModels.Login;

@@ -1,0 +1,9 @@
+namespace Solridex.Audio
+{
+    public enum MediaPlayerState
+    {
+        Stopped,
+        Playing,
+        Paused
+    }
+}
