@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -178,73 +177,25 @@ namespace Solridex.InScribe.Tests
         }
 
         /// <summary>
-        /// Records every call as one line, in order; the pedal readers call from pool threads.
+        /// FootPedalTests' recording sink, which the subsystem's pedal calls fit, told of the
+        /// player too.
         /// </summary>
-        private class Sink : IAudioPlayerSubsystemSink, IFootPedalSubsystemSink, IDeviceConfigurationSink
+        private class Sink : FootPedalTests.Sink, IAudioPlayerSubsystemSink, IFootPedalSubsystemSink
         {
-            private readonly List<string> events = new List<string>();
-
-            public List<Device> Devices { get; } = new List<Device>();
-
-            public string[] Events
-            {
-                get { lock (this.events) return this.events.ToArray(); }
-            }
-
-            public bool WaitFor(string line, int milliseconds = 10000)
-            {
-                var until = DateTime.UtcNow.AddMilliseconds(milliseconds);
-                lock (this.events)
-                {
-                    while (!this.events.Contains(line))
-                    {
-                        var left = until - DateTime.UtcNow;
-                        if (left <= TimeSpan.Zero)
-                            return false;
-                        Monitor.Wait(this.events, left);
-                    }
-                    return true;
-                }
-            }
-
-            private Task Add(string line)
-            {
-                lock (this.events)
-                {
-                    this.events.Add(line);
-                    Monitor.PulseAll(this.events);
-                }
-                return Task.CompletedTask;
-            }
-
-            public Task AudioPlayerLoaded(bool canUseMediaControls, TimeSpan? duration) => this.Add("Loaded " + canUseMediaControls + " " + duration);
-            public Task AudioPlayerLoadFailed() => this.Add("LoadFailed");
-            public Task AudioPlayerAudioEmpty() => this.Add("AudioEmpty");
-            public Task AudioPlayerFormatInvalid() => this.Add("FormatInvalid");
-            public Task AudioPlayerUnloadedAsync() => this.Add("Unloaded");
+            public Task AudioPlayerLoaded(bool canUseMediaControls, TimeSpan? duration) => this.Record("Loaded " + canUseMediaControls + " " + duration);
+            public Task AudioPlayerLoadFailed() => this.Record("LoadFailed");
+            public Task AudioPlayerAudioEmpty() => this.Record("AudioEmpty");
+            public Task AudioPlayerFormatInvalid() => this.Record("FormatInvalid");
+            public Task AudioPlayerUnloadedAsync() => this.Record("Unloaded");
             // Positions arrive while playing, as many as time allows.
             public Task AudioPlayerPositionChangedAsync(TimeSpan position) => Task.CompletedTask;
-            public Task AudioPlayerDurationChangedAsync(TimeSpan duration) => this.Add("DurationChanged");
+            public Task AudioPlayerDurationChangedAsync(TimeSpan duration) => this.Record("DurationChanged");
 
-            public void DeviceConnected(Device device)
+            private Task Record(string line)
             {
-                this.Devices.Add(device);
-                this.Add("Connected " + device.Id);
+                this.Add(line);
+                return Task.CompletedTask;
             }
-
-            public void DeviceDisconnected(Device device) => this.Add("Disconnected " + device.Id);
-            public void PressedButton(Device device, FootPedalButton button) => this.Add("Pressed " + button);
-            public void ReleasedButton(Device device, FootPedalButton button) => this.Add("Released " + button);
-            public void DeviceConfigurationChanged(Device device) => this.Add("ConfigurationChanged");
-            public void DeviceEnumerationError(Exception exc) => this.Add("EnumerationError " + exc.Message);
-            public void DeviceError(Device device, Exception exc) => this.Add("Error " + exc.Message);
-            public void OnDeviceConfigurationStarted(Device device) => this.Add("ConfigurationStarted");
-            public void OnConfigureButtonStarted(Device device, FootPedalButton button) => this.Add("ButtonStarted " + button);
-            public void OnConfigureButtonCompleted(Device device, FootPedalButton button) => this.Add("ButtonCompleted " + button);
-            public void OnConfigureButtonFailed(Device device, FootPedalButton button, Exception ex) => this.Add("ButtonFailed " + button);
-            public void OnConfigureButtonUsed(Device device, FootPedalButton button) => this.Add("ButtonUsed " + button);
-            public void OnDeviceConfigurationFailed(Device device, Exception ex) => this.Add("ConfigurationFailed " + ex.Message);
-            public void OnDeviceConfigurationCompleted(Device device) => this.Add("ConfigurationCompleted");
         }
     }
 }

@@ -109,7 +109,7 @@ namespace Solridex.InScribe.Tests
         /// <summary>
         /// Records every call as one line, in order; the readers call from pool threads.
         /// </summary>
-        private class Sink : IDeviceManagerSink, IDeviceConfigurationSink
+        internal class Sink : IDeviceManagerSink, IDeviceConfigurationSink
         {
             private readonly List<string> events = new List<string>();
 
@@ -136,7 +136,7 @@ namespace Solridex.InScribe.Tests
                 }
             }
 
-            private void Add(string line)
+            internal void Add(string line)
             {
                 lock (this.events)
                 {

@@ -26,7 +26,8 @@ namespace Solridex.InScribe.Subsystems.HotKeys
         }
 
         /// <summary>
-        /// A key another program holds already is reported to the sink and left out.
+        /// A key another program holds already, or every key while the sink's window has no
+        /// handle yet, is reported to the sink and left out.
         /// </summary>
         public void RegisterHotKeys(IHotKeySubsystemSink sink)
         {
@@ -37,12 +38,12 @@ namespace Solridex.InScribe.Subsystems.HotKeys
 
                 this.sink = sink;
                 this.hwndSource = sink.hwndSource;
-                this.hwndSource.AddHook(WndProc);
+                this.hwndSource?.AddHook(WndProc);
 
                 for (var key = Keys.F1; key <= Keys.F12; key++)
                 {
                     var hotKey = new HotKey { Id = key - Keys.F1 + 1, Key = key, Modifiers = PInvokeHotKeys.NOMOD };
-                    if (PInvokeHotKeys.RegisterHotKey(this.hwndSource.Handle, hotKey.Id, hotKey.Modifiers, (int)hotKey.Key))
+                    if (this.hwndSource != null && PInvokeHotKeys.RegisterHotKey(this.hwndSource.Handle, hotKey.Id, hotKey.Modifiers, (int)hotKey.Key))
                     {
                         this.hotKeys.Add(hotKey);
                     }

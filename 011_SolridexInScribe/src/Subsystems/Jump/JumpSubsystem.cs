@@ -69,11 +69,14 @@ namespace Solridex.InScribe.Subsystems.Jump
                 }
             };
 
+            // The keys typed go to the window, not to the editor or a field; a jump given up
+            // gives the focus back.
+            var focused = Keyboard.FocusedElement;
+            var jumped = false;
             window.PreviewTextInput += onTextInput;
             window.PreviewKeyDown += onKeyDown;
             try
             {
-                // The keys typed go to the window, not to the editor or a field.
                 this.canvas.Focusable = true;
                 this.canvas.Focus();
 
@@ -105,6 +108,8 @@ namespace Solridex.InScribe.Subsystems.Jump
 
                     targets = target.ChildTargets.ToList();
                 }
+
+                jumped = chain.Count > 0;
             }
             catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
             {
@@ -115,6 +120,10 @@ namespace Solridex.InScribe.Subsystems.Jump
                 window.PreviewTextInput -= onTextInput;
                 window.PreviewKeyDown -= onKeyDown;
                 this.canvas.Children.Clear();
+                if (!jumped)
+                {
+                    focused?.Focus();
+                }
                 traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
