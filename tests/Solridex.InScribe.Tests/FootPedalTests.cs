@@ -16,6 +16,7 @@ namespace Solridex.InScribe.Tests
     /// are async void and run until the pedal is unplugged, so the tests that start one leave
     /// xunit's context, which would wait for them before Dispose unplugs the pedal.
     /// </summary>
+    [Collection("Foot pedals")]
     public class FootPedalTests : IDisposable
     {
         private readonly StandInHID hid = new StandInHID();
@@ -108,7 +109,7 @@ namespace Solridex.InScribe.Tests
         /// <summary>
         /// Records every call as one line, in order; the readers call from pool threads.
         /// </summary>
-        private class Sink : IDeviceManagerSink, IDeviceConfigurationSink
+        internal class Sink : IDeviceManagerSink, IDeviceConfigurationSink
         {
             private readonly List<string> events = new List<string>();
 
@@ -135,7 +136,7 @@ namespace Solridex.InScribe.Tests
                 }
             }
 
-            private void Add(string line)
+            internal void Add(string line)
             {
                 lock (this.events)
                 {
