@@ -788,13 +788,13 @@ namespace Solridex.InScribe.Editor.CKEditor
             if (newValue)
             {
                 //read-only-mode
-                ckeditorControl.RunJavascriptCommand("setEditorReadOnly();");
+                ckeditorControl.RunJavascriptCommand("setReadOnly(true);");
                 ckeditorControl.RunJavascriptCommand("goToStart();");
             }
             else
             {
                 //edit-mode
-                ckeditorControl.RunJavascriptCommand("setEditorEdit();");
+                ckeditorControl.RunJavascriptCommand("setReadOnly(false);");
             }
         }
 

@@ -42,6 +42,7 @@ namespace ShadowSyncServer
             app.MapGet("/Programs/{id:int}/Versions/{version}", context => GetProgramVersionAsync(store, context));
             app.MapGet("/EmailVerifications/{key}", context => VerifyEmail(store, context));
             MapUserRoutes(app, store);
+            MapEditorPage(app);
             app.Map("/{**path}", context => HandleResourceAsync(store, context));
             return app;
         }
