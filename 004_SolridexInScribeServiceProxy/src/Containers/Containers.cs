@@ -60,6 +60,9 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri SettingsURL { get; set; }
         public Uri TicketsURL { get; set; }
         public Uri TranscriptionsSearchURL { get; set; }
+        public Uri TranscriptionPoolURL { get; set; }
+        public Uri PoolCountsURL { get; set; }
+        public Uri TranscriptionLogURL { get; set; }
     }
     public class CompanyUserContactInfoContainer : Container<CompanyUserContactInfo> { }
     public class CompanyUserSettingsContainer : Container<CompanyUserSettings>

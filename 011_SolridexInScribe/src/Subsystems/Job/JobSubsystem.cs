@@ -9,8 +9,9 @@ namespace Solridex.InScribe.Subsystems.Job
 {
     /// <summary>
     /// Holds the jobs loaded in the program and the one being worked on, and tells its sinks as
-    /// jobs come, go and are activated. The remote ids of jobs that left are kept for a while, so
-    /// that a checkout can name them and the service does not hand them out again.
+    /// jobs come, go, are activated, completed and queued. The remote ids of jobs that left are
+    /// kept for a while, so that a checkout can name them and the service does not hand them out
+    /// again.
     /// </summary>
     public class JobSubsystem
     {
@@ -158,6 +159,75 @@ namespace Solridex.InScribe.Subsystems.Job
                     await Task.WhenAll(observers.Select(i => i.ActivatingJobFailedAsync(this, job, cancellationToken)));
                     throw;
                 }
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// Marks the job done once every sink agrees to its completion; a sink that answers false
+        /// (the transcription is not ready, or the user declines) leaves it open and no sink hears
+        /// that it completed. Returns whether the job was completed.
+        /// </summary>
+        public async Task<bool> CompleteJobAsync(Job job, CancellationToken cancellationToken)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "CompleteJobAsync: {0}", job.LocalId);
+            try
+            {
+                var observers = this.observers.ToArray();
+                var answers = await Task.WhenAll(observers.Select(i => i.CompletingJobAsync(this, job, cancellationToken)));
+                if (answers.Contains(false))
+                {
+                    return false;
+                }
+
+                job.IsDone = true;
+                await Task.WhenAll(observers.Select(i => i.CompletedJobAsync(this, job, cancellationToken)));
+                return true;
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// Opens a done job for editing again.
+        /// </summary>
+        public async Task UncompleteJobAsync(Job job, CancellationToken cancellationToken)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "UncompleteJobAsync: {0}", job.LocalId);
+            try
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                job.IsDone = false;
+                await Task.WhenAll(this.observers.ToArray().Select(i => i.UncompletedJobAsync(this, job)));
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// Queues a done job for upload once every sink agrees (the upload takes the done jobs),
+        /// noting on the job when. Returns whether the job was queued.
+        /// </summary>
+        public async Task<bool> QueueJobAsync(Job job, CancellationToken cancellationToken)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "QueueJobAsync: {0}", job.LocalId);
+            try
+            {
+                var answers = await Task.WhenAll(this.observers.ToArray().Select(i => i.QueuingJobAsync(this, job, cancellationToken)));
+                if (answers.Contains(false))
+                {
+                    return false;
+                }
+
+                job.DateQueued = DateTimeOffset.Now;
+                return true;
             }
             finally
             {
