@@ -17,10 +17,10 @@ namespace Solridex.InScribe.Extensions
         /// the first window will be aligned to the second window.</param>
         public static void AlignToWindow(this Window window, Window that, AlignLocation alignLocation)
         {
-            // Only Top is handled; other locations leave the window where it is.
+            // Only TopCenter is handled; other locations leave the window where it is.
             switch (alignLocation)
             {
-                case AlignLocation.Top:
+                case AlignLocation.TopCenter:
                     window.Top = that.Top;
                     // Centres horizontally. E.g. that at Left 100 and Width 800 with window Width
                     // 400 gives Left 300.

@@ -45,7 +45,6 @@ using Solridex.InScribe.Windows.Search;
 using Solridex.InScribe.Windows.Support;
 using Solridex.InScribe.Windows.Version;
 using Solridex.InScribe.Workflow;
-using Solridex.WpfPatterns;
 using Nuance.Him.Environment.Client;
 using System;
 using System.Collections.Generic;
