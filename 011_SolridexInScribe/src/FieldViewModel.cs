@@ -1,6 +1,6 @@
 using System;using System.ComponentModel; 
 
-using System.Collections.Generic;using Solridex.InScribe.ViewModels.Collections;namespace Solridex.InScribe.ViewModels {
+using System.Collections.Generic;namespace Solridex.InScribe.ViewModels {
 
 
 

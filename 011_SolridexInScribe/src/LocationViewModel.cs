@@ -1,6 +1,6 @@
 using System;using System.ComponentModel; 
 
-using System.Collections.Generic;using Solridex.InScribe.ViewModels.Collections;namespace Solridex.InScribe.ViewModels {
+using System.Collections.Generic;namespace Solridex.InScribe.ViewModels {
 
 
 
@@ -70,9 +70,8 @@ private void OnPropertyChanged(System.String propertyName)
     public override string ToString()
         {
             // WPF shows an item that has no template by calling ToString, so a location displays
-            // as its Id text. Id must be set first: with Id null this call throws
-            // NullReferenceException.
-            return this._Id.ToString();
+            // as its Id text; a new location without an Id shows as empty.
+            return System.Convert.ToString(this._Id);
         }
  
  }}

@@ -1,7 +1,7 @@
 using System; 
 using System.ComponentModel; 
 
-using System.Collections.Generic;using Solridex.InScribe.ViewModels.Collections;namespace Solridex.InScribe.ViewModels { using Solridex.InScribe.ServiceProxy.Data; using Solridex.InScribe.ServiceProxy.Containers; 
+using System.Collections.Generic;namespace Solridex.InScribe.ViewModels { using Solridex.InScribe.ServiceProxy.Data; using Solridex.InScribe.ServiceProxy.Containers; 
 
 
 

@@ -23,6 +23,7 @@ using System.Windows.Input;
 using AppointmentSearchViewModel = Solridex.InScribe.Windows.Demographics.AppointmentSearchViewModel;
 using PatientSearchViewModel = Solridex.InScribe.Windows.Demographics.PatientSearchViewModel;
 using Associate = Solridex.InScribe.Subsystems.Job.Associate;
+using Device = Solridex.FootPedals.Device;
 using Authenticator = Solridex.InScribe.Subsystems.Job.Authenticator;
 using CDAOptions = Solridex.InScribe.Editor.Common.CDA.CDAOptions;
 using Dictation = Solridex.InScribe.Subsystems.Job.Dictation;
@@ -366,7 +367,7 @@ namespace Solridex.InScribe
         public static List<KeyGesture> CreateHotKeys(FunctionKeysViewModel functionKeysViewModel)
         {
             // A function key gets an unmodified gesture only when it has a model and that model
-            // reports a valid hot key. F12 is never added here.
+            // reports a valid hot key.
             List<KeyGesture> hotKeys = new List<KeyGesture>();
 
             if (functionKeysViewModel.F1 != null && functionKeysViewModel.F1.IsValidHotKey)
@@ -387,11 +388,6 @@ namespace Solridex.InScribe
             if (functionKeysViewModel.F4 != null && functionKeysViewModel.F4.IsValidHotKey)
             {
                 hotKeys.Add(new KeyGesture(Key.F4, ModifierKeys.None));
-            }
-
-            if (functionKeysViewModel.F5 != null && functionKeysViewModel.F5.IsValidHotKey)
-            {
-                hotKeys.Add(new KeyGesture(Key.F5, ModifierKeys.None));
             }
 
             if (functionKeysViewModel.F5 != null && functionKeysViewModel.F5.IsValidHotKey)
@@ -426,6 +422,11 @@ namespace Solridex.InScribe
             if (functionKeysViewModel.F11 != null && functionKeysViewModel.F11.IsValidHotKey)
             {
                 hotKeys.Add(new KeyGesture(Key.F11, ModifierKeys.None));
+            }
+
+            if (functionKeysViewModel.F12 != null && functionKeysViewModel.F12.IsValidHotKey)
+            {
+                hotKeys.Add(new KeyGesture(Key.F12, ModifierKeys.None));
             }
 
             return hotKeys;

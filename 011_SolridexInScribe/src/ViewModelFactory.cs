@@ -5,6 +5,8 @@ using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
 using ClientLabels = Solridex.InScribe.Subsystems.Database.Entities.ClientLabels;
 using TranscriptionTag = Solridex.InScribe.Subsystems.Database.Entities.TranscriptionTag;
 using Solridex.InScribe.Subsystems.Job;
+using Associate = Solridex.InScribe.Subsystems.Job.Associate;
+using QAFeedbackRating = Solridex.InScribe.Subsystems.Job.QAFeedbackRating;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.TrainingProxy;
 using Lesson = Solridex.InScribe.TrainingProxy.Entities.Lesson;

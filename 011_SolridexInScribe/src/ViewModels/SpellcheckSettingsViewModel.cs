@@ -4,8 +4,6 @@ using System;
 using System.ComponentModel;
 using System.Net.Http;
 
-using Solridex.InScribe.Services;
-
 #endregion using directives
 
 namespace Solridex.InScribe.ViewModels

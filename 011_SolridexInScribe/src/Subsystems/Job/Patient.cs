@@ -197,6 +197,42 @@ namespace Solridex.InScribe.Subsystems.Job
             return clone;
         }
 
+        /// <summary>
+        /// The name's first, middle and last parts and its suffix. The parts typed in the
+        /// demographics are used when any is; a patient given only a full name has it split,
+        /// written "Last, First Middle[, Suffix]" or "First [Middle] Last" (one word is the last
+        /// name). The patient keeps no suffix of its own, so only such a full name gives one.
+        /// </summary>
+        public void GetNameParts(out string firstName, out string middleName, out string lastName, out string suffix)
+        {
+            firstName = this.FirstName;
+            middleName = this.MiddleName;
+            lastName = this.LastName;
+            suffix = null;
+            if (!string.IsNullOrWhiteSpace(firstName) || !string.IsNullOrWhiteSpace(middleName) || !string.IsNullOrWhiteSpace(lastName) || string.IsNullOrWhiteSpace(this.FullName))
+            {
+                return;
+            }
+
+            string[] given;
+            var commaParts = this.FullName.Split(',');
+            if (commaParts.Length > 1)
+            {
+                lastName = commaParts[0].Trim();
+                given = commaParts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                suffix = commaParts.Length > 2 && commaParts[2].Trim().Length > 0 ? commaParts[2].Trim() : null;
+            }
+            else
+            {
+                var words = this.FullName.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                lastName = words[words.Length - 1];
+                given = words[..^1];
+            }
+
+            firstName = given.Length > 0 ? given[0] : null;
+            middleName = given.Length > 1 ? string.Join(" ", given[1..]) : null;
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         private void SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)

@@ -1,4 +1,3 @@
-using Solridex.InScribe.Generated;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ViewModels;
 using System;

@@ -293,7 +293,7 @@ namespace Solridex.InScribe.Windows.Main
                         // category. A rating whose category is missing from the category list
                         // never appears in the tree. ToList fixes the set before Parent and Items
                         // are assigned on it.
-                        foreach (QARatingViewModel ratingViewModel in ratingViewModels.Where(i => i.QAProgramId == programId && i.QACategoryId == categoryViewModel.Id).ToList())
+                        foreach (QARatingViewModel ratingViewModel in ratingViewModels.Where(i => i.QAProgramId == programId && i.CategoryId == categoryViewModel.Id).ToList())
                         {
                             List<QAFeedbackRatingViewModel> ratingFeedbackViewModels = new List<QAFeedbackRatingViewModel>();
 

@@ -420,7 +420,7 @@ namespace Solridex.InScribe.Windows.Main
                     FootPedals = new ObservableCollection<FootPedalViewModel>(footPedalViewModels)
                 };
 
-                viewModel.ChangePasswordCommand = new ActionCommand(async _ => await AskToChangePasswordAsync(session, ViewModelFactory.CreateCompanyPasswordComplexitySettingsViewModel(companyPasswordSettingsEntity), optionActionsCancellationToken));
+                viewModel.ChangePasswordCommand = new ActionCommand(async _ => await AskToChangePasswordAsync(session, ViewModelFactory.CreatePasswordComplexitySettingsViewModel(companyPasswordSettingsEntity), optionActionsCancellationToken));
                 viewModel.ModifyAccountCommand = new ActionCommand(async _ => await AskForValidateAccountAsync(session.Identity, optionActionsCancellationToken));
                 viewModel.ResetShortcutsCommand = new ActionCommand(_ => KeyBindingSubsystem.ResetMappingsToDefaults());
                 viewModel.ResetSpellcheckSettingsCommand = new ActionCommand(_ => SpellcheckerSubsystem.ResetSettingsToDefaults());

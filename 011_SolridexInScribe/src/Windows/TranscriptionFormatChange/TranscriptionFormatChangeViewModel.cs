@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Windows;
 
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.Services;
-using Solridex.InScribe.Residents;
 using System.Windows.Input;
 
 namespace Solridex.InScribe.Windows.TranscriptionFormatChange

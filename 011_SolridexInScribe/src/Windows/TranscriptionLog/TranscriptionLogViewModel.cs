@@ -4,10 +4,7 @@ using System.Windows;
 using System.Collections.ObjectModel;
 
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.Services;
-using Solridex.InScribe.Residents;
 
-using Solridex.InScribe.Tools;
 using Solridex.WpfPatterns.CommandMediators;
 using System.Windows.Input;
 
