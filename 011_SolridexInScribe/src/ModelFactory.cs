@@ -1104,6 +1104,7 @@ namespace Solridex.InScribe
                 DateDictatedColumnWidth = windowConfigurationViewModel.DateDictatedColumnWidth,
                 DictationLengthColumnWidth = windowConfigurationViewModel.DictationLengthColumnWidth,
                 DueDateColumnWidth = windowConfigurationViewModel.DueDateColumnWidth,
+                DateQueuedColumnWidth = windowConfigurationViewModel.DateQueuedColumnWidth,
                 StatusColumnWidth = windowConfigurationViewModel.StatusColumnWidth,
                 LessonNameColumnWidth = windowConfigurationViewModel.LessonNameColumnWidth,
                 LessonTopicColumnWidth = windowConfigurationViewModel.LessonTopicColumnWidth
