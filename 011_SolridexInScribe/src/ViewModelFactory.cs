@@ -319,7 +319,7 @@ namespace Solridex.InScribe
         /// become false, and it is never primary. The creation type is given by the caller instead
         /// of being read from the record. DeliveryType is copied as is, with no mail fallback.
         /// </summary>
-        public static AssociateViewModel CreateAssociateViewModel(ClientAssociate associate, AssociateCreationType associateCreationType, DatabaseSubsystem databaseSubsystem)
+        public static AssociateViewModel CreateAssociateViewModel(this ClientAssociate associate, AssociateCreationType associateCreationType, DatabaseSubsystem databaseSubsystem)
         {
             var associateViewModel = new AssociateViewModel
             {
@@ -380,7 +380,7 @@ namespace Solridex.InScribe
         /// again and creates new view model instances. Callers that need stable instances should
         /// materialize the result once.
         /// </summary>
-        public static IEnumerable<AssociateViewModel> CreateAssociateViewModels(IEnumerable<Solridex.InScribe.Subsystems.Database.Entities.ClientAssociate> associates, AssociateCreationType associateCreationType, DatabaseSubsystem databaseSubsystem)
+        public static IEnumerable<AssociateViewModel> CreateAssociateViewModels(this IEnumerable<Solridex.InScribe.Subsystems.Database.Entities.ClientAssociate> associates, AssociateCreationType associateCreationType, DatabaseSubsystem databaseSubsystem)
         {
             return associates.Select(i => CreateAssociateViewModel(i, associateCreationType, databaseSubsystem));
         }
@@ -1541,7 +1541,7 @@ namespace Solridex.InScribe
             };
         }
 
-        public static FootPedalViewModel CreateFootPedalViewModel(Solridex.FootPedals.Device device)
+        public static FootPedalViewModel CreateFootPedalViewModel(this Solridex.FootPedals.Device device)
         {
             return new FootPedalViewModel
             {
