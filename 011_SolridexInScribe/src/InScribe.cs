@@ -32,7 +32,7 @@ namespace Solridex.InScribe
         /// The application keeps a reference to this instance through these handlers for as long as
         /// it lives.
         /// </summary>
-        public ApplicationState(App application)
+        public ApplicationState(System.Windows.Application application)
         {
             application.Activated += this.application_Activated;
             application.Deactivated += this.application_Deactivated;
@@ -69,6 +69,22 @@ namespace Solridex.InScribe
         }
 
         public DownloadResultStatus Status
+        {
+            get; set;
+        }
+    }
+
+    /// <summary>
+    /// What an upload pass did: how many jobs went up, and whether any failed.
+    /// </summary>
+    public class UploadResult
+    {
+        public int NumberOfUploads
+        {
+            get; set;
+        }
+
+        public UploadResultStatus Status
         {
             get; set;
         }

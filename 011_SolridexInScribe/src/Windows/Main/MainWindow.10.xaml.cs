@@ -1,40 +1,23 @@
 using Solridex.BenchmarkKb;
-using Solridex.Diagnostics;
 using Solridex.Encryption;
-using Solridex.FootPedals.Devices.Nuance;
 using Solridex.InScribe.Editor;
 using Solridex.InScribe.Editor.CKEditor;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Extensions;
-using Solridex.InScribe.Patterns;
 using Solridex.InScribe.ServiceProxy;
-using Solridex.InScribe.Subsystems.Artifacts.Entities;
-using Solridex.InScribe.Subsystems.ArtifactViewer;
 using Solridex.InScribe.Subsystems.AudioPlayer;
-using Solridex.InScribe.Subsystems.Broker;
-using Solridex.InScribe.Subsystems.Broker.Interfaces;
-using Solridex.InScribe.Subsystems.Cleanup;
-using Solridex.InScribe.Subsystems.Configuration;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
-using Solridex.InScribe.Subsystems.Job.Entities;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Localization;
 using Solridex.InScribe.Subsystems.Localization.Entities;
-using Solridex.InScribe.Subsystems.Login;
 using Solridex.InScribe.Subsystems.Operation;
-using Solridex.InScribe.Subsystems.Search.Entities;
 using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.Subsystems.Session.Entities;
 using Solridex.InScribe.Subsystems.Settings;
-using Solridex.InScribe.Subsystems.Shared.Entities;
 using Solridex.InScribe.Subsystems.Training;
-using Solridex.InScribe.Subsystems.Training.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
-using Solridex.InScribe.Subsystems.Transfer.Entities;
-using Solridex.InScribe.User;
 using Solridex.InScribe.ViewModels;
 using Solridex.ShadowSync.Model;
 using Solridex.WpfPatterns.Commands;
@@ -44,7 +27,6 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 
-using ServiceProxyBookmark = Solridex.InScribe.ServiceProxy.Bookmark;
 
 namespace Solridex.InScribe.Windows.Main
 {

@@ -1,20 +1,10 @@
 namespace Solridex.InScribe.Windows.Main
 {
-    using Quavotor.InScribe.HIMProvider;
     using Solridex.DataFlow;
-    using Solridex.Diagnostics.GoogleAnalytics;
     using Solridex.FootPedals;
-    using Solridex.InScribe.AuthorProcessors;
-    using Solridex.InScribe.Core;
     using Solridex.InScribe.Editor.CKEditor;
     using Solridex.InScribe.Editor.Common;
-    using Solridex.InScribe.EditorProviders.Cursor;
-    using Solridex.InScribe.Encryption;
-    using Solridex.InScribe.PickListMaintenance;
     using Solridex.InScribe.Subsystems.AudioPlayer;
-    using Solridex.InScribe.Subsystems.Cache;
-    using Solridex.InScribe.Subsystems.CacheV2;
-    using Solridex.InScribe.Subsystems.Configuration;
     using Solridex.InScribe.Subsystems.ConnectionSettings;
     using Solridex.InScribe.Subsystems.Database;
     using Solridex.InScribe.Subsystems.Database.Entities;
@@ -27,34 +17,16 @@ namespace Solridex.InScribe.Windows.Main
     using Solridex.InScribe.Subsystems.HotKeys;
     using Solridex.InScribe.Subsystems.Job;
     using Solridex.InScribe.Subsystems.Jump;
-    using Solridex.InScribe.Subsystems.Kb;
-    using Solridex.InScribe.Subsystems.Login;
     using Solridex.InScribe.Subsystems.Operation;
-    using Solridex.InScribe.Subsystems.QA;
     using Solridex.InScribe.Subsystems.Session;
     using Solridex.InScribe.Subsystems.Settings;
     using Solridex.InScribe.Subsystems.Training;
     using Solridex.InScribe.Subsystems.Transfer;
     using Solridex.InScribe.ViewModels;
-    using Solridex.InScribe.Windows.AssociateMaintenance;
-    using Solridex.InScribe.Windows.JobSettings;
-    using Solridex.InScribe.Windows.LaneSettings;
-    using Solridex.InScribe.Windows.OptionPicker;
-    using Solridex.InScribe.Windows.Selector;
-    using Solridex.InScribe.Windows.SettingsEditor;
-    using Solridex.InScribe.Windows.Shared;
-    using Solridex.InScribe.Windows.TerminologyEditor;
-    using Solridex.InScribe.Windows.TranscriptionMaker;
-    using Solridex.InScribe.XmlSerializers.Kb;
-    using Solridex.InScribe.XmlSerializers.Training;
     using Solridex.ShadowSync;
     using Solridex.ShadowSync.Model;
-    using Solridex.WpfPatterns.Commanding;
-    using Solridex.WpfPatterns.Mvvm;
-    using Solridex.WpfPatterns.Validation;
     using IFX.KB.Services.Contracts;
     using Microsoft.Win32;
-    using Nuance.Him.Environment.Client;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -72,7 +44,6 @@ namespace Solridex.InScribe.Windows.Main
     using System.Windows.Documents;
     using System.Windows.Media.TextFormatting;
     using System.Windows.Xps;
-    using Xceed.Wpf.Toolkit;
 
     public partial class MainWindow : RibbonWindow, IAudioPlayerSubsystemSink, IConnectionSettingsSubsystemSink, IEditorSink, IFootPedalSubsystemSink, IHotKeySubsystemSink, IJobSubsystemSink, IJumpSubsystemSink, IOperationSubsystemSink, ISessionSubsystemSink, ISettingsSubsystemSink, ITransferSubsystemSink
     {

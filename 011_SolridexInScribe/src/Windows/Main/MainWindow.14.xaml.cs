@@ -1,46 +1,26 @@
 using Solridex.Core;
-using Solridex.InScribe.Adapters;
-using Solridex.InScribe.Controllers;
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Extensions;
-using Solridex.InScribe.NotifyPropertyChangedHelpers;
 using Solridex.InScribe.Properties;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.AudioPlayer;
-using Solridex.InScribe.Subsystems.AudioPlayer.Events;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
-using Solridex.InScribe.Subsystems.ConnectionSettings.Events;
-using Solridex.InScribe.Subsystems.Constants;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
-using Solridex.InScribe.Subsystems.HotKeys.Entities;
-using Solridex.InScribe.Subsystems.Internet;
 using Solridex.InScribe.Subsystems.Job;
-using Solridex.InScribe.Subsystems.Job.Events;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Localization;
 using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.Subsystems.Session.Events;
 using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Transfer;
-using Solridex.InScribe.Subsystems.Transfer.Events;
 using Solridex.InScribe.Subsystems.Training;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Authors;
-using Solridex.InScribe.Windows.Main.ViewModels;
-using Solridex.InScribe.Windows.Others.Feedback;
-using Solridex.InScribe.Windows.Others.Resume;
-using Solridex.InScribe.Windows.Others.Training;
-using Solridex.InScribe.Windows.Profiles.ProfileSettings;
-using Solridex.InScribe.Windows.Profiles.ProfileSettings.SpellChecker;
-using Solridex.InScribe.Windows.Profiles.ProfileSettings.Transcription;
-using Solridex.InScribe.Windows.Profiles.ProfileSettings.Validation;
-using Solridex.InScribe.XmlConfigurations;
 using Solridex.ShadowSync.Model;
 using System;
 using System.Collections.Generic;
@@ -723,6 +703,9 @@ namespace Solridex.InScribe.Windows.Main
             }
         }
 
+        // An older repeat of MainWindow.ContentChangeHandler's LocationChangeInformation (string
+        // formats, no IContentChangeInformation); that fuller copy is the one built.
+#if OLDER_LOCATION_CHANGE_INFORMATION
         private class LocationChangeInformation
         {
             public Uri OldLocation { get; set; }
@@ -732,6 +715,7 @@ namespace Solridex.InScribe.Windows.Main
             public bool ShouldUpdateContentFormat { get; set; }
             public Uri RequiredLocationForDocumentType { get; set; }
         }
+#endif
 
         /// <summary>
         /// The new location and content format start out equal to the old ones and

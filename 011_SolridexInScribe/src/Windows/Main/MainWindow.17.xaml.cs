@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
-using Solridex.Diagnostics.GoogleAnalytics;
 using Solridex.DataFlow;
 using Solridex.Encryption;
 using Solridex.FootPedals;
@@ -49,8 +48,6 @@ using Solridex.InScribe.Windows.Tickets;
 using Solridex.InScribe.Windows.Training;
 using Solridex.InScribe.Windows.Templates;
 using IFX.KB.Services.Contracts;
-using Nuance.Him.Environment.Client;
-using Xceed.Wpf.Toolkit;
 using Application = System.Windows.Application;
 using Button = System.Windows.Controls.Button;
 using Clipboard = System.Windows.Clipboard;
@@ -61,6 +58,7 @@ using MessageBox = System.Windows.MessageBox;
 using OpenFileDialog = Microsoft.Win32.OpenFileDialog;
 using SaveFileDialog = Microsoft.Win32.SaveFileDialog;
 using TextBox = System.Windows.Controls.TextBox;
+using Solridex.WpfPatterns.Commands;
 
 namespace Solridex.InScribe.Windows.Main
 {

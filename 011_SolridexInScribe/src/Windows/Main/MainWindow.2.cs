@@ -1,31 +1,21 @@
-using Solridex.Diagnostics;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Editor.CKEditor;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
-using Solridex.InScribe.Subsystems.Core;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Localization;
-using Solridex.InScribe.Subsystems.Model;
-using Solridex.InScribe.Subsystems.Model.QueryStatements;
 using Solridex.InScribe.Subsystems.Operation;
-using Solridex.InScribe.Subsystems.PayperSigma;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
-using Solridex.InScribe.Subsystems.Transfer.Exception;
-using Solridex.InScribe.Subsystems.Transfer.Subscribe;
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.Windows.ConnectionSettings;
-using Solridex.InScribe.Windows.Transfer;
-using Solridex.KnowledgeBase;
 using Solridex.WpfPatterns;
 using Microsoft.Win32;
 using System;
@@ -42,6 +32,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Clipboard = System.Windows.Clipboard;
+using Solridex.WpfPatterns.Commands;
 
 
 namespace Solridex.InScribe.Windows.Main
@@ -420,7 +411,7 @@ namespace Solridex.InScribe.Windows.Main
         /// This toggles the QA mark. Unmarking needs no lookups or dialog; marking needs the client
         /// relationship and the user settings.
         /// </summary>
-        private async Task OnMarkForQAAsync(Session session, Job.Job job, bool jobIsDone, bool canMarkForQA, Operation operation)
+        private async Task OnMarkForQAAsync(Session session, Job job, bool jobIsDone, bool canMarkForQA, Operation operation)
         {
             var unselectedOverrideLevel = QALevelStatusUri.Default;
 
@@ -515,7 +506,7 @@ namespace Solridex.InScribe.Windows.Main
         /// The review mark is toggled in place, and the work finishes synchronously, so a completed
         /// task is returned.
         /// </summary>
-        private Task OnMarkForReviewAsync(Job.Job job, bool isJobDone, Operation operation)
+        private Task OnMarkForReviewAsync(Job job, bool isJobDone, Operation operation)
         {
             try
             {
@@ -534,7 +525,7 @@ namespace Solridex.InScribe.Windows.Main
         /// Unlike the other handlers, failures other than cancellation are only shown as status and
         /// are not rethrown.
         /// </summary>
-        private async Task OnJumpToNextFieldAsync(Job.Job job, bool isJobDone, Operation operation)
+        private async Task OnJumpToNextFieldAsync(Job job, bool isJobDone, Operation operation)
         {
             try
             {
@@ -545,7 +536,7 @@ namespace Solridex.InScribe.Windows.Main
             catch (Exception) { OperationSubsystem.UpdateOperationStatus(operation, "Unable to jump to next field."); }
         }
 
-        private async Task OnClearRemainingFieldsAsync(Job.Job job, bool isJobDone, Operation operation)
+        private async Task OnClearRemainingFieldsAsync(Job job, bool isJobDone, Operation operation)
         {
             try
             {

@@ -12,6 +12,7 @@ using System.Windows.Media;
 using Solridex.DataFlow;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Extensions;
+using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database.Entities;
@@ -31,7 +32,9 @@ using Solridex.InScribe.Windows.Main.FieldVisitors;
 using Solridex.InScribe.Windows.Tickets;
 using Solridex.InScribe.Windows.Visitors;
 using Solridex.Model.HeaderConfiguration;
+using Field = Solridex.Model.HeaderConfiguration.Field;
 using Solridex.Model.HeaderConfiguration.Searching;
+using ActionCommand = Solridex.WpfPatterns.Commands.ActionCommand;
 
 namespace Solridex.InScribe.Windows.Main
 {

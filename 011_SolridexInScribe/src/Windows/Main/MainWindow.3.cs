@@ -31,6 +31,7 @@ using System.Windows.Threading;
 using EventArgs = System.EventArgs;
 using EventHandler = System.EventHandler;
 using EventManager = System.Windows.EventManager;
+using Solridex.WpfPatterns.Commands;
 
 namespace Solridex.InScribe.Windows.Main
 {
@@ -257,7 +258,7 @@ namespace Solridex.InScribe.Windows.Main
                         // criterion.
                         Field = new PatientField
                         {
-                            Property = PatientFieldProperty.Code
+                            Property = PatientFieldProperty.Id
                         }.ToField(),
                         Data = new TextData
                         {

@@ -8,7 +8,6 @@ using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
-using Solridex.InScribe.Subsystems.Logging;
 using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;

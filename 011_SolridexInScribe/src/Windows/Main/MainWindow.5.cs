@@ -11,7 +11,6 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Markup;
 using System.Windows.Threading;
 using Solridex.InScribe;
-using Solridex.InScribe.Commands;
 using Solridex.InScribe.Editor.CKEditor;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Extensions;
@@ -30,6 +29,7 @@ using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Localization;
 using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
+using Session = Solridex.InScribe.Subsystems.Session.Session;
 using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Storage;
@@ -37,6 +37,7 @@ using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.PriorTranscriptions;
 using Solridex.InScribe.Windows.QAFeedback;
+using Solridex.WpfPatterns.Commands;
 
 namespace Solridex.InScribe.Windows.Main
 {

@@ -9,6 +9,7 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Markup;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Logic;
+using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database.Entities;
@@ -304,7 +305,7 @@ namespace Solridex.InScribe.Windows.Main
                 var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
 
                 // The search is keyed by appointment date and by the author's Uri, which is
-                // matched against the visit's User1 property.
+                // matched against the visit's UserField1 property.
                 var fieldDataQueryParameters = new List<QueryParameterFieldData>
                 {
                     new QueryParameterFieldData
@@ -323,7 +324,7 @@ namespace Solridex.InScribe.Windows.Main
                     {
                         Field = new BaseModels.HeaderConfiguration.Fields.PatientVisitField
                         {
-                            Property = BaseModels.HeaderConfiguration.Fields.PatientVisitFieldProperty.User1
+                            Property = BaseModels.HeaderConfiguration.Fields.PatientVisitFieldProperty.UserField1
                         }.ToField(),
 
                         Data = new UriData

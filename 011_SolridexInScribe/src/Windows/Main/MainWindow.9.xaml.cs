@@ -3,8 +3,6 @@ using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems;
 using Solridex.InScribe.Subsystems.AudioPlayer;
-using Solridex.InScribe.Subsystems.Communications;
-using Solridex.InScribe.Subsystems.Communications.Responses;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
@@ -31,6 +29,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using Solridex.WpfPatterns.Commands;
 
 namespace Solridex.InScribe.Windows.Main
 {

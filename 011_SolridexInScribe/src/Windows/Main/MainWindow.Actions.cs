@@ -7,22 +7,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using Solridex.Diagnostics;
-using Solridex.InScribe.Command;
 using Solridex.InScribe.Controls;
-using Solridex.InScribe.Controls.AudioPlayer;
-using Solridex.InScribe.Core;
-using Solridex.InScribe.Environment;
 using Solridex.InScribe.Editor.Common;
-using Solridex.InScribe.Editor.CKEditor.HighlightedFields;
-using Solridex.InScribe.Exceptions;
 using Solridex.InScribe.Extensions;
-using Solridex.InScribe.Extensions.IEnumerableExtensions;
-using Solridex.InScribe.Extensions.ObservableCollectionExtensions;
 using Solridex.InScribe.Logic;
-using Solridex.InScribe.Logic.ViewModels;
-using Solridex.InScribe.Logic.Interfaces;
-using Solridex.InScribe.Logic.Pooling;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.Database;
@@ -32,114 +20,29 @@ using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.Compa
 using CompanyClientRelationship = Solridex.InScribe.Subsystems.Database.Entities.CompanyClientRelationship;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.Job;
-using Solridex.InScribe.Subsystems.LocalFiles;
-using Solridex.InScribe.Subsystems.Login;
 using Solridex.InScribe.Subsystems.Operation;
-using Solridex.InScribe.Subsystems.Print;
 using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.Subsystems.Timer;
 using Solridex.InScribe.Subsystems.Transfer;
-using Solridex.InScribe.Subsystems.VersionTracking;
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.Windows.AppointmentStatus;
 using Solridex.InScribe.Windows.Associates;
-using Solridex.InScribe.Windows.Conference;
-using Solridex.InScribe.Windows.EditAutoText;
-using Solridex.InScribe.Windows.ForceInstall;
-using Solridex.InScribe.Windows.ForceUpgrade;
-using Solridex.InScribe.Windows.Locations;
-using Solridex.InScribe.Windows.LoginProgress;
-using Solridex.InScribe.Windows.MessageBox;
-using Solridex.InScribe.Windows.PoolSelection;
-using Solridex.InScribe.Windows.PrintOptions;
-using Solridex.InScribe.Windows.PrintPreview;
-using Solridex.InScribe.Windows.PropertiesWindow;
-using Solridex.InScribe.Windows.Queues;
-using Solridex.InScribe.Windows.ReportSettings;
-using Solridex.InScribe.Windows.Search;
-using Solridex.InScribe.Windows.Settings;
-using Solridex.InScribe.Windows.TerminologySearch;
-using Solridex.InScribe.Windows.Timesheet;
-using Solridex.InScribe.Windows.ViewUnderlyingData;
-using Solridex.InScribe.Windows.SendTo;
-using NuoDocCheck = Nuance.Medical.Documentation.Interfaces;
 using Solridex.ShadowSync.Model;
 using Microsoft.Win32;
-using Solridex.InScribe.Windows.AllGood;
-using Solridex.Core.Win.Command;
 using Solridex.DataFlow;
-using Solridex.BenchmarkKb.Win.SearchDiagnosis;
-using Solridex.InScribe.Windows.SendToMobile;
 using Solridex.InScribe.Windows.About;
 using Solridex.Core;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using ScribeSession = Solridex.InScribe.Subsystems.Session.Session;
 using Solridex.Model.HeaderConfiguration;
-using Solridex.Model.HeaderConfiguration.Documenting;
+using Field = Solridex.Model.HeaderConfiguration.Field;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Searching;
-using Solridex.InScribe.Logic.HeaderConfiguration;
-using Solridex.InScribe.Model.HeaderconfigurationEditing.Apply;
 using System.Windows.Documents;
-using Solridex.BenchmarkKb.Win;
-using Xceed.Wpf.Toolkit;
 using System.Security.Cryptography;
-using Solridex.ShadowSync.Client;
 using Solridex.InScribe.Subsystems.Training;
-using Solridex.InScribe.Windows.Training.Slide;
-using Solridex.InScribe.Windows.Training.Quiz;
-using IFXMessenger = IFX.KB.Services.Clients;
-using Solridex.InScribe.Subsystems.RemoteAssistance.RDMServer;
-using Solridex.InScribe.Logic.Enums;
-using Solridex.InScribe.Serializers.Common;
-using Solridex.Model.HeaderConfiguration.Enums;
-using Solridex.InScribe.Windows.Timesheets;
-using Solridex.InScribe.Windows.Timesheets.Daily;
-using Solridex.InScribe.Workflow.VoiceCommand.RecoContextManager;
-using Solridex.InScribe.Windows.Appointment.View;
-using Solridex.InScribe.Entities;
-using Solridex.InScribe.Subsystems.Pooling;
-using Solridex.InScribe.Windows.Document;
-using Solridex.InScribe.Windows.HeaderConfigurationEditing;
-using Solridex.InScribe.Logic.Providers;
-using Solridex.InScribe.Windows.Document.Model;
-using Solridex.InScribe.Windows.Document.Print;
-using Solridex.InScribe.Windows.Document.Send;
-using Solridex.InScribe.Windows.Document.Sign;
-using Solridex.InScribe.Workflow.OperationCommand;
-using Solridex.InScribe.Windows.InterimReports;
-using Solridex.InScribe.Windows.Appointment;
-using Solridex.InScribe.Windows.Document.Menu.Model;
 using Solridex.InScribe.ServiceProxy;
-using Solridex.InScribe.ServiceProxy.Model;
-using Solridex.InScribe.Windows.Document.Menu;
-using Solridex.InScribe.Windows.Document.Menu.SendActivity;
-using Solridex.InScribe.Windows.Document.Menu.ViewSignatures;
-using Solridex.InScribe.Windows.Document.Print.Model;
-using Solridex.InScribe.Windows.Jobs.Selection;
-using Solridex.InScribe.Windows.Jobs.Loading;
-using Solridex.InScribe.Windows.Jobs.Edit.Model;
-using Solridex.InScribe.ViewModels.Setup;
-using Solridex.InScribe.Windows.Appointment.View.Main;
-using Solridex.InScribe.Subsystems.Configuration.EpicAccess;
+using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems.HotKeys;
-using Solridex.InScribe.Subsystems.JobTimeParsing;
-using Solridex.InScribe.Subsystems.Pooling.EPIC;
-using Solridex.InScribe.Subsystems.Settings.Entities.Skype;
-using Solridex.InScribe.Subsystems.Footpedal;
-using Solridex.InScribe.Windows.Main.Model;
-using Solridex.InScribe.Phrase;
-using Solridex.InScribe.Phrase.Model;
-using Solridex.InScribe.Phrase.ServiceProxy;
-using Solridex.InScribe.Phrase.ServiceProxy.Model;
-using Solridex.InScribe.ServiceProxy.Records.Model;
-using Solridex.Model.HeaderConfiguration.Audio;
-using Solridex.Model.HeaderConfiguration.Note;
-using Solridex.InScribe.Windows.Serializers;
-using Solridex.InScribe.SettingsContainer;
-using Solridex.InScribe.SettingsContainer.Model;
 using System.Windows.Controls;
-using Solridex.InScribe.Subsystems.Phrase;
 
 namespace Solridex.InScribe.Windows.Main
 {	
@@ -178,7 +81,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "AppointmentDate"
                         },
-                        Type = FieldDataType.CalendarDate
+                        Type = FieldDataType.Date
                     },
                     new Column
                     {
@@ -198,7 +101,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "Description"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -208,7 +111,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "Patient",
                             Attribute = "FullName"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -218,7 +121,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "Patient",
                             Attribute = "Gender"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -228,7 +131,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "Patient",
                             Attribute = "Birthdate"
                         },
-                        Type = FieldDataType.CalendarDate
+                        Type = FieldDataType.Date
                     },
                     new Column
                     {
@@ -238,7 +141,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "Patient",
                             Attribute = "Id"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -248,7 +151,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "ClientLocationId"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -258,7 +161,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "ClientLocationName"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -268,7 +171,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "OrderNumber"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -277,7 +180,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "UserField1"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -286,7 +189,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "UserField2"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -295,7 +198,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "UserField3"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -304,7 +207,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "UserField4"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     },
                     new Column
                     {
@@ -313,7 +216,7 @@ namespace Solridex.InScribe.Windows.Main
                             Source = "PatientVisit",
                             Attribute = "UserField5"
                         },
-                        Type = FieldDataType.String
+                        Type = FieldDataType.Text
                     }
                 };
                 // SortColumnId must be one of the column Ids above. Here results are sorted by

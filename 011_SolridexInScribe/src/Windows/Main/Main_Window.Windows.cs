@@ -16,41 +16,24 @@ using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
-using Solridex.InScribe.Subsystems.Database.PoolEntities;
-using Solridex.InScribe.Subsystems.Editor;
-using Solridex.InScribe.Subsystems.ErrorReporting;
-using Solridex.InScribe.Subsystems.FeedFordward;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
-using Solridex.InScribe.Subsystems.Identification;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Localization;
 using Solridex.InScribe.Subsystems.Operation;
-using Solridex.InScribe.Subsystems.Prompt;
-using Solridex.InScribe.Subsystems.RemoteData;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
-using Solridex.InScribe.Subsystems.Speech;
 using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Training;
-using Solridex.InScribe.Subsystems.Validation;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
 using Solridex.Model;
 using Solridex.Core;
 using Solridex.DataFlow;
-using Solridex.Diagnostics;
-using Solridex.Extensibility;
 using Solridex.InScribe.Subsystems;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Settings.Entities;
-using Solridex.ServiceHosting.ServiceClients;
-using Solridex.Windows;
-using Solridex.Windows.Converters;
-using Solridex.Windows.Dialogs;
-using Solridex.WorkIdentificationAndTracking.Serialization;
-using Solridex.Serialization;
 using Microsoft.Win32;
 
 namespace Solridex.InScribe.Windows.Main
@@ -392,19 +375,19 @@ namespace Solridex.InScribe.Windows.Main
             return Task.FromResult(0);
         }
 
-        Task ISettingsSubsystemSink.SettingsLoadedAsync(SettingsSubsystem settingsSubsystem, Settings settings)
+        Task ISettingsSubsystemSink.SettingsLoadedAsync(SettingsSubsystem settingsSubsystem, Subsystems.Settings.Entities.Settings settings)
         {
             OnUpdateMainWindowViewModelForSettingsChanged(settings);
             return Task.FromResult(0);
         }
 
-        Task ISettingsSubsystemSink.SettingsSavedAsync(SettingsSubsystem settingsSubsystem, Settings settings)
+        Task ISettingsSubsystemSink.SettingsSavedAsync(SettingsSubsystem settingsSubsystem, Subsystems.Settings.Entities.Settings settings)
         {
             OnUpdateMainWindowViewModelForSettingsChanged(settings);
             return Task.FromResult(0);
         }
 
-        private void OnUpdateMainWindowViewModelForSettingsChanged(Settings settings)
+        private void OnUpdateMainWindowViewModelForSettingsChanged(Subsystems.Settings.Entities.Settings settings)
         {
             // With no user settings, the defaults are 2-second rewind and fast-forward, with no
             // toggle play and no global pedals. Orders show as a grid, never as a tab.

@@ -5,7 +5,6 @@ using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Demographics;
 using Solridex.WpfPatterns.AttachedProperties;
-using Xceed.Wpf.Toolkit;
 
 namespace Solridex.InScribe.Windows.Main.FieldVisitors
 {
