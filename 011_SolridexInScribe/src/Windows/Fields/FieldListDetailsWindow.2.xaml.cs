@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;
@@ -144,6 +145,32 @@ namespace Solridex.InScribe.Windows.Fields
             }
         }
 
+        /// <summary>
+        /// CurrentSelections follows the multiple list's selection in the order the items were
+        /// picked, which is the order the field value joins them in. An entry the list does not
+        /// show as selected, such as the preset default, goes at the first change.
+        /// </summary>
+        private void multiList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                var currentSelections = FieldListDetailsViewModel.CurrentSelections;
+
+                foreach (string item in currentSelections.Where(i => !multiList.SelectedItems.Contains(i)).ToList())
+                    currentSelections.Remove(item);
+
+                foreach (string item in e.AddedItems)
+                {
+                    if (!currentSelections.Contains(item))
+                        currentSelections.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in multiList_SelectionChanged: {0}", ex);
+            }
+        }
+
         private static void SelectAndFocusFirstItem(ListBox listBox)
         {
             listBox.Focus();
@@ -164,7 +191,7 @@ namespace Solridex.InScribe.Windows.Fields
                     e.CanExecute = false;
                 else if (FieldListDetailsViewModel.HasField != true)
                     e.CanExecute = false;
-                else if (!FieldListDetailsViewModel.CurrentField.HasValue)
+                else if (FieldListDetailsViewModel.CurrentField.HasValue != true)
                     e.CanExecute = false;
                 else
                     e.CanExecute = true;

@@ -77,6 +77,8 @@ namespace Solridex.InScribe.Windows.Pool {
 				else {
 					this.ItemsInPool = this.PoolItems.Count();
 				} // end else
+				// The window's total follows the new collection.
+				this.OnPropertyChanged("TotalLength");
 			}
 
 		}
@@ -159,7 +161,7 @@ namespace Solridex.InScribe.Windows.Pool {
 
 		#region TotalLength
 		/// <summary>
-		/// Computed on every read and raises no change notification of its own. Items with no
+		/// Computed on every read; it is announced only when PoolItems is replaced. Items with no
 		/// Length are skipped, and a null or empty pool gives zero. For example, 1:30, null and
 		/// 2:00 add up to 3:30.
 		/// </summary>
