@@ -113,9 +113,9 @@ namespace Solridex.InScribe.Windows.Support
 					// Launch the browser for web and mail links
 					if (IsExternalLink(e.Uri))
 					{
-						// Process.Start opens the URI with the shell's default handler; any other
-						// scheme, or a relative URI, is only cancelled.
-						System.Diagnostics.Process.Start(e.Uri.ToString());
+						// Shell execute opens the URI with the default handler; any other scheme,
+						// or a relative URI, is only cancelled.
+						System.Diagnostics.Process.Start(new ProcessStartInfo(e.Uri.ToString()) { UseShellExecute = true });
 					}
 					// Cancel the internal browser
 					e.Cancel = true;

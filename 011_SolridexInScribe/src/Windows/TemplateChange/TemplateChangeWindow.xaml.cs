@@ -40,19 +40,19 @@ namespace Solridex.InScribe.Windows.TemplateChange
 		#region Window Events
 		/// <summary>
 		/// Runs after the window has closed, however it was closed, so a caller reading Result
-		/// afterwards never sees Default; any other Result set before closing is kept.
+		/// afterwards never sees None; any other Result set before closing is kept.
 		/// </summary>
 		protected override void OnClosed(EventArgs e)
 		{
 			base.OnClosed(e);
 
-			// base.OnClosed runs first, so handlers of the Closed event still see Default before
-			// it is turned into Cancel.
+			// base.OnClosed runs first, so handlers of the Closed event still see None before it
+			// is turned into Cancel.
 			traceSource.TraceEvent(TraceEventType.Start, 0, "OnClosed");
 			try
 			{
-				// Make sure the result is not Default
-				if (TemplateChangeViewModel.Result == TemplateChangeAction.Default)
+				// Make sure the result is not None
+				if (TemplateChangeViewModel.Result == TemplateChangeAction.None)
 				{
 					TemplateChangeViewModel.Result = TemplateChangeAction.Cancel;
 				}

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using Solridex.InScribe.Subsystems.Job;
 
 namespace Solridex.InScribe.Windows.WorkflowOverride
 {
@@ -115,6 +117,32 @@ namespace Solridex.InScribe.Windows.WorkflowOverride
 					this._StatusMessage = value;
 					this.OnPropertyChanged("StatusMessage");
 				}
+			}
+		}
+
+		/// <summary>
+		/// The choices the window lists for OverrideLevel, with their captions: the QA levels above
+		/// the user's own, then the client and outsourced QA where the pool and the client allow
+		/// them. The opener sets the members they come from before the window shows them.
+		/// </summary>
+		public IList<KeyValuePair<string, Uri>> OverrideLevels
+		{
+			get
+			{
+				var levels = new List<KeyValuePair<string, Uri>>();
+				for (int level = this.CurrentLevel.GetValueOrDefault() + 1; level <= this.QALevels.GetValueOrDefault(); level++)
+				{
+					levels.Add(new KeyValuePair<string, Uri>("QA Level " + level, QALevelStatusUri.Level(level)));
+				}
+				if (this.CanDeliverToClient == true)
+				{
+					levels.Add(new KeyValuePair<string, Uri>("Client", QALevelStatusUri.Client));
+				}
+				if (this.CanDeliverToOutsourceQA == true)
+				{
+					levels.Add(new KeyValuePair<string, Uri>("Outsource QA", QALevelStatusUri.OutsourceQA));
+				}
+				return levels;
 			}
 		}
 
