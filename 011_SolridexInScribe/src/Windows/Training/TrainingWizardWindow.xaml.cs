@@ -23,6 +23,10 @@ namespace Solridex.InScribe.Windows.Training
 
         private readonly NavigationService navigationService;
         private readonly TraceSource traceSource;
+        /// <summary>
+        /// The program whose lessons were last ticked for the lesson page.
+        /// </summary>
+        private TrainingProgramViewModel lessonsProgramViewModel;
 
         public TrainingWizardWindow()
         {
@@ -99,12 +103,19 @@ namespace Solridex.InScribe.Windows.Training
                     {
                         TrainingWizardViewModel = this.TrainingWizardViewModel
                     };
-                    // Every lesson of the selected program is marked selected each time the lesson
-                    // page starts, overwriting earlier choices. SelectedTrainingProgram must be
-                    // non-null here; otherwise the exception surfaces in the caller's catch.
-                    foreach (var lessonViewModel in this.TrainingWizardViewModel.SelectedTrainingProgram.TrainingLessons)
+                    // Every lesson of the selected program is marked selected the first time its
+                    // lesson page starts; Back then Next keeps the user's choices.
+                    // SelectedTrainingProgram must be non-null here; otherwise the exception surfaces
+                    // in the caller's catch.
+                    var programViewModel = this.TrainingWizardViewModel.SelectedTrainingProgram;
+                    var lessonViewModels = programViewModel.TrainingLessons;
+                    if (programViewModel != this.lessonsProgramViewModel)
                     {
-                        lessonViewModel.IsSelected = true;
+                        foreach (var lessonViewModel in lessonViewModels)
+                        {
+                            lessonViewModel.IsSelected = true;
+                        }
+                        this.lessonsProgramViewModel = programViewModel;
                     }
                     this.navigationService.Navigate(selectLessonsPage);
                     break;

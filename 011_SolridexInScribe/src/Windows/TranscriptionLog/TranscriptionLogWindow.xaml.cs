@@ -8,22 +8,15 @@ using System.IO;
 using System.Windows.Controls;
 
 using Solridex.InScribe.ServiceProxy;
-using Solridex.InScribe.Tools;
-using Solridex.InScribe.Model;
-using Solridex.InScribe.Residents;
 
 using Solridex.WpfPatterns.CommandMediators;
-using Solridex.InScribe.Security;
 using Solridex.WpfPatterns;
 
-using Nuance.Him.Environment.Client;
 using System.Printing;
 using System.Windows.Xps;
-using Xceed.Wpf.Toolkit;
 using System.Windows.Controls.Primitives;
 using System.Security;
 
-using Solridex.InScribe.Printing;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ViewModels;
 

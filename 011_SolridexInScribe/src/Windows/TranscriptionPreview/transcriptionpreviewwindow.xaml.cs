@@ -303,14 +303,13 @@ namespace Solridex.InScribe.Windows.TranscriptionPreview
 			try
 			{
 				this.TranscriptionPreviewViewModel.IsLoading = true;
-				bool loaded = false;
-				// Each call adds its own LoadCompleted handler. The captured flag lets that
-				// handler inject the script only once, on the first load that completes after this
-				// call.
-				this.browser.LoadCompleted += (a, b) =>
+				// Each call adds its own LoadCompleted handler, which removes itself the first
+				// time it runs: the script is injected once, on the first load that completes
+				// after this call, and handlers do not pile up over refreshes.
+				LoadCompletedEventHandler injectTemplate = null;
+				injectTemplate = (a, b) =>
 				{
-					if (loaded) { return; }
-					loaded = true;
+					this.browser.LoadCompleted -= injectTemplate;
 					// The URL goes inside a single-quoted JavaScript string, so each backslash is
 					// doubled to survive as a literal character.
 					var cleanPtUrl = PreviewTemplateHelper.GetPtUrl().Replace("\\", "\\\\");
@@ -331,6 +330,7 @@ namespace Solridex.InScribe.Windows.TranscriptionPreview
 						"   };" +
 						"}, 1);");
 				};
+				this.browser.LoadCompleted += injectTemplate;
 				// The printing flag must be set before this call, because it decides whether the
 				// argument is appended. The argument starts with '&', so it presumes the address
 				// already has a query string.
