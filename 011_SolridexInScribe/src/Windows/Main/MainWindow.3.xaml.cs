@@ -42,7 +42,7 @@ using Solridex.InScribe.Windows.PersonalFiles;
 using Solridex.InScribe.Windows.Restart;
 using Solridex.InScribe.Windows.Search;
 using Solridex.InScribe.Windows.Support;
-using Solridex.InScribe.Windows.Version;
+using Solridex.InScribe.Windows.Versions;
 using Solridex.InScribe.Workflow;
 using Nuance.Him.Environment.Client;
 using System;
