@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Windows.WorkflowOverride;
