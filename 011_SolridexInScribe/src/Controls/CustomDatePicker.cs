@@ -5,7 +5,6 @@ using System.Windows.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.Windows.Input;
-using Solridex.InScribe.Utils.Diagnostics;
 
 namespace Solridex.InScribe.Controls
 {

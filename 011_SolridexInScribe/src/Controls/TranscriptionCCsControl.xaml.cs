@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Windows.Controls;
-using Solridex.InScribe.Utils.Diagnostics;
 
 namespace Solridex.InScribe.Controls
 {

@@ -28,7 +28,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
 
         public void ApplySearchConfiguration(ArtifactSearchViewModel viewModel, Job job, SearchingConfiguration searchConfiguration, ClientLabelsViewModel clientLabels, LocalizedStrings localizedStrings)
         {
-            string searchTargetLabel = Main.MainWindow.GetSearchTargetLabel(searchConfiguration.Target, clientLabels, localizedStrings, returnTargetNameIfNoLabel: false);
+            string searchTargetLabel = Main.MainWindow.GetSearchTargetLabel(searchConfiguration.Target, clientLabels, localizedStrings);
             // When the target has no label, the title is plain "Search"; otherwise the label is
             // put in front of "Search".
             if (searchTargetLabel == null)
@@ -99,7 +99,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
                 switch (criterion.Type)
                 {
                     // text criterion
-                    case FieldDataType.String:
+                    case FieldDataType.Text:
                         var textBox = new TextBox()
                         {
                             Padding = new Thickness(3),
@@ -164,7 +164,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
                             uiCriterion = datePicker;
                             break;
                         }
-                    // Only String and Date criteria can be edited. Any other type, DateTime
+                    // Only Text and Date criteria can be edited. Any other type, Moment
                     // included, stops the window from being built.
                     default:
                         throw new InvalidOperationException($"Unsupported search configuration field type: {criterion.Type}");
@@ -235,7 +235,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
                 switch (criterion.Type)
                 {
                     // text criterion
-                    case FieldDataType.String:
+                    case FieldDataType.Text:
                     default:
 
                         var textBox = new TextBox()
@@ -285,7 +285,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
                 string bindingPath = $"FieldValues[{fieldName}]";
 
                 var bindingValue = new Binding(bindingPath);
-                // Date and DateTime values are turned into text by converters; every other type is
+                // Date and Moment values are turned into text by converters; every other type is
                 // shown as bound.
                 switch (column.Type)
                 {
@@ -293,7 +293,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
                         bindingValue.Converter = new ValueConverters.DateTimeStringValueConverter();
                         break;
 
-                    case FieldDataType.DateTime:
+                    case FieldDataType.Moment:
                         bindingValue.Converter = new ValueConverters.DateTimeOffsetStringValueConverter();
                         break;
                 }

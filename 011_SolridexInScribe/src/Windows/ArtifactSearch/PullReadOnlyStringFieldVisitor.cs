@@ -29,9 +29,9 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
             }
             switch (field.Property)
             {
-                case PatientFieldProperty.Unid:
+                case PatientFieldProperty.Id:
                     return job.Patient.Code;
-                case PatientFieldProperty.Name:
+                case PatientFieldProperty.FirstName:
                     return job.Patient.FirstName;
                 case PatientFieldProperty.LastName:
                     return job.Patient.LastName;
@@ -39,11 +39,11 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
                     return job.Patient.FullName;
                 case PatientFieldProperty.Gender:
                     return job.Patient.Gender;
-                case PatientFieldProperty.BirthDate:
+                case PatientFieldProperty.Birthdate:
                     return DateToString(job.Patient.Birthdate);
                 // Both appointment cases read the same AppointmentDate value; this one renders
                 // only its date part and the next only its time part.
-                case PatientFieldProperty.AppointmentDateTime:
+                case PatientFieldProperty.AppointmentDate:
                     return DateToString(job.Patient.AppointmentDate);
                 case PatientFieldProperty.AppointmentTime:
                     return TimeToString(job.Patient.AppointmentDate);

@@ -34,7 +34,7 @@ namespace Solridex.InScribe.Windows.ArtifactTypeChange
 
 			try
 			{
-				if (this.ArtifactTypeChangeViewModel.Result == ArtifactTypeChangeAction.Cancel)
+				if (this.ArtifactTypeChangeViewModel.Result == ArtifactTypeChangeAction.None)
 					this.ArtifactTypeChangeViewModel.Result = ArtifactTypeChangeAction.Keep;
 			}
 			catch (Exception ex)

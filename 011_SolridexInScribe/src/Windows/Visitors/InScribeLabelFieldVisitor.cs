@@ -53,7 +53,7 @@ namespace Solridex.InScribe.Windows.Visitors
                     return clientLabels.Dictator ?? localizedStrings.GlobalStrings.DefaultAuthorLabel ?? "Author";
 
                 // Fields with no client label go straight to the localized default.
-                case HeaderFieldProperty.DateTime:
+                case HeaderFieldProperty.DateDictated:
 
                     return localizedStrings.GlobalStrings.DefaultDictationDateLabel ?? "Date Dictated";
 
@@ -88,7 +88,7 @@ namespace Solridex.InScribe.Windows.Visitors
                 case PatientVisitFieldProperty.AccountNumber:
                     return clientLabels.AccountNumber ?? localizedStrings.GlobalStrings.DefaultAccountNumberLabel ?? "Account Number";
 
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
 
                      return clientLabels.AdmitDate ?? localizedStrings.GlobalStrings.DefaultAdmitDateLabel ?? "Admission Date";
 
@@ -98,15 +98,15 @@ namespace Solridex.InScribe.Windows.Visitors
 
                 // The date and date-time variants share the client AppointmentDate label and its
                 // default, so renaming one renames both.
-                case PatientVisitFieldProperty.AppointmentDateObj:
+                case PatientVisitFieldProperty.AppointmentDate:
 
                     return clientLabels.AppointmentDate ?? localizedStrings.GlobalStrings.DefaultAppointmentDateLabel ?? "DOS";
 
-                case PatientVisitFieldProperty.AppointmentDateTimeObj:
+                case PatientVisitFieldProperty.AppointmentDateAndTime:
 
                     return clientLabels.AppointmentDate ?? localizedStrings.GlobalStrings.DefaultAppointmentDateLabel ?? "DOS";
 
-                case PatientVisitFieldProperty.AppointmentTimeObj:
+                case PatientVisitFieldProperty.AppointmentTime:
 
                     return localizedStrings.GlobalStrings.DefaultAppointmentTimeLabel ?? "Time";
 
@@ -144,9 +144,9 @@ namespace Solridex.InScribe.Windows.Visitors
 
                     return clientLabels.Floor ?? localizedStrings.GlobalStrings.DefaultFloorLabel ?? "Floor";
                 
-                // OrderNum reads OrderNumber, while the order id in the OrderField visit reads
-                // OrdersOrderNumber; the two are set separately.
-                case PatientVisitFieldProperty.OrderNum:
+                // This reads the OrderNumber label, while the order number in the OrderField visit
+                // reads OrdersOrderNumber; the two are set separately.
+                case PatientVisitFieldProperty.OrderNumber:
 
                     return clientLabels.OrderNumber ?? localizedStrings.GlobalStrings.DefaultOrderNumberLabel ?? "Order";
 
@@ -213,11 +213,11 @@ namespace Solridex.InScribe.Windows.Visitors
             {
                 // Uses the same AppointmentDate chain as the patient visit fields, so one client
                 // setting renames all three.
-                case PatientFieldProperty.AppointmentDateObj:
+                case PatientFieldProperty.AppointmentDate:
 
                     return clientLabels.AppointmentDate ?? localizedStrings.GlobalStrings.DefaultAppointmentDateLabel ?? "DOS";
 
-                case PatientFieldProperty.BirthDateObj:
+                case PatientFieldProperty.Birthdate:
 
                     return clientLabels.BirthDate ?? localizedStrings.GlobalStrings.DefaultBirthDateLabel ?? "DOB";
 
@@ -243,7 +243,7 @@ namespace Solridex.InScribe.Windows.Visitors
 
                     return localizedStrings.GlobalStrings.DefaultPatientLastNameLabel ?? "Last Name";
 
-                case PatientFieldProperty.AppointmentTimeObj:
+                case PatientFieldProperty.AppointmentTime:
 
                     return localizedStrings.GlobalStrings.DefaultAppointmentTimeLabel ?? "Time";
 
@@ -262,7 +262,7 @@ namespace Solridex.InScribe.Windows.Visitors
 
             switch (field.Property)
             {
-                case OrderFieldProperty.DescriptionObj:
+                case OrderFieldProperty.Description:
 
                     return clientLabels.OrderDescription ?? localizedStrings.GlobalStrings.DefaultOrderDescriptionLabel ?? "Description";
 
@@ -270,7 +270,7 @@ namespace Solridex.InScribe.Windows.Visitors
 
                     return localizedStrings.GlobalStrings.DefaultOrderingPhysicianLabel ?? "Ordering Physician";
 
-                case OrderFieldProperty.IdObj:
+                case OrderFieldProperty.OrderNumber:
 
                     return clientLabels.OrdersOrderNumber ?? localizedStrings.GlobalStrings.DefaultOrdersOrderNumberLabel ?? "Order Number";
 
@@ -278,7 +278,7 @@ namespace Solridex.InScribe.Windows.Visitors
 
                     return localizedStrings.GlobalStrings.DefaultOrderStatusLabel ?? "Order Status";
 
-                case OrderFieldProperty.AccessionNum:
+                case OrderFieldProperty.AccessionNumber:
 
                     return localizedStrings.GlobalStrings.DefaultAccessionNumberLabel ?? "Accession Number";
 

@@ -91,7 +91,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
 
             switch (field.Property)
             {
-                case OrderFieldProperty.OrderDescription:
+                case OrderFieldProperty.Description:
                     return this.CreateMultiBinding("Labels.OrderDescription",
                                                    "GlobalStrings.DefaultOrderDescriptionLabel", "Description");
                 case OrderFieldProperty.OrderingPhysician:
@@ -130,7 +130,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case HeaderFieldProperty.Author:
                     return this.CreateMultiBinding("Labels.Dictator",
                                                    "GlobalStrings.DefaultAuthorLabel", "Author");
-                case HeaderFieldProperty.DictationDate:
+                case HeaderFieldProperty.DateDictated:
                     return this.CreateMultiBinding(null, "GlobalStrings.DefaultDictationDateLabel",
                                                    "Date Dictated");
                 case HeaderFieldProperty.DocumentType:
@@ -159,18 +159,18 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case PatientVisitFieldProperty.AccountNumber:
                     return this.CreateMultiBinding("Labels.AccountNumber",
                                                    "GlobalStrings.DefaultAccountNumberLabel", "Account Number");
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                     return this.CreateMultiBinding("Labels.AdmitDate",
                                                    "GlobalStrings.DefaultAdmitDateLabel", "Admission Date");
                 case PatientVisitFieldProperty.AdmittingPhysician:
                     return this.CreateMultiBinding(null,
                                                    "GlobalStrings.DefaultAdmittingPhysicianLabel", "Admitting Physician");
                 case PatientVisitFieldProperty.AppointmentDate:
-                    // AppointmentDate and AppointmentDateTime share one label source, so both show
-                    // the same text.
+                    // AppointmentDate and AppointmentDateAndTime share one label source, so both
+                    // show the same text.
                     return this.CreateMultiBinding("Labels.AppointmentDate",
                                                    "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
-                case PatientVisitFieldProperty.AppointmentDateTime:
+                case PatientVisitFieldProperty.AppointmentDateAndTime:
                     return this.CreateMultiBinding("Labels.AppointmentDate",
                                                    "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
                 case PatientVisitFieldProperty.AppointmentTime:
@@ -253,7 +253,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case PatientFieldProperty.AppointmentDate:
                     return this.CreateMultiBinding("Labels.AppointmentDate",
                                                    "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
-                case PatientFieldProperty.DateOfBirth:
+                case PatientFieldProperty.Birthdate:
                     return this.CreateMultiBinding("Labels.BirthDate",
                                                    "GlobalStrings.DefaultBirthDateLabel", "DOB");
                 case PatientFieldProperty.FirstName:

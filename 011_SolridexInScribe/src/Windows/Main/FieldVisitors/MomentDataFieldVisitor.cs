@@ -34,7 +34,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
 
             switch (field.Property)
             {
-                case HeaderFieldProperty.DictationDate:
+                case HeaderFieldProperty.DateDictated:
                     // A two-way binding with PropertyChanged writes the picked date to the current
                     // job at once, without waiting for focus to leave.
                     Binding binding = new Binding("CurrentJob.DateDictated")

@@ -104,7 +104,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case PatientFieldProperty.AppointmentDate:
                     property = "JumpToAppointmentDate";
                     break;
-                case PatientFieldProperty.DateOfBirth:
+                case PatientFieldProperty.Birthdate:
                     property = "JumpToBirthDate";
                     break;
                 case PatientFieldProperty.FullName:

@@ -89,7 +89,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
             {
                 case PatientVisitFieldProperty.AccountNumber:
                     return this.CreateControl("CurrentJob.AccountNumber", state.IsReadOnly, ACCOUNT_NUMBER_MAX_LENGTH, BindingMode.TwoWay);
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                     return this.CreateControl("CurrentJob.AdmitDate", state.IsReadOnly, DEFAULT_MAX_LENGTH,
                                               BindingMode.TwoWay);
                 case PatientVisitFieldProperty.AppointmentDate:
@@ -200,7 +200,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case PatientFieldProperty.Gender:
                     return this.CreateControl("CurrentJob.Patient.Gender", state.IsReadOnly, PATIENT_GENDER_MAX_LENGTH,
                                               BindingMode.TwoWay);
-                case PatientFieldProperty.DateOfBirth:
+                case PatientFieldProperty.Birthdate:
                     // Birth date is free text here with no length limit, and the bound value is
                     // the same one the age calculation reads.
                     return this.CreateControl("CurrentJob.Patient.Birthdate", state.IsReadOnly, DEFAULT_MAX_LENGTH,
