@@ -24,8 +24,8 @@ namespace Solridex.InScribe.Windows.ArtifactTypeChange
 
 
 		/// <summary>
-		/// Closing without a choice leaves Result at Cancel, so it becomes Keep and the document
-		/// type stays as it was. Handlers of Closed run inside base.OnClosed and still see Cancel.
+		/// Closing without a choice leaves Result at None, so it becomes Keep and the document
+		/// type stays as it was. Handlers of Closed run inside base.OnClosed and still see None.
 		/// </summary>
 		protected override void OnClosed(EventArgs e)
 		{
