@@ -437,11 +437,11 @@ namespace Solridex.InScribe.Windows.Main
                                                                }
                                                            });
 
-                // Switching to Windows Media Player clears any custom player path, so a stale
+                // Switching to InScribe's own player clears any custom player path, so a stale
                 // external executable is not kept.
                 viewModel.AudioPlayerTypeChangedCommand = new ActionCommand(_ =>
                                                                                 {
-                                                                                    if (viewModel.AudioPlayerType == AudioPlayerType.WindowsMediaPlayer)
+                                                                                    if (viewModel.AudioPlayerType == AudioPlayerTypes.InScribe)
                                                                                     {
                                                                                         viewModel.AudioPlayerPath = null;
                                                                                     }

@@ -287,6 +287,44 @@ namespace Solridex.InScribe.Windows.Options
         }
 
         /// <summary>
+        /// Gets or sets the audio player the dictations are played with.
+        /// </summary>
+        /// <value>
+        /// The user's playback setting itself, so the settings saved from User carry the choice.
+        /// </value>
+        public AudioPlayerTypes? AudioPlayerType
+        {
+            get { return this.User?.PlaybackSettings?.AudioPlayerType; }
+            set
+            {
+                if (this.User.PlaybackSettings.AudioPlayerType != value)
+                {
+                    this.User.PlaybackSettings.AudioPlayerType = value;
+                    OnPropertyChanged("AudioPlayerType");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the program that plays the dictations when the audio player is Other.
+        /// </summary>
+        /// <value>
+        /// The user's playback setting itself, like AudioPlayerType.
+        /// </value>
+        public string AudioPlayerPath
+        {
+            get { return this.User?.PlaybackSettings?.AudioPlayerPath; }
+            set
+            {
+                if (this.User.PlaybackSettings.AudioPlayerPath != value)
+                {
+                    this.User.PlaybackSettings.AudioPlayerPath = value;
+                    OnPropertyChanged("AudioPlayerPath");
+                }
+            }
+        }
+
+        /// <summary>
         /// SelectedFootPedal is held separately and is not cleared when this collection is
         /// replaced. After a swap, the selection may refer to a pedal that is no longer in the
         /// list.
