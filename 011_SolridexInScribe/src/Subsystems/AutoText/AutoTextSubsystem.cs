@@ -162,6 +162,51 @@ namespace Solridex.InScribe.Subsystems.AutoText
             }
         }
 
+        /// <summary>
+        /// Writes a new auto-text of a name that IsValid accepts, with the stream's content from
+        /// its position on.
+        /// </summary>
+        public async Task<AutoTextFile> AddFileAsync(string name, Stream stream, CancellationToken cancellationToken)
+        {
+            this.traceSource.TraceEvent(TraceEventType.Start, 0, "AddFileAsync: {0}", name);
+            try
+            {
+                if (!IsValid(name))
+                {
+                    throw new ArgumentException(string.Format("Invalid AutoText name: {0}", name), "name");
+                }
+
+                AutoTextFile autoTextFile = CreateAutoTextFile(name);
+                await SaveContentAsync(autoTextFile, stream, cancellationToken);
+
+                return autoTextFile;
+            }
+            finally
+            {
+                this.traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the auto-text's content with the stream's, from its position on; the reverse
+        /// of LoadContentAsync.
+        /// </summary>
+        public async Task SaveContentAsync(AutoTextFile autoTextFile, Stream stream, CancellationToken cancellationToken)
+        {
+            this.traceSource.TraceEvent(TraceEventType.Start, 0, "SaveContentAsync: {0}", autoTextFile.Name);
+            try
+            {
+                using (FileStream fileStream = new FileStream(autoTextFile.AutoTextFilePath, FileMode.Create, FileAccess.Write, FileShare.None))
+                {
+                    await stream.CopyToAsync(fileStream, cancellationToken);
+                }
+            }
+            finally
+            {
+                this.traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
         private AutoTextFile CreateAutoTextFile(string name)
         {
             string cannedCommentFilePath = GetPath(name, CannedCommentExtension);
