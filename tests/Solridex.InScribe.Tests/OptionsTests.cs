@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -6,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Solridex.InScribe.Subsystems.AutoText;
 using Solridex.InScribe.Subsystems.AutoText.Entities;
+using Solridex.InScribe.Windows.Spellcheck;
 using Xunit;
 
 namespace Solridex.InScribe.Tests
@@ -59,6 +61,24 @@ namespace Solridex.InScribe.Tests
             await Assert.ThrowsAsync<ArgumentException>(() => autoText.AddFileAsync("discharge", Content("<p>Other.</p>"), CancellationToken.None));
             Assert.Equal("<p>Home.</p>", await LoadAsync(autoText, added));
             Assert.Single(await autoText.GetFilesAsync(true, true, CancellationToken.None));
+        }
+
+        [Fact]
+        public void ASuggestionChosenInTheSpellcheckWindowBecomesTheReplacement()
+        {
+            var viewModel = new SpellcheckViewModel { ReplacementText = "recieve" };
+            viewModel.Suggestions = new ObservableCollection<string> { "receive", "relieve" };
+            Assert.True(viewModel.HasSuggestions);
+
+            viewModel.SelectedSuggestion = "relieve";
+            Assert.Equal("relieve", viewModel.ReplacementText);
+
+            // The window clears the choice for the next word before it shows the replacement the
+            // run proposes; clearing changes no replacement.
+            viewModel.SelectedSuggestion = null;
+            Assert.Equal("relieve", viewModel.ReplacementText);
+            viewModel.Suggestions = null;
+            Assert.False(viewModel.HasSuggestions);
         }
     }
 }
