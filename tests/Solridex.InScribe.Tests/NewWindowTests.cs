@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Solridex.InScribe.ViewModels;
+using Solridex.InScribe.Windows.NewTranscription;
 using Solridex.InScribe.Windows.Progress;
+using Solridex.WpfPatterns.Commands;
 using Xunit;
 
 namespace Solridex.InScribe.Tests
@@ -13,6 +19,59 @@ namespace Solridex.InScribe.Tests
     /// </summary>
     public class NewWindowTests
     {
+        [Fact]
+        public void ChoosingAnotherClientOrAuthorNarrowsTheListsToThatChoice()
+        {
+            var clinic = new ClientViewModel { Id = new Uri("http://clients.example/1"), Code = "CLINIC" };
+            var hospital = new ClientViewModel { Id = new Uri("http://clients.example/2"), Code = "HOSP" };
+            var jones = new AuthorViewModel { Id = new Uri("http://clients.example/1/Users/DRJ"), DisplayName = "Jones" };
+            var lee = new AuthorViewModel { Id = new Uri("http://clients.example/2/Users/DRL"), DisplayName = "Lee" };
+            var kim = new AuthorViewModel { Id = new Uri("http://clients.example/2/Users/DRK"), DisplayName = "Kim" };
+            var authors = new Dictionary<ClientViewModel, AuthorViewModel[]> { [clinic] = new[] { jones }, [hospital] = new[] { lee, kim } };
+            var locations = new Dictionary<ClientViewModel, string> { [clinic] = "Main Street Office", [hospital] = "North Wing" };
+            var documentTypes = new Dictionary<AuthorViewModel, string> { [jones] = "Follow-up", [lee] = "Discharge", [kim] = "Consult" };
+
+            var newTranscription = new NewTranscriptionViewModel { Clients = new ObservableCollection<ClientViewModel> { clinic, hospital } };
+            newTranscription.SelectedClient = clinic;
+            var clientRefreshes = 0;
+            // The main window's refreshes: the client's authors and locations, then the document
+            // types of the client and author.
+            newTranscription.RefreshClientListsCommand = new ActionCommand(_ =>
+            {
+                clientRefreshes++;
+                newTranscription.SelectedAuthor = null;
+                newTranscription.Authors = new ObservableCollection<AuthorViewModel>(authors[newTranscription.SelectedClient]);
+                newTranscription.Locations = new ObservableCollection<LocationViewModel> { new LocationViewModel { Name = locations[newTranscription.SelectedClient] } };
+                newTranscription.SelectedAuthor = newTranscription.Authors.First();
+                newTranscription.SelectedLocation = newTranscription.Locations.First();
+                newTranscription.RefreshUserListsCommand.Execute(null);
+            });
+            newTranscription.RefreshUserListsCommand = new ActionCommand(_ =>
+            {
+                newTranscription.DocumentTypes = newTranscription.SelectedAuthor == null
+                    ? new ObservableCollection<DocumentTypeViewModel>()
+                    : new ObservableCollection<DocumentTypeViewModel> { new DocumentTypeViewModel { Title = documentTypes[newTranscription.SelectedAuthor] } };
+                newTranscription.SelectedDocumentType = newTranscription.DocumentTypes.FirstOrDefault();
+            });
+
+            newTranscription.SelectedClient = hospital;
+
+            Assert.Equal(new[] { lee, kim }, newTranscription.Authors);
+            Assert.Same(lee, newTranscription.SelectedAuthor);
+            Assert.Equal("North Wing", Assert.Single(newTranscription.Locations).Name);
+            Assert.Equal("Discharge", newTranscription.SelectedDocumentType.Title);
+
+            newTranscription.SelectedAuthor = kim;
+
+            Assert.Equal("Consult", Assert.Single(newTranscription.DocumentTypes).Title);
+            Assert.Equal("North Wing", newTranscription.SelectedLocation.Name);
+
+            // The same client again keeps the lists and the author chosen.
+            newTranscription.SelectedClient = hospital;
+            Assert.Equal(1, clientRefreshes);
+            Assert.Same(kim, newTranscription.SelectedAuthor);
+        }
+
         [Fact]
         public async Task ACancelRequestEndsTheProgressDialogAndStopsTheTaskOnlyWhenTheTaskCanBeCancelled()
         {
