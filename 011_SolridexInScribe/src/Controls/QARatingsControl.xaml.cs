@@ -1,6 +1,5 @@
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.Subsystems.Jump;
-using Solridex.InScribe.Utils.Diagnostics;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Main;
 using System;
