@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.NewTranscription;
 using Solridex.InScribe.Windows.Progress;
+using Solridex.InScribe.Windows.Shortcuts;
 using Solridex.WpfPatterns.Commands;
 using Xunit;
 
@@ -98,6 +99,17 @@ namespace Solridex.InScribe.Tests
             var ended = new ProgressViewModel { CanCancel = true, IsDone = true };
             ended.RequestCancel();
             Assert.False(ended.IsCancelRequested);
+        }
+
+        [Fact]
+        public void TheShortcutListsDescriptionColumnGrowsWithItsTextSize()
+        {
+            // The rows' widths: 250 at the default size, 150 more at the largest.
+            Assert.Equal(250.0, ShortcutFactory.CalculateColumnWidth(null, 250, 150));
+            Assert.Equal(250.0, ShortcutFactory.CalculateColumnWidth(ShortcutFactory.DEFAULT_FONT_SIZE, 250, 150));
+            Assert.Equal(400.0, ShortcutFactory.CalculateColumnWidth(ShortcutFactory.MAX_FONT_SIZE, 250, 150));
+            Assert.Equal(300.0, ShortcutFactory.CalculateColumnWidth(16, 250, 150));
+            Assert.True(ShortcutFactory.CalculateColumnWidth(ShortcutFactory.MIN_FONT_SIZE, 250, 150) < 250.0);
         }
     }
 }
