@@ -141,33 +141,6 @@ namespace Solridex.InScribe.Windows.Associates
             }
         }
 
-        /// <summary>
-        /// Closing from the title bar is a Cancel.
-        /// </summary>
-        protected override void OnClosed(EventArgs e)
-        {
-            base.OnClosed(e);
-            traceSource.TraceEvent(TraceEventType.Start, 0, "OnClosed");
-
-            try
-            {
-                this.AssociateDetailsViewModel.PropertyChanged -= this.AssociateDetailsViewModel_PropertyChanged;
-                if (!this.AssociateDetailsViewModel.IsDone)
-                {
-                    this.AssociateDetailsViewModel.CurrentAssociate = null;
-                    this.AssociateDetailsViewModel.IsDone = true;
-                }
-            }
-            catch (Exception ex)
-            {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in OnClosed: {0}", ex);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
-        }
-
         private void SaveAssociate_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             try
@@ -183,35 +156,46 @@ namespace Solridex.InScribe.Windows.Associates
 
         private void SaveAssociate_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, "SaveAssociate_Executed");
-
-            try
-            {
-                this.AssociateDetailsViewModel.IsDone = true;
-            }
-            catch (Exception ex)
-            {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in SaveAssociate_Executed: {0}", ex);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
+            this.Finish(true);
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, "CancelButton_Click");
+            this.Finish(false);
+        }
+
+        /// <summary>
+        /// Closing from the title bar is a Cancel.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            this.Finish(false);
+            this.AssociateDetailsViewModel.PropertyChanged -= this.AssociateDetailsViewModel_PropertyChanged;
+        }
+
+        /// <summary>
+        /// Without keeping, the associate is cleared before IsDone, so the caller reads null.
+        /// </summary>
+        private void Finish(bool keepAssociate)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "Finish");
 
             try
             {
-                this.AssociateDetailsViewModel.CurrentAssociate = null;
-                this.AssociateDetailsViewModel.IsDone = true;
+                var viewModel = this.AssociateDetailsViewModel;
+                if (viewModel != null && !viewModel.IsDone)
+                {
+                    if (!keepAssociate)
+                    {
+                        viewModel.CurrentAssociate = null;
+                    }
+                    viewModel.IsDone = true;
+                }
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in CancelButton_Click: {0}", ex);
-                this.Close();
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in Finish: {0}", ex);
             }
             finally
             {

@@ -66,32 +66,6 @@ namespace Solridex.InScribe.Windows.NewTranscription
         }
 
         /// <summary>
-        /// Closing from the title bar is a Cancel.
-        /// </summary>
-        protected override void OnClosed(EventArgs e)
-        {
-            base.OnClosed(e);
-            traceSource.TraceEvent(TraceEventType.Start, 0, "OnClosed");
-
-            try
-            {
-                if (!this.ViewModel.IsDone)
-                {
-                    this.ViewModel.Result = false;
-                    this.ViewModel.IsDone = true;
-                }
-            }
-            catch (Exception ex)
-            {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in OnClosed: {0}", ex);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
-        }
-
-        /// <summary>
         /// Create needs all four choices and at least one report.
         /// </summary>
         private void CreateTranscription_CanExecute(object sender, CanExecuteRoutedEventArgs e)
@@ -115,36 +89,39 @@ namespace Solridex.InScribe.Windows.NewTranscription
 
         private void CreateTranscription_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, "CreateTranscription_Executed");
-
-            try
-            {
-                this.ViewModel.Result = true;
-                this.ViewModel.IsDone = true;
-            }
-            catch (Exception ex)
-            {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in CreateTranscription_Executed: {0}", ex);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
+            this.Finish(true);
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, "CancelButton_Click");
+            this.Finish(false);
+        }
+
+        /// <summary>
+        /// Closing from the title bar is a Cancel.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            this.Finish(false);
+        }
+
+        private void Finish(bool result)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "Finish");
 
             try
             {
-                this.ViewModel.Result = false;
-                this.ViewModel.IsDone = true;
+                var viewModel = this.ViewModel;
+                if (viewModel != null && !viewModel.IsDone)
+                {
+                    viewModel.Result = result;
+                    viewModel.IsDone = true;
+                }
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in CancelButton_Click: {0}", ex);
-                this.Close();
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in Finish: {0}", ex);
             }
             finally
             {

@@ -47,37 +47,12 @@ namespace Solridex.InScribe.Windows.Demographics
             }
         }
 
-        /// <summary>
-        /// Closing from the title bar is a Cancel.
-        /// </summary>
-        protected override void OnClosed(EventArgs e)
-        {
-            base.OnClosed(e);
-            traceSource.TraceEvent(TraceEventType.Start, 0, "OnClosed");
-
-            try
-            {
-                if (!this.PatientDetailsViewModel.IsDone)
-                {
-                    this.PatientDetailsViewModel.Result = false;
-                    this.PatientDetailsViewModel.IsDone = true;
-                }
-            }
-            catch (Exception ex)
-            {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in OnClosed: {0}", ex);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
-        }
-
         private void SavePatient_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             try
             {
-                e.CanExecute = this.PatientDetailsViewModel != null && this.PatientDetailsViewModel.Patient != null;
+                var viewModel = this.PatientDetailsViewModel;
+                e.CanExecute = viewModel != null && viewModel.Patient != null;
             }
             catch (Exception ex)
             {
@@ -88,36 +63,39 @@ namespace Solridex.InScribe.Windows.Demographics
 
         private void SavePatient_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, "SavePatient_Executed");
-
-            try
-            {
-                this.PatientDetailsViewModel.Result = true;
-                this.PatientDetailsViewModel.IsDone = true;
-            }
-            catch (Exception ex)
-            {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in SavePatient_Executed: {0}", ex);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
+            this.Finish(true);
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, "CancelButton_Click");
+            this.Finish(false);
+        }
+
+        /// <summary>
+        /// Closing from the title bar is a Cancel.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            this.Finish(false);
+        }
+
+        private void Finish(bool result)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "Finish");
 
             try
             {
-                this.PatientDetailsViewModel.Result = false;
-                this.PatientDetailsViewModel.IsDone = true;
+                var viewModel = this.PatientDetailsViewModel;
+                if (viewModel != null && !viewModel.IsDone)
+                {
+                    viewModel.Result = result;
+                    viewModel.IsDone = true;
+                }
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in CancelButton_Click: {0}", ex);
-                this.Close();
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in Finish: {0}", ex);
             }
             finally
             {

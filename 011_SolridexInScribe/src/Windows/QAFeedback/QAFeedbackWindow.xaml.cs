@@ -33,37 +33,28 @@ namespace Solridex.InScribe.Windows.QAFeedback
         protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
-            traceSource.TraceEvent(TraceEventType.Start, 0, "OnClosed");
+            this.Finish();
+        }
+
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.Finish();
+        }
+
+        private void Finish()
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "Finish");
 
             try
             {
-                if (this.QAFeedbackViewModel != null && !this.QAFeedbackViewModel.IsDone)
+                if (this.QAFeedbackViewModel != null)
                 {
                     this.QAFeedbackViewModel.IsDone = true;
                 }
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in OnClosed: {0}", ex);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
-            }
-        }
-
-        private void CloseButton_Click(object sender, RoutedEventArgs e)
-        {
-            traceSource.TraceEvent(TraceEventType.Start, 0, "CloseButton_Click");
-
-            try
-            {
-                this.QAFeedbackViewModel.IsDone = true;
-            }
-            catch (Exception ex)
-            {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in CloseButton_Click: {0}", ex);
-                this.Close();
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in Finish: {0}", ex);
             }
             finally
             {
