@@ -20,6 +20,7 @@ using Solridex.InScribe.Windows.NewTranscription;
 using Solridex.InScribe.Windows.Options;
 using Solridex.InScribe.Windows.PersonalFiles;
 using Solridex.InScribe.Windows.Support;
+using Solridex.InScribe.Windows.Versions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -26,6 +26,8 @@ namespace Solridex.InScribe.Windows.Main
         private bool _IsSessionValid;
         private bool _IsSessionTrainingMode;
         private bool? _CanViewPool;
+        private int? _PoolCount;
+        private int? _FeedbackCount;
         private bool _DownloadsStopped;
         private bool _IsProgressActive;
         private double _ProgressPercent;
@@ -38,7 +40,7 @@ namespace Solridex.InScribe.Windows.Main
         private double _ZoomLevel;
         private ObservableCollection<NameDoubleValueViewModel> _ZoomLevels;
         private bool _EnableSpellcheckAsYouType;
-        private Brush _FocusedControlLabelBrush;
+        private SolidColorBrush _FocusedControlLabelBrush;
         private bool _ShowActivateEmailVerification;
         private string _ActivateEmailVerificationMessage;
         private ICommand _ActivateEmailVerification;
@@ -64,7 +66,9 @@ namespace Solridex.InScribe.Windows.Main
         private ObservableCollection<AuthenticatorViewModel> _AvailableAuthenticators;
         private ObservableCollection<AuthenticatorViewModel> _CurrentJobAuthenticators;
         private AuthenticatorViewModel _SelectedAuthenticator;
+        private AuthenticatorViewModel _SelectedAvailableAuthenticator;
         private ObservableCollection<CommentTagViewModel> _AvailableCommentTags;
+        private ObservableCollection<CommentTagViewModel> _CurrentJobCommentTags;
         private CommentTagViewModel _SelectedAvailableCommentTag;
         private CommentTagViewModel _SelectedCurrentCommentTag;
         private ObservableCollection<FieldViewModel> _CurrentJobDiscreteDataFields;
@@ -236,6 +240,21 @@ namespace Solridex.InScribe.Windows.Main
         private ICommand _OnFocusAuthenticators;
         private ICommand _LoadJobFromDisk;
 
+        /// <summary>
+        /// The job list and the current job's lists start empty: the job's items are added to
+        /// them when it is activated and cleared when it is deactivated.
+        /// </summary>
+        public MainWindowViewModel()
+        {
+            this._AvailableJobs = new ObservableCollection<AvailableJobViewModel>();
+            this._CurrentJobAssociates = new ObservableCollection<AssociateViewModel>();
+            this._CurrentJobAuthenticators = new ObservableCollection<AuthenticatorViewModel>();
+            this._CurrentJobDiscreteDataFields = new ObservableCollection<FieldViewModel>();
+            this._CurrentJobQAFeedbackRatings = new ObservableCollection<QAFeedbackRatingViewModel>();
+            this._CurrentJobCommentTags = new ObservableCollection<CommentTagViewModel>();
+            this._QARatings = new ObservableCollection<QARatingTreeViewModel>();
+        }
+
         #region State
 
         public string ApplicationTitle
@@ -278,6 +297,18 @@ namespace Solridex.InScribe.Windows.Main
         {
             get { return _CanViewPool; }
             set { SetProperty(ref _CanViewPool, value, nameof(CanViewPool)); }
+        }
+
+        public int? PoolCount
+        {
+            get { return _PoolCount; }
+            set { SetProperty(ref _PoolCount, value, nameof(PoolCount)); }
+        }
+
+        public int? FeedbackCount
+        {
+            get { return _FeedbackCount; }
+            set { SetProperty(ref _FeedbackCount, value, nameof(FeedbackCount)); }
         }
 
         public bool DownloadsStopped
@@ -352,7 +383,7 @@ namespace Solridex.InScribe.Windows.Main
             set { SetProperty(ref _EnableSpellcheckAsYouType, value, nameof(EnableSpellcheckAsYouType)); }
         }
 
-        public Brush FocusedControlLabelBrush
+        public SolidColorBrush FocusedControlLabelBrush
         {
             get { return _FocusedControlLabelBrush; }
             set { SetProperty(ref _FocusedControlLabelBrush, value, nameof(FocusedControlLabelBrush)); }
@@ -522,10 +553,22 @@ namespace Solridex.InScribe.Windows.Main
             set { SetProperty(ref _SelectedAuthenticator, value, nameof(SelectedAuthenticator)); }
         }
 
+        public AuthenticatorViewModel SelectedAvailableAuthenticator
+        {
+            get { return _SelectedAvailableAuthenticator; }
+            set { SetProperty(ref _SelectedAvailableAuthenticator, value, nameof(SelectedAvailableAuthenticator)); }
+        }
+
         public ObservableCollection<CommentTagViewModel> AvailableCommentTags
         {
             get { return _AvailableCommentTags; }
             set { SetProperty(ref _AvailableCommentTags, value, nameof(AvailableCommentTags)); }
+        }
+
+        public ObservableCollection<CommentTagViewModel> CurrentJobCommentTags
+        {
+            get { return _CurrentJobCommentTags; }
+            set { SetProperty(ref _CurrentJobCommentTags, value, nameof(CurrentJobCommentTags)); }
         }
 
         public CommentTagViewModel SelectedAvailableCommentTag

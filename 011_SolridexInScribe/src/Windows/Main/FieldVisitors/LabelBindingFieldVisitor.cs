@@ -166,8 +166,8 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                     return this.CreateMultiBinding(null,
                                                    "GlobalStrings.DefaultAdmittingPhysicianLabel", "Admitting Physician");
                 case PatientVisitFieldProperty.AppointmentDate:
-                    // AppointmentDate and AppointmentDateTime share one label source, so both show
-                    // the same text.
+                    // AppointmentDate and AppointmentDateAndTime share one label source, so both
+                    // show the same text.
                     return this.CreateMultiBinding("Labels.AppointmentDate",
                                                    "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
                 case PatientVisitFieldProperty.AppointmentDateAndTime:
