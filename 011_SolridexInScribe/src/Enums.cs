@@ -40,6 +40,14 @@ namespace Solridex.InScribe {
         Never = 3
     }
 
+    /// <summary>
+    /// Job priorities run from 1 (highest) to 10 (lowest); 4, the standard priority, and the
+    /// priorities below it are not urgent.
+    /// </summary>
+    public enum PriorityLevel {
+        LowPriority = 4
+    }
+
     public enum ShortcutTypes {
         Modified = 0,
         Classic = 1,

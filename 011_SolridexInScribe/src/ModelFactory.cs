@@ -314,6 +314,60 @@ namespace Solridex.InScribe
             };
         }
 
+        /// <summary>
+        /// Converts an associate of the main window's list back to the job's associate; the
+        /// delivery type's URI to its number, the associate types to their ids.
+        /// </summary>
+        public static Solridex.InScribe.Subsystems.Job.Associate CreateAssociate(AssociateViewModel associateViewModel)
+        {
+            return new Solridex.InScribe.Subsystems.Job.Associate()
+            {
+                Id = associateViewModel.Id,
+                Code = associateViewModel.Code,
+                BusinessName = associateViewModel.BusinessName,
+                Company = associateViewModel.Company,
+                FirstName = associateViewModel.FirstName,
+                MiddleName = associateViewModel.MiddleName,
+                LastName = associateViewModel.LastName,
+                FullName = associateViewModel.FullName,
+                Prefix = associateViewModel.Prefix,
+                Suffix = associateViewModel.Suffix,
+                Greeting = associateViewModel.Greeting,
+                Specialty = associateViewModel.Specialty,
+                Address1 = associateViewModel.Address1,
+                Address2 = associateViewModel.Address2,
+                Address3 = associateViewModel.Address3,
+                City = associateViewModel.City,
+                State = associateViewModel.State,
+                ZipCode = associateViewModel.ZipCode,
+                Phone = associateViewModel.Phone,
+                Fax = associateViewModel.Fax,
+                Email = associateViewModel.Email,
+                DeliveryType = associateViewModel.DeliveryType == null ? (int?)null : AssociateDeliveryTypes.GetValue(associateViewModel.DeliveryType),
+                AutoFax = associateViewModel.AutoFax,
+                AddAssociate = associateViewModel.AddAssociate,
+                IsInformal = associateViewModel.IsInformal,
+                IsPCPForPatient = associateViewModel.IsPCPForPatient,
+                IsPrimary = associateViewModel.IsPrimary,
+                AssociateCreationType = associateViewModel.AssociateCreationType,
+                AssociateTypes = associateViewModel.AssociateTypes?.Select(i => i.Id).ToList(),
+                ReferralLocation = associateViewModel.ReferralLocation,
+                ReferralUser = associateViewModel.ReferralUser
+            };
+        }
+
+        /// <summary>
+        /// Converts a discrete data field of the main window's list back to the job's field.
+        /// </summary>
+        public static Solridex.InScribe.Subsystems.Job.Field CreateField(FieldViewModel fieldViewModel)
+        {
+            return new Solridex.InScribe.Subsystems.Job.Field()
+            {
+                Name = fieldViewModel.Name,
+                Value = fieldViewModel.Value
+            };
+        }
+
         #endregion
 
         #region ShadowSync Entities to Non-ShadowSync Entities Methods
@@ -446,7 +500,7 @@ namespace Solridex.InScribe
         /// Creates a DeviceConfiguration from the FootPedalSettings.
         /// </summary>
         /// <param name="footPedalSettings">The foot pedal settings.</param>
-        public static DeviceConfiguration CreateFootPedalConfiguration(FootPedalSettings footPedalSettings)
+        public static DeviceConfiguration CreateFootPedalConfiguration(this FootPedalSettings footPedalSettings)
         {
             var deviceConfiguration = new DeviceConfiguration();
             if (footPedalSettings.Play != null)

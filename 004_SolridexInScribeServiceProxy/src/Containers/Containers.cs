@@ -31,6 +31,12 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri PatientsURL { get; set; }
         public Uri PatientsSearchURL { get; set; }
         public Uri AssociatesSearchURL { get; set; }
+        public Uri ArtifactSearchURL { get; set; }
+        public Uri DictationTemplateInfoSearchURL { get; set; }
+        public Uri DocumentTemplateInfoSearchURL { get; set; }
+        public Uri HeaderConfigurationSearchURL { get; set; }
+        public Uri PoolDefaultsURL { get; set; }
+        public Uri ProblemListCategoriesURL { get; set; }
     }
     public class ClientAddressConfigurationContainer : Container<AddressConfiguration> { }
     public class ClientLabelsContainer : Container<ClientLabels> { }
@@ -62,6 +68,7 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri TranscriptionsSearchURL { get; set; }
         public Uri TranscriptionPoolURL { get; set; }
         public Uri PoolCountsURL { get; set; }
+        public Uri QAFeedbackCountsURL { get; set; }
         public Uri TranscriptionLogURL { get; set; }
     }
     public class CompanyUserContactInfoContainer : Container<CompanyUserContactInfo> { }
@@ -69,9 +76,13 @@ namespace Solridex.InScribe.ServiceProxy.Containers
     {
         public Uri EditorURL { get; set; }
         public Uri SoftwareURL { get; set; }
+        public Uri EmailVerificationStatusURL { get; set; }
     }
     public class DictationTemplateInfoContainer : Container<DictationTemplateInfo> { }
-    public class DocumentTemplateInfoContainer : Container<DocumentTemplateInfo> { }
+    public class DocumentTemplateInfoContainer : Container<DocumentTemplateInfo>
+    {
+        public Uri CDAOptionsURL { get; set; }
+    }
     public class DocumentTypeContainer : Container<DocumentType>
     {
         public Uri SettingsURL { get; set; }

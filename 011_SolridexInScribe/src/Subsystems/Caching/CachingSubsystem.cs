@@ -93,6 +93,17 @@ namespace Solridex.InScribe.Subsystems.Caching
                 async (proxy, token) => this.databaseSubsystem.Update(companyUser, client, await proxy.GetClientDocumentTypeProgramsAsync(client.DocumentTypeQAProgramsURL, token, cancellationToken)));
         }
 
+        /// <summary>
+        /// The pool settings of a new transcription of the client for the company user.
+        /// </summary>
+        public Task<ClientPoolSettings> GetCompanyUserClientPoolSettingsAsync(CompanyUser companyUser, Client client, CancellationToken cancellationToken)
+        {
+            return GetAsync<ClientPoolSettings>(nameof(GetCompanyUserClientPoolSettingsAsync),
+                (Uri key, out ClientPoolSettings item) => this.databaseSubsystem.TryGetClientPoolSettingsForCompanyUserAndClient(companyUser.Id, key, out item),
+                client.Id,
+                async (proxy, token) => this.databaseSubsystem.Update(companyUser, client, await proxy.GetCompanyUserClientPoolDefaults(client.PoolDefaultsURL, token, cancellationToken)));
+        }
+
         public Task<IEnumerable<TranscriptionTag>> GetClientTranscriptionTagsAsync(Client client, CancellationToken cancellationToken)
         {
             return GetAsync<IEnumerable<TranscriptionTag>>(nameof(GetClientTranscriptionTagsAsync), this.databaseSubsystem.TryGetTranscriptionTagsForClient, client.Id,

@@ -29,6 +29,11 @@ namespace Solridex.InScribe.Subsystems.Database
             return TryGet(nameof(TryGetClient), this.entitiesClient, id, out item);
         }
 
+        public bool TryGetClientUserDictationTemplate(Uri id, out ClientUserDictationTemplate item)
+        {
+            return TryGet(nameof(TryGetClientUserDictationTemplate), this.entitiesClientUserDictationTemplate, id, out item);
+        }
+
         public bool TryGetClientUser(Uri id, out ClientUser item)
         {
             return TryGet(nameof(TryGetClientUser), this.entitiesClientUser, id, out item);
@@ -177,6 +182,11 @@ namespace Solridex.InScribe.Subsystems.Database
         /// <summary>
         /// The document type programs of a client as the signed-in company user sees them.
         /// </summary>
+        public bool TryGetClientPoolSettingsForCompanyUserAndClient(Uri companyUser, Uri client, out ClientPoolSettings item)
+        {
+            return TryGetOne(nameof(TryGetClientPoolSettingsForCompanyUserAndClient), this.compositeRelationship_CompanyUser_Client_ClientPoolSettings, this.entitiesClientPoolSettings, Tuple.Create(companyUser, client), out item);
+        }
+
         public bool TryGetClientDocumentTypeProgramsForCompanyUserAndClient(Uri companyUser, Uri client, out IEnumerable<ClientDocumentTypeProgram> items)
         {
             return TryGetMany(nameof(TryGetClientDocumentTypeProgramsForCompanyUserAndClient), this.compositeRelationship_CompanyUser_Client_ClientDocumentTypeProgram, this.entitiesClientDocumentTypeProgram, Tuple.Create(companyUser, client), out items);
@@ -285,6 +295,31 @@ namespace Solridex.InScribe.Subsystems.Database
         public Client Update(ClientContainer container)
         {
             return Store(this.entitiesClient, Create(container));
+        }
+
+        public ClientUserDocumentTemplate Update(DocumentTemplateInfoContainer container)
+        {
+            return Store(this.entitiesClientUserDocumentTemplate, Create(container));
+        }
+
+        public ClientUserDictationTemplate Update(DictationTemplateInfoContainer container)
+        {
+            return Store(this.entitiesClientUserDictationTemplate, Create(container));
+        }
+
+        public ClientPatient Update(PatientContainer container)
+        {
+            return Store(this.entitiesClientPatient, Create(container));
+        }
+
+        public ClientPatientVisit Update(PatientVisitContainer container)
+        {
+            return Store(this.entitiesClientPatientVisit, Create(container));
+        }
+
+        public ClientPatientOrder Update(PatientOrderContainer container)
+        {
+            return Store(this.entitiesClientPatientOrder, Create(container));
         }
 
         public HeaderConfigurationContainer Update(Uri id, HeaderConfigurationContainer container)
@@ -398,6 +433,16 @@ namespace Solridex.InScribe.Subsystems.Database
         public IEnumerable<CompanyQARating> Update(CompanyQAProgram program, IEnumerable<QARatingContainer> containers)
         {
             return Relate(this.relationship_CompanyQAProgram_CompanyQARating, program.Id, this.entitiesCompanyQARating, containers.Select(Create));
+        }
+
+        public IEnumerable<ClientProblemListCategory> Update(Client client, IEnumerable<ClientProblemListCategoryContainer> containers)
+        {
+            return Relate(this.relationship_Client_ClientProblemListCategory, client.Id, this.entitiesClientProblemListCategory, containers.Select(Create));
+        }
+
+        public ClientPoolSettings Update(CompanyUser companyUser, Client client, PoolSettingsContainer container)
+        {
+            return Relate(this.compositeRelationship_CompanyUser_Client_ClientPoolSettings, Tuple.Create(companyUser.Id, client.Id), this.entitiesClientPoolSettings, new[] { Create(container) }).First();
         }
 
         public IEnumerable<ClientDocumentTypeProgram> Update(CompanyUser companyUser, Client client, IEnumerable<DocumentTypeProgramContainer> containers)

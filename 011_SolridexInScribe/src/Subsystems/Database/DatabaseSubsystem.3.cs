@@ -36,7 +36,9 @@ namespace Solridex.InScribe.Subsystems.Database
                 ContactInfoURL = container.ContactInfoURL,
                 SettingsURL = container.SettingsURL,
                 TicketsURL = container.TicketsURL,
-                TranscriptionsSearchURL = container.TranscriptionsSearchURL
+                TranscriptionsSearchURL = container.TranscriptionsSearchURL,
+                PoolCountsURL = container.PoolCountsURL,
+                QAFeedbackCountsURL = container.QAFeedbackCountsURL
             };
         }
 
@@ -109,7 +111,206 @@ namespace Solridex.InScribe.Subsystems.Database
                 PatientLettersURL = container.PatientLettersURL,
                 PatientsURL = container.PatientsURL,
                 PatientsSearchURL = container.PatientsSearchURL,
-                AssociatesSearchURL = container.AssociatesSearchURL
+                AssociatesSearchURL = container.AssociatesSearchURL,
+                ArtifactSearchURL = container.ArtifactSearchURL,
+                DictationTemplateInfoSearchURL = container.DictationTemplateInfoSearchURL,
+                DocumentTemplateInfoSearchURL = container.DocumentTemplateInfoSearchURL,
+                HeaderConfigurationSearchURL = container.HeaderConfigurationSearchURL,
+                PoolDefaultsURL = container.PoolDefaultsURL,
+                ProblemListCategoriesURL = container.ProblemListCategoriesURL
+            };
+        }
+
+        private static ClientProblemListCategory Create(ClientProblemListCategoryContainer container)
+        {
+            var model = container.Content;
+            return new ClientProblemListCategory() { Id = model.Id ?? container.Id, Name = model.Name, Order = model.Order };
+        }
+
+        /// <summary>
+        /// The pool settings a new transcription of the client starts with.
+        /// </summary>
+        private static ClientPoolSettings Create(PoolSettingsContainer container)
+        {
+            var model = container.Content;
+            return new ClientPoolSettings()
+            {
+                Id = container.Id,
+                AlwaysLoadFirstPatientVisitArtifact = model.AlwaysLoadFirstPatientVisitArtifact,
+                AlwaysSearchForPatientRelatedArtifactsOnLoad = model.AlwaysSearchForPatientRelatedArtifactsOnLoad,
+                AlwaysShowSinglePatientArtifact = model.AlwaysShowSinglePatientArtifact,
+                AlwaysShowSinglePatientArtifactFromAuthorListing = model.AlwaysShowSinglePatientArtifactFromAuthorListing,
+                AlwaysShowSinglePatientRelatedArtifact = model.AlwaysShowSinglePatientRelatedArtifact,
+                CanChooseQALevel = model.CanChooseQALevel,
+                CanCorrect = model.CanCorrect,
+                CanDeliverToClient = model.CanDeliverToClient,
+                CanInvalidate = model.CanInvalidate,
+                CanPrint = model.CanPrint,
+                CanViewPrior = model.CanViewPrior,
+                MarkPriorAsQT = model.MarkPriorAsQT,
+                QAIsOptional = model.QAIsOptional,
+                DefaultWorkflowOverride = model.DefaultWorkflowOverride,
+                QAPercent = model.QAPercent
+            };
+        }
+
+        /// <summary>
+        /// A template a template search found; its content is read through its EditMediaURL.
+        /// </summary>
+        private static ClientUserDocumentTemplate Create(DocumentTemplateInfoContainer container)
+        {
+            var model = container.Content;
+            return new ClientUserDocumentTemplate()
+            {
+                Id = container.Id,
+                Client = model.Client,
+                ContentType = model.ContentType,
+                DocumentType = model.DocumentType,
+                Location = model.Location,
+                User = model.User,
+                Description = model.Description,
+                TemplateVisibleCharacters = model.TemplateVisibleCharacters,
+                TemplateNonVisibleCharacters = model.TemplateNonVisibleCharacters,
+                VisibleCharacters = model.VisibleCharacters,
+                NonVisibleCharacters = model.NonVisibleCharacters,
+                CanDismiss = model.CanDismiss,
+                MTNotes = model.MTNotes,
+                EditMediaURL = container.EditMediaURL,
+                DocumentTemplateURL = container.Id,
+                CDAOptionsURL = container.CDAOptionsURL
+            };
+        }
+
+        private static ClientUserDictationTemplate Create(DictationTemplateInfoContainer container)
+        {
+            var model = container.Content;
+            return new ClientUserDictationTemplate()
+            {
+                Id = container.Id,
+                Client = model.Client,
+                ContentType = model.ContentType,
+                DocumentType = model.DocumentType,
+                Location = model.Location,
+                User = model.User,
+                Code = model.Code,
+                TemplateVisibleCharacters = model.TemplateVisibleCharacters,
+                TemplateNonVisibleCharacters = model.TemplateNonVisibleCharacters,
+                VisibleCharacters = model.VisibleCharacters,
+                NonVisibleCharacters = model.NonVisibleCharacters,
+                CanDismiss = model.CanDismiss,
+                MTNotes = model.MTNotes,
+                EditMediaURL = container.EditMediaURL,
+                DictationTemplateURL = container.Id
+            };
+        }
+
+        /// <summary>
+        /// A patient, appointment or order that an artifact search applied to a job; the patient's
+        /// location is the client location of that id, where the database holds it.
+        /// </summary>
+        private ClientPatient Create(PatientContainer container)
+        {
+            var model = container.Content;
+            ClientLocation location = null;
+            if (model.Location?.Id != null)
+            {
+                this.entitiesClientLocation.TryGetValue(model.Location.Id, out location);
+            }
+
+            return new ClientPatient()
+            {
+                Id = model.Id ?? container.Id,
+                Code = model.Code,
+                Gender = model.Gender,
+                HomePhone = model.HomePhone,
+                WorkPhone = model.WorkPhone,
+                Company = model.Company,
+                Birthdate = model.Birthdate,
+                AppointmentDate = model.AppointmentDate,
+                AddToDB = model.AddToDB,
+                Location = location,
+                FirstName = model.Name?.First,
+                MiddleName = model.Name?.Middle,
+                LastName = model.Name?.Last,
+                FullName = model.Name?.FullName,
+                Prefix = model.Name?.Prefix,
+                Suffix = model.Name?.Suffix,
+                Address1 = model.Address?.Address1,
+                Address2 = model.Address?.Address2,
+                Address3 = model.Address?.Address3,
+                City = model.Address?.City,
+                State = model.Address?.State,
+                ZipCode = model.Address?.ZipCode,
+                Country = model.Address?.Country,
+                OrderNumber = model.Data?.OrderNumber,
+                UserField1 = model.Data?.UserField1,
+                UserField2 = model.Data?.UserField2,
+                UserField3 = model.Data?.UserField3,
+                UserField4 = model.Data?.UserField4,
+                UserField5 = model.Data?.UserField5
+            };
+        }
+
+        private static ClientPatientVisit Create(PatientVisitContainer container)
+        {
+            var model = container.Content;
+            return new ClientPatientVisit()
+            {
+                Id = model.Id ?? container.Id,
+                Type = model.Type,
+                Location = model.Location,
+                Patient = model.Patient,
+                AppointmentDate = model.AppointmentDate,
+                AdmitDate = model.AdmitDate,
+                DischargeDate = model.DischargeDate,
+                Description = model.Description,
+                OrderNumber = model.OrderNumber,
+                UserField1 = model.UserField1,
+                UserField2 = model.UserField2,
+                UserField3 = model.UserField3,
+                UserField4 = model.UserField4,
+                UserField5 = model.UserField5,
+                AccountNumber = model.AccountNumber,
+                Room = model.Room,
+                Bed = model.Bed,
+                Floor = model.Floor,
+                Facility = model.Facility,
+                PatientLocation = model.PatientLocation,
+                PatientClass = model.PatientClass,
+                PatientType = model.PatientType,
+                ReferringPhysician = model.ReferringPhysician,
+                AttendingPhysician = model.AttendingPhysician,
+                ConsultingPhysician = model.ConsultingPhysician,
+                AdmittingPhysician = model.AdmittingPhysician,
+                PrimaryCarePhysician = model.PrimaryCarePhysician,
+                AppointmentStatusID = model.AppointmentStatusID,
+                AppointmentClientCode = model.AppointmentClientCode
+            };
+        }
+
+        private static ClientPatientOrder Create(PatientOrderContainer container)
+        {
+            var model = container.Content;
+            return new ClientPatientOrder()
+            {
+                Id = model.Id ?? container.Id,
+                Patient = model.Patient,
+                Appointment = model.Appointment,
+                DateObserved = model.DateObserved,
+                DateRequested = model.DateRequested,
+                AccountNumber = model.AccountNumber,
+                OrderNumber = model.OrderNumber,
+                AccessionNumber = model.AccessionNumber,
+                OrderStatusCode = model.OrderStatusCode,
+                ItemCode = model.ItemCode,
+                Description = model.Description,
+                Notes = model.Notes,
+                UserField1 = model.UserField1,
+                UserField2 = model.UserField2,
+                UserField3 = model.UserField3,
+                UserField4 = model.UserField4,
+                UserField5 = model.UserField5,
+                OrderingPhysician = model.OrderingPhysician
             };
         }
 
@@ -225,7 +426,8 @@ namespace Solridex.InScribe.Subsystems.Database
                 MaximumLocalWorkItemCount = model.MaximumLocalWorkItemCount,
                 QALevel = model.QALevel,
                 EditorURL = container.EditorURL,
-                SoftwareURL = container.SoftwareURL
+                SoftwareURL = container.SoftwareURL,
+                EmailVerificationStatusURL = container.EmailVerificationStatusURL
             };
         }
 

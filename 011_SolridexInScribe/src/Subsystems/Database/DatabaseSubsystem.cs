@@ -128,6 +128,9 @@ namespace Solridex.InScribe.Subsystems.Database
         private Dictionary<Uri, CompanySupportInformation> entitiesCompanySupportInformation = new Dictionary<Uri, CompanySupportInformation>();
         private Dictionary<Uri, HeaderConfigurationContainer> entitiesHeaderConfigurationContainer = new Dictionary<Uri, HeaderConfigurationContainer>();
         private Dictionary<Uri, ClientAddressConfiguration> entitiesClientAddressConfiguration = new Dictionary<Uri, ClientAddressConfiguration>();
+        private Dictionary<Uri, ClientPatient> entitiesClientPatient = new Dictionary<Uri, ClientPatient>();
+        private Dictionary<Uri, ClientPatientVisit> entitiesClientPatientVisit = new Dictionary<Uri, ClientPatientVisit>();
+        private Dictionary<Uri, ClientPatientOrder> entitiesClientPatientOrder = new Dictionary<Uri, ClientPatientOrder>();
 
         private Dictionary<Uri, IEnumerable<Uri>> relationship_CompanyUser_Client = new Dictionary<Uri, IEnumerable<Uri>>();
         private Dictionary<Uri, IEnumerable<Uri>> relationship_Client_ClientUser = new Dictionary<Uri, IEnumerable<Uri>>();

@@ -17,6 +17,9 @@ namespace Solridex.InScribe.Subsystems.Dictionary
     {
         private const string CompiledDictionaryExtension = ".clx";
         private const string UserDictionaryExtension = ".tlx";
+        private const string UserDictionaryHeaderPrefix = "#";
+        private const char UserDictionaryActionSeparator = '\t';
+        private const string UserDictionaryAcceptAction = "i";
 
         private readonly TraceSource traceSource;
         private string installedDictionaryDirectory;
@@ -136,5 +139,58 @@ namespace Solridex.InScribe.Subsystems.Dictionary
         }
 
         #endregion Editor Dictionaries
+
+        #region User Dictionary Words
+
+        /// <summary>
+        /// The words of a user dictionary, a text lexicon: one entry a line, the word before a tab
+        /// and its action after; lines starting with '#' are its header.
+        /// </summary>
+        public async Task<List<string>> GetUserDictionaryWordsAsync(string filePath, CancellationToken cancellationToken)
+        {
+            if (!File.Exists(filePath))
+            {
+                return new List<string>();
+            }
+
+            string[] lines = await File.ReadAllLinesAsync(filePath, cancellationToken);
+            return lines.Where(i => i.Length > 0 && !i.StartsWith(UserDictionaryHeaderPrefix))
+                .Select(i => i.Split(UserDictionaryActionSeparator)[0])
+                .Where(i => i.Length > 0)
+                .ToList();
+        }
+
+        /// <summary>
+        /// Writes the user dictionary with the given words: its header lines and the action of
+        /// each word it held are kept; a new word is one to accept.
+        /// </summary>
+        public async Task SaveUserDictionaryWordsAsync(string filePath, IEnumerable<string> words, CancellationToken cancellationToken)
+        {
+            var header = new List<string>();
+            var actions = new Dictionary<string, string>();
+            if (File.Exists(filePath))
+            {
+                foreach (string line in await File.ReadAllLinesAsync(filePath, cancellationToken))
+                {
+                    if (line.StartsWith(UserDictionaryHeaderPrefix))
+                    {
+                        header.Add(line);
+                    }
+                    else if (line.Length > 0)
+                    {
+                        string[] parts = line.Split(UserDictionaryActionSeparator, 2);
+                        actions[parts[0]] = parts.Length > 1 ? parts[1] : UserDictionaryAcceptAction;
+                    }
+                }
+            }
+
+            IEnumerable<string> entries = words.Where(i => !string.IsNullOrWhiteSpace(i))
+                .Select(i => i.Trim())
+                .Distinct()
+                .Select(i => i + UserDictionaryActionSeparator + (actions.TryGetValue(i, out string action) ? action : UserDictionaryAcceptAction));
+            await File.WriteAllLinesAsync(filePath, header.Concat(entries), cancellationToken);
+        }
+
+        #endregion User Dictionary Words
     }
 }

@@ -28,6 +28,7 @@ namespace Solridex.InScribe.Windows.Main
         private bool? _CanViewPool;
         private int? _PoolCount;
         private int? _FeedbackCount;
+        private bool _HidePoolCount;
         private bool _DownloadsStopped;
         private bool _IsProgressActive;
         private double _ProgressPercent;
@@ -309,6 +310,12 @@ namespace Solridex.InScribe.Windows.Main
         {
             get { return _FeedbackCount; }
             set { SetProperty(ref _FeedbackCount, value, nameof(FeedbackCount)); }
+        }
+
+        public bool HidePoolCount
+        {
+            get { return _HidePoolCount; }
+            set { SetProperty(ref _HidePoolCount, value, nameof(HidePoolCount)); }
         }
 
         public bool DownloadsStopped

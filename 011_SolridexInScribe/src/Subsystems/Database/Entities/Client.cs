@@ -34,5 +34,11 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
         public Uri PatientsURL { get; set; }
         public Uri PatientsSearchURL { get; set; }
         public Uri AssociatesSearchURL { get; set; }
+        public Uri ArtifactSearchURL { get; set; }
+        public Uri DictationTemplateInfoSearchURL { get; set; }
+        public Uri DocumentTemplateInfoSearchURL { get; set; }
+        public Uri HeaderConfigurationSearchURL { get; set; }
+        public Uri PoolDefaultsURL { get; set; }
+        public Uri ProblemListCategoriesURL { get; set; }
     }
 }

@@ -23,5 +23,6 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
         public int? QALevel { get; set; }
         public Uri EditorURL { get; set; }
         public Uri SoftwareURL { get; set; }
+        public Uri EmailVerificationStatusURL { get; set; }
     }
 }
