@@ -23,6 +23,7 @@ using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.ServiceProxy.Data;
+using Solridex.InScribe.Spellcheck;
 using Solridex.InScribe.Subsystems;
 using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.AudioPlayer;

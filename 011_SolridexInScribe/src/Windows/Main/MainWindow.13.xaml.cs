@@ -77,7 +77,7 @@ namespace Solridex.InScribe.Windows.Main
                         return;
                     }
 
-                    string sessionToken = session.Token;
+                    var sessionToken = session.Token;
 
                     if (!(DatabaseSubsystem.TryGetCompanyUser(session.Identity, out CompanyUser companyUserEntity)))
                     {
@@ -260,11 +260,11 @@ namespace Solridex.InScribe.Windows.Main
                     {
                         List<QARatingViewModel> categoryRatingViewModels = new List<QARatingViewModel>();
 
-                        // Ratings are kept only if they belong to this program and to the current
-                        // category. A rating whose category is missing from the category list
-                        // never appears in the tree. ToList fixes the set before Parent and Items
-                        // are assigned on it.
-                        foreach (QARatingViewModel ratingViewModel in ratingViewModels.Where(i => i.QAProgramId == programId && i.CategoryId == categoryViewModel.Id).ToList())
+                        // The ratings are the program's own (they were fetched for it); each is
+                        // kept under its category. A rating whose category is missing from the
+                        // category list never appears in the tree. ToList fixes the set before
+                        // Parent and Items are assigned on it.
+                        foreach (QARatingViewModel ratingViewModel in ratingViewModels.Where(i => i.CategoryId == categoryViewModel.Id).ToList())
                         {
                             List<QAFeedbackRatingViewModel> ratingFeedbackViewModels = new List<QAFeedbackRatingViewModel>();
 

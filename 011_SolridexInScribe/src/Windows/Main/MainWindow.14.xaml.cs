@@ -411,7 +411,7 @@ namespace Solridex.InScribe.Windows.Main
                         availableJobViewModels.FindIndex(i => i.LocalId == currentJob.LocalId);
 
                     var nextAvailableJobViewModel =
-                        availableJobViewModels.Skip(currentIndex + 1).Where(i => !i.IsDone.GetValueOrDefault())
+                        availableJobViewModels.Skip(currentIndex + 1).Where(i => !i.IsDone)
                             .FirstOrDefault();
 
                     if (nextAvailableJobViewModel == null ||

@@ -93,7 +93,7 @@ namespace Solridex.InScribe.Windows.Main
                 // Final counts are only stored and offered for finished jobs in companies that
                 // allow it. Otherwise the line-count dialog is always shown, whatever the user's
                 // setting or forceShow.
-                if (companyUserSettings.ShowFinalCounts && currentJob.IsDone)
+                if (companyUserSettings.ShowFinalCounts == true && currentJob.IsDone)
                 {
                     MainWindowViewModel.TranscriptionCounts = transcriptionCountsVM;
 
@@ -415,8 +415,8 @@ namespace Solridex.InScribe.Windows.Main
 
                 viewModel.ChangePasswordCommand = new ActionCommand(async _ => await AskToChangePasswordAsync(session, ViewModelFactory.CreatePasswordComplexitySettingsViewModel(companyPasswordSettingsEntity), optionActionsCancellationToken));
                 viewModel.ModifyAccountCommand = new ActionCommand(async _ => await AskForValidateAccountAsync(session.Identity, optionActionsCancellationToken));
-                viewModel.ResetShortcutsCommand = new ActionCommand(_ => KeyBindingSubsystem.ResetMappingsToDefaults());
-                viewModel.ResetSpellcheckSettingsCommand = new ActionCommand(_ => SpellcheckerSubsystem.ResetSettingsToDefaults());
+                viewModel.ResetShortcutsCommand = new ActionCommand(_ => ResetFunctionKeysToDefaults(viewModel));
+                viewModel.ResetSpellcheckSettingsCommand = new ActionCommand(_ => ResetSpellcheckSettingsToDefaults(viewModel));
                 viewModel.CustomDictionariesCommand = new ActionCommand(async _ => await AskToManageCustomDictionariesAsync(optionActionsCancellationToken));
                 viewModel.RemoveSaveFoldersCommand = new ActionCommand(_ => AskToManageDocumentSaveFolders());
                 viewModel.PersonalFilesCommand = new ActionCommand(async _ => await AskToBackupOrRestoreInScribeDataAsync(optionActionsCancellationToken));
@@ -441,10 +441,10 @@ namespace Solridex.InScribe.Windows.Main
                                                                                     }
                                                                                 });
 
-                viewModel.ConfigureFootPedalCommand = new ActionCommand(_ => ConfigureFootPedal());
+                viewModel.ConfigureFootPedalCommand = new ActionCommand(async _ => await ConfigureSelectedFootPedalAsync());
                 viewModel.OpenBenchmarkKBWebsiteCommand = new ActionCommand(_ => OpenBenchmarkKBWebsite());
 
-                viewModel.BenchmarkKBCredentialsUpdatedCommand = new ActionCommand(_ => BenchmarkKBCredentialsUpdated());
+                viewModel.BenchmarkKBCredentialsUpdatedCommand = new ActionCommand(async _ => await CheckBenchmarkKBCredentialsAsync());
                 viewModel.GetRecalledJobsCommand = new ActionCommand(async _ => await GetRecalledJobsAsync());
 
                 return viewModel;

@@ -226,29 +226,29 @@ namespace Solridex.InScribe.Windows.Main {
       var fontSizeIsNullOrNotMin = shortcutSettingsFlow.FilterProperty(nameof(ShortcutSettingsViewModel.FontSize), vm => vm.FontSize, i => i is double j && (j > Windows.Shortcuts.ShortcutFactory.MIN_FONT_SIZE));
 
       viewModel.CollapseAll = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        SetAllShortcutGroupsExpanded(vmShortcuts, vmSettings, false);
+        ShortcutKeyListRules.SetAllGroupsExpanded(vmSettings, false);
       });
       viewModel.ExpandAll = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        SetAllShortcutGroupsExpanded(vmShortcuts, vmSettings, true);
+        ShortcutKeyListRules.SetAllGroupsExpanded(vmSettings, true);
       });
       viewModel.Print = CommandFactory.Create(builder, vmShortcuts => {
         PrintShortcutKeyList(shortcutKeyListWindow, vmShortcuts);
       });
 
       viewModel.ResetFavorites = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        ResetShortcutFavorites(vmShortcuts, vmSettings);
+        ShortcutKeyListRules.ResetFavorites(vmSettings);
       });
       viewModel.DecreaseTextSize = CommandFactory.Create(builder, shortcutSettingsFlow, fontSizeIsNullOrNotMin, (vmShortcuts, vmSettings, textSize) => {
-        DecreaseShortcutTextSize(vmShortcuts, vmSettings, textSize);
+        ShortcutKeyListRules.DecreaseTextSize(vmSettings, textSize);
       });
       viewModel.IncreaseTextSize = CommandFactory.Create(builder, shortcutSettingsFlow, fontSizeIsNullOrNotMax, (vmShortcuts, vmSettings, textSize) => {
-        IncreaseShortcutTextSize(vmShortcuts, vmSettings, textSize);
+        ShortcutKeyListRules.IncreaseTextSize(vmSettings, textSize);
       });
       viewModel.ResetTextSize = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        ResetShortcutTextSize(vmShortcuts, vmSettings);
+        ShortcutKeyListRules.ResetTextSize(vmSettings);
       });
       viewModel.ClearFilter = CommandFactory.Create(builder, vmShortcuts => {
-        ClearShortcutFilter(vmShortcuts);
+        ShortcutKeyListRules.ClearFilter(vmShortcuts);
       });
 
       // Fill must run after every command is created from the builder, so each command is wired to
@@ -423,7 +423,7 @@ namespace Solridex.InScribe.Windows.Main {
         }
 
         // The pool count is refreshed once up front only for users who may view the pool.
-        if (companyUserSettingsEntity.CanViewPool) {
+        if (companyUserSettingsEntity.CanViewPool == true) {
           var proxy = GetProxy();
           await RefreshTranscriptionistPoolCountAsync(proxy, session);
         }

@@ -771,10 +771,10 @@ namespace Solridex.InScribe.Windows.Main
                     softwareURL = companyUserSettings.SoftwareURL;
                 }
                 softwareURL = softwareURL ?? SettingsSubsystem.GetInScribeWebsiteAddress();
-                // Process.Start on a URL string hands it to the default shell handler. A null
-                // address from both sources makes ToString throw, which the general catch turns
-                // into the status message.
-                Process.Start(softwareURL.ToString());
+                // The address is opened with shell execute, so the default browser takes it. A
+                // null address from both sources makes ToString throw, which the general catch
+                // turns into the status message.
+                Process.Start(new ProcessStartInfo(softwareURL.ToString()) { UseShellExecute = true });
             }
             catch (OperationCanceledException)
             {

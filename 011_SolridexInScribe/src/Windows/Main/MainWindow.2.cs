@@ -290,7 +290,7 @@ namespace Solridex.InScribe.Windows.Main
                         newTranscriptionViewModel.SelectedDocumentType = newTranscriptionViewModel.DocumentTypes.FirstOrDefault();
                         // Copying the mode back to the main window makes the next dialog open in
                         // the same mode, as the initializer above reads it.
-                        MainWindowViewModel.ShowDocumentTypesByDescription = newTranscriptionViewModel.ShowDocumentTypesByDescription;
+                        MainWindowViewModel.ShowDocumentTypesByDescription = newTranscriptionViewModel.ShowDocumentTypesByDescription == true;
                         await UpdateDocumentTypesDisplayAsync();
                         return;
                     }

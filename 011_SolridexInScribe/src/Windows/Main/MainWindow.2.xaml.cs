@@ -475,7 +475,7 @@ namespace Solridex.InScribe.Windows.Main
                 new InScribeLabelFieldVisitor(clientLabels, localizedStrings);
             OrderBindingDataFieldVisitor fieldValueVisitor =
                 new OrderBindingDataFieldVisitor();
-            OrderGridTagFieldVisitor fieldTagVisitor = new OrderGridTagFieldVisitor();
+            ArtifactSearch.TagFieldVisitor fieldTagVisitor = new ArtifactSearch.TagFieldVisitor();
 
             // Unlike the panel, this loop has no null check on Columns.
             foreach (Column column in searchConfiguration.Columns)

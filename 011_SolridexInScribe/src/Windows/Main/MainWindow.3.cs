@@ -1,6 +1,7 @@
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Logic;
 using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems.AutoText;
 using Solridex.InScribe.Subsystems.AutoText.Entities;
 using Solridex.InScribe.Subsystems.Database;
@@ -46,7 +47,7 @@ namespace Solridex.InScribe.Windows.Main
             // Perform the desired operation
             //////////////////////////////////////////////////////////////////////////////
             CancellationToken cancellationToken = this.GetJobCancellationToken();
-            CancellationToken token = session.Token;
+            CancellationToken token = SessionSubsystem.ActiveSessionCancellationToken;
             var localizedStrings = LocalizationSubsystem.Current.MainWindow.CommandBindings;
 
             try
@@ -86,7 +87,7 @@ namespace Solridex.InScribe.Windows.Main
                 Func<Task> insertFunctionAsync = async () =>
                 {
                     await this.InsertDictationTemplateIntoTranscriptionAsync(
-                        ClientUserDictationTemplate.ToModelObject(templateListViewModel.SelectedItem.Model),
+                        templateListViewModel.SelectedTemplate,
                         cancellationToken);
 
                     OperationSubsystem.UpdateOperationStatus(
@@ -96,8 +97,28 @@ namespace Solridex.InScribe.Windows.Main
 
                 templateListViewModel.InsertCommand = new ActionCommand(o => insertFunctionAsync());
 
+                // Insert leaves the list open; Insert and Close ends it with the template chosen,
+                // which is then inserted the same way.
                 Dispatcher.InvokeAsync(
-                    () => Templates.Views.Show(templateListViewModel, cancellationToken),
+                    async () =>
+                    {
+                        try
+                        {
+                            if (await this.ShowDictationTemplatesAsync(templateListViewModel, cancellationToken) != null)
+                            {
+                                await insertFunctionAsync();
+                            }
+                        }
+                        catch (OperationCanceledException)
+                        {
+                            traceSource.TraceEvent(TraceEventType.Warning, 0, "The dictation template list was cancelled.");
+                        }
+                        catch (Exception ex)
+                        {
+                            traceSource.TraceEvent(TraceEventType.Warning, 0, "Inserting the dictation template failed: {0}", ex);
+                            OperationSubsystem.UpdateOperationStatus(operation, localizedStrings.GetDictationTemplatesError);
+                        }
+                    },
                     DispatcherPriority.Normal,
                     cancellationToken);
             }
@@ -445,7 +466,7 @@ namespace Solridex.InScribe.Windows.Main
             CancellationToken operationCancellationToken = operationCancellationTokenSource.Token;
             CancellationToken jobCancellationToken = this.GetJobCancellationToken();
             CancellationToken sessionCancellationToken = this.GetSessionCancellationToken();
-            CancellationToken cancellationToken = session.Token;
+            CancellationToken cancellationToken = SessionSubsystem.ActiveSessionCancellationToken;
 
             try
             {
@@ -477,7 +498,7 @@ namespace Solridex.InScribe.Windows.Main
                 //////////////////////////////////////////////////////////////////////////////
                 Func<bool> hasPatientFunction = () =>
                     job.Patient != null &&
-                    (job.Patient.Id != null || job.Patient.Code != null || job.Patient.Name != null);
+                    (job.Patient.Id != null || job.Patient.Code != null || job.Patient.FullName != null);
                 Func<bool> hasAuthorFunction = () => job.Author != null;
                 Func<bool> hasDocumentTypeFunction = () => job.DocumentType != null;
 
@@ -515,9 +536,9 @@ namespace Solridex.InScribe.Windows.Main
                     // Each command checks first that the session's user is still the one who
                     // opened the window, ignoring case. If the user has changed, pending work is
                     // cancelled and the action is dropped.
-                    Session currentSession = this.SessionSubsystem.CurrentSession;
+                    Session currentSession = this.SessionSubsystem.GetCurrentSession();
 
-                    if (currentSession == null || !string.Equals(currentSession.Username, session.Username, StringComparison.OrdinalIgnoreCase))
+                    if (currentSession == null || !string.Equals(currentSession.UserName, session.UserName, StringComparison.OrdinalIgnoreCase))
                     {
                         operationCancellationTokenSource.Cancel();
                         return;
@@ -526,7 +547,7 @@ namespace Solridex.InScribe.Windows.Main
                     // This variable is captured by the search closure, so later commands use the
                     // current session's token instead of the token captured when the window
                     // opened.
-                    sessionCancellationToken = currentSession.Token;
+                    sessionCancellationToken = SessionSubsystem.ActiveSessionCancellationToken;
 
                     CompanyUserSettings companyUserSettings = this.DatabaseSubsystem.GetCompanyUserSettings();
 
@@ -547,24 +568,24 @@ namespace Solridex.InScribe.Windows.Main
                 //////////////////////////////////////////////////////////////////////////
                 Func<Task> viewFunction = async () =>
                 {
-                    Session currentSession = this.SessionSubsystem.CurrentSession;
+                    Session currentSession = this.SessionSubsystem.GetCurrentSession();
 
-                    if (currentSession == null || !string.Equals(currentSession.Username, session.Username, StringComparison.OrdinalIgnoreCase))
+                    if (currentSession == null || !string.Equals(currentSession.UserName, session.UserName, StringComparison.OrdinalIgnoreCase))
                     {
                         operationCancellationTokenSource.Cancel();
                         return;
                     }
 
-                    sessionCancellationToken = currentSession.Token;
+                    sessionCancellationToken = SessionSubsystem.ActiveSessionCancellationToken;
 
                     // SelectedItem is read without a null check, so these commands expect the
                     // window to have a selection.
-                    DocumentTranscription selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedItem.Model;
+                    TranscriptionViewModel selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedSearchResult;
 
                     // Viewing observes only the job token, not the session or operation tokens.
                     await this.ViewPriorTranscriptionAsync(
                         selectedDocumentTranscription, job, proxy, priorTranscriptionsViewModel.ViewInNewWindow,
-                        priorTranscriptionsViewModel.ViewWithTemplate, userSettings.EditorSettings.ViewTranscriptionsAsPlainText.GetValueOrDefault(), jobCancellationToken);
+                        priorTranscriptionsViewModel.ViewWithTemplate, jobCancellationToken);
                 };
 
                 priorTranscriptionsViewModel.ViewCommand = new ActionCommand(o => viewFunction());
@@ -574,17 +595,17 @@ namespace Solridex.InScribe.Windows.Main
                 //////////////////////////////////////////////////////////////////////////////
                 Func<Task> correctFunction = async () =>
                 {
-                    Session currentSession = this.SessionSubsystem.CurrentSession;
+                    Session currentSession = this.SessionSubsystem.GetCurrentSession();
 
-                    if (currentSession == null || !string.Equals(currentSession.Username, session.Username, StringComparison.OrdinalIgnoreCase))
+                    if (currentSession == null || !string.Equals(currentSession.UserName, session.UserName, StringComparison.OrdinalIgnoreCase))
                     {
                         operationCancellationTokenSource.Cancel();
                         return;
                     }
 
-                    sessionCancellationToken = currentSession.Token;
+                    sessionCancellationToken = SessionSubsystem.ActiveSessionCancellationToken;
 
-                    DocumentTranscription selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedItem.Model;
+                    TranscriptionViewModel selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedSearchResult;
 
                     bool isTranscriptionComplete = await this.CorrectPriorTranscriptionAsync(
                         selectedDocumentTranscription, job, proxy, session, jobCancellationToken);
@@ -592,7 +613,7 @@ namespace Solridex.InScribe.Windows.Main
                     // The window closes only when correction reports the transcription complete.
                     if (isTranscriptionComplete)
                     {
-                        priorTranscriptionsViewModel.Close();
+                        priorTranscriptionsViewModel.IsDone = true;
                     }
                 };
 
@@ -607,21 +628,20 @@ namespace Solridex.InScribe.Windows.Main
                     // search stops even if the user check that follows returns early.
                     operationCancellationTokenSource.Cancel();
 
-                    Session currentSession = this.SessionSubsystem.CurrentSession;
+                    Session currentSession = this.SessionSubsystem.GetCurrentSession();
 
-                    if (currentSession == null || !string.Equals(currentSession.Username, session.Username, StringComparison.OrdinalIgnoreCase))
+                    if (currentSession == null || !string.Equals(currentSession.UserName, session.UserName, StringComparison.OrdinalIgnoreCase))
                         return;
 
-                    DocumentTranscription selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedItem.Model;
+                    TranscriptionViewModel selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedSearchResult;
 
                     this.AppendPriorTranscription(selectedDocumentTranscription, job);
 
-                    // The window stays open while the appended transcription still has a message
-                    // blocking unappend; a null message closes it.
-                    string unappendValidationMessage = selectedDocumentTranscription.GetValidationMessageForUnappend();
-                    if (unappendValidationMessage == null)
+                    // The window closes once the job carries the append; it stays open when the
+                    // append did not take.
+                    if (job.AppendTranscriptionID == selectedDocumentTranscription.TranscriptionId)
                     {
-                        priorTranscriptionsViewModel.Close();
+                        priorTranscriptionsViewModel.IsDone = true;
                     }
                 };
 
@@ -637,12 +657,12 @@ namespace Solridex.InScribe.Windows.Main
                 {
                     operationCancellationTokenSource.Cancel();
 
-                    Session currentSession = this.SessionSubsystem.CurrentSession;
+                    Session currentSession = this.SessionSubsystem.GetCurrentSession();
 
-                    if (currentSession == null || !string.Equals(currentSession.Username, session.Username, StringComparison.OrdinalIgnoreCase))
+                    if (currentSession == null || !string.Equals(currentSession.UserName, session.UserName, StringComparison.OrdinalIgnoreCase))
                         return;
 
-                    DocumentTranscription selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedItem.Model;
+                    TranscriptionViewModel selectedDocumentTranscription = priorTranscriptionsViewModel.SelectedSearchResult;
 
                     this.UnappendPriorTranscription(selectedDocumentTranscription, job);
                 };
@@ -672,7 +692,7 @@ namespace Solridex.InScribe.Windows.Main
                 {
                     // Reassigning the captured delegate also changes what searchFunction sees,
                     // because the lambda is shared. The new definition does not count Id.
-                    hasPatientFunction = () => job.Patient != null && (job.Patient.Code != null || job.Patient.Name != null);
+                    hasPatientFunction = () => job.Patient != null && (job.Patient.Code != null || job.Patient.FullName != null);
                     priorTranscriptionsViewModel.HasPatient = hasPatientFunction();
                     priorTranscriptionsViewModel.ByPatient = hasPatientFunction() && priorTranscriptionsSettings.ByPatient.GetValueOrDefault();
                 };
@@ -681,7 +701,7 @@ namespace Solridex.InScribe.Windows.Main
                 // Show the window
                 //////////////////////////////////////////////////////////////////////////////
                 this.Dispatcher.InvokeAsync(
-                    async () => await PriorTranscriptions.Views.ShowAsync(priorTranscriptionsViewModel, searchFunction, jobCancellationToken),
+                    async () => await this.ShowPriorTranscriptionsForJobAsync(priorTranscriptionsViewModel, priorTranscriptionsSettings, searchFunction, job, jobChanged, jobPatientChanged, jobCancellationToken),
                     DispatcherPriority.Normal,
                     jobCancellationToken);
 

@@ -1,5 +1,6 @@
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Extensions;
+using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
@@ -404,7 +405,7 @@ namespace Solridex.InScribe.Windows.Main
                         // positions, so a gap can occur.
                         if (container != null)
                         {
-                            var ordersGridTarget2 = new JumpTarget(hotKey, hotKey.ToString(), container);
+                            var ordersGridTarget2 = new JumpTarget(hotKey, hotKey.ToString(), (UIElement)container);
 
                             ordersGridTarget.ChildTargets.Add(ordersGridTarget2);
                         }
@@ -588,7 +589,7 @@ namespace Solridex.InScribe.Windows.Main
 
                                 if (container != null)
                                 {
-                                    var ordersTarget = new JumpTarget(hotKey, hotKey.ToString(), container);
+                                    var ordersTarget = new JumpTarget(hotKey, hotKey.ToString(), (UIElement)container);
 
                                     ordersPanelJumpTarget.ChildTargets.Add(ordersTarget);
                                 }

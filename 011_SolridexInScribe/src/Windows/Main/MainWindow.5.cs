@@ -320,7 +320,7 @@ namespace Solridex.InScribe.Windows.Main
 				IEnumerable<ClientProblemListCategory> problemListCategoryEntities = await this.RefreshClientProblemListCategoryEntitiesAsync(clientId, clientURL, proxy, session, cancellationToken);
 				IEnumerable<PatientProblemListCategoryContainer> clientPatientProblemsCategories = await proxy.GetClientPatientProblemListCategoriesAsync(problemListURL, session.Token, cancellationToken);
 				List<PatientProblemViewModel> patientProblemViewModels = (from i in problemListCategoryEntities
-																		  select this.ViewModelFactory.CreatePatientProblemViewModel(i)).ToList<PatientProblemViewModel>();
+																		  select ViewModelFactory.CreatePatientProblemViewModel(i)).ToList<PatientProblemViewModel>();
 				using (IEnumerator<PatientProblemListCategoryContainer> enumerator = clientPatientProblemsCategories.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -388,13 +388,13 @@ namespace Solridex.InScribe.Windows.Main
 					}
 					else
 					{
-						Solridex.ShadowSync.Model.Patient patientSearch = this.ModelFactory.CreatePatientSearch(job.Patient.Code, null, null, null, null);
+						Solridex.ShadowSync.Model.Patient patientSearch = ModelFactory.CreatePatientSearch(job.Patient.Code, null, null, null, null);
 						PatientContainer patient = (await proxy.PostClientPatientsSearchAsync(patientSearch, client.PatientsSearchURL, session.Token, cancellationToken)).FirstOrDefault<PatientContainer>();
 						// A patient not found by code is created on the server. So this lookup can
 						// have the side effect of adding a patient.
 						if (patient == null)
 						{
-							Solridex.ShadowSync.Model.Patient model = this.ModelFactory.CreatePatient(job.Patient);
+							Solridex.ShadowSync.Model.Patient model = ModelFactory.CreatePatient(job.Patient);
 							patient = await proxy.CreateClientPatientAsync(model, client.PatientsURL, session.Token, cancellationToken);
 						}
 						List<PatientProblemViewModel> patientProblemListCategories = await this.RefreshPatientProblemListCategoriesAsync(patient.ProblemListURL, job.Client, job.ClientURL, proxy, session, cancellationToken);
@@ -528,7 +528,7 @@ namespace Solridex.InScribe.Windows.Main
 																			   select i).FirstOrDefault<QAFeedbackRatingViewModel>();
 						if (qaFeedbackRatingViewModel == null)
 						{
-							qaFeedbackRatingViewModel = this.ViewModelFactory.CreateQAFeedbackRatingViewModel(current);
+							qaFeedbackRatingViewModel = ViewModelFactory.CreateQAFeedbackRatingViewModel(current);
 							this.MainWindowViewModel.CurrentJobQAFeedbackRatings.Add(qaFeedbackRatingViewModel);
 						}
 					}

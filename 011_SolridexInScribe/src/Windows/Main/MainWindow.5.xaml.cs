@@ -312,10 +312,10 @@ namespace Solridex.InScribe.Windows.Main
                     var associateSearchViewModel = CreateAssociateSearchViewModel(associateSearchCriteria, session, clientEntity, userSettings, cancellationToken);
 
                     // The search is parented to the first open AssociateDetailsWindow owned by
-                    // this window, or to null if none is open.
+                    // this window, or to this window if none is open.
                     var associateDetailsWindow = this.OwnedWindows.OfType<Windows.Associates.AssociateDetailsWindow>().FirstOrDefault();
 
-                    var associate = await AskForAssociateAsync(associateSearchViewModel, askForBack: true, askForBackOnlyOnError: true, parentWindow: associateDetailsWindow, cancellationToken: cancellationToken);
+                    var associate = await AskForAssociateAsync(associateSearchViewModel, showSingleAssociates: true, showEmptyAssociates: true, owner: (System.Windows.Window)associateDetailsWindow ?? this, cancellationToken: cancellationToken);
 
                     // Any null result, whatever its cause, is reported as not found.
                     if (associate == null)

@@ -110,9 +110,9 @@ namespace Solridex.InScribe.Windows.Main
                 .Property(nameof(MainWindowViewModel.SelectedAutoTextItem), i => i.SelectedAutoTextItem)
                 .Filter(i => string.IsNullOrEmpty(i) == false);
             var containerSelectedCurrentCommentTag = mainWindowViewModelContainer.PropertyNotNull(nameof(MainWindowViewModel.SelectedCurrentCommentTag), i => i.SelectedCurrentCommentTag);
-            // GetValueOrDefault makes an unset CanInvalidate count as false, so only pools that
-            // set it to true allow invalidation.
-            var jobCanInvalidate = jobContainer.Select(i => i.PoolSettings.CanInvalidate.GetValueOrDefault()).IsTrue();
+            // A job without pool settings, or an unset CanInvalidate, counts as false, so only
+            // pools that set it to true allow invalidation.
+            var jobCanInvalidate = jobContainer.Select(i => i.PoolSettings != null && i.PoolSettings.CanInvalidate.GetValueOrDefault()).IsTrue();
             var jobTranscriptionIDHavingValue = jobContainer.PropertyHasValue(nameof(Job.TranscriptionID), i => i.TranscriptionID);
             var sessionIsAdminContainer = sessionSubsystemContainer.Select(session => session.IsAdmin).IsTrue();
             var jobOrderNumberIsNotNullOrEmptyContainer = jobContainer.Property(nameof(Job.OrderNumber), i => i.OrderNumber).IsNotNullOrEmpty();
@@ -958,7 +958,7 @@ namespace Solridex.InScribe.Windows.Main
 
             MainWindowViewModel.SetEditorZoomLevel =
                 CreateCommandWithParameter<Session>(
-                    "SetDefaultZoomLevel",
+                    "SetZoomLevel",
                     sessionSubsystemContainer,
                     OnSetEditorZoomLevelAsync);
 

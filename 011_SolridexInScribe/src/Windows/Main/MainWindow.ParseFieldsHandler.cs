@@ -165,7 +165,7 @@ namespace Solridex.InScribe.Windows.Main
                                 }
                                 stringValue = viewModel.CurrentField.Value;
                             }
-                            else if (fieldReplacementBehavior == FieldReplacementBehavior.EntryRequired ||
+                            else if (fieldReplacementBehavior == FieldReplacementBehavior.Prompt ||
                                      string.IsNullOrEmpty(stringValue))
                             {
                                 FieldDetailsViewModel viewModel = new FieldDetailsViewModel

@@ -494,7 +494,7 @@ namespace Solridex.InScribe.Windows.Main
             // Example: 0 or a negative value gives "the next two hours", 45 gives "the next 45
             // minutes", and 90 gives "the next hour". 150 gives 150/60 = 2, "the next 2 hours",
             // because integer division drops the remainder.
-            int minutes = companyUserSettings.EmailExpirationMinutes;
+            int minutes = (int)(companyUserSettings.EmailVerificationExpiration?.TotalMinutes ?? 0);
             if (minutes <= 0)
             {
                 timeRange = "the next two hours";

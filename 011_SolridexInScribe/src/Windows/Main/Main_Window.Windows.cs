@@ -194,7 +194,7 @@ namespace Solridex.InScribe.Windows.Main
                     await JobSubsystem.AddJobAsync(job, cancellationToken);
                 }
                 return JobSubsystem.GetLoadedJobs()
-                    .Select(i => Solridex.InScribe.ViewModels.ViewModelFactory.CreateAvailableJobViewModel(
+                    .Select(i => ViewModelFactory.CreateAvailableJobViewModel(
                         i,
                         JobSubsystem,
                         DatabaseSubsystem,
@@ -327,6 +327,8 @@ namespace Solridex.InScribe.Windows.Main
                 {
                     throw new InvalidOperationException("Start Failed");
                 }
+
+                await StartSessionWorkAsync(session, GetSessionCancellationToken());
             }
             finally
             {
@@ -390,13 +392,15 @@ namespace Solridex.InScribe.Windows.Main
         private void OnUpdateMainWindowViewModelForSettingsChanged(Subsystems.Settings.Entities.Settings settings)
         {
             // With no user settings, the defaults are 2-second rewind and fast-forward, with no
-            // toggle play and no global pedals. Orders show as a grid, never as a tab.
+            // toggle play and no global pedals, and the pool count shows. Orders show as a grid,
+            // never as a tab.
             if (settings.InScribeUser == null)
             {
                 MainWindowViewModel.RewindIntervalInSeconds = 2;
                 MainWindowViewModel.FastForwardIntervalInSeconds = 2;
                 MainWindowViewModel.UseToggleForFootPedalPlay = false;
                 MainWindowViewModel.UseGlobalFootPedals = false;
+                MainWindowViewModel.HidePoolCount = false;
                 if (MainWindowViewModel.ShowOrders)
                 {
                     MainWindowViewModel.IsOrderGridVisible = true;
@@ -416,6 +420,7 @@ namespace Solridex.InScribe.Windows.Main
                 MainWindowViewModel.FastForwardIntervalInSeconds = playback.FastForwardIntervalInSeconds ?? 2;
                 MainWindowViewModel.UseToggleForFootPedalPlay = user.UseToggleForFootPedalPlay ?? false;
                 MainWindowViewModel.UseGlobalFootPedals = user.UseGlobalFootPedals ?? false;
+                MainWindowViewModel.HidePoolCount = user.HidePoolCount ?? false;
                 // The grid and the tab are mutually exclusive, and both stay hidden whenever
                 // ShowOrders is off.
                 if (MainWindowViewModel.ShowOrders)

@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Controls;
+using Solridex.InScribe.Controls;
+using Solridex.InScribe.ValueConverters;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Demographics;
@@ -37,9 +39,9 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
         /// <returns></returns>
         public Control Visit(PatientVisitField field, DemographicControl state)
         {
-            // The control is a TimePicker despite the variable name. It is built before the switch
+            // The control is a TimeControl despite the variable name. It is built before the switch
             // and dropped when the property is unsupported.
-            var textBox = new TimePicker();
+            var textBox = new TimeControl();
 
             var dataField = field.Property;
             switch (dataField)
@@ -52,9 +54,10 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                     var binding = new Binding("CurrentJob.AppointmentTime")
                     {
                         UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
-                        Mode = BindingMode.TwoWay
+                        Mode = BindingMode.TwoWay,
+                        Converter = new TimeOfDayValueConverter()
                     };
-                    textBox.SetBinding(Xceed.Wpf.Toolkit.TimePicker.ValueProperty, binding);
+                    textBox.SetBinding(TimeControl.ValueProperty, binding);
                     break;
                 }
                 // Only AppointmentTime gets a picker, so callers must expect null for every other

@@ -1,0 +1,258 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Data;
+using System.Windows.Interop;
+using Solridex.DataFlow;
+using Solridex.InScribe.Controls;
+using Solridex.InScribe.Extensions;
+using Solridex.InScribe.ServiceProxy.Containers;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Jump;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Settings.Entities;
+using Solridex.InScribe.ViewModels;
+
+namespace Solridex.InScribe.Windows.Main
+{
+    /// <summary>
+    /// The window's start and end: the view model, the subsystems handed in by the sink, the
+    /// flows the commands are built on, and what happens when the window is loaded and closed.
+    /// </summary>
+    public partial class MainWindow
+    {
+        #region Flows
+
+        // The sources the command flows of InitializeCommandBindings are built on. The session,
+        // job and header configuration are filled as they start; the subsystems as they are set;
+        // the panels' controls when a job is activated and the demographic controls when its
+        // header configuration is built.
+        private readonly Source<Session> __sessionContainer = new Source<Session>();
+        private readonly Source<Job> __jobContainer = new Source<Job>();
+        private readonly Source<HeaderConfigurationContainer> __headerConfigurationContainer = new Source<HeaderConfigurationContainer>();
+        private readonly Source<Subsystems.AudioPlayer.AudioPlayerSubsystem> _AudioPlayerSubsystemContainer = new Source<Subsystems.AudioPlayer.AudioPlayerSubsystem>();
+        private readonly Source<Subsystems.Operation.OperationSubsystem> _OperationSubsystemContainer = new Source<Subsystems.Operation.OperationSubsystem>();
+        private readonly Source<JumpSubsystem> _JumpSubsystemContainer = new Source<JumpSubsystem>();
+        private readonly Source<TranscriptionCCsControl> __ccControlContainer = new Source<TranscriptionCCsControl>();
+        private readonly Source<AdditionalAuthenticatorsControl> __additionalAuthenticatorsControlContainer = new Source<AdditionalAuthenticatorsControl>();
+        private readonly Source<CommentTagsControl> __commentTagsControlContainer = new Source<CommentTagsControl>();
+        private readonly Source<CommentsControl> __commentsControlContainer = new Source<CommentsControl>();
+        private readonly Source<DiscreteDataControl> __discreteDataControlContainer = new Source<DiscreteDataControl>();
+        private readonly Source<UIElement> __demographicsControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __patientIdControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __patientNameControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __patientGenderControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __patientBirthdateControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __appointmentDateControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __orderNumberControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __authorControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __documentTypeControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __locationControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __patientLetterControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __userField1ControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __userField2ControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __userField3ControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __userField4ControlContainer = new Source<UIElement>();
+        private readonly Source<UIElement> __userField5ControlContainer = new Source<UIElement>();
+
+        /// <summary>
+        /// The jump targets of the demographic controls of the current header configuration (key
+        /// tips 1 to 9 under the demographics tab), rebuilt with the panel.
+        /// </summary>
+        private readonly List<JumpTarget> demographicsControlJumpTargets = new List<JumpTarget>();
+
+        #endregion
+
+        public MainWindowViewModel MainWindowViewModel { get; private set; }
+
+        #region Constructor
+
+        public MainWindow(IMainWindowSink sink)
+        {
+            this.traceSource = new TraceSource(this.GetType().FullName);
+
+            this.MainWindowViewModel = new MainWindowViewModel
+            {
+                ZoomLevel = 1.0,
+                ZoomLevels = new ObservableCollection<NameDoubleValueViewModel>(ViewModelFactory.CreateZoomLevelList()),
+                FocusedControlLabelBrush = SystemColors.HighlightBrush
+            };
+            // The field visitors bind the demographic lists to these views, so that a selection
+            // in one list does not move the current item of another bound to the same list.
+            this.MainWindowViewModel.AuthorsCollectionViewSource = this.CreateCollectionViewSource(nameof(MainWindowViewModel.Authors));
+            this.MainWindowViewModel.DocumentTypesCollectionViewSource = this.CreateCollectionViewSource(nameof(MainWindowViewModel.DocumentTypes));
+            this.MainWindowViewModel.LocationsCollectionViewSource = this.CreateCollectionViewSource(nameof(MainWindowViewModel.Locations));
+            this.MainWindowViewModel.PatientLettersCollectionViewSource = this.CreateCollectionViewSource(nameof(MainWindowViewModel.PatientLetters));
+            this.DataContext = this.MainWindowViewModel;
+
+            this.InitializeComponent();
+
+            this.InitializeGlobalSubsystems(sink);
+            this.applicationUptimeAnalyticsTimer = sink.Uptime;
+            this.InitializeLocalSubsystems();
+            // InitializeCommandBindings (MainWindow.6, out of the build until the command handlers
+            // it names are written) is called here, once the subsystems are in.
+
+            this.MainWindowViewModel.LocalizedStrings = this.LocalizationSubsystem.Current;
+            this.ApplyUserSettings(this.SettingsSubsystem.GetInScribeUserSettingsWithDefaults());
+
+            this.InitializeRecentJobTimer();
+            this.InitializeJobTimer();
+            this.InitializeSaveJobTimer();
+
+            this.Loaded += this.MainWindow_Loaded;
+            this.Closing += this.MainWindow_Closing;
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private CollectionViewSource CreateCollectionViewSource(string listPropertyName)
+        {
+            var collectionViewSource = new CollectionViewSource();
+            BindingOperations.SetBinding(collectionViewSource, CollectionViewSource.SourceProperty,
+                new Binding(listPropertyName) { Source = this.MainWindowViewModel });
+            return collectionViewSource;
+        }
+
+        /// <summary>
+        /// The user's settings the window shows: its place and panel sizes, the function keys'
+        /// actions, the shortcut keys, spell checking as you type and whether the pool count
+        /// shows.
+        /// </summary>
+        private void ApplyUserSettings(User userSettings)
+        {
+            WindowConfiguration windowConfiguration = userSettings.WindowConfiguration ?? new WindowConfiguration();
+            this.SetWindowState(windowConfiguration);
+            this.MainWindowViewModel.WindowConfiguration = ViewModelFactory.CreateWindowConfigurationViewModel(windowConfiguration);
+            this.MainWindowViewModel.FunctionKeys = ViewModelFactory.CreateFunctionKeysViewModel(userSettings.FunctionKeyAssignments, this.ActionSubsystem);
+            this.MainWindowViewModel.ShortcutKeys = ViewModelFactory.CreateShortcutKeysViewModel(this.ShortcutSubsystem.GetShortcutKeys(userSettings.ShortcutSettings));
+            this.MainWindowViewModel.EnableSpellcheckAsYouType = userSettings.SpellcheckSettings?.SpellcheckAsYouType ?? false;
+            this.MainWindowViewModel.HidePoolCount = userSettings.HidePoolCount ?? false;
+        }
+
+        /// <summary>
+        /// The editor page loads from the settings' CKEditor address; the window's handle then
+        /// takes the foot pedals' device-change messages and, where the user asked for them, the
+        /// function keys as system-wide hot keys.
+        /// </summary>
+        private async void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            this.traceSource.TraceEvent(TraceEventType.Start, 0, "MainWindow_Loaded");
+            try
+            {
+                HwndSource hwndSource = PresentationSource.FromVisual(this) as HwndSource;
+                if (hwndSource != null)
+                {
+                    this.FootPedalSubsystem.RegisterForDeviceNotification(hwndSource);
+                }
+
+                if (this.SettingsSubsystem.GetInScribeUserSettingsWithDefaults().UseGlobalFunctionKeys == true)
+                {
+                    this.HotKeySubsystem.RegisterHotKeys(this);
+                }
+
+                await this.InitializeCKEditorAsync(this.SettingsSubsystem.GetCKEditorEndpoint());
+            }
+            catch (Exception ex)
+            {
+                this.traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in MainWindow_Loaded: {0}", ex);
+                this.OperationSubsystem.UpdateStatus("Unable to load the editor.");
+            }
+            finally
+            {
+                this.traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// The first close request is held while the job is saved, finished jobs are offered for
+        /// upload and the session is cleared; the window then closes itself. A second request
+        /// while that runs asks for an immediate shutdown: the upload question is skipped.
+        /// </summary>
+        private async void MainWindow_Closing(object sender, CancelEventArgs e)
+        {
+            if (this._isClosingPermitted)
+            {
+                return;
+            }
+
+            e.Cancel = true;
+            if (this._closingInProgress)
+            {
+                this._wasImmediateShutdownInitiated = true;
+                return;
+            }
+
+            this.traceSource.TraceEvent(TraceEventType.Start, 0, "MainWindow_Closing");
+            this._closingInProgress = true;
+            try
+            {
+                Job currentJob = this.MainWindowViewModel.CurrentJob;
+                if (currentJob != null)
+                {
+                    await this.SaveJobToDiskAsync(currentJob);
+                }
+
+                Session session = this.SessionSubsystem.GetCurrentSession();
+                Job[] finishedJobs = this.JobSubsystem.GetLoadedJobs().Where(i => i.IsDone && !i.IsLocked).ToArray();
+                if (session != null && finishedJobs.Length > 0 && !this._wasImmediateShutdownInitiated)
+                {
+                    MessageBoxResult answer = MessageBox.Show(this,
+                        string.Format("{0} finished job(s) have not been uploaded. Upload them before exiting?", finishedJobs.Length),
+                        "Exit", MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Yes);
+                    if (answer == MessageBoxResult.Cancel)
+                    {
+                        return;
+                    }
+
+                    if (answer == MessageBoxResult.Yes)
+                    {
+                        UploadResult uploadResult = await this.DoUploadsAsync(session, this.GetSessionCancellationToken());
+                        this.OperationSubsystem.UpdateStatus(this.GetUploadResultStatusMessage(uploadResult));
+                    }
+                }
+
+                this.SaveWindowConfiguration();
+                await this.SettingsSubsystem.SaveAsync();
+                await this.SessionSubsystem.ClearSessionAsync();
+                this.AnalyticsSubsystem.TrackAggregateTiming(this.applicationUptimeAnalyticsTimer, "Application", "Uptime", "Exit");
+
+                this._isClosingPermitted = true;
+                this.Close();
+            }
+            catch (Exception ex)
+            {
+                this.traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in MainWindow_Closing: {0}", ex);
+                this._isClosingPermitted = true;
+                this.Close();
+            }
+            finally
+            {
+                this._closingInProgress = false;
+                this.traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// The window's place and panel sizes go back into the user's settings, to be restored at
+        /// the next start.
+        /// </summary>
+        private void SaveWindowConfiguration()
+        {
+            User userSettings = this.SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+            WindowConfiguration windowConfiguration = ModelFactory.CreateWindowConfigurationEntity(this.MainWindowViewModel.WindowConfiguration);
+            this.UpdateWindowState(windowConfiguration);
+            userSettings.WindowConfiguration = windowConfiguration;
+            this.SettingsSubsystem.UpdateInScribeUserSettings(userSettings);
+        }
+
+        #endregion
+    }
+}
