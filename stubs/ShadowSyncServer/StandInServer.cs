@@ -93,14 +93,21 @@ namespace ShadowSyncServer
         }
 
         /// <summary>
-        /// A reset with the user's reset key makes that key the password and expires it, so the
-        /// next login must choose a new one.
+        /// A reset comes in two requests. The first, without a key, stands for the service mailing
+        /// the user's reset key (seeded, as no mail leaves here). The second, with that key, makes
+        /// the key the password and expires it, so the next login must choose a new one.
         /// </summary>
         private static async Task ResetPasswordAsync(Store store, HttpContext context)
         {
             var form = await context.Request.ReadFormAsync();
             var login = FindLogin(store, form["companyCode"], form["userCode"]);
-            if (login == null || login.ResetKey == null || login.ResetKey != form["resetKey"])
+            string resetKey = form["resetKey"];
+            if (login != null && login.ResetKey != null && string.IsNullOrEmpty(resetKey))
+            {
+                context.Response.StatusCode = StatusCodes.Status204NoContent;
+                return;
+            }
+            if (login == null || login.ResetKey == null || login.ResetKey != resetKey)
             {
                 context.Response.StatusCode = StatusCodes.Status403Forbidden;
                 return;

@@ -63,6 +63,7 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri TranscriptionPoolURL { get; set; }
         public Uri PoolCountsURL { get; set; }
         public Uri TranscriptionLogURL { get; set; }
+        public Uri PasswordURL { get; set; }
     }
     public class CompanyUserContactInfoContainer : Container<CompanyUserContactInfo> { }
     public class CompanyUserSettingsContainer : Container<CompanyUserSettings>
@@ -104,7 +105,10 @@ namespace Solridex.InScribe.ServiceProxy.Containers
     }
     public class QARatingContainer : Container<QARating> { }
     public class TicketAttachmentContainer : Container<TicketAttachment> { }
-    public class TicketsContainer : Container<Ticket> { }
+    public class TicketsContainer : Container<Ticket>
+    {
+        public Uri AttachmentsURL { get; set; }
+    }
     public class TranscriptionContainer : Container<Transcription>
     {
         public Uri TranscriptionPreviewURL { get; set; }
