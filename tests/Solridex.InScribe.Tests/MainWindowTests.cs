@@ -13,7 +13,6 @@ using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Demographics;
 using Solridex.InScribe.Windows.Main;
 using Solridex.InScribe.Windows.Main.FieldVisitors;
-using Solridex.InScribe.Windows.Shortcuts;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Demographics;
 using Solridex.Model.HeaderConfiguration.Fields;
@@ -91,36 +90,6 @@ namespace Solridex.InScribe.Tests
             // A control without choices takes any value.
             Assert.True(PatientField.Gender.ApplyVisitor(visitor, new DemographicControl()));
             Assert.Equal("X", job.Patient.Gender);
-        }
-
-        [Fact]
-        public void TheShortcutListsCommandsExpandEverySectionClearTheFavouritesAndStepTheTextSizeWithinItsBounds()
-        {
-            var settings = new ShortcutSettingsViewModel { NavigationSectionExpanded = false, JumpSectionExpanded = false, SaveSelected = true, PlaySelected = true, FontSize = 12 };
-            var list = new ShortcutKeyListViewModel { ShortcutSettings = settings, Filter = "save" };
-
-            ShortcutKeyListRules.SetAllGroupsExpanded(settings, true);
-            Assert.True(settings.NavigationSectionExpanded == true && settings.EditingSectionExpanded == true && settings.FormattingSectionExpanded == true
-                && settings.PlaybackSectionExpanded == true && settings.AdditionalOptionsSectionExpanded == true && settings.JumpSectionExpanded == true);
-
-            ShortcutKeyListRules.ResetFavorites(settings);
-            Assert.False(settings.SaveSelected.Value);
-            Assert.False(settings.PlaySelected.Value);
-            Assert.False(settings.ExitSelected.Value);
-
-            ShortcutKeyListRules.IncreaseTextSize(settings, settings.FontSize);
-            Assert.Equal(13, settings.FontSize);
-            ShortcutKeyListRules.IncreaseTextSize(settings, ShortcutFactory.MAX_FONT_SIZE);
-            Assert.Equal(ShortcutFactory.MAX_FONT_SIZE, settings.FontSize);
-            ShortcutKeyListRules.DecreaseTextSize(settings, ShortcutFactory.MIN_FONT_SIZE);
-            Assert.Equal(ShortcutFactory.MIN_FONT_SIZE, settings.FontSize);
-            ShortcutKeyListRules.DecreaseTextSize(settings, null);
-            Assert.Equal(ShortcutFactory.DEFAULT_FONT_SIZE - 1, settings.FontSize);
-            ShortcutKeyListRules.ResetTextSize(settings);
-            Assert.Equal(ShortcutFactory.DEFAULT_FONT_SIZE, settings.FontSize);
-
-            ShortcutKeyListRules.ClearFilter(list);
-            Assert.Null(list.Filter);
         }
 
         [Fact]

@@ -226,29 +226,29 @@ namespace Solridex.InScribe.Windows.Main {
       var fontSizeIsNullOrNotMin = shortcutSettingsFlow.FilterProperty(nameof(ShortcutSettingsViewModel.FontSize), vm => vm.FontSize, i => i is double j && (j > Windows.Shortcuts.ShortcutFactory.MIN_FONT_SIZE));
 
       viewModel.CollapseAll = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        ShortcutKeyListRules.SetAllGroupsExpanded(vmSettings, false);
+        SetAllShortcutGroupsExpanded(vmShortcuts, vmSettings, false);
       });
       viewModel.ExpandAll = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        ShortcutKeyListRules.SetAllGroupsExpanded(vmSettings, true);
+        SetAllShortcutGroupsExpanded(vmShortcuts, vmSettings, true);
       });
       viewModel.Print = CommandFactory.Create(builder, vmShortcuts => {
         PrintShortcutKeyList(shortcutKeyListWindow, vmShortcuts);
       });
 
       viewModel.ResetFavorites = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        ShortcutKeyListRules.ResetFavorites(vmSettings);
+        ResetShortcutFavorites(vmShortcuts, vmSettings);
       });
       viewModel.DecreaseTextSize = CommandFactory.Create(builder, shortcutSettingsFlow, fontSizeIsNullOrNotMin, (vmShortcuts, vmSettings, textSize) => {
-        ShortcutKeyListRules.DecreaseTextSize(vmSettings, textSize);
+        DecreaseShortcutTextSize(vmShortcuts, vmSettings, textSize);
       });
       viewModel.IncreaseTextSize = CommandFactory.Create(builder, shortcutSettingsFlow, fontSizeIsNullOrNotMax, (vmShortcuts, vmSettings, textSize) => {
-        ShortcutKeyListRules.IncreaseTextSize(vmSettings, textSize);
+        IncreaseShortcutTextSize(vmShortcuts, vmSettings, textSize);
       });
       viewModel.ResetTextSize = CommandFactory.Create(builder, shortcutSettingsFlow, (vmShortcuts, vmSettings) => {
-        ShortcutKeyListRules.ResetTextSize(vmSettings);
+        ResetShortcutTextSize(vmShortcuts, vmSettings);
       });
       viewModel.ClearFilter = CommandFactory.Create(builder, vmShortcuts => {
-        ShortcutKeyListRules.ClearFilter(vmShortcuts);
+        ClearShortcutFilter(vmShortcuts);
       });
 
       // Fill must run after every command is created from the builder, so each command is wired to

@@ -7,18 +7,18 @@ using Solridex.InScribe.Windows.Shortcuts;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// What the shortcut key list's commands do to its settings: the sections expanded or
-    /// collapsed together, the favourites cleared, the text size stepped within the list's bounds
-    /// and the filter cleared.
+    /// What the shortcut key list's commands (MainWindow.16) do to its settings: the sections
+    /// expanded or collapsed together, the favourites cleared, the text size stepped within the
+    /// list's bounds and the filter cleared.
     /// </summary>
-    public static class ShortcutKeyListRules
+    public partial class MainWindow
     {
         /// <summary>
         /// One step of the text size, in points.
         /// </summary>
-        public const double TEXT_SIZE_STEP = 1;
+        private const double SHORTCUT_TEXT_SIZE_STEP = 1;
 
-        public static void SetAllGroupsExpanded(ShortcutSettingsViewModel settings, bool isExpanded)
+        private static void SetAllShortcutGroupsExpanded(ShortcutKeyListViewModel shortcutKeyList, ShortcutSettingsViewModel settings, bool isExpanded)
         {
             settings.NavigationSectionExpanded = isExpanded;
             settings.EditingSectionExpanded = isExpanded;
@@ -32,7 +32,7 @@ namespace Solridex.InScribe.Windows.Main
         /// Every shortcut's favourite mark (its "...Selected" setting, as the list binds it) is
         /// cleared.
         /// </summary>
-        public static void ResetFavorites(ShortcutSettingsViewModel settings)
+        private static void ResetShortcutFavorites(ShortcutKeyListViewModel shortcutKeyList, ShortcutSettingsViewModel settings)
         {
             var favorites = typeof(ShortcutSettingsViewModel)
                 .GetProperties(BindingFlags.Public | BindingFlags.Instance)
@@ -46,25 +46,25 @@ namespace Solridex.InScribe.Windows.Main
         /// <summary>
         /// One step smaller, not below the smallest size; from no size, from the default.
         /// </summary>
-        public static void DecreaseTextSize(ShortcutSettingsViewModel settings, double? textSize)
+        private static void DecreaseShortcutTextSize(ShortcutKeyListViewModel shortcutKeyList, ShortcutSettingsViewModel settings, double? textSize)
         {
-            settings.FontSize = Math.Max(ShortcutFactory.MIN_FONT_SIZE, (textSize ?? ShortcutFactory.DEFAULT_FONT_SIZE) - TEXT_SIZE_STEP);
+            settings.FontSize = Math.Max(ShortcutFactory.MIN_FONT_SIZE, (textSize ?? ShortcutFactory.DEFAULT_FONT_SIZE) - SHORTCUT_TEXT_SIZE_STEP);
         }
 
         /// <summary>
         /// One step larger, not above the largest size; from no size, from the default.
         /// </summary>
-        public static void IncreaseTextSize(ShortcutSettingsViewModel settings, double? textSize)
+        private static void IncreaseShortcutTextSize(ShortcutKeyListViewModel shortcutKeyList, ShortcutSettingsViewModel settings, double? textSize)
         {
-            settings.FontSize = Math.Min(ShortcutFactory.MAX_FONT_SIZE, (textSize ?? ShortcutFactory.DEFAULT_FONT_SIZE) + TEXT_SIZE_STEP);
+            settings.FontSize = Math.Min(ShortcutFactory.MAX_FONT_SIZE, (textSize ?? ShortcutFactory.DEFAULT_FONT_SIZE) + SHORTCUT_TEXT_SIZE_STEP);
         }
 
-        public static void ResetTextSize(ShortcutSettingsViewModel settings)
+        private static void ResetShortcutTextSize(ShortcutKeyListViewModel shortcutKeyList, ShortcutSettingsViewModel settings)
         {
             settings.FontSize = ShortcutFactory.DEFAULT_FONT_SIZE;
         }
 
-        public static void ClearFilter(ShortcutKeyListViewModel shortcutKeyList)
+        private static void ClearShortcutFilter(ShortcutKeyListViewModel shortcutKeyList)
         {
             shortcutKeyList.Filter = null;
         }
