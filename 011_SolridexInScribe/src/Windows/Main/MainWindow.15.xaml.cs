@@ -10,13 +10,11 @@ using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
 using System.Windows.Threading;
 using Solridex.Core;
-using Solridex.Diagnostics.GoogleAnalytics;
 using Solridex.FootPedals;
 using Solridex.InScribe.Editor.CKEditor;
 using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Editor.Common.Spellchecking;
 using Solridex.InScribe.Extensions;
-using Solridex.InScribe.ExternalServices.BenchmarkKB;
 using Solridex.InScribe.Properties;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
@@ -27,7 +25,6 @@ using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.FootPedal;
-using Solridex.InScribe.Subsystems.HeaderConfiguration;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
@@ -35,18 +32,15 @@ using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Settings.Entities;
+using SpellcheckSettings = Solridex.InScribe.Editor.Common.Spellchecking.SpellcheckSettings;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.Windows.EditorMenu;
-using Solridex.InScribe.Windows.Flags;
-using Solridex.InScribe.Windows.Jobs;
 using Solridex.InScribe.Windows.MTCounts;
 using Solridex.InScribe.Windows.MTNotes;
 using Solridex.InScribe.Windows.Options;
 using Solridex.InScribe.Windows.Progress;
-using Solridex.InScribe.Windows.Transfer;
-using Solridex.Util;
 using Microsoft.Win32;
+using Solridex.WpfPatterns.Commands;
 
 namespace Solridex.InScribe.Windows.Main
 {
@@ -99,7 +93,7 @@ namespace Solridex.InScribe.Windows.Main
                 // Final counts are only stored and offered for finished jobs in companies that
                 // allow it. Otherwise the line-count dialog is always shown, whatever the user's
                 // setting or forceShow.
-                if (companyUserSettings.ShowFinalCounts && currentJob.IsDone)
+                if (companyUserSettings.ShowFinalCounts == true && currentJob.IsDone)
                 {
                     MainWindowViewModel.TranscriptionCounts = transcriptionCountsVM;
 
@@ -421,8 +415,8 @@ namespace Solridex.InScribe.Windows.Main
 
                 viewModel.ChangePasswordCommand = new ActionCommand(async _ => await AskToChangePasswordAsync(session, ViewModelFactory.CreatePasswordComplexitySettingsViewModel(companyPasswordSettingsEntity), optionActionsCancellationToken));
                 viewModel.ModifyAccountCommand = new ActionCommand(async _ => await AskForValidateAccountAsync(session.Identity, optionActionsCancellationToken));
-                viewModel.ResetShortcutsCommand = new ActionCommand(_ => KeyBindingSubsystem.ResetMappingsToDefaults());
-                viewModel.ResetSpellcheckSettingsCommand = new ActionCommand(_ => SpellcheckerSubsystem.ResetSettingsToDefaults());
+                viewModel.ResetShortcutsCommand = new ActionCommand(_ => ResetFunctionKeysToDefaults(viewModel));
+                viewModel.ResetSpellcheckSettingsCommand = new ActionCommand(_ => ResetSpellcheckSettingsToDefaults(viewModel));
                 viewModel.CustomDictionariesCommand = new ActionCommand(async _ => await AskToManageCustomDictionariesAsync(optionActionsCancellationToken));
                 viewModel.RemoveSaveFoldersCommand = new ActionCommand(_ => AskToManageDocumentSaveFolders());
                 viewModel.PersonalFilesCommand = new ActionCommand(async _ => await AskToBackupOrRestoreInScribeDataAsync(optionActionsCancellationToken));
@@ -447,10 +441,10 @@ namespace Solridex.InScribe.Windows.Main
                                                                                     }
                                                                                 });
 
-                viewModel.ConfigureFootPedalCommand = new ActionCommand(_ => ConfigureFootPedal());
+                viewModel.ConfigureFootPedalCommand = new ActionCommand(async _ => await ConfigureSelectedFootPedalAsync());
                 viewModel.OpenBenchmarkKBWebsiteCommand = new ActionCommand(_ => OpenBenchmarkKBWebsite());
 
-                viewModel.BenchmarkKBCredentialsUpdatedCommand = new ActionCommand(_ => BenchmarkKBCredentialsUpdated());
+                viewModel.BenchmarkKBCredentialsUpdatedCommand = new ActionCommand(async _ => await CheckBenchmarkKBCredentialsAsync());
                 viewModel.GetRecalledJobsCommand = new ActionCommand(async _ => await GetRecalledJobsAsync());
 
                 return viewModel;

@@ -423,7 +423,7 @@ namespace Solridex.InScribe.Windows.Main {
         }
 
         // The pool count is refreshed once up front only for users who may view the pool.
-        if (companyUserSettingsEntity.CanViewPool) {
+        if (companyUserSettingsEntity.CanViewPool == true) {
           var proxy = GetProxy();
           await RefreshTranscriptionistPoolCountAsync(proxy, session);
         }

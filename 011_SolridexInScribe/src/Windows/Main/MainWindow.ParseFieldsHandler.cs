@@ -3,37 +3,22 @@ using Solridex.InScribe.Editor.Common.Fields;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.AudioPlayer;
-using Solridex.InScribe.Subsystems.ClipBoard;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
+using Field = Solridex.InScribe.Editor.Common.Fields.Field;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
-using Solridex.InScribe.Subsystems.Spelling;
-using Solridex.InScribe.Subsystems.Spelling.Dialogs;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.Windows.AccountConnect;
-using Solridex.InScribe.Windows.AdHocReports;
-using Solridex.InScribe.Windows.Command;
 using Solridex.InScribe.Windows.Fields;
-using Solridex.InScribe.Windows.OpenJobs;
-using Solridex.InScribe.Serialization;
-using Solridex.InScribe.Windows.UserPreferences;
-using Solridex.InScribe.Windows.Word;
-using Solridex.ShadowSync.Entity;
-using Solridex.ShadowSync.Repository;
-using GongSolutions.Wpf.DragDrop;
 using IFX.KB.Services.Contracts;
 using Microsoft.Win32;
-using Nuance.SpeechKit;
-using Nuance.SpeechKit.Authentication;
-using NuanceHim.Environment.Client;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -45,16 +30,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using Solridex.InScribe.Model;
-using Solridex.InScribe.Services;
-using Solridex.InScribe.Subsystems.BenchmarkKb;
-using Solridex.InScribe.Subsystems.Subscription;
-using Solridex.InScribe.Subsystems.Templates;
-using Solridex.InScribe.Windows.Medcon;
-using Solridex.InScribe.Windows.Prelude;
-using Solridex.InScribe.Windows.RecognizerCorrection;
-using Solridex.InScribe.Windows.Subscription;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace Solridex.InScribe.Windows.Main
 {
@@ -190,7 +165,7 @@ namespace Solridex.InScribe.Windows.Main
                                 }
                                 stringValue = viewModel.CurrentField.Value;
                             }
-                            else if (fieldReplacementBehavior == FieldReplacementBehavior.EntryRequired ||
+                            else if (fieldReplacementBehavior == FieldReplacementBehavior.Prompt ||
                                      string.IsNullOrEmpty(stringValue))
                             {
                                 FieldDetailsViewModel viewModel = new FieldDetailsViewModel

@@ -1,65 +1,38 @@
 using Solridex.DataFlow;
-using Solridex.Diagnostics;
-using Solridex.Diagnostics.GoogleAnalytics;
 using Solridex.Encryption;
 using Solridex.FootPedals;
-using Solridex.FootPedals.Infinity.Authentic2016USB;
-using Solridex.Himalaya.ServiceProxy.Contracts.Models;
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.Editor.Common;
-using Solridex.InScribe.ModelBinding.Transfer;
-using Solridex.InScribe.Orders;
 using Solridex.InScribe.Properties;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
-using Solridex.InScribe.Sessions;
 using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.AutoText;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
-using Solridex.InScribe.Subsystems.CsvWriter;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.FootPedal;
-using Solridex.InScribe.Subsystems.History;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
-using Solridex.InScribe.Subsystems.MTNotes;
-using Solridex.InScribe.Subsystems.OperatingSystem;
 using Solridex.InScribe.Subsystems.Operation;
-using Solridex.InScribe.Subsystems.PriorTranscriptions;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
-using Solridex.InScribe.Subsystems.Settings.Profiles;
-using Solridex.InScribe.Subsystems.Timed;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.AutoText;
-using Solridex.InScribe.Windows.ChangePassword;
-using Solridex.InScribe.Windows.ConnectionSettings;
 using Solridex.InScribe.Windows.Demographics;
-using Solridex.InScribe.Windows.License;
-using Solridex.InScribe.Windows.ListenToAudio;
-using Solridex.InScribe.Windows.LoginFailed;
-using Solridex.InScribe.Windows.ManageProfiles;
 using Solridex.InScribe.Windows.ModifyAccount;
 using Solridex.InScribe.Windows.MTNotes;
 using Solridex.InScribe.Windows.Options;
 using Solridex.InScribe.Windows.Pool;
 using Solridex.InScribe.Windows.PriorTranscriptions;
 using Solridex.InScribe.Windows.QAFeedback;
-using Solridex.InScribe.Windows.Settings;
 using Solridex.InScribe.Windows.Shortcuts;
-using Solridex.InScribe.Windows.SoundSettings;
 using Solridex.InScribe.Windows.Templates;
 using Solridex.InScribe.Windows.TranscriptionLog;
-using Solridex.InScribe.Windows.Upgrade;
-using Solridex.InScribe.Windows.WhatsNew;
-using Solridex.InScribe.Windows.Help.InScribeHelp;
 using IFX.KB.Services.Contracts;
-using Nuance.Him.Environment;
-using NuanceEnv = Nuance.Him.Environment;
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -76,28 +49,14 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using InputBindingSubsystem = Solridex.InScribe.Subsystems.InputBinding.InputBindingSubsystem;
 using Solridex.WpfPatterns;
-using Solridex.Utilities;
-using Solridex.InScribe.Subsystems.Database.Model;
-using Solridex.InScribe.Informatics.DataService;
 using System.Windows.Controls.Primitives;
-using Solridex.InScribe.Windows.Transcription;
 using Timer = Solridex.InScribe.Subsystems.Analytics.Timer;
 using Path = System.IO.Path;
 using System.Security.Cryptography;
-using Solridex.InScribe.Subsystems.AudioPlayer.AudioPlayers;
 using Solridex.BenchmarkKb;
-using Solridex.InScribe.Application;
-using Solridex.InScribe.ViewModels.Login;
 using Solridex.ShadowSync.Model;
-using Solridex.Utilities.SelfCorrecting;
-using Solridex.InScribe.ServiceProxy.Support;
-using PartnerProcedureSetCodesWorkflowSupport = Solridex.InScribe.ViewModels.Login.PartnerProcedureSetCodesWorkflowSupport;
-using Solridex.InScribe.Subsystems.AutoCorrect;
-using Solridex.InScribe.Subsystems.AutoCapitalize;
-using Solridex.InScribe.Subsystems.AutoPunctuate;
-using static Solridex.InScribe.Subsystems.AudioPlayer.AudioPlayer;
+using ActionCommand = Solridex.WpfPatterns.Commands.ActionCommand;
 
 
 namespace Solridex.InScribe.Windows.Main
@@ -535,7 +494,7 @@ namespace Solridex.InScribe.Windows.Main
             // Example: 0 or a negative value gives "the next two hours", 45 gives "the next 45
             // minutes", and 90 gives "the next hour". 150 gives 150/60 = 2, "the next 2 hours",
             // because integer division drops the remainder.
-            int minutes = companyUserSettings.EmailExpirationMinutes;
+            int minutes = (int)(companyUserSettings.EmailVerificationExpiration?.TotalMinutes ?? 0);
             if (minutes <= 0)
             {
                 timeRange = "the next two hours";
