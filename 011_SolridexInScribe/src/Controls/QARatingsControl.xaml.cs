@@ -68,6 +68,19 @@ namespace Solridex.InScribe.Controls
         }
 
         /// <summary>
+        /// The notes are written into the chosen feedback as they are typed; leaving the box
+        /// brings them into the job (the main window's QARatingNotesChanged).
+        /// </summary>
+        private void commentsControl_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        {
+            ICommand command = QARatingsControlViewModel?.QARatingNotesChanged;
+            if (command != null && command.CanExecute(null))
+            {
+                command.Execute(null);
+            }
+        }
+
+        /// <summary>
         /// An unmodified letter or digit selects the next rating whose Shortcut matches the key,
         /// ignoring case. The search runs after the current category, then wraps to the top.
         /// </summary>
