@@ -129,6 +129,18 @@ namespace Solridex.InScribe.Subsystems.FootPedal
             }
         }
 
+        /// <summary>
+        /// The pedals plugged in now, in the order they were found; the windows that let the user
+        /// pick one start from these and follow later changes as sinks.
+        /// </summary>
+        public List<Device> GetConnectedFootPedals()
+        {
+            lock (this.devices)
+            {
+                return this.devices.ToList();
+            }
+        }
+
         private IFootPedalSubsystemSink[] GetObservers()
         {
             lock (this.observers)
