@@ -193,14 +193,16 @@ namespace Solridex.InScribe.Windows.Main
 
 			if (job != null && duration.HasValue)
 			{
+				// The author's rate and volume, where the user keeps them by author, are taken
+				// first, so that the player plays at the rate and volume shown.
+				LoadAudioPlayerAuthorSettings(job.Author, user.PlaybackSettings,
+					user.PlaybackSettingsForAuthors);
+
 				if (canUseMediaControls)
 				{
 					AudioPlayerSubsystem.PlaybackRate = decimal.ToDouble(MainWindowViewModel.DictationSpeed);
 					AudioPlayerSubsystem.Volume = decimal.ToDouble(MainWindowViewModel.DictationVolume);
 				}
-
-				LoadAudioPlayerAuthorSettings(job.Author, user.PlaybackSettings,
-					user.PlaybackSettingsForAuthors);
 
 				// The duration goes to the correction length or the dictation length depending on
 				// which audio is playing.

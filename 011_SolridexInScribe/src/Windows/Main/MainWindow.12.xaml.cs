@@ -758,7 +758,9 @@ namespace Solridex.InScribe.Windows.Main
                 MainWindowViewModel.IsASR = editorControl.IsASR;
 
                 traceSource.TraceEvent(TraceEventType.Information, 0, "Editor Loaded");
+                // Each job starts on its dictation: the player's flag goes with the view model's.
                 MainWindowViewModel.IsCorrectionPlayback = false;
+                AudioPlayerSubsystem.IsCorrectionPlayback = false;
                 LoadAdditionalAuthenticators(job);
                 LoadAssociates(job);
                 LoadDiscreteDataFields(job);

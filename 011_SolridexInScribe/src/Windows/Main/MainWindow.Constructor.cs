@@ -123,8 +123,8 @@ namespace Solridex.InScribe.Windows.Main
 
         /// <summary>
         /// The user's settings the window shows: its place and panel sizes, the function keys'
-        /// actions, the shortcut keys, spell checking as you type and whether the pool count
-        /// shows.
+        /// actions, the shortcut keys, spell checking as you type, whether the pool count shows,
+        /// and the dictation's playback rate and volume.
         /// </summary>
         private void ApplyUserSettings(User userSettings)
         {
@@ -135,6 +135,11 @@ namespace Solridex.InScribe.Windows.Main
             this.MainWindowViewModel.ShortcutKeys = ViewModelFactory.CreateShortcutKeysViewModel(this.ShortcutSubsystem.GetShortcutKeys(userSettings.ShortcutSettings));
             this.MainWindowViewModel.EnableSpellcheckAsYouType = userSettings.SpellcheckSettings?.SpellcheckAsYouType ?? false;
             this.MainWindowViewModel.HidePoolCount = userSettings.HidePoolCount ?? false;
+            // The rate and volume the playback commands last kept; where the user keeps them by
+            // author, the author's own replace them when the author's dictation loads.
+            PlaybackSettings playbackSettings = userSettings.PlaybackSettings ?? new PlaybackSettings();
+            this.MainWindowViewModel.DictationSpeed = playbackSettings.Rate ?? PlaybackAndZoomSteps.NormalPlaybackRate;
+            this.MainWindowViewModel.DictationVolume = playbackSettings.Volume ?? PlaybackAndZoomSteps.MaximumVolume;
         }
 
         /// <summary>

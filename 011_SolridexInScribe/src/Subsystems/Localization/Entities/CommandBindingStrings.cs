@@ -81,6 +81,14 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string CopyTranscriptionOperation { get; } = "Copying the transcription...";
 
+        public string CorrectionPlaybackFailed { get; } = "Unable to switch the correction playback.";
+
+        public string CorrectionPlaybackOff { get; } = "Playing the dictation.";
+
+        public string CorrectionPlaybackOn { get; } = "Playing the correction dictation.";
+
+        public string DictationIndexFailed { get; } = "Unable to use the dictation index.";
+
         public string DictionariesCompleted { get; } = "Dictionaries updated.";
 
         public string DictionariesFailed { get; } = "Unable to update the dictionaries.";
@@ -167,6 +175,8 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string PersonalFilesRestoreOperation { get; } = "Restoring the personal files...";
 
+        public string PlaybackRateFailed { get; } = "Unable to change the playback rate.";
+
         public string PreviewTranscriptionStatus { get; } = "Previewing the transcription...";
 
         public string ProbListCancelled { get; } = "Editing the problem list was cancelled.";
@@ -234,6 +244,10 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         public string ViewPriorError { get; } = "Unable to show the prior transcriptions.";
 
         public string ViewPriorOperation { get; } = "Getting the prior transcriptions...";
+
+        public string VoiceCursorFailed { get; } = "Unable to move the voice cursor.";
+
+        public string VolumeFailed { get; } = "Unable to change the volume.";
 
         public string WorkflowOverrideFailed { get; } = "Unable to change the workflow.";
 
