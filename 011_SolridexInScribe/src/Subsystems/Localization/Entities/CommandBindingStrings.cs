@@ -73,6 +73,8 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string CharacterCountStatus { get; } = "Counting the characters...";
 
+        public string CharacterMapFailed { get; } = "Unable to open the character map.";
+
         public string CompleteJobStatus { get; } = "Completing the transcription...";
 
         public string CopyDictationAndHeaderOperation { get; } = "Copying the dictation and header...";
@@ -98,6 +100,10 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         public string DiscreteDataEditing { get; } = "Editing the discrete data...";
 
         public string EditPatientOperation { get; } = "Editing the patient...";
+
+        public string FindFailed { get; } = "Unable to find in the transcription.";
+
+        public string FirstFieldFailed { get; } = "Unable to jump to the first field.";
 
         public string GetDictationTemplatesError { get; } = "Unable to get the dictation templates.";
 
@@ -211,6 +217,8 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string RemoveJobTimerOperation { get; } = "Removing expired transcriptions...";
 
+        public string ReplaceFailed { get; } = "Unable to replace in the transcription.";
+
         public string RepoolOperation { get; } = "Returning the transcription to the pool...";
 
         public string SearchAppointmentsAppointmentLoaded { get; } = "Appointment loaded.";
@@ -254,5 +262,9 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         public string WorkflowOverrideOperation { get; } = "Changing the workflow...";
 
         public string WorkflowOverrideSucceeded { get; } = "Workflow changed.";
+
+        public string ZoomLevelFailed { get; } = "Unable to change the zoom level.";
+
+        public string ZoomLevelSaved { get; } = "Zoom level kept as the default.";
     }
 }
