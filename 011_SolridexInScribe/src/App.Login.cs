@@ -420,7 +420,7 @@ namespace Solridex.InScribe
                 }
                 if (result.CompanyUserSettings != null)
                 {
-                    this.DatabaseSubsystem.Update(companyUserEntity, result.CompanyUserSettings);
+                    session.CompanyUserSettings = this.DatabaseSubsystem.Update(companyUserEntity, result.CompanyUserSettings);
                 }
 
                 ServerViewModel server = loginViewModel.Server;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.Database.Entities;
 
 namespace Solridex.InScribe.Subsystems.Session
 {
@@ -22,6 +23,7 @@ namespace Solridex.InScribe.Subsystems.Session
         private int _UserId;
         private bool _IsTrainingMode;
         private string _SystemName;
+        private CompanyUserSettings _CompanyUserSettings;
 
         public Session(Solridex.InScribe.ServiceProxy.Data.Session token, Uri identity, string companyCode, string userName, string password, int userId, bool isTrainingMode, string systemName)
         {
@@ -141,6 +143,31 @@ namespace Solridex.InScribe.Subsystems.Session
                     OnPropertyChanged("SystemName");
                 }
             }
+        }
+
+        /// <summary>
+        /// What the company lets the user do, as read at login; null when the service gave none.
+        /// </summary>
+        public CompanyUserSettings CompanyUserSettings
+        {
+            get { return _CompanyUserSettings; }
+            set
+            {
+                if (_CompanyUserSettings != value)
+                {
+                    _CompanyUserSettings = value;
+                    OnPropertyChanged("CompanyUserSettings");
+                    OnPropertyChanged("IsAdmin");
+                }
+            }
+        }
+
+        /// <summary>
+        /// True for a user whom the company lets edit the patient.
+        /// </summary>
+        public bool IsAdmin
+        {
+            get { return _CompanyUserSettings != null && _CompanyUserSettings.CanEditPatient == true; }
         }
 
         /// <summary>

@@ -99,7 +99,13 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string DiscreteDataEditing { get; } = "Editing the discrete data...";
 
+        public string EditPatientCancelled { get; } = "Editing the patient was cancelled.";
+
+        public string EditPatientFailed { get; } = "Unable to edit the patient.";
+
         public string EditPatientOperation { get; } = "Editing the patient...";
+
+        public string EditPatientUpdated { get; } = "Patient updated.";
 
         public string FindFailed { get; } = "Unable to find in the transcription.";
 
