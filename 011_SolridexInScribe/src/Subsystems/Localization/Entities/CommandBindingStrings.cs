@@ -73,6 +73,8 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string CharacterCountStatus { get; } = "Counting the characters...";
 
+        public string CharacterMapFailed { get; } = "Unable to open the character map.";
+
         public string CompleteJobStatus { get; } = "Completing the transcription...";
 
         public string CopyDictationAndHeaderOperation { get; } = "Copying the dictation and header...";
@@ -80,6 +82,14 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         public string CopyDictationOperation { get; } = "Copying the dictation...";
 
         public string CopyTranscriptionOperation { get; } = "Copying the transcription...";
+
+        public string CorrectionPlaybackFailed { get; } = "Unable to switch the correction playback.";
+
+        public string CorrectionPlaybackOff { get; } = "Playing the dictation.";
+
+        public string CorrectionPlaybackOn { get; } = "Playing the correction dictation.";
+
+        public string DictationIndexFailed { get; } = "Unable to use the dictation index.";
 
         public string DictionariesCompleted { get; } = "Dictionaries updated.";
 
@@ -89,7 +99,17 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string DiscreteDataEditing { get; } = "Editing the discrete data...";
 
+        public string EditPatientCancelled { get; } = "Editing the patient was cancelled.";
+
+        public string EditPatientFailed { get; } = "Unable to edit the patient.";
+
         public string EditPatientOperation { get; } = "Editing the patient...";
+
+        public string EditPatientUpdated { get; } = "Patient updated.";
+
+        public string FindFailed { get; } = "Unable to find in the transcription.";
+
+        public string FirstFieldFailed { get; } = "Unable to jump to the first field.";
 
         public string GetDictationTemplatesError { get; } = "Unable to get the dictation templates.";
 
@@ -167,6 +187,8 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string PersonalFilesRestoreOperation { get; } = "Restoring the personal files...";
 
+        public string PlaybackRateFailed { get; } = "Unable to change the playback rate.";
+
         public string PreviewTranscriptionStatus { get; } = "Previewing the transcription...";
 
         public string ProbListCancelled { get; } = "Editing the problem list was cancelled.";
@@ -200,6 +222,8 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         public string RemoveJobTimerJobRemovedMessage { get; } = "Transcription {0} is no longer assigned to you and has been removed.";
 
         public string RemoveJobTimerOperation { get; } = "Removing expired transcriptions...";
+
+        public string ReplaceFailed { get; } = "Unable to replace in the transcription.";
 
         public string RepoolOperation { get; } = "Returning the transcription to the pool...";
 
@@ -235,10 +259,18 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 
         public string ViewPriorOperation { get; } = "Getting the prior transcriptions...";
 
+        public string VoiceCursorFailed { get; } = "Unable to move the voice cursor.";
+
+        public string VolumeFailed { get; } = "Unable to change the volume.";
+
         public string WorkflowOverrideFailed { get; } = "Unable to change the workflow.";
 
         public string WorkflowOverrideOperation { get; } = "Changing the workflow...";
 
         public string WorkflowOverrideSucceeded { get; } = "Workflow changed.";
+
+        public string ZoomLevelFailed { get; } = "Unable to change the zoom level.";
+
+        public string ZoomLevelSaved { get; } = "Zoom level kept as the default.";
     }
 }
