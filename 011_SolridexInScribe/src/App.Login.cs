@@ -416,7 +416,11 @@ namespace Solridex.InScribe
                 var companyUserEntity = this.DatabaseSubsystem.Update(companyUser);
                 if (result.Company != null)
                 {
-                    this.DatabaseSubsystem.Update(companyUserEntity, result.Company);
+                    var companyEntity = this.DatabaseSubsystem.Update(companyUserEntity, result.Company);
+                    if (result.PasswordSettings != null)
+                    {
+                        this.DatabaseSubsystem.Update(companyEntity, result.PasswordSettings);
+                    }
                 }
                 if (result.CompanyUserSettings != null)
                 {

@@ -54,7 +54,10 @@ namespace Solridex.InScribe.ServiceProxy.Containers
         public Uri QAProgramsURL { get; set; }
     }
     public class CompanyClientRelationshipContainer : Container<CompanyClientRelationship> { }
-    public class CompanySupportInformationContainer : Container<CompanySupportInformation> { }
+    public class CompanySupportInformationContainer : Container<CompanySupportInformation>
+    {
+        public Uri InScribeSupportNotesURL { get; set; }
+    }
     public class CompanyUserContainer : Container<CompanyUser>
     {
         public Uri ClientsURL { get; set; }

@@ -69,6 +69,11 @@ namespace Solridex.InScribe.Subsystems.Database
             return TryGetOne(nameof(TryGetCompanyForCompanyUser), this.relationship_CompanyUser_Company, this.entitiesCompany, companyUser, out item);
         }
 
+        public bool TryGetCompanyPasswordComplexitySettingsForCompany(Uri company, out CompanyPasswordComplexitySettings item)
+        {
+            return TryGetOne(nameof(TryGetCompanyPasswordComplexitySettingsForCompany), this.relationship_Company_CompanyPasswordComplexitySettings, this.entitiesCompanyPasswordComplexitySettings, company, out item);
+        }
+
         public bool TryGetCompanyUserSettingsForCompanyUser(Uri companyUser, out CompanyUserSettings item)
         {
             return TryGetOne(nameof(TryGetCompanyUserSettingsForCompanyUser), this.relationship_CompanyUser_CompanyUserSettings, this.entitiesCompanyUserSettings, companyUser, out item);
@@ -343,6 +348,11 @@ namespace Solridex.InScribe.Subsystems.Database
         public Company Update(CompanyUser companyUser, CompanyContainer container)
         {
             return RelateOne(this.relationship_CompanyUser_Company, companyUser.Id, this.entitiesCompany, Create(container));
+        }
+
+        public CompanyPasswordComplexitySettings Update(Company company, PasswordComplexitySettingsContainer container)
+        {
+            return RelateOne(this.relationship_Company_CompanyPasswordComplexitySettings, company.Id, this.entitiesCompanyPasswordComplexitySettings, Create(container));
         }
 
         public CompanyUserSettings Update(CompanyUser companyUser, CompanyUserSettingsContainer container)

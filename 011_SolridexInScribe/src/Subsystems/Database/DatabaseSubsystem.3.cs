@@ -37,8 +37,10 @@ namespace Solridex.InScribe.Subsystems.Database
                 SettingsURL = container.SettingsURL,
                 TicketsURL = container.TicketsURL,
                 TranscriptionsSearchURL = container.TranscriptionsSearchURL,
+                TranscriptionPoolURL = container.TranscriptionPoolURL,
                 PoolCountsURL = container.PoolCountsURL,
-                QAFeedbackCountsURL = container.QAFeedbackCountsURL
+                QAFeedbackCountsURL = container.QAFeedbackCountsURL,
+                TranscriptionLogURL = container.TranscriptionLogURL
             };
         }
 
@@ -404,6 +406,24 @@ namespace Solridex.InScribe.Subsystems.Database
         {
             var model = container.Content;
             return new Company() { Id = container.Id, Code = model.Code, Name = model.Name, IsActive = model.IsActive, QAProgramsURL = container.QAProgramsURL };
+        }
+
+        private static CompanyPasswordComplexitySettings Create(PasswordComplexitySettingsContainer container)
+        {
+            var model = container.Content;
+            return new CompanyPasswordComplexitySettings()
+            {
+                Id = container.Id,
+                HistoryCount = model.HistoryCount,
+                MinimumLength = model.MinimumLength,
+                PatternLength = model.PatternLength,
+                UsernamePatternLength = model.UsernamePatternLength,
+                IsCaseSensitive = model.IsCaseSensitive,
+                RequireLowerCase = model.RequireLowerCase,
+                RequireNumerical = model.RequireNumerical,
+                RequireSpecial = model.RequireSpecial,
+                RequireUpperCase = model.RequireUpperCase
+            };
         }
 
         private static CompanyUserSettings Create(CompanyUserSettingsContainer container)

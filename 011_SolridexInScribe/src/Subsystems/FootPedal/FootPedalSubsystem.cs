@@ -129,6 +129,17 @@ namespace Solridex.InScribe.Subsystems.FootPedal
             }
         }
 
+        /// <summary>
+        /// The pedals plugged in now, in the order they were found.
+        /// </summary>
+        public List<Device> GetFootPedals()
+        {
+            lock (this.devices)
+            {
+                return this.devices.ToList();
+            }
+        }
+
         private IFootPedalSubsystemSink[] GetObservers()
         {
             lock (this.observers)

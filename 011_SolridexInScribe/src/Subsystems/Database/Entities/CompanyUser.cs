@@ -29,7 +29,9 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
         public Uri SettingsURL { get; set; }
         public Uri TicketsURL { get; set; }
         public Uri TranscriptionsSearchURL { get; set; }
+        public Uri TranscriptionPoolURL { get; set; }
         public Uri PoolCountsURL { get; set; }
         public Uri QAFeedbackCountsURL { get; set; }
+        public Uri TranscriptionLogURL { get; set; }
     }
 }
