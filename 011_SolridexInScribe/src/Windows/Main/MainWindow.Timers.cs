@@ -230,6 +230,11 @@ namespace Solridex.InScribe.Windows.Main
 
                 restart = true;
                 await RefreshTranscriptionistPoolCountAsync(GetProxy(), session);
+                // An open pool window follows the pool as the count does.
+                if (poolWindow != null)
+                {
+                    await RefreshPoolAsync(poolWindow.PoolViewModel, session);
+                }
             }
             catch (Exception ex)
             {
