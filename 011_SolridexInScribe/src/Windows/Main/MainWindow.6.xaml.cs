@@ -12,14 +12,12 @@ namespace Solridex.InScribe.Windows.Main
     using Subsystems.Session;
     using System.Linq;
     using System.Windows;
-    using Subsystems.AuditLogger;
     using System.Collections.ObjectModel;
     using Subsystems.Transfer;
-    using Subsystems.Editor;
     using ViewModels;
     using Controls;
     using Subsystems.Settings;
-    using Subsystems.Utilities;
+    using ServiceProxy.Containers;
 
     public partial class MainWindow
     {
@@ -56,7 +54,7 @@ namespace Solridex.InScribe.Windows.Main
             var canCreateNewTranscriptionContainer = companyUserSettingsContainer.Select(settings => settings.CanCreateNewTranscriptions).IsTrue();
             // Unlike the flow above, this one checks for null, so a session without company user
             // settings disables ViewPriorTranscriptions instead of throwing.
-            var canViewPriorTranscriptionsContainer = companyUserSettingsContainer.Select(i => i != null && i.CanViewPriorTranscriptions).IsTrue();
+            var canViewPriorTranscriptionsContainer = companyUserSettingsContainer.Select(i => i != null && i.CanViewPriorTranscriptions == true).IsTrue();
             IFlow<Job> jobContainer = __jobContainer;
             // Nearly every command that changes the transcript or its fields is gated on this
             // flow, so finishing a job disables editing while read-only commands stay available.

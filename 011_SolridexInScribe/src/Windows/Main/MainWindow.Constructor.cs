@@ -7,11 +7,13 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Interop;
 using Solridex.DataFlow;
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy.Containers;
+using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Session;
@@ -95,8 +97,8 @@ namespace Solridex.InScribe.Windows.Main
             this.InitializeGlobalSubsystems(sink);
             this.applicationUptimeAnalyticsTimer = sink.Uptime;
             this.InitializeLocalSubsystems();
-            // InitializeCommandBindings (MainWindow.6, out of the build until the command handlers
-            // it names are written) is called here, once the subsystems are in.
+            // The commands' flows read the subsystems' sources, so they are built once those are in.
+            this.InitializeCommandBindings();
 
             this.MainWindowViewModel.LocalizedStrings = this.LocalizationSubsystem.Current;
             this.ApplyUserSettings(this.SettingsSubsystem.GetInScribeUserSettingsWithDefaults());
@@ -107,6 +109,7 @@ namespace Solridex.InScribe.Windows.Main
 
             this.Loaded += this.MainWindow_Loaded;
             this.Closing += this.MainWindow_Closing;
+            this.PreviewKeyDown += this.MainWindow_PreviewKeyDown;
         }
 
         #endregion
@@ -173,6 +176,20 @@ namespace Solridex.InScribe.Windows.Main
             finally
             {
                 this.traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// F1 to F12 pressed in the window run their actions as the system-wide hot keys do; while
+        /// those are registered, the keys never reach the window.
+        /// </summary>
+        private void MainWindow_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
+            if (key >= Key.F1 && key <= Key.F12 && Keyboard.Modifiers == ModifierKeys.None)
+            {
+                ((IHotKeySubsystemSink)this).OnHotKey(new KeyGesture(key));
+                e.Handled = true;
             }
         }
 
