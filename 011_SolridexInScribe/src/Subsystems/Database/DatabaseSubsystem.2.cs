@@ -184,14 +184,14 @@ namespace Solridex.InScribe.Subsystems.Database
             return TryGetMany(nameof(TryGetCompanyQARatingsForCompanyQAProgram), this.relationship_CompanyQAProgram_CompanyQARating, this.entitiesCompanyQARating, program, out items);
         }
 
-        /// <summary>
-        /// The document type programs of a client as the signed-in company user sees them.
-        /// </summary>
         public bool TryGetClientPoolSettingsForCompanyUserAndClient(Uri companyUser, Uri client, out ClientPoolSettings item)
         {
             return TryGetOne(nameof(TryGetClientPoolSettingsForCompanyUserAndClient), this.compositeRelationship_CompanyUser_Client_ClientPoolSettings, this.entitiesClientPoolSettings, Tuple.Create(companyUser, client), out item);
         }
 
+        /// <summary>
+        /// The document type programs of a client as the signed-in company user sees them.
+        /// </summary>
         public bool TryGetClientDocumentTypeProgramsForCompanyUserAndClient(Uri companyUser, Uri client, out IEnumerable<ClientDocumentTypeProgram> items)
         {
             return TryGetMany(nameof(TryGetClientDocumentTypeProgramsForCompanyUserAndClient), this.compositeRelationship_CompanyUser_Client_ClientDocumentTypeProgram, this.entitiesClientDocumentTypeProgram, Tuple.Create(companyUser, client), out items);
