@@ -15,7 +15,7 @@ namespace ShadowSyncServer
 {
     public static partial class StandInServer
     {
-        #region | Editor page |
+        #region Editor page
 
         private static void MapEditorPage(WebApplication app)
         {
