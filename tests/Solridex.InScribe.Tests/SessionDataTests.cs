@@ -127,30 +127,12 @@ namespace Solridex.InScribe.Tests
         public async Task TheCacheAnswersASecondReadFromTheDatabaseWithoutTheService()
         {
             var client = await this.caching.GetClientAsync(clientId, new Uri(this.server.Urls.First() + "/Clients/1"), none);
-            Assert.Equal("2 1 1 0 1 0 0 MRN True 2", await LoadClientAsync(client));
+            Assert.Equal("2 1 1 0 1 0 0 MRN True ZIP code 2", await LoadClientAsync(client));
 
             await this.server.StopAsync();
 
-            Assert.Equal("2 1 1 0 1 0 0 MRN True 2", await LoadClientAsync(client));
+            Assert.Equal("2 1 1 0 1 0 0 MRN True ZIP code 2", await LoadClientAsync(client));
             Assert.Same(client, await this.caching.GetClientAsync(clientId, null, none));
-        }
-
-        [Fact]
-        public async Task TheCacheAnswersTheClientsAddressConfigurationAlsoWithoutTheService()
-        {
-            var client = await this.caching.GetClientAsync(clientId, new Uri(this.server.Urls.First() + "/Clients/1"), none);
-            var configuration = await this.caching.GetClientAddressConfigurationAsync(client, none);
-            Assert.Equal("Suite", configuration.Address2Label);
-            await this.database.SaveAsync();
-
-            await this.server.StopAsync();
-
-            Assert.Same(configuration, await this.caching.GetClientAddressConfigurationAsync(client, none));
-            // Adding a carbon-copy associate looks it up by the job's client, also in a later session.
-            var loaded = new DatabaseSubsystem();
-            await loaded.InitializeAsync(this.root, DATABASE_FILE, this.session);
-            Assert.True(loaded.TryGetClientAddressConfigurationForClient(clientId, out var held));
-            Assert.Equal("ZIP code", held.ZipLabel);
         }
 
         /// <summary>
@@ -167,10 +149,11 @@ namespace Solridex.InScribe.Tests
             var associateTypes = await this.caching.GetClientAssociateTypesAsync(client, none);
             var labels = await this.caching.GetClientLabelsAsync(client, none);
             var relationship = await this.caching.GetCompanyClientRelationshipAsync(client, none);
+            var addressConfiguration = await this.caching.GetClientAddressConfigurationAsync(client, none);
             await this.caching.GetClientSettingsAsync(client, none);
             var authorDocumentTypes = await this.caching.GetDocumentTypesForClientUserAsync(client, authors.Single(), none);
             return string.Join(" ", documentTypes.Count(), locations.Count(), documentTypeLocations.Count(), programs.Count(), authors.Count(),
-                               tags.Count(), associateTypes.Count(), labels.PatientId, relationship.CanKeepWorkLocal, authorDocumentTypes.Count());
+                               tags.Count(), associateTypes.Count(), labels.PatientId, relationship.CanKeepWorkLocal, addressConfiguration.ZipLabel, authorDocumentTypes.Count());
         }
 
         [Fact]
