@@ -126,7 +126,8 @@ namespace Solridex.InScribe.Windows.Main
 
         /// <summary>
         /// The user's settings the window shows: its place and panel sizes, the function keys'
-        /// actions, the shortcut keys, spell checking as you type, whether the pool count shows,
+        /// actions, the shortcut keys, spell checking as you type, document types by description,
+        /// what the settings' load and save set (pedals, rewind and fast forward, the pool count),
         /// and the dictation's playback rate and volume.
         /// </summary>
         private void ApplyUserSettings(User userSettings)
@@ -137,7 +138,10 @@ namespace Solridex.InScribe.Windows.Main
             this.MainWindowViewModel.FunctionKeys = ViewModelFactory.CreateFunctionKeysViewModel(userSettings.FunctionKeyAssignments, this.ActionSubsystem);
             this.MainWindowViewModel.ShortcutKeys = ViewModelFactory.CreateShortcutKeysViewModel(this.ShortcutSubsystem.GetShortcutKeys(userSettings.ShortcutSettings));
             this.MainWindowViewModel.EnableSpellcheckAsYouType = userSettings.SpellcheckSettings?.SpellcheckAsYouType ?? false;
-            this.MainWindowViewModel.HidePoolCount = userSettings.HidePoolCount ?? false;
+            this.MainWindowViewModel.ShowDocumentTypesByDescription = userSettings.ShowDocumentTypesByDescription ?? false;
+            // The settings were loaded before this window listened to them, so the window takes
+            // what their load would have set.
+            this.OnUpdateMainWindowViewModelForSettingsChanged(new Subsystems.Settings.Entities.Settings { InScribeUser = userSettings });
             // The rate and volume the playback commands last kept; where the user keeps them by
             // author, the author's own replace them when the author's dictation loads.
             PlaybackSettings playbackSettings = userSettings.PlaybackSettings ?? new PlaybackSettings();
