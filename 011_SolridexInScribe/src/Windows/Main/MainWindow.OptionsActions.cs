@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -349,7 +350,10 @@ namespace Solridex.InScribe.Windows.Main
 
             viewModel.BackupToSetCommand = new ActionCommand(o => _ = RunPersonalFilesStepAsync(viewModel, "Backup Completed.", "Unable to Back Up.", async () =>
             {
-                string name = await AskForNameAsync(new SetNameViewModel { Name = BackupSubsystem.GetDefaultBackupName() }, dialogOwner(), cancellationToken);
+                // A set is named, not placed: the default backup's file name, without its folder
+                // and extension, which the set's folder gives.
+                string defaultName = Path.GetFileNameWithoutExtension(BackupSubsystem.GetDefaultBackupName());
+                string name = await AskForNameAsync(new SetNameViewModel { Name = defaultName }, dialogOwner(), cancellationToken);
                 if (string.IsNullOrWhiteSpace(name))
                 {
                     return false;
