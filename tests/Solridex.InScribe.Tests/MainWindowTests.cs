@@ -25,9 +25,8 @@ namespace Solridex.InScribe.Tests
 {
     /// <summary>
     /// The main window's rules that touch no WPF type: the artifact searches' settings, the
-    /// demographic checks before completion, the shortcut key list, the patient details, the
-    /// training lessons, the user fields of a header configuration and the user dictionaries'
-    /// words.
+    /// demographic checks before completion, the patient details, the training lessons, the user
+    /// fields of a header configuration and the user dictionaries' words.
     /// </summary>
     public class MainWindowTests : IDisposable
     {
