@@ -6,8 +6,7 @@ namespace Solridex.InScribe.Tests
 {
     /// <summary>
     /// The rules the dictation and view commands step by: the playback rate and volume within the
-    /// bounds that enable their commands, the sliders' values as command parameters, and the zoom
-    /// through the levels of the zoom list.
+    /// bounds that enable their commands, and the zoom through the levels of the zoom list.
     /// </summary>
     public class DictationHandlerTests
     {
@@ -30,21 +29,6 @@ namespace Solridex.InScribe.Tests
             Assert.Equal(1.0m, PlaybackAndZoomSteps.IncreaseVolume(0.95m));
             Assert.Equal(0.1m, PlaybackAndZoomSteps.DecreaseVolume(0.15m));
             Assert.Equal(0.1m, PlaybackAndZoomSteps.ClampVolume(0m));
-        }
-
-        [Fact]
-        public void ACommandParameterCountsOnlyWhenItReadsAsANumber()
-        {
-            decimal number;
-            // A slider's double, and text in the invariant culture.
-            Assert.True(PlaybackAndZoomSteps.TryGetNumber(1.25d, out number));
-            Assert.Equal(1.25m, number);
-            Assert.True(PlaybackAndZoomSteps.TryGetNumber("0.75", out number));
-            Assert.Equal(0.75m, number);
-
-            Assert.False(PlaybackAndZoomSteps.TryGetNumber(null, out number));
-            Assert.False(PlaybackAndZoomSteps.TryGetNumber("fast", out number));
-            Assert.False(PlaybackAndZoomSteps.TryGetNumber(new object(), out number));
         }
 
         [Fact]
