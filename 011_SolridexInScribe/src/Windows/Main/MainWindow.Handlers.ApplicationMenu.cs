@@ -157,10 +157,7 @@ namespace Solridex.InScribe.Windows.Main
                     return;
                 }
 
-                CancellationToken cancellationToken = GetSessionCancellationToken();
-                await RestoreWithProgressAsync(dialog.FileName, this, cancellationToken);
-                await RefreshAutoTextListsAsync(cancellationToken);
-                await UpdateEditorDictionarySettingsAsync(cancellationToken);
+                await RestorePersonalFilesAsync(dialog.FileName, this, GetSessionCancellationToken());
                 OperationSubsystem.UpdateOperationStatus(operation, strings.PersonalFilesCompleted);
             }
             catch (OperationCanceledException) { throw; }
@@ -169,6 +166,17 @@ namespace Solridex.InScribe.Windows.Main
                 OperationSubsystem.UpdateOperationStatus(operation, strings.PersonalFilesFailed);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// A restore from the menu or the personal files window: the auto-text lists and the
+        /// editor's dictionaries are read again from what came back.
+        /// </summary>
+        private async Task RestorePersonalFilesAsync(string backupFileName, Window owner, CancellationToken cancellationToken)
+        {
+            await RestoreWithProgressAsync(backupFileName, owner, cancellationToken);
+            await RefreshAutoTextListsAsync(cancellationToken);
+            await UpdateEditorDictionarySettingsAsync(cancellationToken);
         }
 
         #endregion

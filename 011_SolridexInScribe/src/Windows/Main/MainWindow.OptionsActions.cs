@@ -371,7 +371,7 @@ namespace Solridex.InScribe.Windows.Main
                     return false;
                 }
 
-                await RestoreWithProgressAsync(viewModel.SelectedBackupSet.FilePath, dialogOwner(), cancellationToken);
+                await RestorePersonalFilesAsync(viewModel.SelectedBackupSet.FilePath, dialogOwner(), cancellationToken);
                 return true;
             }));
             viewModel.DeleteSetCommand = new ActionCommand(o => _ = RunPersonalFilesStepAsync(viewModel, "Backup Deleted.", "Unable to Delete Backup.", async () =>
@@ -405,7 +405,7 @@ namespace Solridex.InScribe.Windows.Main
                     return false;
                 }
 
-                await RestoreWithProgressAsync(dialog.FileName, dialogOwner(), cancellationToken);
+                await RestorePersonalFilesAsync(dialog.FileName, dialogOwner(), cancellationToken);
                 return true;
             }));
 
