@@ -250,14 +250,16 @@ namespace Solridex.InScribe.Windows.Main
                 await this.SessionSubsystem.ClearSessionAsync();
                 this.AnalyticsSubsystem.TrackAggregateTiming(this.applicationUptimeAnalyticsTimer, "Application", "Uptime", "Exit");
 
+                // Closed from the dispatcher: a window can't be closed while its Closing runs,
+                // which it still does if nothing above had to wait.
                 this._isClosingPermitted = true;
-                this.Close();
+                this.Dispatcher.BeginInvoke(new Action(this.Close));
             }
             catch (Exception ex)
             {
                 this.traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in MainWindow_Closing: {0}", ex);
                 this._isClosingPermitted = true;
-                this.Close();
+                this.Dispatcher.BeginInvoke(new Action(this.Close));
             }
             finally
             {

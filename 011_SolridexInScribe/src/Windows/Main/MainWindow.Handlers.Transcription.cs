@@ -402,8 +402,8 @@ namespace Solridex.InScribe.Windows.Main
 
         /// <summary>
         /// An unfinished job is completed once it passes the checks and the user agrees (the job
-        /// subsystem asks this window); the final counts show where the company gives them, and
-        /// the next unfinished job becomes current. A finished job not yet uploaded is opened
+        /// subsystem asks this window) and is queued for the upload; the final counts show where
+        /// the company gives them, and the next unfinished job becomes current. A finished job not yet uploaded is opened
         /// again.
         /// </summary>
         private async Task OnCompleteTranscriptionAsync(Session session, Job job, Operation operation)
@@ -424,6 +424,9 @@ namespace Solridex.InScribe.Windows.Main
                     OperationSubsystem.UpdateOperationStatus(operation, "Transcription Not Completed.");
                     return;
                 }
+
+                // A completed job waits for the upload; queuing it dates it and refreshes its row.
+                await JobSubsystem.QueueJobAsync(job, cancellationToken);
 
                 if (DatabaseSubsystem.TryGetCompanyUserSettingsForCompanyUser(session.Identity, out CompanyUserSettings companyUserSettings)
                     && companyUserSettings.ShowFinalCounts == true)
