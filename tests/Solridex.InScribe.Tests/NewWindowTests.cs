@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Solridex.InScribe.ViewModels;
@@ -15,80 +13,51 @@ namespace Solridex.InScribe.Tests
 {
     /// <summary>
     /// The rules of the view models behind the windows the main window opens (new transcription,
-    /// progress, shortcut key list, problem list, QA feedback, patient details), as far as they
-    /// touch no WPF type. The windows themselves only run on Windows.
+    /// progress, shortcut key list), as far as they touch no WPF type. The windows themselves only
+    /// run on Windows.
     /// </summary>
     public class NewWindowTests
     {
         [Fact]
-        public void ChoosingAnotherClientOrAuthorNarrowsTheListsToThatChoice()
+        public void ChoosingAnotherClientOrAuthorRefreshesTheListsThatDependOnIt()
         {
             var clinic = new ClientViewModel { Id = new Uri("http://clients.example/1"), Code = "CLINIC" };
             var hospital = new ClientViewModel { Id = new Uri("http://clients.example/2"), Code = "HOSP" };
-            var jones = new AuthorViewModel { Id = new Uri("http://clients.example/1/Users/DRJ"), DisplayName = "Jones" };
-            var lee = new AuthorViewModel { Id = new Uri("http://clients.example/2/Users/DRL"), DisplayName = "Lee" };
             var kim = new AuthorViewModel { Id = new Uri("http://clients.example/2/Users/DRK"), DisplayName = "Kim" };
-            var authors = new Dictionary<ClientViewModel, AuthorViewModel[]> { [clinic] = new[] { jones }, [hospital] = new[] { lee, kim } };
-            var locations = new Dictionary<ClientViewModel, string> { [clinic] = "Main Street Office", [hospital] = "North Wing" };
-            var documentTypes = new Dictionary<AuthorViewModel, string> { [jones] = "Follow-up", [lee] = "Discharge", [kim] = "Consult" };
-
             var newTranscription = new NewTranscriptionViewModel { Clients = new ObservableCollection<ClientViewModel> { clinic, hospital } };
             newTranscription.SelectedClient = clinic;
-            var clientRefreshes = 0;
-            // The main window's refreshes: the client's authors and locations, then the document
+
+            // The main window's refreshes: the client's authors and locations, and the document
             // types of the client and author.
-            newTranscription.RefreshClientListsCommand = new ActionCommand(_ =>
-            {
-                clientRefreshes++;
-                newTranscription.SelectedAuthor = null;
-                newTranscription.Authors = new ObservableCollection<AuthorViewModel>(authors[newTranscription.SelectedClient]);
-                newTranscription.Locations = new ObservableCollection<LocationViewModel> { new LocationViewModel { Name = locations[newTranscription.SelectedClient] } };
-                newTranscription.SelectedAuthor = newTranscription.Authors.First();
-                newTranscription.SelectedLocation = newTranscription.Locations.First();
-                newTranscription.RefreshUserListsCommand.Execute(null);
-            });
-            newTranscription.RefreshUserListsCommand = new ActionCommand(_ =>
-            {
-                newTranscription.DocumentTypes = newTranscription.SelectedAuthor == null
-                    ? new ObservableCollection<DocumentTypeViewModel>()
-                    : new ObservableCollection<DocumentTypeViewModel> { new DocumentTypeViewModel { Title = documentTypes[newTranscription.SelectedAuthor] } };
-                newTranscription.SelectedDocumentType = newTranscription.DocumentTypes.FirstOrDefault();
-            });
+            var clientRefreshes = 0;
+            var userRefreshes = 0;
+            newTranscription.RefreshClientListsCommand = new ActionCommand(_ => clientRefreshes++);
+            newTranscription.RefreshUserListsCommand = new ActionCommand(_ => userRefreshes++);
 
             newTranscription.SelectedClient = hospital;
-
-            Assert.Equal(new[] { lee, kim }, newTranscription.Authors);
-            Assert.Same(lee, newTranscription.SelectedAuthor);
-            Assert.Equal("North Wing", Assert.Single(newTranscription.Locations).Name);
-            Assert.Equal("Discharge", newTranscription.SelectedDocumentType.Title);
+            Assert.Equal((1, 0), (clientRefreshes, userRefreshes));
 
             newTranscription.SelectedAuthor = kim;
+            Assert.Equal((1, 1), (clientRefreshes, userRefreshes));
 
-            Assert.Equal("Consult", Assert.Single(newTranscription.DocumentTypes).Title);
-            Assert.Equal("North Wing", newTranscription.SelectedLocation.Name);
-
-            // The same client again keeps the lists and the author chosen.
+            // The same client or author again keeps the lists.
             newTranscription.SelectedClient = hospital;
-            Assert.Equal(1, clientRefreshes);
-            Assert.Same(kim, newTranscription.SelectedAuthor);
+            newTranscription.SelectedAuthor = kim;
+            Assert.Equal((1, 1), (clientRefreshes, userRefreshes));
         }
 
         [Fact]
-        public async Task ACancelRequestEndsTheProgressDialogAndStopsTheTaskOnlyWhenTheTaskCanBeCancelled()
+        public async Task ACancelRequestEndsTheProgressDialogOnlyWhenTheTaskCanBeCancelled()
         {
-            // As the main window backs up with progress: whichever ends first, the task or the
-            // dialog, decides; a dialog that ends with a cancel request cancels the task.
+            // The main window waits on the dialog while it backs up; a cancel request ends the
+            // wait and is read afterwards.
             var progress = new ProgressViewModel { Caption = "Please Wait", Message = "Backing up", CanCancel = true };
-            var work = new CancellationTokenSource();
-            var workTask = Task.Delay(Timeout.Infinite, work.Token);
             var progressTask = progress.WaitUntilDoneAsync(CancellationToken.None);
 
             progress.RequestCancel();
 
-            Assert.Same(progressTask, await Task.WhenAny(workTask, progressTask));
+            await progressTask.WaitAsync(TimeSpan.FromSeconds(10));
             Assert.True(progress.IsCancelRequested);
-            work.Cancel();
-            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => workTask);
 
             // A task that can't be cancelled, or one that has already ended, keeps its dialog.
             var uncancellable = new ProgressViewModel { CanCancel = false };
