@@ -9,7 +9,8 @@ using System.Windows.Interop;
 namespace Solridex.InScribe.Subsystems.HotKeys
 {
     /// <summary>
-    /// Makes F1 to F12 hot keys of the whole system, so that the function keys reach the sink's
+    /// Makes the given gestures (the function keys whose action is a valid hot key,
+    /// ModelFactory.CreateHotKeys) hot keys of the whole system, so that they reach the sink's
     /// window while another program has the focus. Windows posts WM_HOTKEY to that window for each
     /// press; the hook on its HwndSource hands it to the sink as a key gesture.
     /// </summary>
@@ -29,7 +30,7 @@ namespace Solridex.InScribe.Subsystems.HotKeys
         /// A key another program holds already, or every key while the sink's window has no
         /// handle yet, is reported to the sink and left out.
         /// </summary>
-        public void RegisterHotKeys(IHotKeySubsystemSink sink)
+        public void RegisterHotKeys(IHotKeySubsystemSink sink, IEnumerable<KeyGesture> keyGestures)
         {
             traceSource.TraceEvent(TraceEventType.Start, 0, nameof(RegisterHotKeys));
             try
@@ -40,16 +41,16 @@ namespace Solridex.InScribe.Subsystems.HotKeys
                 this.hwndSource = sink.hwndSource;
                 this.hwndSource?.AddHook(WndProc);
 
-                for (var key = Keys.F1; key <= Keys.F12; key++)
+                foreach (KeyGesture keyGesture in keyGestures)
                 {
-                    var hotKey = new HotKey { Id = key - Keys.F1 + 1, Key = key, Modifiers = PInvokeHotKeys.NOMOD };
+                    var hotKey = new HotKey { Id = this.hotKeys.Count + 1, Key = (Keys)KeyInterop.VirtualKeyFromKey(keyGesture.Key), Modifiers = (int)keyGesture.Modifiers };
                     if (this.hwndSource != null && PInvokeHotKeys.RegisterHotKey(this.hwndSource.Handle, hotKey.Id, hotKey.Modifiers, (int)hotKey.Key))
                     {
                         this.hotKeys.Add(hotKey);
                     }
                     else
                     {
-                        this.sink.OnRegisterHotKeyFailed(CreateKeyGesture(hotKey));
+                        this.sink.OnRegisterHotKeyFailed(keyGesture);
                     }
                 }
             }

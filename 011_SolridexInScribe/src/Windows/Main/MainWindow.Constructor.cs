@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Data;
@@ -13,7 +14,6 @@ using Solridex.DataFlow;
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy.Containers;
-using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Session;
@@ -109,7 +109,6 @@ namespace Solridex.InScribe.Windows.Main
 
             this.Loaded += this.MainWindow_Loaded;
             this.Closing += this.MainWindow_Closing;
-            this.PreviewKeyDown += this.MainWindow_PreviewKeyDown;
         }
 
         #endregion
@@ -126,9 +125,9 @@ namespace Solridex.InScribe.Windows.Main
 
         /// <summary>
         /// The user's settings the window shows: its place and panel sizes, the function keys'
-        /// actions, the shortcut keys, spell checking as you type, document types by description,
-        /// what the settings' load and save set (pedals, rewind and fast forward, the pool count),
-        /// and the dictation's playback rate and volume.
+        /// actions and the shortcut keys (the window's key bindings), spell checking as you type,
+        /// document types by description, what the settings' load and save set (pedals, rewind and
+        /// fast forward, the pool count), and the dictation's playback rate and volume.
         /// </summary>
         private void ApplyUserSettings(User userSettings)
         {
@@ -137,6 +136,7 @@ namespace Solridex.InScribe.Windows.Main
             this.MainWindowViewModel.WindowConfiguration = ViewModelFactory.CreateWindowConfigurationViewModel(windowConfiguration);
             this.MainWindowViewModel.FunctionKeys = ViewModelFactory.CreateFunctionKeysViewModel(userSettings.FunctionKeyAssignments, this.ActionSubsystem);
             this.MainWindowViewModel.ShortcutKeys = ViewModelFactory.CreateShortcutKeysViewModel(this.ShortcutSubsystem.GetShortcutKeys(userSettings.ShortcutSettings));
+            this.UpdateInputBindings();
             this.MainWindowViewModel.EnableSpellcheckAsYouType = userSettings.SpellcheckSettings?.SpellcheckAsYouType ?? false;
             this.MainWindowViewModel.ShowDocumentTypesByDescription = userSettings.ShowDocumentTypesByDescription ?? false;
             // The settings were loaded before this window listened to them, so the window takes
@@ -152,7 +152,7 @@ namespace Solridex.InScribe.Windows.Main
         /// <summary>
         /// The editor page loads from the settings' CKEditor address; the window's handle then
         /// takes the foot pedals' device-change messages and, where the user asked for them, the
-        /// function keys as system-wide hot keys.
+        /// function keys whose actions are valid hot keys as system-wide hot keys.
         /// </summary>
         private async void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
@@ -167,7 +167,7 @@ namespace Solridex.InScribe.Windows.Main
 
                 if (this.SettingsSubsystem.GetInScribeUserSettingsWithDefaults().UseGlobalFunctionKeys == true)
                 {
-                    this.HotKeySubsystem.RegisterHotKeys(this);
+                    this.HotKeySubsystem.RegisterHotKeys(this, ModelFactory.CreateHotKeys(this.MainWindowViewModel.FunctionKeys));
                 }
 
                 await this.InitializeCKEditorAsync(this.SettingsSubsystem.GetCKEditorEndpoint());
@@ -184,16 +184,36 @@ namespace Solridex.InScribe.Windows.Main
         }
 
         /// <summary>
-        /// F1 to F12 pressed in the window run their actions as the system-wide hot keys do; while
-        /// those are registered, the keys never reach the window.
+        /// The window's keys made anew from the user's: a function key runs the action assigned to
+        /// it; a shortcut key runs the window's command of its name (JumpToBirthDate's is written
+        /// JumpToBirthdate), else the action of that id (the zoom keys, cut, copy, paste, indent,
+        /// ...), else the editor's own command of that name (undo, redo). The function keys come
+        /// first, as the first binding of a gesture wins; those registered as global hot keys never
+        /// reach the window.
         /// </summary>
-        private void MainWindow_PreviewKeyDown(object sender, KeyEventArgs e)
+        private void UpdateInputBindings()
         {
-            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
-            if (key >= Key.F1 && key <= Key.F12 && Keyboard.Modifiers == ModifierKeys.None)
+            this.InputBindings.Clear();
+            for (Key key = Key.F1; key <= Key.F12; key++)
             {
-                ((IHotKeySubsystemSink)this).OnHotKey(new KeyGesture(key));
-                e.Handled = true;
+                var action = (ActionViewModel)typeof(FunctionKeysViewModel).GetProperty(key.ToString()).GetValue(this.MainWindowViewModel.FunctionKeys);
+                if (action.Command != null)
+                {
+                    this.InputBindings.Add(new KeyBinding(action.Command, new KeyGesture(key)) { CommandTarget = this.editorControl });
+                }
+            }
+
+            IEnumerable<RoutedCommand> editorCommands = this.editorControl.CommandBindings.Cast<CommandBinding>().Select(i => i.Command).OfType<RoutedCommand>();
+            foreach (var property in typeof(ShortcutKeysViewModel).GetProperties())
+            {
+                var keyGesture = (KeyGesture)property.GetValue(this.MainWindowViewModel.ShortcutKeys);
+                ICommand command = typeof(MainWindowViewModel).GetProperty(property.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(this.MainWindowViewModel) as ICommand
+                    ?? this.ActionSubsystem.GetAction(property.Name).Command
+                    ?? editorCommands.FirstOrDefault(i => i.Name == property.Name);
+                if (keyGesture != null && command != null)
+                {
+                    this.InputBindings.Add(new KeyBinding(command, keyGesture) { CommandTarget = this.editorControl });
+                }
             }
         }
 

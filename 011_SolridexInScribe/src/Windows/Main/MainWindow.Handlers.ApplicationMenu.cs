@@ -255,10 +255,12 @@ namespace Solridex.InScribe.Windows.Main
 
                 MainWindowViewModel.FunctionKeys = ViewModelFactory.CreateFunctionKeysViewModel(userSettings.FunctionKeyAssignments, ActionSubsystem);
                 MainWindowViewModel.ShortcutKeys = ViewModelFactory.CreateShortcutKeysViewModel(ShortcutSubsystem.GetShortcutKeys(userSettings.ShortcutSettings));
+                UpdateInputBindings();
                 UpdateShortcutKeyListWindow(MainWindowViewModel.ShortcutKeys);
-                if (userSettings.UseGlobalFunctionKeys == true && ModelFactory.CreateHotKeys(MainWindowViewModel.FunctionKeys).Count > 0)
+                var hotKeys = ModelFactory.CreateHotKeys(MainWindowViewModel.FunctionKeys);
+                if (userSettings.UseGlobalFunctionKeys == true && hotKeys.Count > 0)
                 {
-                    HotKeySubsystem.RegisterHotKeys(this);
+                    HotKeySubsystem.RegisterHotKeys(this, hotKeys);
                 }
                 else
                 {
