@@ -652,6 +652,11 @@ namespace Solridex.InScribe.Windows.Main
 
                 ScrollAvailableJobIntoView(job);
 
+                // The job's client is read through the cache, for the template and header
+                // configuration searches below: a downloaded job comes with its content type, so
+                // the lookup of the preferred one, which would read the client, is skipped.
+                await CachingSubsystem.GetClientAsync(job.Client, job.ClientURL, cancellationToken);
+
                 // The preferred content type is looked up only once and then kept on the job.
                 // Later activations reuse it.
                 if (job.TranscriptionContentType == null)
