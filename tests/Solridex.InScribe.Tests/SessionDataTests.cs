@@ -104,8 +104,8 @@ namespace Solridex.InScribe.Tests
         [Fact]
         public async Task TheDatabaseFilledFromTheServiceIsSavedAndLoadedAgainForTheSession()
         {
+            // The session's start read the company user and its clients.
             Assert.True(this.database.TryGetCompanyUser(this.session.Identity, out var companyUser));
-            this.database.Update(companyUser, await this.proxy.GetClientsAsync(companyUser.ClientsURL, this.session.Token, none));
             var headerConfigurationId = new Uri("http://clients.example/1/HeaderConfigurations/1");
             this.database.Update(headerConfigurationId, await this.proxy.GetClientHeaderConfigurationAsync(
                 new Uri(this.server.Urls.First() + "/Clients/1/HeaderConfigurations/1"), this.session.Token, none));
@@ -251,7 +251,7 @@ namespace Solridex.InScribe.Tests
         /// <summary>
         /// Takes one job per batch and keeps what it hears.
         /// </summary>
-        private class Sink : ITransferSubsystemSink
+        internal class Sink : ITransferSubsystemSink
         {
             public List<Job> Downloaded { get; } = new List<Job>();
             public List<Job> Finished { get; } = new List<Job>();

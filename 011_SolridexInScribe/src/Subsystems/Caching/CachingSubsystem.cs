@@ -297,9 +297,15 @@ namespace Solridex.InScribe.Subsystems.Caching
             }
         }
 
-        Task ISessionSubsystemSink.StartedSessionAsync(SessionSubsystem subsystem, Session.Session session)
+        /// <summary>
+        /// The company user's clients, which the new transcription, the transcription log and the
+        /// pool show; read once every subsystem has started the session, as the training proxy
+        /// has its programs only then.
+        /// </summary>
+        async Task ISessionSubsystemSink.StartedSessionAsync(SessionSubsystem subsystem, Session.Session session)
         {
-            return Task.CompletedTask;
+            var companyUser = GetCompanyUser();
+            this.databaseSubsystem.Update(companyUser, await this.proxy.GetClientsAsync(companyUser.ClientsURL, session.Token, CancellationToken.None));
         }
 
         Task ISessionSubsystemSink.CloseSessionAsync(SessionSubsystem subsystem, Session.Session session)
