@@ -119,6 +119,19 @@ namespace Solridex.InScribe.TrainingProxy
             return program != null;
         }
 
+        /// <summary>
+        /// The program and lesson whose dictation is at the location: a pool item's dictation is
+        /// its lesson's file.
+        /// </summary>
+        public bool TryGetLesson(Uri dictationURL, out Program program, out Lesson lesson)
+        {
+            var found = this.programs.SelectMany(p => (p.Lessons ?? new List<Lesson>()).Select(l => new { Program = p, Lesson = l }))
+                .FirstOrDefault(i => i.Lesson.Id != null && i.Lesson.Id.ToLocationUri() == dictationURL);
+            program = found?.Program;
+            lesson = found?.Lesson;
+            return found != null;
+        }
+
         #endregion
 
         #region Lookups
@@ -620,13 +633,11 @@ namespace Solridex.InScribe.TrainingProxy
         /// </summary>
         public async Task<DictationContent> GetDictationFileAsync(Uri dictationURL, ProxyDelegates.ProgressReportDelegate progressReportDelegate, Session session, CancellationToken cancellationToken)
         {
-            var found = this.programs.SelectMany(p => (p.Lessons ?? new List<Lesson>()).Select(l => new { Program = p, Lesson = l }))
-                .FirstOrDefault(i => i.Lesson.Id != null && i.Lesson.Id.ToLocationUri() == dictationURL);
-            if (found == null || found.Lesson.FileName == null)
+            if (this.TryGetLesson(dictationURL, out var program, out var lesson) == false || lesson.FileName == null)
             {
                 throw new FileNotFoundException("No lesson has this dictation.", Convert.ToString(dictationURL));
             }
-            var path = Path.Combine(this.programDirectories[found.Program], found.Lesson.FilePath ?? "", found.Lesson.FileName);
+            var path = Path.Combine(this.programDirectories[program], lesson.FilePath ?? "", lesson.FileName);
             var bytes = await File.ReadAllBytesAsync(path, cancellationToken);
             progressReportDelegate?.Invoke(bytes.Length, bytes.Length);
 

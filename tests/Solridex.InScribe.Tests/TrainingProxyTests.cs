@@ -7,6 +7,13 @@ using System.Threading.Tasks;
 using System.Xml;
 using Solridex.Core;
 using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.Caching;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.Subsystems.Training;
+using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.TrainingProxy;
 using Solridex.InScribe.TrainingProxy.Entities;
 using Solridex.Model.HeaderConfiguration;
@@ -85,6 +92,35 @@ namespace Solridex.InScribe.Tests
             Assert.Null(await this.proxy.CheckoutWorkItemAsync(new Sync.Checkout(), null, session, CancellationToken.None));
             await this.proxy.CheckInWorkItemAsync(workItem.Id, session, CancellationToken.None);
             Assert.NotNull(await this.proxy.CheckoutWorkItemAsync(new Sync.Checkout(), null, session, CancellationToken.None));
+        }
+
+        [Fact]
+        public async Task ATrainingSessionReadsTheProgramsClientsAndAJobDownloadedKnowsItsProgramAndLesson()
+        {
+            // Joined as App joins them for a training login: the training subsystem loads the
+            // programs into a new proxy as the session starts.
+            var trainingProxy = new TrainingProxy.TrainingProxy();
+            var connection = new ConnectionSettingsSubsystem();
+            connection.SetProxy(trainingProxy);
+            var sessions = new SessionSubsystem();
+            var database = new DatabaseSubsystem();
+            new CachingSubsystem().Initialize(connection, sessions, database);
+            var transfer = new TransferSubsystem();
+            transfer.Initialize(connection, sessions, database, new StorageSubsystem());
+            new TrainingSubsystem().Initialize(this.directory, sessions, connection);
+            var sink = new SessionDataTests.Sink();
+            transfer.AddListener(sink);
+
+            var token = await trainingProxy.LoginAsync("TRAIN", "student", "any", "WS1", "6.1.0", "127.0.0.1", null, CancellationToken.None);
+            var session = new Session(token, token.UserURL, "TRAIN", "student", "any", 1, true, "WS1");
+            await database.InitializeAsync(Path.Combine(this.directory, "Database"), "Database.xml", session);
+            Assert.True(await sessions.SetSessionAsync(session));
+            Assert.True(database.TryGetClientsForCompanyUser(session.Identity, out var clients));
+            Assert.Equal(ClientId, Assert.Single(clients).Id);
+
+            await transfer.DownloadMoreJobsAsync(CancellationToken.None);
+            var job = Assert.Single(sink.Downloaded);
+            Assert.Equal((ProgramId, LessonId), (job.TrainingProgram, job.TrainingLesson));
         }
 
         [Fact]

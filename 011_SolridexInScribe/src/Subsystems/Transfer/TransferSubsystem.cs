@@ -262,6 +262,15 @@ namespace Solridex.InScribe.Subsystems.Transfer
 							{
 								var job = ModelFactory.CreateJobFromWorkItem(workItem);
 
+								// A job downloaded in training mode takes the program and lesson whose file is
+								// its dictation: the lessons chosen in the training wizard find their jobs by them.
+								if (serviceProxy is TrainingProxy.TrainingProxy trainingProxy
+									&& trainingProxy.TryGetLesson(job.DictationURL, out var program, out var lesson))
+								{
+									job.TrainingProgram = program.Id;
+									job.TrainingLesson = lesson.Id;
+								}
+
 								await Task.WhenAll(observers.Select(i => i.DownloadingJobAsync(job)));
 
 								var transferProgressDelegate = new TransferProgressDelegate(
