@@ -280,7 +280,7 @@ namespace Solridex.InScribe.TrainingProxy
         }
 
         // The program's user lends its name and contact details; who is logged in comes from the
-        // session.
+        // session. The user's links are those of what the training proxy answers.
         public Task<CompanyUserContainer> GetCompanyUserAsync(Uri uri, Session session, CancellationToken cancellationToken)
         {
             var companyUser = this.Single(p => p.CompanyUser)?.Content;
@@ -288,6 +288,19 @@ namespace Solridex.InScribe.TrainingProxy
             {
                 Id = this.identity ?? this.userURL,
                 ClientsURL = ClientsId.ToLocationUri(),
+                CheckoutWorkItemsURL = TrainingModelUriFactory.GetId("CheckoutWorkItems").ToLocationUri(),
+                WorkItemsURL = TrainingModelUriFactory.GetId("WorkItems").ToLocationUri(),
+                IncomingPackagesURL = TrainingModelUriFactory.GetId("IncomingPackages").ToLocationUri(),
+                TranscriptionPreviewsURL = TrainingModelUriFactory.GetId("TranscriptionPreviews").ToLocationUri(),
+                ContactInfoURL = TrainingModelUriFactory.GetId("ContactInfo").ToLocationUri(),
+                SettingsURL = CompanyUserSettingsId.ToLocationUri(),
+                TicketsURL = TrainingModelUriFactory.GetId("Tickets").ToLocationUri(),
+                TranscriptionsSearchURL = TrainingModelUriFactory.GetId("TranscriptionsSearch").ToLocationUri(),
+                TranscriptionPoolURL = TrainingModelUriFactory.GetId("TranscriptionPool").ToLocationUri(),
+                PoolCountsURL = TrainingModelUriFactory.GetId("PoolCounts").ToLocationUri(),
+                QAFeedbackCountsURL = TrainingModelUriFactory.GetId("QAFeedbackCounts").ToLocationUri(),
+                TranscriptionLogURL = TrainingModelUriFactory.GetId("TranscriptionLog").ToLocationUri(),
+                PasswordURL = TrainingModelUriFactory.GetId("Password").ToLocationUri(),
                 Content = new Sync.CompanyUser
                 {
                     UserName = this.userName,
