@@ -240,6 +240,9 @@ namespace Solridex.InScribe.Windows.Main
 
                     if (answer == MessageBoxResult.Yes)
                     {
+                        // As the Upload button does: a job still current when uploaded would be
+                        // saved back among the active jobs when it is deactivated.
+                        await this.JobSubsystem.DeactivateJobAsync(this.GetSessionCancellationToken());
                         UploadResult uploadResult = await this.DoUploadsAsync(session, this.GetSessionCancellationToken());
                         this.OperationSubsystem.UpdateStatus(this.GetUploadResultStatusMessage(uploadResult));
                     }
