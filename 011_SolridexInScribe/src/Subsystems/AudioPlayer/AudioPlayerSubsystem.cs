@@ -121,12 +121,14 @@ namespace Solridex.InScribe.Subsystems.AudioPlayer
         }
 
         /// <summary>
-        /// Loads the dictation of each job activated, with the playback settings loaded or saved.
+        /// Loads the dictation of each job activated, with the playback settings loaded or saved;
+        /// App has loaded them before, so those are taken here.
         /// </summary>
         public void Initialize(JobSubsystem jobSubsystem, SettingsSubsystem settingsSubsystem)
         {
             jobSubsystem.AddListener(this);
             settingsSubsystem.AddListener(this);
+            TakePlaybackSettings(settingsSubsystem);
         }
 
         public void AddListener(IAudioPlayerSubsystemSink sink)
