@@ -119,6 +119,19 @@ namespace Solridex.InScribe.TrainingProxy
             return program != null;
         }
 
+        /// <summary>
+        /// The program and lesson whose dictation is at the location: a pool item's dictation is
+        /// its lesson's file.
+        /// </summary>
+        public bool TryGetLesson(Uri dictationURL, out Program program, out Lesson lesson)
+        {
+            var found = this.programs.SelectMany(p => (p.Lessons ?? new List<Lesson>()).Select(l => new { Program = p, Lesson = l }))
+                .FirstOrDefault(i => i.Lesson.Id != null && i.Lesson.Id.ToLocationUri() == dictationURL);
+            program = found?.Program;
+            lesson = found?.Lesson;
+            return found != null;
+        }
+
         #endregion
 
         #region Lookups
@@ -267,7 +280,7 @@ namespace Solridex.InScribe.TrainingProxy
         }
 
         // The program's user lends its name and contact details; who is logged in comes from the
-        // session.
+        // session. The user's links are those of what the training proxy answers.
         public Task<CompanyUserContainer> GetCompanyUserAsync(Uri uri, Session session, CancellationToken cancellationToken)
         {
             var companyUser = this.Single(p => p.CompanyUser)?.Content;
@@ -275,6 +288,19 @@ namespace Solridex.InScribe.TrainingProxy
             {
                 Id = this.identity ?? this.userURL,
                 ClientsURL = ClientsId.ToLocationUri(),
+                CheckoutWorkItemsURL = TrainingModelUriFactory.GetId("CheckoutWorkItems").ToLocationUri(),
+                WorkItemsURL = TrainingModelUriFactory.GetId("WorkItems").ToLocationUri(),
+                IncomingPackagesURL = TrainingModelUriFactory.GetId("IncomingPackages").ToLocationUri(),
+                TranscriptionPreviewsURL = TrainingModelUriFactory.GetId("TranscriptionPreviews").ToLocationUri(),
+                ContactInfoURL = TrainingModelUriFactory.GetId("ContactInfo").ToLocationUri(),
+                SettingsURL = CompanyUserSettingsId.ToLocationUri(),
+                TicketsURL = TrainingModelUriFactory.GetId("Tickets").ToLocationUri(),
+                TranscriptionsSearchURL = TrainingModelUriFactory.GetId("TranscriptionsSearch").ToLocationUri(),
+                TranscriptionPoolURL = TrainingModelUriFactory.GetId("TranscriptionPool").ToLocationUri(),
+                PoolCountsURL = TrainingModelUriFactory.GetId("PoolCounts").ToLocationUri(),
+                QAFeedbackCountsURL = TrainingModelUriFactory.GetId("QAFeedbackCounts").ToLocationUri(),
+                TranscriptionLogURL = TrainingModelUriFactory.GetId("TranscriptionLog").ToLocationUri(),
+                PasswordURL = TrainingModelUriFactory.GetId("Password").ToLocationUri(),
                 Content = new Sync.CompanyUser
                 {
                     UserName = this.userName,
@@ -620,13 +646,11 @@ namespace Solridex.InScribe.TrainingProxy
         /// </summary>
         public async Task<DictationContent> GetDictationFileAsync(Uri dictationURL, ProxyDelegates.ProgressReportDelegate progressReportDelegate, Session session, CancellationToken cancellationToken)
         {
-            var found = this.programs.SelectMany(p => (p.Lessons ?? new List<Lesson>()).Select(l => new { Program = p, Lesson = l }))
-                .FirstOrDefault(i => i.Lesson.Id != null && i.Lesson.Id.ToLocationUri() == dictationURL);
-            if (found == null || found.Lesson.FileName == null)
+            if (this.TryGetLesson(dictationURL, out var program, out var lesson) == false || lesson.FileName == null)
             {
                 throw new FileNotFoundException("No lesson has this dictation.", Convert.ToString(dictationURL));
             }
-            var path = Path.Combine(this.programDirectories[found.Program], found.Lesson.FilePath ?? "", found.Lesson.FileName);
+            var path = Path.Combine(this.programDirectories[program], lesson.FilePath ?? "", lesson.FileName);
             var bytes = await File.ReadAllBytesAsync(path, cancellationToken);
             progressReportDelegate?.Invoke(bytes.Length, bytes.Length);
 
