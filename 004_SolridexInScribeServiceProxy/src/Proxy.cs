@@ -753,7 +753,7 @@ namespace Solridex.InScribe.ServiceProxy
         {
             using (var request = new HttpRequestMessage(method, uri) { Content = content })
             {
-                if (session != null) request.Headers.Authorization = new AuthenticationHeaderValue("Session", session.Key);
+                if (session != null) request.Headers.Authorization = new AuthenticationHeaderValue("SolridexSession", session.Key);
 
                 var response = await this.httpClient.SendAsync(request, completionOption, cancellationToken);
                 if (!response.IsSuccessStatusCode)

@@ -213,7 +213,7 @@ namespace ShadowSyncServer
         {
             var workItemPath = GetHeldWorkItem(store, context, userPath);
             if (workItemPath == null) return;
-            await ReplaceAsync(context, store.Resources[workItemPath]);
+            await ReplaceAsync(store, context, workItemPath, store.Resources[workItemPath]);
             if (((WorkItem)store.Resources[workItemPath].Content).IsInvalidated == true)
             {
                 Release(store, workItemPath);
@@ -294,12 +294,9 @@ namespace ShadowSyncServer
             }
 
             var resource = store.Resources[workItemPath];
-            // The client sends back only what it may change: what it leaves empty (the receipt
-            // code, the priority, ...) stays what the work item had.
-            foreach (var property in typeof(WorkItem).GetProperties().Where(p => p.GetValue(package.WorkItem) == null))
-            {
-                property.SetValue(package.WorkItem, property.GetValue(resource.Content));
-            }
+            // What the package leaves empty (the receipt code, the priority, ...) stays what the
+            // work item had.
+            KeepUnsent(package.WorkItem, resource.Content);
             resource.Content = package.WorkItem;
             var transcription = resource.Links.FirstOrDefault(l => l.Title == "Transcription");
             if (transcription != null)
@@ -323,12 +320,11 @@ namespace ShadowSyncServer
 
         private static LogRecord ToLogRecord(Store store, string userPath, WorkItem workItem, string content)
         {
-            var client = store.Resources.Values.Select(r => r.Content).OfType<Client>().FirstOrDefault(c => c.Id != null && c.Id == workItem.Client);
             var name = workItem.Patient?.Name;
             return new LogRecord()
             {
                 UserPath = userPath,
-                ClientCode = client?.Code,
+                ClientCode = FindName<Client>(store, workItem.Client, c => c.Id, c => c.Code),
                 DateTranscribed = DateTimeOffset.UtcNow,
                 Entry = new TranscriptionReportEntry()
                 {
@@ -336,14 +332,23 @@ namespace ShadowSyncServer
                     ReceiptCode = workItem.ReceiptCode,
                     PatientId = workItem.Patient?.Code,
                     PatientName = name?.FullName ?? ((name != null) ? name.Last + ", " + name.First : null),
-                    DocumentType = workItem.DocumentType?.ToString(),
-                    Location = workItem.Location?.ToString(),
-                    Author = workItem.Author?.ToString(),
+                    DocumentType = FindName<DocumentType>(store, workItem.DocumentType, d => d.Id, d => d.Name),
+                    Location = FindName<Location>(store, workItem.Location, l => l.Id, l => l.Name),
+                    Author = FindName<ClientUser>(store, workItem.Author, u => u.Id, u => u.Name?.FullName),
                     Lines = CountLines(CountCharacters(content)),
                     QTLines = 0,
                     IsStat = workItem.Priority == 1
                 }
             };
+        }
+
+        /// <summary>
+        /// The name of the held record of that type with that id (a client's code, an author's
+        /// full name, ...), as the log shows it.
+        /// </summary>
+        private static string FindName<T>(Store store, Uri id, Func<T, Uri> getId, Func<T, string> getName)
+        {
+            return store.Resources.Values.Select(r => r.Content).OfType<T>().Where(i => id != null && getId(i) == id).Select(getName).FirstOrDefault();
         }
 
         /// <summary>

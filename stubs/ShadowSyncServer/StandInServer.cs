@@ -127,7 +127,7 @@ namespace ShadowSyncServer
         private static Login GetSessionLogin(Store store, HttpContext context)
         {
             string authorization = context.Request.Headers.Authorization;
-            const string scheme = "Session ";
+            const string scheme = "SolridexSession ";
             Login login;
             if (authorization != null && authorization.StartsWith(scheme, StringComparison.Ordinal)
                 && store.Sessions.TryGetValue(authorization.Substring(scheme.Length), out login))
@@ -220,7 +220,7 @@ namespace ShadowSyncServer
             }
             if (HttpMethods.IsPut(context.Request.Method))
             {
-                await ReplaceAsync(context, resource);
+                await ReplaceAsync(store, context, path, resource);
                 return;
             }
             if (!HttpMethods.IsGet(context.Request.Method))
@@ -260,9 +260,10 @@ namespace ShadowSyncServer
 
         /// <summary>
         /// A PUT replaces media with the bytes sent and an entry's model with the one sent, which
-        /// must be of the same type.
+        /// must be of the same type; what it leaves empty stays what the entry held. A user's
+        /// contact info is also the user's e-mail address and phones.
         /// </summary>
-        private static async Task ReplaceAsync(HttpContext context, Resource resource)
+        private static async Task ReplaceAsync(Store store, HttpContext context, string path, Resource resource)
         {
             if (resource.Media != null)
             {
@@ -280,9 +281,29 @@ namespace ShadowSyncServer
                     context.Response.StatusCode = StatusCodes.Status400BadRequest;
                     return;
                 }
+                KeepUnsent(model, resource.Content);
                 resource.Content = model;
+                var contactInfo = model as CompanyUserContactInfo;
+                var user = store.Resources.Values.FirstOrDefault(r => r.Links.Any(l => l.Title == "ContactInfo" && l.Href.OriginalString == path))?.Content as CompanyUser;
+                if (contactInfo != null && user != null)
+                {
+                    user.Email = contactInfo.Email;
+                    user.Phone1 = contactInfo.Phone1;
+                    user.Phone2 = contactInfo.Phone2;
+                }
             }
             context.Response.StatusCode = StatusCodes.Status204NoContent;
+        }
+
+        /// <summary>
+        /// The client sends back only what it may change: what it leaves empty stays what was held.
+        /// </summary>
+        private static void KeepUnsent(object sent, object held)
+        {
+            foreach (var property in sent.GetType().GetProperties().Where(p => p.CanWrite && p.GetValue(sent) == null))
+            {
+                property.SetValue(sent, property.GetValue(held));
+            }
         }
 
         /// <summary>

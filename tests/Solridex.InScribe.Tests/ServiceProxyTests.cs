@@ -66,5 +66,17 @@ namespace Solridex.InScribe.Tests
             failure = await Assert.ThrowsAsync<HttpRequestException>(() => this.proxy.GetCompanyUserAsync(session.UserURL, noSession, CancellationToken.None));
             Assert.Equal(HttpStatusCode.Unauthorized, failure.StatusCode);
         }
+
+        [Fact]
+        public async Task TheCompanysSupportNotesAreLinkedFromTheSessionsSupportInformation()
+        {
+            // As the help menu's Support finds them, read with the session's key.
+            var session = await LoginAsync("mt1", "Dictate-1");
+            var supportInformation = await this.proxy.GetCompanySupportInformationAsync(session.SupportInformationURL, session, CancellationToken.None);
+
+            var notes = await this.proxy.GetCompanySupportInformationInScribeSupportNotesAsync(supportInformation.InScribeSupportNotesURL, session, CancellationToken.None);
+            Assert.True(supportInformation.InScribeSupportNotesURL.IsAbsoluteUri);
+            Assert.Contains("support@example.com", notes.ContentString);
+        }
     }
 }

@@ -80,7 +80,7 @@ namespace Solridex.InScribe.Tests
             Assert.NotNull(ticketContainer.Content.Number);
             using (var client = new HttpClient())
             {
-                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Session", session.Key);
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("SolridexSession", session.Key);
                 Assert.Equal("a line of trace", await client.GetStringAsync(attachment.EditMediaURL));
             }
         }
