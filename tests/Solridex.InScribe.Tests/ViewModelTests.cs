@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using IFX.KB.Services.Contracts;
 using Microsoft.AspNetCore.Builder;
 using ShadowSyncServer;
 using Solridex.InScribe.ServiceProxy;
@@ -183,6 +184,15 @@ namespace Solridex.InScribe.Tests
         }
 
         [Fact]
+        public void AResetCodeTypedAndDeletedIsNoCode()
+        {
+            // The reset window's box writes every change; the login resets only with a code.
+            var confirmation = new ResetPasswordConfirmationViewModel { ResetCode = "R35ET-1" };
+            confirmation.ResetCode = "";
+            Assert.Null(confirmation.ResetCode);
+        }
+
+        [Fact]
         public void EachSettingsViewModelTurnsBackIntoTheSettingsItCameFrom()
         {
             AssertRoundTrip(Filled<AutoTextSettings>(), i => ModelFactory.CreateAutoTextSettingsEntity(ViewModelFactory.CreateAutoTextSettingsViewModel(i)));
@@ -220,6 +230,22 @@ namespace Solridex.InScribe.Tests
             Assert.Equal("Ms. Baker", listed.Greeting);
             Assert.Equal("Patient", Assert.Single(listed.AssociateTypes).Name);
             Assert.True(listed.IsPrimary);
+        }
+
+        [Fact]
+        public void ACarbonCopyFromTheDirectoryOrTypedInGoesWithAFullNameMadeFromItsParts()
+        {
+            // As the associate search takes the Benchmark KB's physicians.
+            var physician = new PhysicianEntry { Id = "1001", FirstName = "Ruth", LastName = "Adams", Credentials = "MD" };
+            var found = ViewModelFactory.CreateAssociateViewModels(this.database.Create(new[] { physician }), AssociateCreationType.Normal, this.database).Single();
+            Assert.Equal("Ruth Adams MD", ModelFactory.CreateAssociate(found).FullName);
+
+            // Typed into the details window, then edited there.
+            var typed = new AssociateViewModel { FirstName = "Victor", LastName = "Adler" };
+            var edited = typed.Clone();
+            edited.LastName = "Adler-Moss";
+            typed.Update(edited);
+            Assert.Equal("Victor Adler-Moss", ModelFactory.CreateAssociate(typed).FullName);
         }
 
         /// <summary>

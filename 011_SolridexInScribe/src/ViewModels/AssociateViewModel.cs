@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using Solridex.Core;
 
 namespace Solridex.InScribe.ViewModels
 {
@@ -82,9 +83,13 @@ namespace Solridex.InScribe.ViewModels
             }
         }
 
+        /// <summary>
+        /// Where no full name was given (a clinician from the directory, one typed into the
+        /// details window), it is made from the name's parts.
+        /// </summary>
         public string FullName
         {
-            get { return _FullName; }
+            get { return _FullName ?? NameExtensions.GetClinicianFullName(FirstName, MiddleName, LastName, Suffix, false); }
             set
             {
                 if (_FullName != value)
@@ -466,7 +471,8 @@ namespace Solridex.InScribe.ViewModels
             Id = other.Id;
             Code = other.Code;
             AssociateCreationType = other.AssociateCreationType;
-            FullName = other.FullName;
+            // The name given, not one made from the parts: edited parts still make it.
+            FullName = other._FullName;
             FirstName = other.FirstName;
             MiddleName = other.MiddleName;
             LastName = other.LastName;
@@ -494,6 +500,8 @@ namespace Solridex.InScribe.ViewModels
             ReferralLocation = other.ReferralLocation;
             ReferralUser = other.ReferralUser;
             AssociateTypes = other.AssociateTypes == null ? null : new ObservableCollection<AssociateTypeViewModel>(other.AssociateTypes);
+            // A name made from the parts follows them.
+            OnPropertyChanged(nameof(FullName));
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ namespace Solridex.InScribe.Windows.Authentication
 {
     /// <summary>
     /// Holds the emailed reset code. A null ResetCode means no code: the window disables OK for it
-    /// and treats closing with it as cancelling.
+    /// and treats closing with it as cancelling. A code typed and deleted is no code either.
     /// </summary>
     public class ResetPasswordConfirmationViewModel : INotifyPropertyChanged, ICanBeDone
     {
@@ -23,6 +23,7 @@ namespace Solridex.InScribe.Windows.Authentication
             get { return _ResetCode; }
             set
             {
+                value = string.IsNullOrEmpty(value) ? null : value;
                 if (_ResetCode != value)
                 {
                     _ResetCode = value;
