@@ -98,10 +98,6 @@ namespace Solridex.InScribe.Windows.NewTranscription
             }
         }
 
-        /// <summary>
-        /// Another client makes the author, location and document type lists stale: the client
-        /// refresh refills them.
-        /// </summary>
         public ClientViewModel SelectedClient
         {
             get { return _SelectedClient; }
@@ -111,18 +107,10 @@ namespace Solridex.InScribe.Windows.NewTranscription
                 {
                     _SelectedClient = value;
                     OnPropertyChanged(nameof(SelectedClient));
-                    if (this.RefreshClientListsCommand != null)
-                    {
-                        this.RefreshClientListsCommand.Execute(null);
-                    }
                 }
             }
         }
 
-        /// <summary>
-        /// The document types are those of the client and author together, so another author
-        /// refreshes them.
-        /// </summary>
         public AuthorViewModel SelectedAuthor
         {
             get { return _SelectedAuthor; }
@@ -132,10 +120,6 @@ namespace Solridex.InScribe.Windows.NewTranscription
                 {
                     _SelectedAuthor = value;
                     OnPropertyChanged(nameof(SelectedAuthor));
-                    if (this.RefreshUserListsCommand != null)
-                    {
-                        this.RefreshUserListsCommand.Execute(null);
-                    }
                 }
             }
         }

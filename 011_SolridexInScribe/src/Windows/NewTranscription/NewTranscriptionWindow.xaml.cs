@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
 using Solridex.InScribe.Subsystems.Localization;
 
@@ -39,7 +40,7 @@ namespace Solridex.InScribe.Windows.NewTranscription
         }
 
         /// <summary>
-        /// The first client was chosen before the refresh commands existed, so its lists are
+        /// The first client was chosen by the main window, not by the user, so its lists are
         /// filled here, once the window shows.
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -58,6 +59,46 @@ namespace Solridex.InScribe.Windows.NewTranscription
             catch (Exception ex)
             {
                 traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in Window_Loaded: {0}", ex);
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// The user's choice of another client makes the author, location and document type
+        /// lists stale; the main window's refreshes set the selections themselves, which are not
+        /// the user's choice and refresh nothing here.
+        /// </summary>
+        private void clientComboBox_SourceUpdated(object sender, DataTransferEventArgs e)
+        {
+            this.RefreshOnChoice(this.ViewModel.RefreshClientListsCommand, "clientComboBox_SourceUpdated");
+        }
+
+        /// <summary>
+        /// The document types are those of the client and author together, so the user's choice
+        /// of another author refreshes them.
+        /// </summary>
+        private void authorComboBox_SourceUpdated(object sender, DataTransferEventArgs e)
+        {
+            this.RefreshOnChoice(this.ViewModel.RefreshUserListsCommand, "authorComboBox_SourceUpdated");
+        }
+
+        private void RefreshOnChoice(ICommand refreshCommand, string handlerName)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, handlerName);
+
+            try
+            {
+                if (refreshCommand != null)
+                {
+                    refreshCommand.Execute(null);
+                }
+            }
+            catch (Exception ex)
+            {
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in {0}: {1}", handlerName, ex);
             }
             finally
             {
