@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Threading;
 using AnalyticsService;
 using Microsoft.Win32;
 using Solridex.InScribe.ServiceProxy;
@@ -175,6 +176,17 @@ namespace Solridex.InScribe
             {
                 this.traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
+        }
+
+        /// <summary>
+        /// A failure that a command's own handler has reported and rethrown (from an async void
+        /// handler, such as the diagnostics ticket's) reaches the dispatcher: it is traced, and the
+        /// program carries on.
+        /// </summary>
+        private void Application_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+        {
+            this.traceSource.TraceEvent(TraceEventType.Error, 0, "Unhandled exception: {0}", e.Exception);
+            e.Handled = true;
         }
 
         private void TraceSource_Initializing(object sender, InitializingTraceSourceEventArgs e)

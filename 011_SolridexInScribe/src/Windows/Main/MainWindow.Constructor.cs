@@ -13,6 +13,7 @@ using Solridex.DataFlow;
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy.Containers;
+using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
@@ -247,8 +248,9 @@ namespace Solridex.InScribe.Windows.Main
 
                 this.SaveWindowConfiguration();
                 await this.SettingsSubsystem.SaveAsync();
+                // Before the session is cleared, which sends the session's aggregates.
+                this.AnalyticsSubsystem.TrackAggregateTiming(this.applicationUptimeAnalyticsTimer, Category.Application, TimingVariable.ApplicationUptime, EventAction.ExitApplication);
                 await this.SessionSubsystem.ClearSessionAsync();
-                this.AnalyticsSubsystem.TrackAggregateTiming(this.applicationUptimeAnalyticsTimer, "Application", "Uptime", "Exit");
 
                 // Closed from the dispatcher: a window can't be closed while its Closing runs,
                 // which it still does if nothing above had to wait.
