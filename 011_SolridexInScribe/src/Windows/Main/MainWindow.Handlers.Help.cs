@@ -41,8 +41,8 @@ namespace Solridex.InScribe.Windows.Main
         }
 
         /// <summary>
-        /// The versions of the program, the browser and the editor; the current transcription's
-        /// content goes with them when it is copied or sent with a diagnostics ticket.
+        /// The versions of the program, the browser and the editor, with the current
+        /// transcription's content to copy; a diagnostics ticket sends the trace logs alone.
         /// </summary>
         private async Task OnAboutInScribeAsync(Session session, Operation operation)
         {
