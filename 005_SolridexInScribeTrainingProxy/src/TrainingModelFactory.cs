@@ -42,37 +42,85 @@ namespace Solridex.InScribe.TrainingProxy
             return rows;
         }
 
-        public static PatientContainer Create(ClientPatient patient) => Contain<PatientContainer, Sync.Patient>(patient?.Id, patient?.Content);
+        public static PatientContainer Create(ClientPatient patient)
+        {
+            return Contain<PatientContainer, Sync.Patient>(patient?.Id, patient?.Content);
+        }
 
-        public static PatientVisitContainer Create(ClientPatientVisit visit) => Contain<PatientVisitContainer, Sync.PatientVisit>(visit?.Id, visit?.Content);
+        public static PatientVisitContainer Create(ClientPatientVisit visit)
+        {
+            return Contain<PatientVisitContainer, Sync.PatientVisit>(visit?.Id, visit?.Content);
+        }
 
-        public static PatientOrderContainer Create(ClientPatientOrder order) => Contain<PatientOrderContainer, Sync.PatientOrder>(order?.Id, order?.Content);
+        public static PatientOrderContainer Create(ClientPatientOrder order)
+        {
+            return Contain<PatientOrderContainer, Sync.PatientOrder>(order?.Id, order?.Content);
+        }
 
-        public static AssociateContainer Create(ClientAssociate associate) => Contain<AssociateContainer, Sync.Associate>(associate?.Id, associate?.Content);
+        public static AssociateContainer Create(ClientAssociate associate)
+        {
+            return Contain<AssociateContainer, Sync.Associate>(associate?.Id, associate?.Content);
+        }
 
-        public static AssociateTypeContainer Create(ClientAssociateType associateType) => Contain<AssociateTypeContainer, Sync.AssociateType>(associateType?.Id, associateType?.Content);
+        public static AssociateTypeContainer Create(ClientAssociateType associateType)
+        {
+            return Contain<AssociateTypeContainer, Sync.AssociateType>(associateType?.Id, associateType?.Content);
+        }
 
-        public static CompanyUserContactInfoContainer Create(Sync.CompanyUserContactInfo contactInfo) => Contain<CompanyUserContactInfoContainer, Sync.CompanyUserContactInfo>(null, contactInfo);
+        public static CompanyUserContactInfoContainer Create(Sync.CompanyUserContactInfo contactInfo)
+        {
+            return Contain<CompanyUserContactInfoContainer, Sync.CompanyUserContactInfo>(null, contactInfo);
+        }
 
-        public static DocumentTypeContainer Create(DocumentType documentType) => Contain<DocumentTypeContainer, Sync.DocumentType>(documentType?.Id, documentType?.Content);
+        public static DocumentTypeContainer Create(DocumentType documentType)
+        {
+            return Contain<DocumentTypeContainer, Sync.DocumentType>(documentType?.Id, documentType?.Content);
+        }
 
-        public static LocationContainer Create(Location location) => Contain<LocationContainer, Sync.Location>(location?.Id, location?.Content);
+        public static LocationContainer Create(Location location)
+        {
+            return Contain<LocationContainer, Sync.Location>(location?.Id, location?.Content);
+        }
 
-        public static ClientUserContainer Create(Author author) => Contain<ClientUserContainer, Sync.ClientUser>(author?.Id, author?.Content);
+        public static ClientUserContainer Create(Author author)
+        {
+            return Contain<ClientUserContainer, Sync.ClientUser>(author?.Id, author?.Content);
+        }
 
-        public static ClientLabelsContainer Create(ClientLabels labels) => Contain<ClientLabelsContainer, Sync.ClientLabels>(labels?.Id, labels?.Content);
+        public static ClientLabelsContainer Create(ClientLabels labels)
+        {
+            return Contain<ClientLabelsContainer, Sync.ClientLabels>(labels?.Id, labels?.Content);
+        }
 
-        public static ClientSettingsContainer Create(ClientSettings settings) => Contain<ClientSettingsContainer, Sync.ClientSettings>(settings?.Id, settings?.Content);
+        public static ClientSettingsContainer Create(ClientSettings settings)
+        {
+            return Contain<ClientSettingsContainer, Sync.ClientSettings>(settings?.Id, settings?.Content);
+        }
 
-        public static ClientUserSettingsContainer Create(AuthorSettings settings) => Contain<ClientUserSettingsContainer, Sync.ClientUserSettings>(settings?.Id, settings?.Content);
+        public static ClientUserSettingsContainer Create(AuthorSettings settings)
+        {
+            return Contain<ClientUserSettingsContainer, Sync.ClientUserSettings>(settings?.Id, settings?.Content);
+        }
 
-        public static DocumentTypeSettingsContainer Create(DocumentTypeSettings settings) => Contain<DocumentTypeSettingsContainer, Sync.DocumentTypeSettings>(settings?.Id, settings?.Content);
+        public static DocumentTypeSettingsContainer Create(DocumentTypeSettings settings)
+        {
+            return Contain<DocumentTypeSettingsContainer, Sync.DocumentTypeSettings>(settings?.Id, settings?.Content);
+        }
 
-        public static CompanyClientRelationshipContainer Create(CompanyClientRelationship relationship) => Contain<CompanyClientRelationshipContainer, Sync.CompanyClientRelationship>(relationship?.Id, relationship?.Content);
+        public static CompanyClientRelationshipContainer Create(CompanyClientRelationship relationship)
+        {
+            return Contain<CompanyClientRelationshipContainer, Sync.CompanyClientRelationship>(relationship?.Id, relationship?.Content);
+        }
 
-        public static TranscriptionTagContainer Create(TranscriptionTag tag) => Contain<TranscriptionTagContainer, Sync.TranscriptionTag>(tag?.Id, tag?.Content);
+        public static TranscriptionTagContainer Create(TranscriptionTag tag)
+        {
+            return Contain<TranscriptionTagContainer, Sync.TranscriptionTag>(tag?.Id, tag?.Content);
+        }
 
-        public static ClientAddressConfigurationContainer Create(AddressConfiguration configuration) => Contain<ClientAddressConfigurationContainer, Sync.AddressConfiguration>(configuration?.Id, configuration?.Content);
+        public static ClientAddressConfigurationContainer Create(AddressConfiguration configuration)
+        {
+            return Contain<ClientAddressConfigurationContainer, Sync.AddressConfiguration>(configuration?.Id, configuration?.Content);
+        }
 
         public static ClientContainer Create(Client client)
         {

@@ -118,65 +118,300 @@ namespace Solridex.InScribe.TrainingProxy
             await this.WriteRecordAsync(element, xmlWriter, nameof(Program.Id));
         }
 
-        Task<Client> IXmlSerializer<Client>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<Client>(xmlReader);
-        Task IXmlSerializer<DocumentType>.SerializeAsync(DocumentType element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<DocumentType> IXmlSerializer<DocumentType>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<DocumentType>(xmlReader);
-        Task IXmlSerializer<Location>.SerializeAsync(Location element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<Location> IXmlSerializer<Location>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<Location>(xmlReader);
-        Task IXmlSerializer<Author>.SerializeAsync(Author element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<Author> IXmlSerializer<Author>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<Author>(xmlReader);
-        Task IXmlSerializer<HeaderConfigurationContainer>.SerializeAsync(HeaderConfigurationContainer element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<HeaderConfigurationContainer> IXmlSerializer<HeaderConfigurationContainer>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<HeaderConfigurationContainer>(xmlReader);
-        Task IXmlSerializer<ClientLabels>.SerializeAsync(ClientLabels element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientLabels> IXmlSerializer<ClientLabels>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientLabels>(xmlReader);
-        Task IXmlSerializer<ClientSettings>.SerializeAsync(ClientSettings element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientSettings> IXmlSerializer<ClientSettings>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientSettings>(xmlReader);
-        Task IXmlSerializer<CompanyClientRelationship>.SerializeAsync(CompanyClientRelationship element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CompanyClientRelationship> IXmlSerializer<CompanyClientRelationship>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CompanyClientRelationship>(xmlReader);
-        Task IXmlSerializer<AuthorSettings>.SerializeAsync(AuthorSettings element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<AuthorSettings> IXmlSerializer<AuthorSettings>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<AuthorSettings>(xmlReader);
-        Task IXmlSerializer<DocumentTypeSettings>.SerializeAsync(DocumentTypeSettings element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<DocumentTypeSettings> IXmlSerializer<DocumentTypeSettings>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<DocumentTypeSettings>(xmlReader);
-        Task IXmlSerializer<Company>.SerializeAsync(Company element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<Company> IXmlSerializer<Company>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<Company>(xmlReader);
-        Task IXmlSerializer<CompanySupportInformation>.SerializeAsync(CompanySupportInformation element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CompanySupportInformation> IXmlSerializer<CompanySupportInformation>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CompanySupportInformation>(xmlReader);
-        Task IXmlSerializer<CompanyUser>.SerializeAsync(CompanyUser element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CompanyUser> IXmlSerializer<CompanyUser>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CompanyUser>(xmlReader);
-        Task IXmlSerializer<CompanyUserSettings>.SerializeAsync(CompanyUserSettings element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CompanyUserSettings> IXmlSerializer<CompanyUserSettings>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CompanyUserSettings>(xmlReader);
-        Task IXmlSerializer<ClientDocumentTypeGroup>.SerializeAsync(ClientDocumentTypeGroup element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientDocumentTypeGroup> IXmlSerializer<ClientDocumentTypeGroup>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientDocumentTypeGroup>(xmlReader);
-        Task IXmlSerializer<ClientUserDictationTemplate>.SerializeAsync(ClientUserDictationTemplate element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientUserDictationTemplate> IXmlSerializer<ClientUserDictationTemplate>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientUserDictationTemplate>(xmlReader);
-        Task IXmlSerializer<ClientUserDocumentTemplate>.SerializeAsync(ClientUserDocumentTemplate element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientUserDocumentTemplate> IXmlSerializer<ClientUserDocumentTemplate>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientUserDocumentTemplate>(xmlReader);
-        Task IXmlSerializer<ClientTemplateContent>.SerializeAsync(ClientTemplateContent element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientTemplateContent> IXmlSerializer<ClientTemplateContent>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientTemplateContent>(xmlReader);
-        Task IXmlSerializer<CompanyPasswordComplexitySettings>.SerializeAsync(CompanyPasswordComplexitySettings element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CompanyPasswordComplexitySettings> IXmlSerializer<CompanyPasswordComplexitySettings>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CompanyPasswordComplexitySettings>(xmlReader);
-        Task IXmlSerializer<CDAOptions>.SerializeAsync(CDAOptions element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CDAOptions> IXmlSerializer<CDAOptions>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CDAOptions>(xmlReader);
-        Task IXmlSerializer<CDASection>.SerializeAsync(CDASection element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CDASection> IXmlSerializer<CDASection>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CDASection>(xmlReader);
-        Task IXmlSerializer<ClientPatient>.SerializeAsync(ClientPatient element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientPatient> IXmlSerializer<ClientPatient>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientPatient>(xmlReader);
-        Task IXmlSerializer<ClientPatientVisit>.SerializeAsync(ClientPatientVisit element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientPatientVisit> IXmlSerializer<ClientPatientVisit>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientPatientVisit>(xmlReader);
-        Task IXmlSerializer<ClientPatientOrder>.SerializeAsync(ClientPatientOrder element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientPatientOrder> IXmlSerializer<ClientPatientOrder>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientPatientOrder>(xmlReader);
-        Task IXmlSerializer<ClientAssociate>.SerializeAsync(ClientAssociate element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientAssociate> IXmlSerializer<ClientAssociate>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientAssociate>(xmlReader);
-        Task IXmlSerializer<ClientAssociateType>.SerializeAsync(ClientAssociateType element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<ClientAssociateType> IXmlSerializer<ClientAssociateType>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<ClientAssociateType>(xmlReader);
-        Task IXmlSerializer<TranscriptionTag>.SerializeAsync(TranscriptionTag element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<TranscriptionTag> IXmlSerializer<TranscriptionTag>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<TranscriptionTag>(xmlReader);
-        Task IXmlSerializer<WorkItem>.SerializeAsync(WorkItem element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<WorkItem> IXmlSerializer<WorkItem>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<WorkItem>(xmlReader);
-        Task IXmlSerializer<AddressConfiguration>.SerializeAsync(AddressConfiguration element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<AddressConfiguration> IXmlSerializer<AddressConfiguration>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<AddressConfiguration>(xmlReader);
-        Task IXmlSerializer<CompanyUserContactInfo>.SerializeAsync(CompanyUserContactInfo element, XmlWriter xmlWriter) => this.WriteRecordAsync(element, xmlWriter);
-        Task<CompanyUserContactInfo> IXmlSerializer<CompanyUserContactInfo>.DeserializeAsync(XmlReader xmlReader) => this.ReadRecordAsync<CompanyUserContactInfo>(xmlReader);
+        Task<Client> IXmlSerializer<Client>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<Client>(xmlReader);
+        }
+
+        Task IXmlSerializer<DocumentType>.SerializeAsync(DocumentType element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<DocumentType> IXmlSerializer<DocumentType>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<DocumentType>(xmlReader);
+        }
+
+        Task IXmlSerializer<Location>.SerializeAsync(Location element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<Location> IXmlSerializer<Location>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<Location>(xmlReader);
+        }
+
+        Task IXmlSerializer<Author>.SerializeAsync(Author element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<Author> IXmlSerializer<Author>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<Author>(xmlReader);
+        }
+
+        Task IXmlSerializer<HeaderConfigurationContainer>.SerializeAsync(HeaderConfigurationContainer element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<HeaderConfigurationContainer> IXmlSerializer<HeaderConfigurationContainer>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<HeaderConfigurationContainer>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientLabels>.SerializeAsync(ClientLabels element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientLabels> IXmlSerializer<ClientLabels>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientLabels>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientSettings>.SerializeAsync(ClientSettings element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientSettings> IXmlSerializer<ClientSettings>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientSettings>(xmlReader);
+        }
+
+        Task IXmlSerializer<CompanyClientRelationship>.SerializeAsync(CompanyClientRelationship element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CompanyClientRelationship> IXmlSerializer<CompanyClientRelationship>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CompanyClientRelationship>(xmlReader);
+        }
+
+        Task IXmlSerializer<AuthorSettings>.SerializeAsync(AuthorSettings element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<AuthorSettings> IXmlSerializer<AuthorSettings>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<AuthorSettings>(xmlReader);
+        }
+
+        Task IXmlSerializer<DocumentTypeSettings>.SerializeAsync(DocumentTypeSettings element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<DocumentTypeSettings> IXmlSerializer<DocumentTypeSettings>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<DocumentTypeSettings>(xmlReader);
+        }
+
+        Task IXmlSerializer<Company>.SerializeAsync(Company element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<Company> IXmlSerializer<Company>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<Company>(xmlReader);
+        }
+
+        Task IXmlSerializer<CompanySupportInformation>.SerializeAsync(CompanySupportInformation element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CompanySupportInformation> IXmlSerializer<CompanySupportInformation>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CompanySupportInformation>(xmlReader);
+        }
+
+        Task IXmlSerializer<CompanyUser>.SerializeAsync(CompanyUser element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CompanyUser> IXmlSerializer<CompanyUser>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CompanyUser>(xmlReader);
+        }
+
+        Task IXmlSerializer<CompanyUserSettings>.SerializeAsync(CompanyUserSettings element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CompanyUserSettings> IXmlSerializer<CompanyUserSettings>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CompanyUserSettings>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientDocumentTypeGroup>.SerializeAsync(ClientDocumentTypeGroup element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientDocumentTypeGroup> IXmlSerializer<ClientDocumentTypeGroup>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientDocumentTypeGroup>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientUserDictationTemplate>.SerializeAsync(ClientUserDictationTemplate element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientUserDictationTemplate> IXmlSerializer<ClientUserDictationTemplate>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientUserDictationTemplate>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientUserDocumentTemplate>.SerializeAsync(ClientUserDocumentTemplate element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientUserDocumentTemplate> IXmlSerializer<ClientUserDocumentTemplate>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientUserDocumentTemplate>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientTemplateContent>.SerializeAsync(ClientTemplateContent element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientTemplateContent> IXmlSerializer<ClientTemplateContent>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientTemplateContent>(xmlReader);
+        }
+
+        Task IXmlSerializer<CompanyPasswordComplexitySettings>.SerializeAsync(CompanyPasswordComplexitySettings element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CompanyPasswordComplexitySettings> IXmlSerializer<CompanyPasswordComplexitySettings>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CompanyPasswordComplexitySettings>(xmlReader);
+        }
+
+        Task IXmlSerializer<CDAOptions>.SerializeAsync(CDAOptions element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CDAOptions> IXmlSerializer<CDAOptions>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CDAOptions>(xmlReader);
+        }
+
+        Task IXmlSerializer<CDASection>.SerializeAsync(CDASection element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CDASection> IXmlSerializer<CDASection>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CDASection>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientPatient>.SerializeAsync(ClientPatient element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientPatient> IXmlSerializer<ClientPatient>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientPatient>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientPatientVisit>.SerializeAsync(ClientPatientVisit element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientPatientVisit> IXmlSerializer<ClientPatientVisit>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientPatientVisit>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientPatientOrder>.SerializeAsync(ClientPatientOrder element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientPatientOrder> IXmlSerializer<ClientPatientOrder>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientPatientOrder>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientAssociate>.SerializeAsync(ClientAssociate element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientAssociate> IXmlSerializer<ClientAssociate>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientAssociate>(xmlReader);
+        }
+
+        Task IXmlSerializer<ClientAssociateType>.SerializeAsync(ClientAssociateType element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<ClientAssociateType> IXmlSerializer<ClientAssociateType>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<ClientAssociateType>(xmlReader);
+        }
+
+        Task IXmlSerializer<TranscriptionTag>.SerializeAsync(TranscriptionTag element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<TranscriptionTag> IXmlSerializer<TranscriptionTag>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<TranscriptionTag>(xmlReader);
+        }
+
+        Task IXmlSerializer<WorkItem>.SerializeAsync(WorkItem element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<WorkItem> IXmlSerializer<WorkItem>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<WorkItem>(xmlReader);
+        }
+
+        Task IXmlSerializer<AddressConfiguration>.SerializeAsync(AddressConfiguration element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<AddressConfiguration> IXmlSerializer<AddressConfiguration>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<AddressConfiguration>(xmlReader);
+        }
+
+        Task IXmlSerializer<CompanyUserContactInfo>.SerializeAsync(CompanyUserContactInfo element, XmlWriter xmlWriter)
+        {
+            return this.WriteRecordAsync(element, xmlWriter);
+        }
+
+        Task<CompanyUserContactInfo> IXmlSerializer<CompanyUserContactInfo>.DeserializeAsync(XmlReader xmlReader)
+        {
+            return this.ReadRecordAsync<CompanyUserContactInfo>(xmlReader);
+        }
 
         #region Records
 

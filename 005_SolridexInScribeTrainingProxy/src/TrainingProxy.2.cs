@@ -133,23 +133,50 @@ namespace Solridex.InScribe.TrainingProxy
             return this.programs.Select(select).FirstOrDefault(i => i != null);
         }
 
-        private Client GetClient(Func<Client, bool> predicate) => this.All(p => p.Clients).FirstOrDefault(predicate);
+        private Client GetClient(Func<Client, bool> predicate)
+        {
+            return this.All(p => p.Clients).FirstOrDefault(predicate);
+        }
 
-        private Client GetClientByURL(Uri uri, Func<Client, Uri> link) => this.GetClient(c => uri != null && link(c) == uri);
+        private Client GetClientByURL(Uri uri, Func<Client, Uri> link)
+        {
+            return this.GetClient(c => uri != null && link(c) == uri);
+        }
 
-        private IEnumerable<Location> GetLocations(Func<Location, bool> predicate) => this.All(p => p.Locations).Where(predicate).ToList();
+        private IEnumerable<Location> GetLocations(Func<Location, bool> predicate)
+        {
+            return this.All(p => p.Locations).Where(predicate).ToList();
+        }
 
-        private DocumentType GetDocumentType(Func<DocumentType, bool> predicate) => this.All(p => p.DocumentTypes).FirstOrDefault(predicate);
+        private DocumentType GetDocumentType(Func<DocumentType, bool> predicate)
+        {
+            return this.All(p => p.DocumentTypes).FirstOrDefault(predicate);
+        }
 
-        private Entities.HeaderConfigurationContainer GetHeaderConfiguration(Func<Entities.HeaderConfigurationContainer, bool> predicate) => this.All(p => p.HeaderConfigurations).FirstOrDefault(predicate);
+        private Entities.HeaderConfigurationContainer GetHeaderConfiguration(Func<Entities.HeaderConfigurationContainer, bool> predicate)
+        {
+            return this.All(p => p.HeaderConfigurations).FirstOrDefault(predicate);
+        }
 
-        private ClientPatient GetPatient(Func<ClientPatient, bool> predicate) => this.All(p => p.Patients).FirstOrDefault(predicate);
+        private ClientPatient GetPatient(Func<ClientPatient, bool> predicate)
+        {
+            return this.All(p => p.Patients).FirstOrDefault(predicate);
+        }
 
-        private Author GetAuthor(Func<Author, bool> predicate) => this.All(p => p.Authors).FirstOrDefault(predicate);
+        private Author GetAuthor(Func<Author, bool> predicate)
+        {
+            return this.All(p => p.Authors).FirstOrDefault(predicate);
+        }
 
-        private IEnumerable<ClientUserDictationTemplate> GetDictationTemplates(Func<ClientUserDictationTemplate, bool> predicate) => this.All(p => p.ClientUserDictationTemplates).Where(predicate).ToList();
+        private IEnumerable<ClientUserDictationTemplate> GetDictationTemplates(Func<ClientUserDictationTemplate, bool> predicate)
+        {
+            return this.All(p => p.ClientUserDictationTemplates).Where(predicate).ToList();
+        }
 
-        private IEnumerable<ClientUserDocumentTemplate> GetDocumentTemplates(Func<ClientUserDocumentTemplate, bool> predicate) => this.All(p => p.ClientUserDocumentTemplates).Where(predicate).ToList();
+        private IEnumerable<ClientUserDocumentTemplate> GetDocumentTemplates(Func<ClientUserDocumentTemplate, bool> predicate)
+        {
+            return this.All(p => p.ClientUserDocumentTemplates).Where(predicate).ToList();
+        }
 
         // The records of the client that the collection link belongs to, none when no client has it.
         private IEnumerable<T> OfClient<T>(Uri uri, Func<Client, Uri> link, Func<Program, IEnumerable<T>> select, Func<T, Uri> client)

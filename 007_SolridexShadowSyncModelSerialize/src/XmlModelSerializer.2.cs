@@ -20,20 +20,74 @@ namespace Solridex.ShadowSync.Model.Serializers
             return ((IXmlSerializer<T>)this.objectSerializer).SerializeAsync(element, xmlWriter);
         }
 
-        private Task<ClientUser> ReadClientUserAsync(XmlReader xmlReader) => this.ReadAsync<ClientUser>(xmlReader);
-        private Task<Patient> ReadPatientAsync(XmlReader xmlReader) => this.ReadAsync<Patient>(xmlReader);
-        private Task<Location> ReadLocationAsync(XmlReader xmlReader) => this.ReadAsync<Location>(xmlReader);
-        private Task<DocumentType> ReadDocumentTypeAsync(XmlReader xmlReader) => this.ReadAsync<DocumentType>(xmlReader);
-        private Task<TranscriptionAppends> ReadTranscriptionAppendsAsync(XmlReader xmlReader) => this.ReadAsync<TranscriptionAppends>(xmlReader);
-        private Task<Authentication> ReadAuthenticationAsync(XmlReader xmlReader) => this.ReadAsync<Authentication>(xmlReader);
-        private Task<UserFieldsConstruct> ReadUserFieldsConstructAsync(XmlReader xmlReader) => this.ReadAsync<UserFieldsConstruct>(xmlReader);
+        private Task<ClientUser> ReadClientUserAsync(XmlReader xmlReader)
+        {
+            return this.ReadAsync<ClientUser>(xmlReader);
+        }
 
-        private Task WriteClientUserAsync(ClientUser element, XmlWriter xmlWriter) => this.WriteAsync(element, xmlWriter);
-        private Task WritePatientAsync(Patient element, XmlWriter xmlWriter) => this.WriteAsync(element, xmlWriter);
-        private Task WriteLocationAsync(Location element, XmlWriter xmlWriter) => this.WriteAsync(element, xmlWriter);
-        private Task WriteDocumentTypeAsync(DocumentType element, XmlWriter xmlWriter) => this.WriteAsync(element, xmlWriter);
-        private Task WriteTranscriptionAppendsAsync(TranscriptionAppends element, XmlWriter xmlWriter) => this.WriteAsync(element, xmlWriter);
-        private Task WriteAuthenticationAsync(Authentication element, XmlWriter xmlWriter) => this.WriteAsync(element, xmlWriter);
-        private Task WriteUserFieldsConstructAsync(UserFieldsConstruct element, XmlWriter xmlWriter) => this.WriteAsync(element, xmlWriter);
+        private Task<Patient> ReadPatientAsync(XmlReader xmlReader)
+        {
+            return this.ReadAsync<Patient>(xmlReader);
+        }
+
+        private Task<Location> ReadLocationAsync(XmlReader xmlReader)
+        {
+            return this.ReadAsync<Location>(xmlReader);
+        }
+
+        private Task<DocumentType> ReadDocumentTypeAsync(XmlReader xmlReader)
+        {
+            return this.ReadAsync<DocumentType>(xmlReader);
+        }
+
+        private Task<TranscriptionAppends> ReadTranscriptionAppendsAsync(XmlReader xmlReader)
+        {
+            return this.ReadAsync<TranscriptionAppends>(xmlReader);
+        }
+
+        private Task<Authentication> ReadAuthenticationAsync(XmlReader xmlReader)
+        {
+            return this.ReadAsync<Authentication>(xmlReader);
+        }
+
+        private Task<UserFieldsConstruct> ReadUserFieldsConstructAsync(XmlReader xmlReader)
+        {
+            return this.ReadAsync<UserFieldsConstruct>(xmlReader);
+        }
+
+        private Task WriteClientUserAsync(ClientUser element, XmlWriter xmlWriter)
+        {
+            return this.WriteAsync(element, xmlWriter);
+        }
+
+        private Task WritePatientAsync(Patient element, XmlWriter xmlWriter)
+        {
+            return this.WriteAsync(element, xmlWriter);
+        }
+
+        private Task WriteLocationAsync(Location element, XmlWriter xmlWriter)
+        {
+            return this.WriteAsync(element, xmlWriter);
+        }
+
+        private Task WriteDocumentTypeAsync(DocumentType element, XmlWriter xmlWriter)
+        {
+            return this.WriteAsync(element, xmlWriter);
+        }
+
+        private Task WriteTranscriptionAppendsAsync(TranscriptionAppends element, XmlWriter xmlWriter)
+        {
+            return this.WriteAsync(element, xmlWriter);
+        }
+
+        private Task WriteAuthenticationAsync(Authentication element, XmlWriter xmlWriter)
+        {
+            return this.WriteAsync(element, xmlWriter);
+        }
+
+        private Task WriteUserFieldsConstructAsync(UserFieldsConstruct element, XmlWriter xmlWriter)
+        {
+            return this.WriteAsync(element, xmlWriter);
+        }
     }
 }

@@ -110,7 +110,13 @@ namespace Solridex.InScribe.TrainingProxy.Entities
         public Uri AuthorURL { get; set; }
         public Sync.ClientUser Content { get; set; }
 
-        public string FullName => this.Content?.Name?.FullName;
+        public string FullName
+        {
+            get
+            {
+                return this.Content?.Name?.FullName;
+            }
+        }
     }
 
     public class HeaderConfigurationContainer

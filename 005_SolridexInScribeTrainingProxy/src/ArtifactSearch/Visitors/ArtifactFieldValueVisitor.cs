@@ -108,9 +108,15 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
             }
         }
 
-        public IData Visit(HeaderField field, Artifact artifact) => null;
+        public IData Visit(HeaderField field, Artifact artifact)
+        {
+            return null;
+        }
 
-        public IData Visit(UnknownField field, Artifact artifact) => null;
+        public IData Visit(UnknownField field, Artifact artifact)
+        {
+            return null;
+        }
 
         /// <summary>
         /// A criterion holds when the artifact's value equals it; text is compared trimmed and
@@ -138,8 +144,14 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
             return (id == null) ? null : this.locations.FirstOrDefault(l => l.Id == id);
         }
 
-        private static TextData Text(string value) => new TextData { Data = value };
+        private static TextData Text(string value)
+        {
+            return new TextData { Data = value };
+        }
 
-        private static DateData Date(DateTimeOffset? value) => new DateData { Data = value?.DateTime };
+        private static DateData Date(DateTimeOffset? value)
+        {
+            return new DateData { Data = value?.DateTime };
+        }
     }
 }

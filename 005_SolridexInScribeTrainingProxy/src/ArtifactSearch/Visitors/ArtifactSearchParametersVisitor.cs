@@ -24,13 +24,25 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
 
         public ArtifactSearchParameters SearchParameters { get; private set; }
 
-        public bool Visit(PatientField field, IData state) => this.Add(field, state);
+        public bool Visit(PatientField field, IData state)
+        {
+            return this.Add(field, state);
+        }
 
-        public bool Visit(PatientVisitField field, IData state) => this.Add(field, state);
+        public bool Visit(PatientVisitField field, IData state)
+        {
+            return this.Add(field, state);
+        }
 
-        public bool Visit(OrderField field, IData state) => this.Add(field, state);
+        public bool Visit(OrderField field, IData state)
+        {
+            return this.Add(field, state);
+        }
 
-        public bool Visit(HeaderField field, IData state) => false;
+        public bool Visit(HeaderField field, IData state)
+        {
+            return false;
+        }
 
         public bool Visit(UnknownField field, IData state)
         {
