@@ -34,8 +34,11 @@ namespace Solridex.InScribe.Editor.CKEditor
                     throw new InvalidOperationException("Post");
                 }
 
-                request = DequeueWaitingRequest();
-                if (request == null)
+                if (_requested.Any())
+                {
+                    request = _requested.Dequeue();
+                }
+                else
                 {
                     var post = new TaskCompletionSource<T>();
                     _posted.Enqueue(post);
@@ -59,8 +62,11 @@ namespace Solridex.InScribe.Editor.CKEditor
                     throw new InvalidOperationException("PostError");
                 }
 
-                request = DequeueWaitingRequest();
-                if (request == null)
+                if (_requested.Any())
+                {
+                    request = _requested.Dequeue();
+                }
+                else
                 {
                     var post = new TaskCompletionSource<T>();
                     _posted.Enqueue(post);
@@ -70,24 +76,6 @@ namespace Solridex.InScribe.Editor.CKEditor
             }
 
             request?.TrySetException(ex);
-        }
-
-        /// <summary>
-        /// The caller must hold _lock. Receives whose token already cancelled them are dropped, so
-        /// an item never goes to a receiver that is no longer waiting.
-        /// </summary>
-        private TaskCompletionSource<T> DequeueWaitingRequest()
-        {
-            while (_requested.Any())
-            {
-                var request = _requested.Dequeue();
-                if (!request.Task.IsCompleted)
-                {
-                    return request;
-                }
-            }
-
-            return null;
         }
 
         public Task<T> ReceiveAsync(CancellationToken token = default(CancellationToken))

@@ -123,7 +123,9 @@ namespace Solridex.InScribe.Tests
             }
             while (!this.sink.WaitFor("Pressed Play", 250) && ++tries < 40);
 
-            Assert.Equal(new[] { "Connected 0B33:0001:P1", "ConfigurationChanged", "Pressed Play" }, this.sink.Events);
+            this.pedal.Send(0x00);
+            Assert.True(this.sink.WaitFor("Released Play"));
+            Assert.Equal(new[] { "Connected 0B33:0001:P1", "ConfigurationChanged", "Pressed Play", "Released Play" }, this.sink.Events);
         }
 
         [Fact]
@@ -136,10 +138,13 @@ namespace Solridex.InScribe.Tests
             this.pedals.Initialize();
             var asking = this.pedals.AskUserToConfigurePedalAsync(this.sink, none);
             Assert.True(this.sink.WaitFor("ButtonStarted Play"));
-            this.pedal.Send(0x01, 0x00, 0x02, 0x00, 0x04, 0x00);
+            // The play button pressed again for rewind is refused, and rewind asked for again.
+            this.pedal.Send(0x01, 0x00, 0x01, 0x00, 0x02, 0x00, 0x04, 0x00);
 
             Assert.Equal(ConfigureFootPedalResults.Configured, await asking);
-            Assert.True(this.sink.Devices.Single().IsConfigurationValid());
+            Assert.Contains("ButtonUsed Rewind", this.sink.Events);
+            var configuration = this.sink.Devices.Single().Configuration;
+            Assert.Equal(new byte[] { 0x01, 0x02, 0x04 }, new[] { configuration.Play.BitMask, configuration.Rewind.BitMask, configuration.FastForward.BitMask });
         }
 
         /// <summary>

@@ -11,10 +11,9 @@ using Xunit;
 namespace Solridex.InScribe.Tests
 {
     /// <summary>
-    /// DeviceManager driven as the program drives it, over stand-in pedals (stubs/FootPedalDevice).
-    /// One report is two bytes: the report id and one bit per pedal held down. The device readers
-    /// are async void and run until the pedal is unplugged, so the tests that start one leave
-    /// xunit's context, which would wait for them before Dispose unplugs the pedal.
+    /// DeviceManager driven as the program drives it, over stand-in pedals (stubs/FootPedalDevice):
+    /// the pedals plugged in and unplugged. Their presses and their configuration go through the
+    /// program's FootPedalSubsystem in DeviceSubsystemTests, over the sink recorded here.
     /// </summary>
     [Collection("Foot pedals")]
     public class FootPedalTests : IDisposable
@@ -51,59 +50,6 @@ namespace Solridex.InScribe.Tests
             var handled = false;
             this.manager.WndProc(IntPtr.Zero, DeviceNotification.WM_DEVICECHANGE, (IntPtr)DeviceNotification.DBT_DEVICEREMOVECOMPLETE, IntPtr.Zero, ref handled);
             Assert.Equal("Disconnected 05F3:0001:", this.sink.Events.Last());
-        }
-
-        [Fact]
-        public void ConfiguringLearnsThreeButtonsAndRejectsAUsedOne()
-        {
-            SynchronizationContext.SetSynchronizationContext(null);
-            this.manager.EnumerateDevices();
-            var device = this.sink.Devices.Single();
-
-            // A press left over from before the device was opened is cleared, not learned.
-            this.pedal.Send(0x04, 0x00);
-            this.manager.ConfigureDevice(device, this.sink);
-            Assert.True(this.sink.WaitFor("ButtonStarted Play"));
-            this.pedal.Send(0x01, 0x00, 0x01, 0x00, 0x02, 0x00, 0x04, 0x00);
-            Assert.True(this.sink.WaitFor("ConfigurationChanged"));
-
-            Assert.Equal(new[]
-            {
-                "Connected 0B33:0001:P1", "ConfigurationStarted",
-                "ButtonStarted Play", "ButtonCompleted Play",
-                "ButtonStarted Rewind", "ButtonUsed Rewind", "ButtonCompleted Rewind",
-                "ButtonStarted FastForward", "ButtonCompleted FastForward",
-                "ConfigurationCompleted", "ConfigurationChanged"
-            }, this.sink.Events);
-            var configuration = device.Configuration;
-            Assert.Equal(new[] { 1, 1, 1 }, new[] { configuration.Play.BytePosition, configuration.Rewind.BytePosition, configuration.FastForward.BytePosition });
-            Assert.Equal(new byte[] { 0x01, 0x02, 0x04 }, new[] { configuration.Play.BitMask, configuration.Rewind.BitMask, configuration.FastForward.BitMask });
-        }
-
-        [Fact]
-        public void ConfiguredPedalReportsPressAndReleaseOfItsButton()
-        {
-            SynchronizationContext.SetSynchronizationContext(null);
-            this.manager.EnumerateDevices();
-            var device = this.sink.Devices.Single();
-            this.manager.SetDeviceConfiguration(device, new DeviceConfiguration
-            {
-                Play = new DeviceConfigurationItem(1, 0x01),
-                Rewind = new DeviceConfigurationItem(1, 0x02),
-                FastForward = new DeviceConfigurationItem(1, 0x04)
-            });
-
-            // Reports are cleared while the device starts, so the press is sent until one gets through.
-            var tries = 0;
-            do
-            {
-                this.pedal.Send(0x02);
-            }
-            while (!this.sink.WaitFor("Pressed Rewind", 250) && ++tries < 40);
-
-            this.pedal.Send(0x00);
-            Assert.True(this.sink.WaitFor("Released Rewind"));
-            Assert.Equal(new[] { "Connected 0B33:0001:P1", "ConfigurationChanged", "Pressed Rewind", "Released Rewind" }, this.sink.Events);
         }
 
         /// <summary>

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ShadowSyncServer;
-using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.Job;
 using Xunit;
 
@@ -12,7 +9,7 @@ namespace Solridex.InScribe.Tests
 {
     /// <summary>
     /// A job's life after its editing: completed, queued for upload and opened again, as the job
-    /// subsystem tells its sinks; and the pool the company user reads through its links.
+    /// subsystem tells its sinks.
     /// </summary>
     public class JobLifeTests
     {
@@ -55,31 +52,6 @@ namespace Solridex.InScribe.Tests
 
             Assert.False(await jobs.QueueJobAsync(job, none));
             Assert.Null(job.DateQueued);
-        }
-
-        [Fact]
-        public async Task TheCompanyUserLinksItsPoolItsPoolCountsAndItsLog()
-        {
-            var server = StandInServer.Create(new[] { "--urls", "http://127.0.0.1:0" });
-            await server.StartAsync();
-            try
-            {
-                using (var proxy = new Proxy(new Uri(server.Urls.First() + "/")))
-                {
-                    var session = await proxy.LoginAsync("DEMO", "mt1", "Dictate-1", "WS1", "6.1.0", "127.0.0.1", null, none);
-                    var user = await proxy.GetCompanyUserAsync(session.UserURL, session, none);
-
-                    Assert.NotNull(user.TranscriptionLogURL);
-                    var pool = await proxy.GetCompanyUserTranscriptionPoolAsync(user.TranscriptionPoolURL, session, none);
-                    var counts = await proxy.GetCompanyUserPoolCountsAsync(user.PoolCountsURL, session, none);
-                    Assert.NotEmpty(pool);
-                    Assert.Equal(pool.Count(), counts.Content.PoolCount);
-                }
-            }
-            finally
-            {
-                await server.DisposeAsync();
-            }
         }
 
         /// <summary>

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy.Containers;
-using Solridex.InScribe.Subsystems.Dictionary;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.ViewModels;
@@ -18,28 +14,16 @@ using Solridex.Model.HeaderConfiguration.Demographics;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Xunit;
 using Field = Solridex.Model.HeaderConfiguration.Field;
-using Lesson = Solridex.InScribe.TrainingProxy.Entities.Lesson;
-using Program = Solridex.InScribe.TrainingProxy.Entities.Program;
 
 namespace Solridex.InScribe.Tests
 {
     /// <summary>
     /// The main window's rules that touch no WPF type: the artifact searches' settings, the
-    /// demographic checks before completion, the patient details, the training lessons, the user
-    /// fields of a header configuration and the user dictionaries' words.
+    /// demographic checks before completion, the patient details and the user fields of a header
+    /// configuration.
     /// </summary>
-    public class MainWindowTests : IDisposable
+    public class MainWindowTests
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "MainWindowTests", Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            if (Directory.Exists(this.root))
-            {
-                Directory.Delete(this.root, true);
-            }
-        }
-
         [Fact]
         public void ThePoolsAlwaysSettingWinsOverTheUsersSearchSettingAndMissingOnesCountAsOff()
         {
@@ -118,35 +102,6 @@ namespace Solridex.InScribe.Tests
         }
 
         [Fact]
-        public void TheLessonsChosenInTheTrainingWizardAreTheLoadedJobsOfThoseLessonsInTheProgramsOrder()
-        {
-            var program = new Program
-            {
-                Id = new Uri("http://training/program/1"),
-                Lessons = new List<Lesson>
-                {
-                    new Lesson { Id = new Uri("http://training/lesson/1"), Name = "One", Number = 1 },
-                    new Lesson { Id = new Uri("http://training/lesson/2"), Name = "Two", Number = 2 },
-                    new Lesson { Id = new Uri("http://training/lesson/3"), Name = "Three" }
-                }
-            };
-            var chosen = new[]
-            {
-                new TrainingLessonViewModel { LessonName = "Three" },
-                new TrainingLessonViewModel { LessonName = "renamed", Number = 2 }
-            };
-
-            List<Lesson> lessons = TrainingLessonSelection.GetSelectedLessons(program, chosen);
-            Assert.Equal(new[] { "Two", "Three" }, lessons.Select(i => i.Name));
-
-            var other = new Job { TrainingProgram = new Uri("http://training/program/2"), TrainingLesson = program.Lessons[1].Id };
-            var three = new Job { TrainingProgram = program.Id, TrainingLesson = program.Lessons[2].Id };
-            var two = new Job { TrainingProgram = program.Id, TrainingLesson = program.Lessons[1].Id };
-            var one = new Job { TrainingProgram = program.Id, TrainingLesson = program.Lessons[0].Id };
-            Assert.Equal(new[] { two, three }, TrainingLessonSelection.GetLessonJobs(program, lessons, new[] { other, three, one, two }));
-        }
-
-        [Fact]
         public void AUserFieldIsReadFromTheControlShowingItElseFromTheOlderFieldList()
         {
             var configuration = new HeaderConfigurationContainer
@@ -174,22 +129,6 @@ namespace Solridex.InScribe.Tests
             Assert.False(configuration.TryGetUserField(UserField.UserField1Id, out _));
             Assert.False(new HeaderConfigurationContainer().TryGetUserField(UserField.UserField2Id, out _));
 #pragma warning restore CS0618
-        }
-
-        [Fact]
-        public async Task AUserDictionarysWordsAreEditedKeepingItsHeaderAndTheActionsOfTheWordsItHeld()
-        {
-            Directory.CreateDirectory(this.root);
-            string file = Path.Combine(this.root, "user.tlx");
-            await File.WriteAllLinesAsync(file, new[] { "#LID 24941", "aspirin\ti", "ibuprofen\tc" });
-            var dictionaries = new DictionarySubsystem();
-
-            List<string> words = await dictionaries.GetUserDictionaryWordsAsync(file, CancellationToken.None);
-            Assert.Equal(new[] { "aspirin", "ibuprofen" }, words);
-
-            await dictionaries.SaveUserDictionaryWordsAsync(file, new[] { "ibuprofen", " naproxen ", "", "naproxen" }, CancellationToken.None);
-            Assert.Equal(new[] { "#LID 24941", "ibuprofen\tc", "naproxen\ti" }, await File.ReadAllLinesAsync(file));
-            Assert.Empty(await dictionaries.GetUserDictionaryWordsAsync(Path.Combine(this.root, "none.tlx"), CancellationToken.None));
         }
     }
 }

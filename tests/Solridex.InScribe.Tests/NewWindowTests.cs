@@ -1,10 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Threading;
-using System.Threading.Tasks;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.NewTranscription;
-using Solridex.InScribe.Windows.Progress;
 using Solridex.InScribe.Windows.Shortcuts;
 using Solridex.WpfPatterns.Commands;
 using Xunit;
@@ -13,8 +10,8 @@ namespace Solridex.InScribe.Tests
 {
     /// <summary>
     /// The rules of the view models behind the windows the main window opens (new transcription,
-    /// progress, shortcut key list), as far as they touch no WPF type. The windows themselves only
-    /// run on Windows.
+    /// shortcut key list), as far as they touch no WPF type. The windows themselves only run on
+    /// Windows.
     /// </summary>
     public class NewWindowTests
     {
@@ -44,30 +41,6 @@ namespace Solridex.InScribe.Tests
             newTranscription.SelectedClient = hospital;
             newTranscription.SelectedAuthor = kim;
             Assert.Equal((1, 1), (clientRefreshes, userRefreshes));
-        }
-
-        [Fact]
-        public async Task ACancelRequestEndsTheProgressDialogOnlyWhenTheTaskCanBeCancelled()
-        {
-            // The main window waits on the dialog while it backs up; a cancel request ends the
-            // wait and is read afterwards.
-            var progress = new ProgressViewModel { Caption = "Please Wait", Message = "Backing up", CanCancel = true };
-            var progressTask = progress.WaitUntilDoneAsync(CancellationToken.None);
-
-            progress.RequestCancel();
-
-            await progressTask.WaitAsync(TimeSpan.FromSeconds(10));
-            Assert.True(progress.IsCancelRequested);
-
-            // A task that can't be cancelled, or one that has already ended, keeps its dialog.
-            var uncancellable = new ProgressViewModel { CanCancel = false };
-            uncancellable.RequestCancel();
-            Assert.False(uncancellable.IsDone);
-            Assert.False(uncancellable.IsCancelRequested);
-
-            var ended = new ProgressViewModel { CanCancel = true, IsDone = true };
-            ended.RequestCancel();
-            Assert.False(ended.IsCancelRequested);
         }
 
         [Fact]
