@@ -456,18 +456,29 @@ namespace Solridex.InScribe.Windows.Main
 
         private Task OnSelectNextJobAsync(ObservableCollection<AvailableJobViewModel> availableJobs, Job job, Operation operation)
         {
-            return SelectAdjacentJobAsync(availableJobs, job, true, operation);
+            return SelectAdjacentJobAsync(GetNextActiveJob(job), operation);
         }
 
         private Task OnSelectPreviousJobAsync(ObservableCollection<AvailableJobViewModel> availableJobs, Job job, Operation operation)
         {
-            return SelectAdjacentJobAsync(availableJobs, job, false, operation);
+            return SelectAdjacentJobAsync(GetPreviousActiveJob(job), operation);
         }
 
-        private async Task SelectAdjacentJobAsync(ObservableCollection<AvailableJobViewModel> availableJobs, Job job, bool forward, Operation operation)
+        /// <summary>
+        /// The job before currentJob in loaded order, going round to the last one, as
+        /// GetNextActiveJob (MainWindow.14) goes forward; null when that would be currentJob again.
+        /// </summary>
+        private Job GetPreviousActiveJob(Job currentJob)
         {
-            Guid? adjacentId = JobListNavigation.GetAdjacentJob(availableJobs.Select(i => i.LocalId).ToList(), job.LocalId, forward);
-            if (adjacentId == null || !JobSubsystem.TryGetJob(adjacentId.Value, out Job adjacentJob))
+            Job[] loadedJobs = JobSubsystem.GetLoadedJobs();
+            int currentIndex = Array.IndexOf(loadedJobs, currentJob);
+            Job previousJob = currentIndex > 0 ? loadedJobs[currentIndex - 1] : loadedJobs.LastOrDefault();
+            return previousJob == currentJob ? null : previousJob;
+        }
+
+        private async Task SelectAdjacentJobAsync(Job adjacentJob, Operation operation)
+        {
+            if (adjacentJob == null)
             {
                 OperationSubsystem.UpdateOperationStatus(operation, "No Other Job.");
                 return;
