@@ -38,55 +38,9 @@ namespace Solridex.InScribe.Windows.Main
         #region Methods
         #region Event Handlers
         #region FileModule
-        #region viewPriorTranscriptionsButton_Click
-
-        /// <summary>
-        /// Handles the user's request to view existing transcriptions from the server.
-        /// </summary>
-        async Task doViewPriorTranscription(object sender, RoutedEventArgs e)
-        {
-            // The using block disposes the source when the request ends, and the field keeps
-            // pointing at that disposed source until the next request assigns a new one.
-            using (jobCancellationTokenSource = new CancellationTokenSource())
-            {
-                var jobCancellationToken = jobCancellationTokenSource.Token;
-
-                try
-                {
-                    // If the job changes, the running request is cancelled.
-                    job.PropertyChanged += jobChanged;
-                    job.Patient.PropertyChanged += jobPatientChanged;
-
-                    try
-                    {
-                        // Show the the prior transcriptions.
-                        await SettingsSubsystem.ShowPriorTranscriptionsAsync(priorTranscriptionsViewModel, priorTranscriptionsSettings, jobCancellationToken);
-                    }
-                    finally
-                    {
-                        // Remove handlers for ourself
-                        job.PropertyChanged -= jobChanged;
-                        job.Patient.PropertyChanged -= jobPatientChanged;
-                    }
-                }
-                catch (OperationCanceledException)
-                {
-                    traceSource.TraceEvent(TraceEventType.Warning, 0, "ViewPriorTranscription was cancelled.");
-                    // A cancelled request also cancels the shared operation source, so any other
-                    // work tied to that token stops as well. The exception is then rethrown to the
-                    // caller after this cancel has run.
-                    operationCancellationTokenSource.Cancel();
-                    throw;
-                }
-                catch (Exception ex)
-                {
-                    traceSource.TraceEvent(TraceEventType.Warning, 0, "View Prior Transcription Failed: {0}", ex);
-                    OperationSubsystem.UpdateStatus(LocalizationSubsystem.Current.MainWindow.CommandBindings.ViewPriorError);
-                }
-            }
-        }
-
-        #endregion
+        // doViewPriorTranscription, the request to view the prior transcriptions, was moved out
+        // of here into MainWindow.PriorTranscriptions.cs as ShowPriorTranscriptionsForJobAsync,
+        // which MainWindow.3 calls.
 
         #region jobChanged
 
@@ -140,140 +94,9 @@ namespace Solridex.InScribe.Windows.Main
 
                 viewModel.ModifyAccountInfoCommand = new RelayCommand(async i => await DoModifyAccountInfoAsync());
 
-                Func<Task> changePasswordFunction = async () =>
-                {
-                    try
-                    {
-                        var userName = session.UserName;
-                        var companyCode = session.CompanyCode;
-                        var passwordComplexitySettings = ViewModelFactory.CreatePasswordComplexitySettingsViewModel(companyPasswordSettingsEntity);
-                        // A null result means the user dismissed the dialog without changing the
-                        // password. It is not treated as an error.
-                        var modifiedPassword = await AskUserToChangePasswordAsync(userName, companyCode, null, false, session.IsTrainingMode, passwordComplexitySettings, optionActionsCancellationToken);
-                        if (modifiedPassword != null)
-                        {
-                            viewModel.StatusMessage = LocalizationSubsystem.Current.MainWindow.CommandBindings.ChangePasswordCompleted;
-                            MessageBox.Show(LocalizationSubsystem.Current.MainWindow.CommandBindings.PasswordChangedMessage, LocalizationSubsystem.Current.MainWindow.CommandBindings.PasswordChangedCaption, MessageBoxButton.OK, MessageBoxImage.Information);
-                        }
-                        else
-                        {
-                            viewModel.StatusMessage = LocalizationSubsystem.Current.MainWindow.CommandBindings.ChangePasswordCancelled;
-                        }
-                    }
-                    catch (OperationCanceledException)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Warning, 0, "changePasswordFunction was cancelled.");
-                        viewModel.StatusMessage = null;
-                    }
-                    catch (Exception ex)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Error, 0, "ChangePassword Failed: {0}", ex);
-                        viewModel.StatusMessage = LocalizationSubsystem.Current.MainWindow.CommandBindings.ChangePasswordFailed;
-                    }
-                };
-                // The task is not awaited. Its exceptions are caught inside the lambda, so none
-                // escape through the command.
-                viewModel.ChangePasswordCommand = new RelayCommand(i => changePasswordFunction());
-
-                Action resetShortcutsFunction = () =>
-                {
-                    traceSource.TraceEvent(TraceEventType.Start, 0, "resetShortcutsFunction");
-                    try
-                    {
-                        // Nothing is changed unless the user answers Yes.
-                        var result = MessageBox.Show("Are you sure you want to reset your shortcut keys to default?", "Reset Shortcuts", MessageBoxButton.YesNo, MessageBoxImage.Question);
-                        if (result == MessageBoxResult.Yes)
-                        {
-                            // Each key is copied one by one into the existing assignments object
-                            // rather than replacing it. Anything bound to the user's assignments
-                            // then sees the new values.
-                            var functionKeys = ModelFactory.CreateDefaultFunctionKeyAssignments();
-                            var model = viewModel.User.FunctionKeyAssignments;
-                            model.F1 = functionKeys.F1;
-                            model.F2 = functionKeys.F2;
-                            model.F3 = functionKeys.F3;
-                            model.F4 = functionKeys.F4;
-                            model.F5 = functionKeys.F5;
-                            model.F6 = functionKeys.F6;
-                            model.F7 = functionKeys.F7;
-                            model.F8 = functionKeys.F8;
-                            model.F9 = functionKeys.F9;
-                            model.F10 = functionKeys.F10;
-                            model.F11 = functionKeys.F11;
-                            model.F12 = functionKeys.F12;
-
-                            viewModel.StatusMessage = "Shortcuts Reset.";
-                        }
-                    }
-                    catch (OperationCanceledException)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Warning, 0, "resetShortcutsFunction was cancelled.");
-                        viewModel.StatusMessage = null;
-                    }
-                    catch (Exception ex)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in resetShortcutsFunction: {0}", ex);
-                        viewModel.StatusMessage = "Unable to Reset Shortcuts";
-                    }
-                    finally
-                    {
-                        traceSource.TraceEvent(TraceEventType.Stop, 0);
-                    }
-                };
-                viewModel.ResetShortcutsCommand = new RelayCommand(i => resetShortcutsFunction());
-
-                Action resetSpellcheckSettingsFunction = () =>
-                {
-                    traceSource.TraceEvent(TraceEventType.Start, 0, "resetSpellcheckSettingsFunction");
-                    try
-                    {
-                        // The reset applies fixed default values to the user's spellcheck settings
-                        // and the editor's spellcheck settings. No confirmation is asked first.
-                        var spellcheckSettings = viewModel.User.SpellcheckSettings;
-                        spellcheckSettings.CapitalizeFirstLetterOfSentence = false;
-                        spellcheckSettings.SpellcheckAsYouType = false;
-
-                        var editorSpellcheckSettings = viewModel.EditorSpellcheckSettings;
-                        editorSpellcheckSettings.IgnoreCapitalizedWords = false;
-                        editorSpellcheckSettings.IgnoreDomainNames = false;
-                        editorSpellcheckSettings.IgnoreMixedCaseWords = false;
-                        editorSpellcheckSettings.IgnoreWordsInAllCaps = false;
-                        editorSpellcheckSettings.IgnoreWordsWithDigits = false;
-                        editorSpellcheckSettings.ReportMixedCaseWords = false;
-                        editorSpellcheckSettings.ReportWordsWithDigits = false;
-                        editorSpellcheckSettings.SplitContractedWords = false;
-
-                        // Unlike the options above, these options default to on. CheckWordParts is
-                        // the only one in this group that is turned off.
-                        editorSpellcheckSettings.SuggestPhoeneticWords = true;
-                        editorSpellcheckSettings.SuggestSplitWords = true;
-                        editorSpellcheckSettings.IgnoreNumbers = true;
-                        editorSpellcheckSettings.SplitHyphenatedWords = true;
-                        editorSpellcheckSettings.AllowAccentedCaps = true;
-                        editorSpellcheckSettings.AllowPossives = true;
-                        editorSpellcheckSettings.ReportUncapitalizedWords = true;
-                        editorSpellcheckSettings.ReportDoubledWords = true;
-                        editorSpellcheckSettings.SuggestTypographicalWords = true;
-                        editorSpellcheckSettings.CaseSensitive = true;
-                        editorSpellcheckSettings.CheckWordParts = false;
-                        viewModel.StatusMessage = "Spellcheck Setting Reset.";
-                    }
-                    catch (OperationCanceledException)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Warning, 0, "resetSpellcheckSettingsFunction was cancelled.");
-                        viewModel.StatusMessage = null;
-                    }
-                    catch (Exception ex)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in resetSpellcheckSettingsFunction: {0}", ex);
-                        viewModel.StatusMessage = "Unable to Reset Spellcheck Settings.";
-                    }
-                    finally
-                    {
-                        traceSource.TraceEvent(TraceEventType.Stop, 0);
-                    }
-                };
-                viewModel.ResetSpellcheckSettingsCommand = new RelayCommand(i => resetSpellcheckSettingsFunction());
+                // The password change, the two resets, the removal of the save folders, the
+                // Benchmark KB website and the job recall were moved out of here into
+                // MainWindow.OptionsActions.cs, which the build uses.
 
                 Func<Task> customDictaionariesFunction = async () =>
                 {
@@ -434,41 +257,6 @@ namespace Solridex.InScribe.Windows.Main
                 };
                 viewModel.CustomDictionariesCommand = new RelayCommand(i => customDictaionariesFunction());
 
-                Action removeSaveFoldersFunction = () =>
-                {
-                    traceSource.TraceEvent(TraceEventType.Start, 0, "removSaveFoldersFunction");
-                    try
-                    {
-                        // The purge happens only when the user answers Yes. Declining leaves every
-                        // Save folder in place.
-                        var result = MessageBox.Show("This option will remove all old \"Save\" folders under this username.\r\nBy default, InScribe removes old folders each time you log in,\r\nbut saves the last two weeks of transcription data.\r\n\r\nThis option will clear all old data. Do you want to continue?", "Continue", MessageBoxButton.YesNo, MessageBoxImage.Question);
-                        if (result == MessageBoxResult.Yes)
-                        {
-                            // This removes all archived jobs for the current session, not only the
-                            // ones older than the normal retention period.
-                            StorageSubsystem.PurgeArchivedJobs(viewModel.CurrentSession);
-                            MessageBox.Show("Save folders removed.", "Folders Removed", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-
-                            viewModel.StatusMessage = "Save Folders Removed.";
-                        }
-                    }
-                    catch (OperationCanceledException)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Warning, 0, "removeSaveFoldersFunction was cancelled.");
-                        viewModel.StatusMessage = null;
-                    }
-                    catch (Exception ex)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in removSaveFoldersFunction: {0}", ex);
-                        viewModel.StatusMessage = "Unable to remove Save Folders.";
-                    }
-                    finally
-                    {
-                        traceSource.TraceEvent(TraceEventType.Stop, 0);
-                    }
-                };
-                viewModel.RemoveSaveFoldersCommand = new RelayCommand(i => removeSaveFoldersFunction());
-
                 Func<Task> personalFilesFunction = async () =>
                 {
                     traceSource.TraceEvent(TraceEventType.Start, 0, "personalFilesFunction");
@@ -627,33 +415,6 @@ namespace Solridex.InScribe.Windows.Main
                 };
                 viewModel.ConfigureFootPedalCommand = new RelayCommand(i => configureFootPedalFunction());
 
-                Action openBenchmarkKBWebsiteFunction = () =>
-                {
-                    traceSource.TraceEvent(TraceEventType.Start, 0, "openBenchmarkKBWebsiteFunction");
-
-                    try
-                    {
-                        // The URL is chosen from the company settings through the selector. The
-                        // address from the settings subsystem is passed as a second source.
-                        OpenWebsiteFromSettings(session, c => c.BenchmarkKBInformationURL, SettingsSubsystem.GetBenchMarkKBInformationAddress());
-                    }
-                    catch (OperationCanceledException)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Warning, 0, "openBenchmarkKBWebsiteFunction was cancelled.");
-                        viewModel.StatusMessage = null;
-                    }
-                    catch (Exception ex)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in openBenchmarkKBWebsiteFunction: {0}", ex);
-                        viewModel.StatusMessage = "Unable to open BenchMark KB Website.";
-                    }
-                    finally
-                    {
-                        traceSource.TraceEvent(TraceEventType.Stop, 0);
-                    }
-                };
-                viewModel.OpenBenchmarkKBWebsiteCommand = new RelayCommand(i => openBenchmarkKBWebsiteFunction());
-
                 Action benchmarkKBCredentialsUpdatedFunction = () =>
                 {
                     traceSource.TraceEvent(TraceEventType.Start, 0, "benchmarkKBCredentialsUpdatedFunction");
@@ -682,42 +443,6 @@ namespace Solridex.InScribe.Windows.Main
                     }
                 };
                 viewModel.BenchmarkKBCredentialsUpdatedCommand = new RelayCommand(i => benchmarkKBCredentialsUpdatedFunction());
-
-                Action getRecalledJobsFunction = () =>
-                {
-                    traceSource.TraceEvent(TraceEventType.Start, 0, "getRecalledJobsFunction");
-
-                    try
-                    {
-                        viewModel.StatusMessage = "Recalling Jobs...";
-
-                        // The recent job list is purged before the download is queued, so the
-                        // recalled jobs replace it rather than being merged into it.
-                        JobSubsystem.PurgeRecentJobs(null);
-                        
-                        // The downloads are only queued on the dispatcher and are not awaited. The
-                        // status set just below therefore appears before the recall has actually
-                        // finished, and download failures never reach this catch.
-                        Dispatcher.InvokeAsync(() => DoDownloadsAsync(session, optionActionsCancellationToken));
-                        
-                        viewModel.StatusMessage = "Recalled Jobs Finished.";
-                    }
-                    catch (OperationCanceledException)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Warning, 0, "getRecallJobsFunction was cancelled.");
-                        viewModel.StatusMessage = null;
-                    }
-                    catch (Exception ex)
-                    {
-                        traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in getRecalledJobsFunction: {0}", ex);
-                        viewModel.StatusMessage = "Unable to Get Recalled Jobs.";
-                    }
-                    finally
-                    {
-                        traceSource.TraceEvent(TraceEventType.Stop, 0);
-                    }
-                };
-                viewModel.GetRecalledJobsCommand = new RelayCommand(i => getRecalledJobsFunction());
 
                 var options = new OptionsWindow
                 {

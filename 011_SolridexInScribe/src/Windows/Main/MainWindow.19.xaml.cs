@@ -75,61 +75,6 @@ namespace Solridex.InScribe.Windows.Main {
 
         #region Nested Types
 
-        /// <summary>
-        /// Each member is a separate bit so members can be combined with |, and None (0) means no
-        /// option is set.
-        /// </summary>
-        [Flags]
-        private enum ArtifactApplyOptions : uint {
-            None = 0,
-            ApplyDenormalizedAppointment = 1,
-            UpdateAllArtifactFieldsOnApply = 2,
-        }
-
-        /// <summary>
-        /// The values are not in ascending order, but each one is still a distinct bit. Test them
-        /// with HasFlag or a mask, not by comparing order or size.
-        /// </summary>
-        [Flags]
-        private enum ArtifactSearchOptions : uint {
-            None = 0,
-            ShowWindowBeforeSearching = 1,
-            AllowMultipleSelections = 4,
-            ShowEmptyResults = 2,
-            ShowSingleResult = 8,
-            HideSearchButton = 16,
-            ShowRemoveAllButton = 32,
-            ShowGoBackButton = 64,
-        }
-
-        /// <summary>
-        /// Members are single bits except the combined presets below, which are worked out from
-        /// them.
-        /// </summary>
-        [Flags]
-        private enum TemplateApplyOptions {
-            None = 0,
-            UpdateContent = 1,
-            ReplaceContent = 2,
-            UpdateCounts = 4,
-            LoadCDAOptions = 8,
-            ShowMTNotes = 16,
-            /// <summary>
-            /// 1 | 2 | 4 | 8 | 16 = 31, so every option is set.
-            /// </summary>
-            OverwriteTemplate = UpdateContent | ReplaceContent
-                                | UpdateCounts | LoadCDAOptions | ShowMTNotes,
-            /// <summary>
-            /// 31 &amp; ~2 = 29. This is every option except ReplaceContent, so the template is
-            /// added to the existing content instead of replacing it.
-            /// </summary>
-            InsertTemplate = OverwriteTemplate & ~ReplaceContent,
-            /// <summary>
-            /// 8. This only loads the CDA options and leaves the content and counts untouched.
-            /// </summary>
-            KeepTemplate = LoadCDAOptions,
-        }
-
         private interface IContentChangeInformation {
             #region Public Properties
 

@@ -677,12 +677,14 @@ namespace Solridex.InScribe.Windows.Main
                 //////////////////////////////////////////////////////////////////////////////
                 PropertyChangedEventHandler jobChanged = (s, ev) =>
                 {
-                    // Keeps the appended flag in the view model in step with the job; other job
-                    // property changes are ignored here.
+                    // Keeps the appended flag in the view model in step with the job; the author
+                    // and document type filters follow in onJobSubsystemSinkJobChanged.
                     if (ev.PropertyName == "AppendTranscriptionID")
                     {
                         priorTranscriptionsViewModel.IsJobAppended = job.AppendTranscriptionID.HasValue;
                     }
+
+                    this.onJobSubsystemSinkJobChanged(priorTranscriptionsViewModel, hasAuthorFunction, hasDocumentTypeFunction, ev);
                 };
 
                 //////////////////////////////////////////////////////////////////////////////

@@ -31,8 +31,8 @@ namespace Solridex.InScribe.Windows.Main
 {
     public partial class MainWindow
     {
-        // The artifact and template option flags, as MainWindow.19 declares them; that file's
-        // other members are older repeats and stay out of the build.
+        // The artifact and template option flags, moved here out of MainWindow.19, whose other
+        // members are older repeats and stay out of the build.
         /// <summary>
         /// Each member is a separate bit so members can be combined with |, and None (0) means no
         /// option is set.

@@ -22,8 +22,9 @@ namespace Solridex.InScribe.Windows.Main
     /// <summary>
     /// What the options window's buttons do (MainWindow.15 wires them): password, account,
     /// resets, dictionaries, save folders, personal files, foot pedal, Benchmark KB and recalled
-    /// jobs. Each reports in the options window's status line; the older bodies are in
-    /// MainWindow.18 and MainWindow.19, which are left out of the build.
+    /// jobs. Each reports in the options window's status line. The password, the two resets, the
+    /// save folders, the Benchmark KB website and the recalled jobs are the bodies of
+    /// MainWindow.18's options handler, moved here; that file stays out of the build.
     /// </summary>
     public partial class MainWindow
     {
@@ -44,38 +45,34 @@ namespace Solridex.InScribe.Windows.Main
             }
         }
 
-        private async Task AskToChangePasswordAsync(Session session, PasswordComplexitySettingsViewModel passwordComplexitySettings, CancellationToken cancellationToken)
+        private async Task AskToChangePasswordAsync(Session session, PasswordComplexitySettingsViewModel passwordComplexitySettings, CancellationToken optionActionsCancellationToken)
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, nameof(AskToChangePasswordAsync));
-            var strings = LocalizationSubsystem.Current.MainWindow.CommandBindings;
             try
             {
-                // A null password means the user left the dialog without changing it.
-                string modifiedPassword = await AskUserToChangePasswordAsync(session.UserName, session.CompanyCode, null, false,
-                    session.IsTrainingMode, passwordComplexitySettings, cancellationToken);
+                var userName = session.UserName;
+                var companyCode = session.CompanyCode;
+                // A null result means the user dismissed the dialog without changing the
+                // password. It is not treated as an error.
+                var modifiedPassword = await AskUserToChangePasswordAsync(userName, companyCode, null, false, session.IsTrainingMode, passwordComplexitySettings, optionActionsCancellationToken);
                 if (modifiedPassword != null)
                 {
-                    SetOptionsStatus(strings.ChangePasswordCompleted);
-                    MessageBox.Show(strings.PasswordChangedMessage, strings.PasswordChangedCaption, MessageBoxButton.OK, MessageBoxImage.Information);
+                    this.SetOptionsStatus(LocalizationSubsystem.Current.MainWindow.CommandBindings.ChangePasswordCompleted);
+                    MessageBox.Show(LocalizationSubsystem.Current.MainWindow.CommandBindings.PasswordChangedMessage, LocalizationSubsystem.Current.MainWindow.CommandBindings.PasswordChangedCaption, MessageBoxButton.OK, MessageBoxImage.Information);
                 }
                 else
                 {
-                    SetOptionsStatus(strings.ChangePasswordCancelled);
+                    this.SetOptionsStatus(LocalizationSubsystem.Current.MainWindow.CommandBindings.ChangePasswordCancelled);
                 }
             }
             catch (OperationCanceledException)
             {
-                traceSource.TraceEvent(TraceEventType.Warning, 0, "The password change was cancelled.");
-                SetOptionsStatus(null);
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "changePasswordFunction was cancelled.");
+                this.SetOptionsStatus(null);
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "The password change failed: {0}", ex);
-                SetOptionsStatus(strings.ChangePasswordFailed);
-            }
-            finally
-            {
-                traceSource.TraceEvent(TraceEventType.Stop, 0);
+                traceSource.TraceEvent(TraceEventType.Error, 0, "ChangePassword Failed: {0}", ex);
+                this.SetOptionsStatus(LocalizationSubsystem.Current.MainWindow.CommandBindings.ChangePasswordFailed);
             }
         }
 
@@ -95,35 +92,101 @@ namespace Solridex.InScribe.Windows.Main
             await DoModifyAccountInfoAsync();
         }
 
-        private void ResetFunctionKeysToDefaults(OptionsViewModel optionsViewModel)
+        private void ResetFunctionKeysToDefaults(OptionsViewModel viewModel)
         {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "resetShortcutsFunction");
             try
             {
-                if (MessageBox.Show("Are you sure you want to reset your shortcut keys to default?", "Reset Shortcuts",
-                    MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                // Nothing is changed unless the user answers Yes.
+                var result = MessageBox.Show("Are you sure you want to reset your shortcut keys to default?", "Reset Shortcuts", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                if (result == MessageBoxResult.Yes)
                 {
-                    OptionsDefaults.ResetFunctionKeys(optionsViewModel.User.FunctionKeyAssignments);
-                    optionsViewModel.StatusMessage = "Shortcuts Reset.";
+                    // Each key is copied one by one into the existing assignments object
+                    // rather than replacing it. Anything bound to the user's assignments
+                    // then sees the new values.
+                    var functionKeys = ModelFactory.CreateDefaultFunctionKeyAssignments();
+                    var model = viewModel.User.FunctionKeyAssignments;
+                    model.F1 = functionKeys.F1;
+                    model.F2 = functionKeys.F2;
+                    model.F3 = functionKeys.F3;
+                    model.F4 = functionKeys.F4;
+                    model.F5 = functionKeys.F5;
+                    model.F6 = functionKeys.F6;
+                    model.F7 = functionKeys.F7;
+                    model.F8 = functionKeys.F8;
+                    model.F9 = functionKeys.F9;
+                    model.F10 = functionKeys.F10;
+                    model.F11 = functionKeys.F11;
+                    model.F12 = functionKeys.F12;
+
+                    viewModel.StatusMessage = "Shortcuts Reset.";
                 }
+            }
+            catch (OperationCanceledException)
+            {
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "resetShortcutsFunction was cancelled.");
+                viewModel.StatusMessage = null;
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Resetting the shortcuts failed: {0}", ex);
-                optionsViewModel.StatusMessage = "Unable to Reset Shortcuts";
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in resetShortcutsFunction: {0}", ex);
+                viewModel.StatusMessage = "Unable to Reset Shortcuts";
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
 
-        private void ResetSpellcheckSettingsToDefaults(OptionsViewModel optionsViewModel)
+        private void ResetSpellcheckSettingsToDefaults(OptionsViewModel viewModel)
         {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "resetSpellcheckSettingsFunction");
             try
             {
-                OptionsDefaults.ResetSpellcheckSettings(optionsViewModel.User.SpellcheckSettings, optionsViewModel.EditorSpellcheckSettings);
-                optionsViewModel.StatusMessage = "Spellcheck Setting Reset.";
+                // The reset applies fixed default values to the user's spellcheck settings
+                // and the editor's spellcheck settings. No confirmation is asked first.
+                var spellcheckSettings = viewModel.User.SpellcheckSettings;
+                spellcheckSettings.CapitalizeFirstLetterOfSentence = false;
+                spellcheckSettings.SpellcheckAsYouType = false;
+
+                var editorSpellcheckSettings = viewModel.EditorSpellcheckSettings;
+                editorSpellcheckSettings.IgnoreCapitalizedWords = false;
+                editorSpellcheckSettings.IgnoreDomainNames = false;
+                editorSpellcheckSettings.IgnoreMixedCaseWords = false;
+                editorSpellcheckSettings.IgnoreWordsInAllCaps = false;
+                editorSpellcheckSettings.IgnoreWordsWithDigits = false;
+                editorSpellcheckSettings.ReportMixedCaseWords = false;
+                editorSpellcheckSettings.ReportWordsWithDigits = false;
+                editorSpellcheckSettings.SplitContractedWords = false;
+
+                // Unlike the options above, these options default to on. CheckWordParts is
+                // the only one in this group that is turned off.
+                editorSpellcheckSettings.SuggestPhoeneticWords = true;
+                editorSpellcheckSettings.SuggestSplitWords = true;
+                editorSpellcheckSettings.IgnoreNumbers = true;
+                editorSpellcheckSettings.SplitHyphenatedWords = true;
+                editorSpellcheckSettings.AllowAccentedCaps = true;
+                editorSpellcheckSettings.AllowPossives = true;
+                editorSpellcheckSettings.ReportUncapitalizedWords = true;
+                editorSpellcheckSettings.ReportDoubledWords = true;
+                editorSpellcheckSettings.SuggestTypographicalWords = true;
+                editorSpellcheckSettings.CaseSensitive = true;
+                editorSpellcheckSettings.CheckWordParts = false;
+                viewModel.StatusMessage = "Spellcheck Setting Reset.";
+            }
+            catch (OperationCanceledException)
+            {
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "resetSpellcheckSettingsFunction was cancelled.");
+                viewModel.StatusMessage = null;
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Resetting the spell check settings failed: {0}", ex);
-                optionsViewModel.StatusMessage = "Unable to Reset Spellcheck Settings.";
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in resetSpellcheckSettingsFunction: {0}", ex);
+                viewModel.StatusMessage = "Unable to Reset Spellcheck Settings.";
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
 
@@ -282,22 +345,31 @@ namespace Solridex.InScribe.Windows.Main
         /// </summary>
         private void AskToManageDocumentSaveFolders()
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, nameof(AskToManageDocumentSaveFolders));
+            traceSource.TraceEvent(TraceEventType.Start, 0, "removSaveFoldersFunction");
             try
             {
-                var result = MessageBox.Show("This option will remove all old \"Save\" folders under this username.\r\nBy default, InScribe removes old folders each time you log in,\r\nbut saves the last two weeks of transcription data.\r\n\r\nThis option will clear all old data. Do you want to continue?",
-                    "Continue", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                // The purge happens only when the user answers Yes. Declining leaves every
+                // Save folder in place.
+                var result = MessageBox.Show("This option will remove all old \"Save\" folders under this username.\r\nBy default, InScribe removes old folders each time you log in,\r\nbut saves the last two weeks of transcription data.\r\n\r\nThis option will clear all old data. Do you want to continue?", "Continue", MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (result == MessageBoxResult.Yes)
                 {
+                    // This removes all archived jobs for the current session, not only the
+                    // ones older than the normal retention period.
                     StorageSubsystem.PurgeArchivedJobs(SessionSubsystem.GetCurrentSession());
                     MessageBox.Show("Save folders removed.", "Folders Removed", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    SetOptionsStatus("Save Folders Removed.");
+
+                    this.SetOptionsStatus("Save Folders Removed.");
                 }
+            }
+            catch (OperationCanceledException)
+            {
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "removeSaveFoldersFunction was cancelled.");
+                this.SetOptionsStatus(null);
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Removing the save folders failed: {0}", ex);
-                SetOptionsStatus("Unable to remove Save Folders.");
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in removSaveFoldersFunction: {0}", ex);
+                this.SetOptionsStatus("Unable to remove Save Folders.");
             }
             finally
             {
@@ -482,17 +554,33 @@ namespace Solridex.InScribe.Windows.Main
             }
         }
 
+        /// <summary>
+        /// Opened from the options window and from the help menu; a failure is told in the options
+        /// window's status line when it is open.
+        /// </summary>
         private void OpenBenchmarkKBWebsite()
         {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "openBenchmarkKBWebsiteFunction");
+
             try
             {
-                Uri address = SettingsSubsystem.GetBenchMarkKBInformationAddress();
-                Process.Start(new ProcessStartInfo(address.ToString()) { UseShellExecute = true });
+                // The company user's settings name no Benchmark KB address, so the settings
+                // subsystem's is opened.
+                OpenWebsite(SettingsSubsystem.GetBenchMarkKBInformationAddress());
+            }
+            catch (OperationCanceledException)
+            {
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "openBenchmarkKBWebsiteFunction was cancelled.");
+                this.SetOptionsStatus(null);
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Opening the BenchMark KB website failed: {0}", ex);
-                SetOptionsStatus("Unable to open BenchMark KB Website.");
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in openBenchmarkKBWebsiteFunction: {0}", ex);
+                this.SetOptionsStatus("Unable to open BenchMark KB Website.");
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
 
@@ -543,7 +631,8 @@ namespace Solridex.InScribe.Windows.Main
         /// </summary>
         private async Task GetRecalledJobsAsync()
         {
-            traceSource.TraceEvent(TraceEventType.Start, 0, nameof(GetRecalledJobsAsync));
+            traceSource.TraceEvent(TraceEventType.Start, 0, "getRecalledJobsFunction");
+
             try
             {
                 Session session = SessionSubsystem.GetCurrentSession();
@@ -552,15 +641,27 @@ namespace Solridex.InScribe.Windows.Main
                     return;
                 }
 
-                SetOptionsStatus("Recalling Jobs...");
+                this.SetOptionsStatus("Recalling Jobs...");
+
+                // The recent job list is purged before the download is queued, so the
+                // recalled jobs replace it rather than being merged into it.
                 JobSubsystem.PurgeRecentJobs(null);
+
+                // The downloads are awaited, so the status set just below tells of a finished
+                // recall and a failed download reaches this catch.
                 await DoDownloadsAsync(session, GetSessionCancellationToken());
-                SetOptionsStatus("Recalled Jobs Finished.");
+
+                this.SetOptionsStatus("Recalled Jobs Finished.");
+            }
+            catch (OperationCanceledException)
+            {
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "getRecallJobsFunction was cancelled.");
+                this.SetOptionsStatus(null);
             }
             catch (Exception ex)
             {
-                traceSource.TraceEvent(TraceEventType.Error, 0, "Getting the recalled jobs failed: {0}", ex);
-                SetOptionsStatus("Unable to Get Recalled Jobs.");
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in getRecalledJobsFunction: {0}", ex);
+                this.SetOptionsStatus("Unable to Get Recalled Jobs.");
             }
             finally
             {

@@ -3,56 +3,81 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
 using System.Diagnostics;
+using System.Threading;
 
-using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.Operation;
-using Solridex.InScribe.Subsystems.ConnectionSettings;
-using Solridex.InScribe.Subsystems.Database;
-using Solridex.InScribe.Subsystems.Database.Entities;
 using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
-using Solridex.InScribe.Subsystems.DevExpress;
-using Solridex.InScribe.Subsystems.FootPedal;
-using Solridex.InScribe.Subsystems.History;
-using Solridex.InScribe.Subsystems.HotKeys;
-using Solridex.InScribe.Subsystems.InitialDeployment;
+using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.CompanyUserSettings;
 using Solridex.InScribe.Subsystems.Job;
-using Solridex.InScribe.Subsystems.Jump;
-using Solridex.InScribe.Subsystems.Plugin;
-using Solridex.InScribe.Subsystems.Security;
-using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.Subsystems.Settings;
+using Session = Solridex.InScribe.Subsystems.Session.Session;
 using System.Threading.Tasks;
-using System.Windows.Threading;
 using Solridex.InScribe.Subsystems.Settings.Entities;
-using Solridex.InScribe.Editor.ViewModels;
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.ServiceProxy.ProxyInterfaces;
 using Solridex.InScribe.ServiceProxy;
-using Solridex.InScribe.ServiceProxy.ProxyDelegates;
 using Solridex.InScribe.ServiceProxy.Containers;
-using Solridex.InScribe.Subsystems.ApplicationCore;
-using Solridex.InScribe.Editor.Common;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.ShadowSync.Model;
-using Solridex.InScribe.ViewModels.Categories;
+using Patient = Solridex.ShadowSync.Model.Patient;
 using Solridex.InScribe.Windows.PriorTranscriptions;
-using System.Windows.Documents;
-using System.Data;
-using Solridex.ShadowSync.Model.Operations;
 
 namespace Solridex.InScribe.Windows.Main
 {
+    /// <summary>
+    /// The prior transcriptions window's work, as MainWindow.3 wires it to the window's commands:
+    /// the window shown for the job, search, view, retrieve and correct, append and unappend.
+    /// </summary>
     public partial class MainWindow
     {
-        #region properties
-        PriorTranscriptionsViewModel priorTranscriptionsViewModel { get; set; }
-        #endregion
-
-
         #region methods
+
+        /// <summary>
+        /// Shows the prior transcriptions window for the job and runs the first search as it opens.
+        /// While it is open, the job's and its patient's changes reach the window's filters.
+        /// </summary>
+        async Task ShowPriorTranscriptionsForJobAsync(PriorTranscriptionsViewModel priorTranscriptionsViewModel, PriorTranscriptionsSettings priorTranscriptionsSettings,
+            Func<Task> searchFunction, Job job, PropertyChangedEventHandler jobChanged, PropertyChangedEventHandler jobPatientChanged, CancellationToken jobCancellationToken)
+        {
+            try
+            {
+                // The patient is kept, so that the handler is taken off the one it was put on;
+                // a job without a patient is shown too.
+                var patient = job.Patient;
+                job.PropertyChanged += jobChanged;
+                if (patient != null)
+                {
+                    patient.PropertyChanged += jobPatientChanged;
+                }
+
+                try
+                {
+                    // Show the the prior transcriptions; the first search runs while the window
+                    // is open.
+                    Task showTask = this.ShowPriorTranscriptionsAsync(priorTranscriptionsViewModel, priorTranscriptionsSettings, jobCancellationToken);
+                    await searchFunction();
+                    await showTask;
+                }
+                finally
+                {
+                    // Remove handlers for ourself
+                    job.PropertyChanged -= jobChanged;
+                    if (patient != null)
+                    {
+                        patient.PropertyChanged -= jobPatientChanged;
+                    }
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "ViewPriorTranscription was cancelled.");
+                throw;
+            }
+            catch (Exception ex)
+            {
+                traceSource.TraceEvent(TraceEventType.Warning, 0, "View Prior Transcription Failed: {0}", ex);
+                OperationSubsystem.UpdateStatus(LocalizationSubsystem.Current.MainWindow.CommandBindings.ViewPriorError);
+            }
+        }
 
         /// <summary>
         /// Builds search criteria from the current job and posts them to the company user's
@@ -60,13 +85,16 @@ namespace Solridex.InScribe.Windows.Main
         /// type and patient are added only when their toggles are on. IsSearching is cleared in the
         /// finally block, so the busy state ends on success, cancellation and failure alike.
         /// </summary>
-        async Task StartPriorTranscriptionSearch()
+        async Task SearchPriorTranscriptionsAsync(PriorTranscriptionsSettings priorTranscriptionsSettings, CompanyUserSettings companyUserSettings,
+            IProxy proxy, Func<bool> hasPatientFunction, Func<bool> hasAuthorFunction, Func<bool> hasDocumentTypeFunction,
+            PriorTranscriptionsViewModel priorTranscriptionsViewModel, Job job, CancellationToken jobCancellationToken)
         {
             priorTranscriptionsViewModel.IsSearching = true;
 
 
             try
             {
+                Session session = this.SessionSubsystem.GetCurrentSession();
                 var criteria = new TranscriptionSearch();
 
 
@@ -126,7 +154,7 @@ namespace Solridex.InScribe.Windows.Main
                 // Without a company user for the session identity there is no search URL to post
                 // to. The results are cleared and a failure message is shown instead of calling
                 // the proxy.
-                if (!InScribeSubsystem.DatabaseSubsystem.TryGetCompanyUser(session.Identity, out companyUser))
+                if (!this.DatabaseSubsystem.TryGetCompanyUser(session.Identity, out companyUser))
                 {
                     priorTranscriptionsViewModel.SearchResults = new ObservableCollection<TranscriptionViewModel>();
                     priorTranscriptionsViewModel.SelectedSearchResult = null;
@@ -145,8 +173,8 @@ namespace Solridex.InScribe.Windows.Main
                         // transcription. The query is deferred and only runs when the
                         // ObservableCollection is built on the next line.
                         searchResultViewModels = searchResults.
-                            Where<TranscriptionContainer>(i => (i.Content != null) && (i.Content.Id != this.job.TranscriptionID)).
-                            Select<TranscriptionContainer, TranscriptionViewModel>(CreateTranscriptionViewModelFromTranscriptionContainer);
+                            Where<TranscriptionContainer>(i => (i.Content != null) && (i.Content.Id != job.TranscriptionID)).
+                            Select<TranscriptionContainer, TranscriptionViewModel>(i => ViewModelFactory.CreateTranscriptionViewModel(i, MainWindowViewModel.ShowDocumentTypesByDescription));
 
                         priorTranscriptionsViewModel.SearchResults = new ObservableCollection<TranscriptionViewModel>(searchResultViewModels);
                         // The first result is preselected, so view, correct and append have a
@@ -169,15 +197,12 @@ namespace Solridex.InScribe.Windows.Main
             }
             catch (OperationCanceledException)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "PriorTranscriptionSearch was cancelled.");
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "PriorTranscriptionSearch was cancelled.");
                 priorTranscriptionsViewModel.StatusMessage = null;
-                // Cancelling the search also cancels the wider operation token source. This stops
-                // other work tied to the same operation.
-                this.operationCancellationTokenSource.Cancel();
             }
             catch (Exception e)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "PriorTranscriptionSearch Failed: {0}", e);
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "PriorTranscriptionSearch Failed: {0}", e);
                 priorTranscriptionsViewModel.StatusMessage = "Unable to Search Prior Transcriptions.";
             }
             finally
@@ -189,49 +214,50 @@ namespace Solridex.InScribe.Windows.Main
         /// <summary>
         /// Previews the selected prior transcription. With no selection it does nothing and leaves
         /// the status message unchanged. Printing is allowed only when the job's pool settings say
-        /// so; a null CanPrint counts as false.
+        /// so; a null CanPrint counts as false. The outcome is told in the main window's status,
+        /// as the window's command passes the selection and not the window's view model.
         /// </summary>
-        async Task ViewPriorTranscription()
+        async Task ViewPriorTranscriptionAsync(TranscriptionViewModel selectedSearchResult, Job job, IProxy proxy,
+            bool viewInNewWindow, bool viewWithTemplate, CancellationToken jobCancellationToken)
         {
-            InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Start, 0, "viewFunction");
+            this.traceSource.TraceEvent(TraceEventType.Start, 0, "viewFunction");
 
             try
             {
-                if (priorTranscriptionsViewModel.SelectedSearchResult != null)
+                if (selectedSearchResult != null)
                 {
-                    bool result = await InScribeSubsystem.ViewPriorTranscriptionPreviewAsync(
-                        priorTranscriptionsViewModel.ViewWithTemplate,
-                        priorTranscriptionsViewModel.SelectedSearchResult.PreviewURL,
-                        priorTranscriptionsViewModel.SelectedSearchResult.ContentVersionFormatURL,
+                    bool result = await this.ViewPriorTranscriptionPreviewAsync(
+                        viewWithTemplate,
+                        selectedSearchResult.PreviewURL,
+                        selectedSearchResult.ContentVersionFormatURL,
                         proxy,
-                        session,
-                        sessionCancellationToken,
-                        priorTranscriptionsViewModel.ViewInNewWindow,
+                        this.SessionSubsystem.GetCurrentSession(),
+                        jobCancellationToken,
+                        viewInNewWindow,
                         job.PoolSettings.CanPrint.GetValueOrDefault());
 
                     if (result)
                     {
-                        priorTranscriptionsViewModel.StatusMessage = InScribeSubsystem.LocalizationSubsystem.Current.TranscriptionPreviewWindow.RefreshComplete;
+                        this.OperationSubsystem.UpdateStatus(this.LocalizationSubsystem.Current.TranscriptionPreviewWindow.RefreshComplete);
                     }
                     else
                     {
-                        priorTranscriptionsViewModel.StatusMessage = InScribeSubsystem.LocalizationSubsystem.Current.TranscriptionPreviewWindow.RefreshFailed;
+                        this.OperationSubsystem.UpdateStatus(this.LocalizationSubsystem.Current.TranscriptionPreviewWindow.RefreshFailed);
                     }
                 }
             }
             catch (OperationCanceledException)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "ViewPriorTranscription was cancelled.");
-                this.operationCancellationTokenSource.Cancel();
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "ViewPriorTranscription was cancelled.");
             }
             catch (Exception e)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "PriorTranscriptionSearch Failed: {0}", e);
-                priorTranscriptionsViewModel.StatusMessage = InScribeSubsystem.LocalizationSubsystem.Current.TranscriptionPreviewWindow.RefreshFailed;
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "PriorTranscriptionSearch Failed: {0}", e);
+                this.OperationSubsystem.UpdateStatus(this.LocalizationSubsystem.Current.TranscriptionPreviewWindow.RefreshFailed);
             }
             finally
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Stop, 0);
+                this.traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
 
@@ -239,21 +265,23 @@ namespace Solridex.InScribe.Windows.Main
         /// <summary>
         /// Checks out the selected prior transcription as a correction job, downloads it, and makes
         /// it the active job. It runs as a tracked operation. If the operation cannot be started,
-        /// nothing else happens.
+        /// nothing else happens. True when the correction job is the active job; the window's
+        /// command then closes the window.
         /// </summary>
-        async Task StartCorrectTranscription()
+        async Task<bool> CorrectPriorTranscriptionAsync(TranscriptionViewModel correctionTranscription, Job job, IProxy proxy,
+            Session session, CancellationToken cancellationToken)
         {
             var op = new Operation() { Description = "Starting Retrieve and Correct..."};
             
             try
             {
-                await InScribeSubsystem.OperationSubsystem.StartOperationAsync(op, sessionCancellationToken);
+                await this.OperationSubsystem.StartOperationAsync(op, cancellationToken);
             }
             catch (Exception e)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "Start Retrieve and Correct operation failed: {0}", e);
-                priorTranscriptionsViewModel.StatusMessage = "Unable to Start Retrieve and Correct.";
-                return;
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "Start Retrieve and Correct operation failed: {0}", e);
+                this.OperationSubsystem.UpdateStatus("Unable to Start Retrieve and Correct.");
+                return false;
             }
 
             bool operationStatusSet = false;
@@ -261,56 +289,48 @@ namespace Solridex.InScribe.Windows.Main
 
             try
             {
-                // IsDone is set before the validation checks. An early return for a missing ID
-                // still marks the view model as done, but no status message is shown.
-                priorTranscriptionsViewModel.IsDone = true;
-
-
-                var correctionTranscription = priorTranscriptionsViewModel.SelectedSearchResult;
-
-
                 if (!job.TranscriptionID.HasValue)
                 {
-                    InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "CorrectJob failed, transcription is was null.");
-                    return;
+                    this.traceSource.TraceEvent(TraceEventType.Warning, 0, "CorrectJob failed, transcription is was null.");
+                    return false;
                 }
 
                 if ((correctionTranscription == null) || (!correctionTranscription.TranscriptionId.HasValue))
                 {
-                    InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "CorrectJob failed, correctionTranscription was null.");
-                    return;
+                    this.traceSource.TraceEvent(TraceEventType.Warning, 0, "CorrectJob failed, correctionTranscription was null.");
+                    return false;
                 }
 
 
                 // The current job is deactivated before the checkout. The loaded-job list gathered
                 // next is sent along with the checkout request.
-                await InScribeSubsystem.JobSubsystem.DeactivateJobAsync(sessionCancellationToken);
+                await this.JobSubsystem.DeactivateJobAsync(cancellationToken);
 
 
                 // Only loaded jobs that have a remote ID are included. Local-only jobs have no key
                 // to report.
-                List<Uri> loadedFileKeys = InScribeSubsystem.JobSubsystem.GetLoadedJobs().
+                List<Uri> loadedFileKeys = this.JobSubsystem.GetLoadedJobs().
                     Where<Solridex.InScribe.Subsystems.Job.Job>(i => i.RemoteId != null).
                     Select<Solridex.InScribe.Subsystems.Job.Job, Uri>(i => i.RemoteId).
                     ToList<Uri>();
 
                 Checkout checkout = ModelFactory.CreateCheckout(
                     loadedFileKeys,
-                    this.job.Client,
+                    job.Client,
                     correctionTranscription.TranscriptionId.Value,
-                    this.job.TranscriptionID.Value);
+                    job.TranscriptionID.Value);
 
                 CompanyUser companyUser;
-                if (!InScribeSubsystem.DatabaseSubsystem.TryGetCompanyUser(session.Identity, out companyUser))
+                if (!this.DatabaseSubsystem.TryGetCompanyUser(session.Identity, out companyUser))
                 {
                     throw new InvalidOperationException("Unable to get session user");
                 }
 
-                WorkItemContainer correctionJobContainer = await this.InScribeSubsystem.GetProxy().CheckoutWorkItemAsync(
+                WorkItemContainer correctionJobContainer = await proxy.CheckoutWorkItemAsync(
                     checkout,
                     companyUser.CheckoutWorkItemsURL,
                     session.Token,
-                    this.sessionCancellationToken);
+                    cancellationToken);
 
                 if (correctionJobContainer == null)
                 {
@@ -323,28 +343,30 @@ namespace Solridex.InScribe.Windows.Main
                 // The progress bar is hidden again in the finally block, even if the download
                 // throws or is cancelled. The percentage is reset to zero first so that old
                 // progress does not show.
-                this.InScribeSubsystem.MainWindowViewModel.IsProgressActive = true;
+                this.MainWindowViewModel.IsProgressActive = true;
                 try
                 {
 
 
-                    this.InScribeSubsystem.MainWindowViewModel.ProgressPercent = 0.0;
-                    TransferSubsystem.TransferProgressDelegate progressDelegate = new TransferSubsystem.TransferProgressDelegate(this.ProgressMethod);
+                    this.MainWindowViewModel.ProgressPercent = 0.0;
+                    // The progress shows as the downloads' progress does.
+                    TransferSubsystem.TransferProgressDelegate progressDelegate = new TransferSubsystem.TransferProgressDelegate(
+                        (transferredBytes, totalBytes) => ((ITransferSubsystemSink)this).DownloadProgressUpdate(correctionJob, transferredBytes, totalBytes));
 
-                    await InScribeSubsystem.TransferSubsystem.DownloadJobAsync(correctionJob, progressDelegate, sessionCancellationToken);
+                    await this.TransferSubsystem.DownloadJobAsync(correctionJob, progressDelegate, cancellationToken);
 
                 }
                 finally
                 {
-                    this.InScribeSubsystem.MainWindowViewModel.IsProgressActive = false;
+                    this.MainWindowViewModel.IsProgressActive = false;
                 }
 
 
                 // The job is added only after its download finishes, and only then activated. A
                 // failed download leaves the job list and the active job unchanged.
-                await InScribeSubsystem.JobSubsystem.AddJobAsync(correctionJob, sessionCancellationToken);
+                await this.JobSubsystem.AddJobAsync(correctionJob, cancellationToken);
 
-                await InScribeSubsystem.JobSubsystem.ActivateJobAsync(correctionJob, sessionCancellationToken);
+                await this.JobSubsystem.ActivateJobAsync(correctionJob, cancellationToken);
 
 
                 // This is set only when every step succeeded. It decides which final status the
@@ -354,81 +376,80 @@ namespace Solridex.InScribe.Windows.Main
             catch (OperationCanceledException)
             {
                 wasOperationCanceled = true;
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "CorrectTranscription was cancelled.");
-                priorTranscriptionsViewModel.StatusMessage = null;
-                this.operationCancellationTokenSource.Cancel();
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "CorrectTranscription was cancelled.");
             }
             catch (Exception e)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "Correct Transcription Failed: {0}", e);
-                priorTranscriptionsViewModel.StatusMessage = "Unable to Correct Transcription.";
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "Correct Transcription Failed: {0}", e);
+            }
+            finally
+            {
+                // Closing the operation runs after success, failure and the early returns alike,
+                // so the operation never stays open. On cancellation no status text is written,
+                // but the operation is still completed. Errors raised while closing are only
+                // logged.
+                try
+                {
+                    if (operationStatusSet)
+                    {
+                        this.OperationSubsystem.UpdateOperationStatus(op, "Retrieve and Correct Completed");
+                    }
+                    else if (!wasOperationCanceled)
+                    {
+                        this.OperationSubsystem.UpdateOperationStatus(op, "Unable to Correct Transcription.");
+                    }
+                    await this.OperationSubsystem.CompleteOperationAsync(op);
+                }
+                catch (Exception e)
+                {
+                    this.traceSource.TraceEvent(TraceEventType.Warning, 0, "Complete Retrieve and Correct operation failed: {0}", e);
+                }
             }
 
-            // Closing the operation is kept outside the main try, so it runs after both success
-            // and failure. On cancellation no status text is written, but the operation is still
-            // completed. Errors raised while closing are only logged.
-            try
-            {
-                if (operationStatusSet)
-                {
-                    InScribeSubsystem.OperationSubsystem.UpdateOperationStatus(op, "Retrieve and Correct Completed");
-                }
-                else if (!wasOperationCanceled)
-                {
-                    InScribeSubsystem.OperationSubsystem.UpdateOperationStatus(op, "Unable to Correct Transcription.");
-                }
-                await InScribeSubsystem.OperationSubsystem.CompleteOperationAsync(op);
-            }
-            catch (Exception e)
-            {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "Complete Retrieve and Correct operation failed: {0}", e);
-            }
-
+            return operationStatusSet;
         }
 
         /// <summary>
         /// Links the selected transcription to the current job as an appended document. The link is
         /// only recorded on the job; nothing is sent here. A null selection throws, and that error
-        /// is caught by the general handler below.
+        /// is caught by the general handler below. The window's appended flag follows the job's
+        /// change (MainWindow.3's jobChanged).
         /// </summary>
-        void StartAppendTranscription()
+        void AppendPriorTranscription(TranscriptionViewModel selectedSearchResult, Job job)
         {
             try
             {
-                job.AppendTranscriptionID = priorTranscriptionsViewModel.SelectedSearchResult.TranscriptionId;
-                priorTranscriptionsViewModel.IsJobAppended = true;
+                job.AppendTranscriptionID = selectedSearchResult.TranscriptionId;
             }
             catch (OperationCanceledException)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "AppendTranscription was cancelled.");
-                this.operationCancellationTokenSource.Cancel();
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "AppendTranscription was cancelled.");
             }
             catch (Exception e)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "Correct Transcription Failed: {0}", e);
-                priorTranscriptionsViewModel.StatusMessage = "Unable to Correct Transcription.";
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "Correct Transcription Failed: {0}", e);
+                this.OperationSubsystem.UpdateStatus("Unable to Correct Transcription.");
             }
         }
 
         /// <summary>
-        /// Removes the appended-document link from the current job and clears the appended flag.
+        /// Removes the appended-document link from the current job; the appended flag follows the
+        /// job's change.
         /// </summary>
-        void StartUnappendTranscription()
+        void UnappendPriorTranscription(TranscriptionViewModel selectedSearchResult, Job job)
         {
             try
             {
                 job.AppendTranscriptionID = null;
-                priorTranscriptionsViewModel.IsJobAppended = false;
             }
             catch (OperationCanceledException)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "UnappendTranscripiton was cancelled.");
-                this.operationCancellationTokenSource.Cancel();
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "UnappendTranscripiton was cancelled.");
             }
             catch (Exception e)
             {
-                InScribeSubsystem.traceSource.TraceEvent(TraceEventType.Warning, 0, "Correct Transcription Failed: {0}", e);
-                priorTranscriptionsViewModel.StatusMessage = "Unable to Correct Transcription.";
+                this.traceSource.TraceEvent(TraceEventType.Warning, 0, "Correct Transcription Failed: {0}", e);
+                this.OperationSubsystem.UpdateStatus("Unable to Correct Transcription.");
             }
         }
 
@@ -437,7 +458,8 @@ namespace Solridex.InScribe.Windows.Main
         /// document type, the matching filter toggle is turned off as well, so a later search
         /// cannot filter on a value the job no longer has.
         /// </summary>
-        void onJobSubsystemSinkJobChanged(object sender, PropertyChangedEventArgs e)
+        void onJobSubsystemSinkJobChanged(PriorTranscriptionsViewModel priorTranscriptionsViewModel, Func<bool> hasAuthorFunction,
+            Func<bool> hasDocumentTypeFunction, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "DocumentType")
             {
@@ -465,6 +487,9 @@ namespace Solridex.InScribe.Windows.Main
             }
         }
 
+#if OLDER_PATIENT_FILTER_HANDLER
+        // Repeats MainWindow.3's jobPatientChanged, which the window is shown with; kept out of
+        // the build.
         /// <summary>
         /// Responds only to changes in the patient's name or code, since these are the two values
         /// the patient filter can use. When no patient value remains, the toggle is cleared along
@@ -485,6 +510,7 @@ namespace Solridex.InScribe.Windows.Main
                 }
             }
         }
+#endif
         #endregion
     }
 
