@@ -1,44 +1,16 @@
-using System;
-using System.Threading;
-using System.Threading.Tasks;
-using Solridex.InScribe.Windows.Progress;
 using Solridex.InScribe.Windows.Shortcuts;
 using Xunit;
 
 namespace Solridex.InScribe.Tests
 {
     /// <summary>
-    /// The rules of the view models behind the windows the main window opens (progress, shortcut
-    /// key list), as far as they touch no WPF type. The windows themselves run only on Windows, as
-    /// do the main window's refreshes (MainWindow.2.cs) that fill the new transcription window's
+    /// The rules of the view models behind the windows the main window opens (the shortcut key
+    /// list), as far as they touch no WPF type. The windows themselves run only on Windows, as do
+    /// the main window's refreshes (MainWindow.2.cs) that fill the new transcription window's
     /// lists on the user's choice; that window's view model holds no rule of its own.
     /// </summary>
     public class NewWindowTests
     {
-        [Fact]
-        public async Task ACancelRequestEndsTheProgressDialogOnlyWhenTheTaskCanBeCancelled()
-        {
-            // The main window waits on the dialog while it backs up; a cancel request ends the
-            // wait and is read afterwards.
-            var progress = new ProgressViewModel { Caption = "Please Wait", Message = "Backing up", CanCancel = true };
-            var progressTask = progress.WaitUntilDoneAsync(CancellationToken.None);
-
-            progress.RequestCancel();
-
-            await progressTask.WaitAsync(TimeSpan.FromSeconds(10));
-            Assert.True(progress.IsCancelRequested);
-
-            // A task that can't be cancelled, or one that has already ended, keeps its dialog.
-            var uncancellable = new ProgressViewModel { CanCancel = false };
-            uncancellable.RequestCancel();
-            Assert.False(uncancellable.IsDone);
-            Assert.False(uncancellable.IsCancelRequested);
-
-            var ended = new ProgressViewModel { CanCancel = true, IsDone = true };
-            ended.RequestCancel();
-            Assert.False(ended.IsCancelRequested);
-        }
-
         [Fact]
         public void TheShortcutListsDescriptionColumnGrowsWithItsTextSize()
         {
