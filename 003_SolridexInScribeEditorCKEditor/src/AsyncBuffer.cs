@@ -34,6 +34,11 @@ namespace Solridex.InScribe.Editor.CKEditor
                     throw new InvalidOperationException("Post");
                 }
 
+                while (_requested.Any() && _requested.Peek().Task.IsCompleted)
+                {
+                    _requested.Dequeue();
+                }
+
                 if (_requested.Any())
                 {
                     request = _requested.Dequeue();
@@ -60,6 +65,11 @@ namespace Solridex.InScribe.Editor.CKEditor
                 if (_completeCts.IsCancellationRequested)
                 {
                     throw new InvalidOperationException("PostError");
+                }
+
+                while (_requested.Any() && _requested.Peek().Task.IsCompleted)
+                {
+                    _requested.Dequeue();
                 }
 
                 if (_requested.Any())
