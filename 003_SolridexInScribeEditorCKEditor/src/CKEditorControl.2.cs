@@ -223,6 +223,8 @@ namespace Solridex.InScribe.Editor.CKEditor
       return element;
     }
 
+    private EventHandler _threadIdleHandler;
+
     public void OnInstanceReady()
     {
       traceSource.TraceEvent(TraceEventType.Start, 0, "OnInstanceReady");
@@ -266,12 +268,19 @@ namespace Solridex.InScribe.Editor.CKEditor
         webBrowser.InvokeScript("attachExternalCommandStateHandlers");
         // The active element is captured while the browser holds focus, so it survives the moment
         // WPF takes focus away.
-        ComponentDispatcher.ThreadIdle += delegate(object _, EventArgs __)
+        _threadIdleHandler = delegate(object _, EventArgs __)
         {
           if (WebBrowserHasFocus())
           {
             _activeElement = GetActiveHtmlElement();
           }
+        };
+        ComponentDispatcher.ThreadIdle += _threadIdleHandler;
+        Unloaded += (s, e) => ComponentDispatcher.ThreadIdle -= _threadIdleHandler;
+        Loaded += (s, e) =>
+        {
+          ComponentDispatcher.ThreadIdle -= _threadIdleHandler;
+          ComponentDispatcher.ThreadIdle += _threadIdleHandler;
         };
 
         // Handlers are attached before CkeEditorInstanceReady is raised, so subscribers may call
