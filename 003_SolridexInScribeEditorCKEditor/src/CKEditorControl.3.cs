@@ -136,6 +136,7 @@ namespace Solridex.InScribe.Editor.CKEditor
             const uint VK_HOME = 0x24;
 
             this.traceSource.TraceEvent(TraceEventType.Start, 0, "IeLagWorkaroundV2Async");
+            bool ownsFlag = false;
             try
             {
                 try
@@ -145,6 +146,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                     if (this._executing_IeLagWorkaroundV2)
                         throw new ApplicationException("Unexpectedly re-entering " + System.Reflection.MethodBase.GetCurrentMethod().Name);
                     this._executing_IeLagWorkaroundV2 = true;
+                    ownsFlag = true;
 
                     string lastSelectionBookmark = string.Empty;
                     Interop.IE.IHTMLDocument2 document = (Interop.IE.IHTMLDocument2)this.CkeDomDocument;
@@ -237,9 +239,10 @@ namespace Solridex.InScribe.Editor.CKEditor
             }
             finally
             {
-                // Cleared even when the re-entry check throws, so a rejected nested call also
-                // clears the flag held by the call still in progress.
-                this._executing_IeLagWorkaroundV2 = false;
+                // Cleared only by the call that set it, so a rejected nested call leaves the flag
+                // held by the call still in progress.
+                if (ownsFlag)
+                    this._executing_IeLagWorkaroundV2 = false;
                 this.traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
