@@ -311,9 +311,6 @@ namespace Solridex.InScribe.Editor.CKEditor
             // TryCreate leaves uri null when the editor output is not a URI; the null check below
             // then routes plain HTML output to the writer branch instead of the file copy.
             Uri.TryCreate(htmlOutput, UriKind.RelativeOrAbsolute, out uri);
-                // Re-encodes the editor output only when the requested encoding differs from the
-                // system default; with the default encoding the string is written as it is.
-                var convertedHtml = (Encoding.Default == encoding) ? htmlOutput : encoding.GetString(Encoding.Convert(Encoding.Default, encoding, Encoding.Default.GetBytes(htmlOutput)));
                          
             // When the editor hands back a file path instead of markup, the file bytes are
             // copied straight into the stream and bypass both the writer and the encoding
@@ -328,12 +325,13 @@ namespace Solridex.InScribe.Editor.CKEditor
             }
             else
             {
+                // The editor output is written as it is; the writer applies the requested encoding.
                 using (
                     var writer = new StreamWriter(stream, encoding, STREAM_BUFFER_SIZE,
                                                   true))
                 {
                     await
-                        writer.WriteAsync(convertedHtml);
+                        writer.WriteAsync(htmlOutput);
                 }
             }
 
