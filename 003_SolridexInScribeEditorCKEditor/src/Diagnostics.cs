@@ -62,6 +62,10 @@ namespace Solridex.InScribe.Editor.CKEditor {
 				return (T)Convert.ChangeType(regValue, typeof(T));
 			} catch (InvalidCastException) {
 				return defValue;
+			} catch (FormatException) {
+				return defValue;
+			} catch (OverflowException) {
+				return defValue;
 			}
 		}
 	}
