@@ -241,7 +241,8 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
         {
             void Current(out ISegment ppISegment);
             void First();
-            void IsDone();
+            [PreserveSig]
+            int IsDone();
             void Advance();
         }
 
