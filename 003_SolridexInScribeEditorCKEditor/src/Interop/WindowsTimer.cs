@@ -18,7 +18,7 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
         /// </summary>
         public const int TIMER_YIELD_INTERVAL = 1;
 
-        readonly GCHandle _timerProcHandle;
+        GCHandle _timerProcHandle;
         int _interval = TIMER_YIELD_INTERVAL;
         IntPtr _timerId = IntPtr.Zero;
 
@@ -109,7 +109,8 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
             // The timer is stopped first so no tick can run after the delegate handle is freed.
             this.Stop();
 
-            this._timerProcHandle.Free();
+            if (this._timerProcHandle.IsAllocated)
+                this._timerProcHandle.Free();
         }
     }
 }
