@@ -1160,7 +1160,9 @@ namespace Solridex.InScribe.Editor.Spellchecking.Sentry
                                       int blkSz,
                                       short copyBlock)
         {
-            return SSCE_OpenBlock(sid, block, blkLen, blkSz, copyBlock);
+            // The builder is marshalled for the length of the call only, so the engine is always
+            // told to keep its own copy of the block.
+            return SSCE_OpenBlock(sid, block, blkLen, blkSz, 1);
         }
 
         public static short OpenLex(short sid,
@@ -1542,6 +1544,8 @@ namespace Solridex.InScribe.Editor.Spellchecking.Sentry
         private static void bfrToStringArray(byte[] bfr, ref string[] strArray)
         {
             int i = 0, k = 0;
+            // Holds one entry at a time; no entry is longer than the buffer itself.
+            char[] c = new char[bfr.Length];
 
             // Walks the buffer as a run of zero-terminated entries; a zero byte at the start of an
             // entry (an empty entry or the final extra terminator) ends the list, so nothing after
@@ -1554,16 +1558,13 @@ namespace Solridex.InScribe.Editor.Spellchecking.Sentry
                     return;
 
                 // Get string terminator
-                char[] c = new char[MAX_WORD_SZ];
                 // j keeps where the current entry starts, so k - j is both the write index into c
-                // and the length of the entry. An entry longer than MAX_WORD_SZ characters would
-                // index past the end of c and throw.
+                // and the length of the entry.
                 int j;
                 for (j = k; k < bfr.Length && bfr[k] != '\0'; k++)
                 {
                     // Each byte is widened straight to a char, so only single-byte values map one
-                    // to one; the array size of MAX_WORD_SZ comes from the per-word limit used for
-                    // suggestion slots.
+                    // to one.
                     c[k - j] = (char)bfr[k];
                 }
                 strArray[i++] = new string(c, 0, k - j);
