@@ -126,6 +126,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                 if (_uiRequest != null)
                 {
                     TaskExtras.PostTrySetCanceled(_uiRequest);
+                    _uiRequest = null;
                 }
             }
 
