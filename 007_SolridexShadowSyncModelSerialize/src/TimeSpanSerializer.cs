@@ -19,9 +19,8 @@ namespace Solridex.ShadowSync.Model.Serializers
         Task<TimeSpan?> IXmlSerializer<TimeSpan?>.DeserializeAsync(XmlReader xmlReader)
         {
             string str = xmlReader.ReadElementContentAsString();
-            // An empty string is not null and falls through to the parse attempts below, ending in
-            // the exception rather than returning null.
-            if (str != null)
+            // An empty string is written for a null value and is read back as null.
+            if (!string.IsNullOrEmpty(str))
             {
                 TimeSpan result;
                 if (TimeSpan.TryParseExact(str, DAY_HOUR_MINUTE_SECOND_FORMAT, CultureInfo.InvariantCulture, TimeSpanStyles.None, out result))
