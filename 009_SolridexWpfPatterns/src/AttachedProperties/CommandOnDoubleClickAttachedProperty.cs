@@ -86,6 +86,8 @@ namespace Solridex.WpfPatterns.AttachedProperties
                 return;
 
             var command = GetCommand(control);
+            if (command == null)
+                return;
            
             // A RoutedCommand runs with the control as its target, so routing starts there. Any
             // other command runs with a null parameter.
