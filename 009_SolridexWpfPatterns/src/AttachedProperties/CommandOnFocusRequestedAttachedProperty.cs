@@ -89,6 +89,15 @@ namespace Solridex.WpfPatterns.AttachedProperties
 
         private static void control_GotFocus(object sender, RoutedEventArgs e)
         {
+            Control focused = sender as Control;
+            if (focused != null && e.OriginalSource == focused
+                && Mouse.LeftButton != MouseButtonState.Pressed && Mouse.RightButton != MouseButtonState.Pressed)
+            {
+                var focusCommand = GetCommand(focused);
+                if (focusCommand != null)
+                    focusCommand.Execute(null);
+                return;
+            }
             OnFocusRequested(sender);
         }
 
@@ -105,7 +114,8 @@ namespace Solridex.WpfPatterns.AttachedProperties
 
             var command = GetCommand(control);
             // The command runs with a null parameter.
-            command.Execute(null);
+            if (command != null)
+                command.Execute(null);
         }
     }
 }
