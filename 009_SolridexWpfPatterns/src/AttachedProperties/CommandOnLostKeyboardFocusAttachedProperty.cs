@@ -86,6 +86,8 @@ namespace Solridex.WpfPatterns.AttachedProperties
                 return;
 
             var command = GetCommand(control);
+            if (command == null)
+                return;
             // The command runs with a null parameter and the control as its target.
             command.Execute(null, control);
         }
