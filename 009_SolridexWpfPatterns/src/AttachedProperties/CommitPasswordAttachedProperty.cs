@@ -146,7 +146,8 @@ namespace Solridex.WpfPatterns.AttachedProperties
             if (value != previousValue && isKeyHit)
             {
                 var command = GetCommand(passwordBox);
-                command.Execute(previousValue, passwordBox);
+                if (command != null)
+                    command.Execute(previousValue, passwordBox);
             }
         }
     }
