@@ -102,6 +102,17 @@ namespace Solridex.WpfPatterns.AttachedProperties
                     control.GotFocus -= passwordBox_GotFocus;
                 }
             }
+            else
+            {
+                if( control is TextBox )
+                {
+                    control.GotFocus += textBox_GotFocus;
+                }
+                else if( control is PasswordBox )
+                {
+                    control.GotFocus += passwordBox_GotFocus;
+                }
+            }
 
             return data;
         }
