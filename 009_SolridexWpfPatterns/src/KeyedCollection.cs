@@ -88,7 +88,10 @@ namespace Solridex.WpfPatterns
                     object key = keyBinding.GetValue<object>();
 
                     // map the key value to the item
-                    mappingCopy.Add(key, item);
+                    if (key != null && !mappingCopy.ContainsKey(key))
+                    {
+                        mappingCopy.Add(key, item);
+                    }
                 }
 
                 // Keys is typed as object and is cast here, so a non-enumerable Keys value throws.
@@ -173,6 +176,10 @@ namespace Solridex.WpfPatterns
                 // two keys at 1 takes index 1 twice.
                 case NotifyCollectionChangedAction.Remove:
 
+                    if (Items == null || string.IsNullOrEmpty(KeyMember))
+                    {
+                        break;
+                    }
                     List<object> oldBoundItems = new List<object>();
                     index = e.OldStartingIndex;
                     foreach (object oldItem in e.OldItems)
