@@ -191,7 +191,7 @@ namespace Solridex.InScribe.Controls
 
                     // With nothing selected, the first category is selected and expanded so that
                     // shortcut keys have a starting point.
-                    if (this.QARatingsControlViewModel.SelectedQARating == null)
+                    if (this.QARatingsControlViewModel != null && this.QARatingsControlViewModel.SelectedQARating == null)
                     {
                         var firstRating = this.QARatingsControlViewModel.QARatings.FirstOrDefault();
                         if (firstRating != null)
