@@ -56,9 +56,10 @@ namespace Solridex.InScribe.Extensions
         public static double? ReadElementContentAsNullableDouble(this XmlReader xmlReader)
         {
             double result;
-            // Double, decimal, int and byte parsing here use the current culture, so decimal
-            // separators depend on the user's locale.
-            if (Double.TryParse(xmlReader.ReadElementContentAsString(), out result))
+            // Double and decimal parsing here use the invariant culture; int and byte parsing
+            // use the current culture.
+            if (Double.TryParse(xmlReader.ReadElementContentAsString(), NumberStyles.Float | NumberStyles.AllowThousands,
+               CultureInfo.InvariantCulture, out result))
             {
                 return result;
             }
@@ -68,7 +69,8 @@ namespace Solridex.InScribe.Extensions
         public static decimal? ReadElementContentAsNullableDecimal(this XmlReader xmlReader)
         {
             decimal result;
-            if (System.Decimal.TryParse(xmlReader.ReadElementContentAsString(), out result))
+            if (System.Decimal.TryParse(xmlReader.ReadElementContentAsString(), NumberStyles.Number,
+               CultureInfo.InvariantCulture, out result))
             {
                 return result;
             }
