@@ -467,7 +467,10 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings
                                 var childObject = await ((IXmlSerializer<Server>)parent).DeserializeAsync(xmlReader);
                                 // Servers are keyed by Id on load. A repeated Id keeps the last
                                 // Server read.
-                                data[childObject.Id] = childObject;
+                                if (childObject.Id != null)
+                                {
+                                    data[childObject.Id] = childObject;
+                                }
                                 continue;
                             }
                             break;
