@@ -170,6 +170,7 @@ namespace Solridex.InScribe.Subsystems.Job
          clone.CategoryId = CategoryId;
          clone.Notes = Notes;
          clone.DictationTime = DictationTime;
+         clone.ErrorMarker = ErrorMarker;
 
          return clone;
       }
