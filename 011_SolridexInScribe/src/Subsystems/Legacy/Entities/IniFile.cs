@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Media;
@@ -98,7 +99,7 @@ namespace Solridex.InScribe.Subsystems.Legacy.Entities
         public double? ReadDouble(string section, string key)
         {
             var val = ReadString(section, key);
-            if (double.TryParse(val, out double doubleVal))
+            if (double.TryParse(val, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double doubleVal))
                 return doubleVal;
             return null;
         }
