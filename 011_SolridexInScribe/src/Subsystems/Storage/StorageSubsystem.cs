@@ -237,6 +237,7 @@ namespace Solridex.InScribe.Subsystems.Storage
                 string jobFilePath = GetFilePathForActiveJob(job, session);
 
                 File.Delete(jobFilePath);
+                File.Delete(Path.ChangeExtension(jobFilePath, unencryptedJobExtension));
             }
             catch (Exception e)
             {
@@ -318,7 +319,7 @@ namespace Solridex.InScribe.Subsystems.Storage
 
             try
             {
-                string jobFilePath = GetFilePathForActiveJob(job, session);
+                string jobFilePath = GetExistingFilePathForActiveJob(job, session);
 
                 if (!File.Exists(jobFilePath))
                     throw new InvalidOperationException("Cannot archive job: local file does not exist: " + jobFilePath);
@@ -339,6 +340,7 @@ namespace Solridex.InScribe.Subsystems.Storage
                         throw new InvalidOperationException("Checksums do not match");
 
                     File.Delete(jobFilePath);
+                    File.Delete(Path.ChangeExtension(jobFilePath, unencryptedJobExtension));
                 }
                 catch
                 {
@@ -583,6 +585,14 @@ namespace Solridex.InScribe.Subsystems.Storage
             string fileName = GetFileName(job);
 
             return Path.Combine(folderPathForJobs, fileName);
+        }
+
+        private string GetExistingFilePathForActiveJob(Job.Job job, Session.Session session)
+        {
+            string jobFilePath = GetFilePathForActiveJob(job, session);
+            string unencryptedJobFilePath = Path.ChangeExtension(jobFilePath, unencryptedJobExtension);
+
+            return !File.Exists(jobFilePath) && File.Exists(unencryptedJobFilePath) ? unencryptedJobFilePath : jobFilePath;
         }
 
         // Return the full path for the crash indicator file
