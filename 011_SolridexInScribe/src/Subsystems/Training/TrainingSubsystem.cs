@@ -77,7 +77,7 @@ namespace Solridex.InScribe.Subsystems.Training
 			var trainingProxy = GetProxy();
 			// The training proxy must hold the session settings before programs are loaded from
 			// disk.
-			trainingProxy.SetSessionSettings(session.Identity, session.UserName, session.UserId, session.Token.UserURL, session.CompanyCode);
+			trainingProxy?.SetSessionSettings(session.Identity, session.UserName, session.UserId, session.Token.UserURL, session.CompanyCode);
 
 			await RefreshProgramsAsync();
 		}
