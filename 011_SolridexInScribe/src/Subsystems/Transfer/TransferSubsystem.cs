@@ -383,8 +383,9 @@ namespace Solridex.InScribe.Subsystems.Transfer
 							?? ServiceProxyContentTypesExtensions.GetDefaultTranscriptionContentType();
 
 					// Load the pending content based on the pending content type
-					using (var stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(transcriptionContent.ContentString)))
-						await job.LoadDocumentAsync(stream);
+					if (transcriptionContent.ContentString != null)
+						using (var stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(transcriptionContent.ContentString)))
+							await job.LoadDocumentAsync(stream);
 				}
 				else
 				{
