@@ -238,9 +238,8 @@ namespace Solridex.InScribe.ViewModels
 
         public override string ToString()
         {
-            // Id must be set before this is called; with a null Id this throws
-            // NullReferenceException.
-            return _Id.ToString();
+            // With a null Id this returns an empty string.
+            return _Id != null ? _Id.ToString() : string.Empty;
         }
     }
 }
