@@ -181,9 +181,10 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 }
                 default: return null;
             }
-            // The box stays enabled and read-only state goes through IsReadOnly. The time picker
-            // instead sets IsEnabled.
+            // Read-only state goes through IsReadOnly and also disables the box. The time picker
+            // likewise sets IsEnabled.
             comboBox.IsReadOnly = state.IsReadOnly;
+            comboBox.IsEnabled = !state.IsReadOnly;
             comboBox.Margin = new Thickness(1);
             return comboBox;
         }
