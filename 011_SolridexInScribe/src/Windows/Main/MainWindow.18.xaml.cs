@@ -155,7 +155,7 @@ namespace Solridex.InScribe.Windows.Main
 
                                     if (dictionaryWindow.ViewModel.SymSpellWords.Count > 0)
                                     {
-                                        resultViewModel.SymSpellWords.RemoveAll(currentViewModelWord => dictionaryWindow.ViewModel.Words.Where(dictionaryWord => dictionaryWord == currentViewModelWord).Any());
+                                        resultViewModel.SymSpellWords.RemoveAll(currentViewModelWord => dictionaryWindow.ViewModel.SymSpellWords.Where(dictionaryWord => dictionaryWord == currentViewModelWord).Any());
                                     }
 
                                     if (dictionaryWindow.ViewModel.PhraseWords.Count > 0)
@@ -232,6 +232,14 @@ namespace Solridex.InScribe.Windows.Main
                                 dictionaryWindow = new DictionaryWindow
                                 {
                                     ViewModel = dictionaryResult,
+                                    Owner = this
+                                };
+                            }
+                            else
+                            {
+                                dictionaryWindow = new DictionaryWindow
+                                {
+                                    ViewModel = dictionaryWindow.ViewModel,
                                     Owner = this
                                 };
                             }
