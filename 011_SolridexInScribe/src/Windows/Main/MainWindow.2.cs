@@ -84,11 +84,11 @@ namespace Solridex.InScribe.Windows.Main
                 // Client Refresh
                 var refreshClientListsFuction = new Func<Task>(async () =>
                 {
+                    var localRefreshClientsCancellationTokenSource = new CancellationTokenSource();
                     try
                     {
                         // The local source is linked with the session token. Either ending the
                         // session or starting a newer refresh cancels this one.
-                        var localRefreshClientsCancellationTokenSource = new CancellationTokenSource();
                         var localRefreshClientsCancellationToken = localRefreshClientsCancellationTokenSource.Token;
                         var cancellationToken = CancellationTokenSource
                             .CreateLinkedTokenSource(sessionCancellationToken, localRefreshClientsCancellationToken)
@@ -171,7 +171,7 @@ namespace Solridex.InScribe.Windows.Main
                     finally
                     {
                         //  no longer refreshing.
-                        if (refreshClientsCancellationTokenSource != null)
+                        if (refreshClientsCancellationTokenSource == localRefreshClientsCancellationTokenSource)
                         {
                             refreshClientsCancellationTokenSource = null;
                         }
@@ -183,11 +183,11 @@ namespace Solridex.InScribe.Windows.Main
                 // User Refresh
                 var refreshUserListsFuction = new Func<Task>(async () =>
                 {
+                    var localRefreshUsersCancellationTokenSource = new CancellationTokenSource();
                     try
                     {
                         // This mirrors the client refresh, except that it only cancels an earlier
                         // user refresh.
-                        var localRefreshUsersCancellationTokenSource = new CancellationTokenSource();
                         var localRefreshUsersCancellationToken = localRefreshUsersCancellationTokenSource.Token;
                         var cancellationToken = CancellationTokenSource
                                   .CreateLinkedTokenSource(sessionCancellationToken, localRefreshUsersCancellationToken)
@@ -261,7 +261,7 @@ namespace Solridex.InScribe.Windows.Main
                     finally
                     {
                         //  no longer refreshing.
-                        if (refreshUsersCancellationTokenSource != null)
+                        if (refreshUsersCancellationTokenSource == localRefreshUsersCancellationTokenSource)
                         {
                             refreshUsersCancellationTokenSource = null;
                         }
