@@ -477,7 +477,12 @@ namespace Solridex.InScribe.Windows.Main
                 new OrderBindingDataFieldVisitor();
             ArtifactSearch.TagFieldVisitor fieldTagVisitor = new ArtifactSearch.TagFieldVisitor();
 
-            // Unlike the panel, this loop has no null check on Columns.
+            // As in the panel, a missing Columns collection builds no columns.
+            if (searchConfiguration.Columns == null)
+            {
+                return;
+            }
+
             foreach (Column column in searchConfiguration.Columns)
             {
                 string label = column.Field.ApplyVisitor(fieldLabelVisitor, column.Label);
