@@ -244,10 +244,9 @@ namespace Solridex.InScribe.Windows.Main
                     return;
                 }
 
-                // The projection is deferred, so these IDs are read from selectedPatient.Rows only
-                // when the appointment search enumerates them. They are passed to that search as
-                // its preselected artifact IDs.
-                IEnumerable<Uri> preselectedArtifactIds = selectedPatient.Rows.Select(i => i.Id);
+                // These are the job's current selections for the appointment search target. They
+                // are passed to that search as its preselected artifact IDs.
+                IEnumerable<Uri> preselectedArtifactIds = GetArtifactSelections(job, headerConfiguration.Model.ArtifactSearching.Target);
 
                 ArtifactApplyOptions patientApplyOptions = ArtifactApplyOptions.None;
                 if (ArtifactSettingsSelector.ShouldApplyFirstPatientVisitArtifact(job.PoolSettings, userSettings.SearchSettings)) patientApplyOptions |= ArtifactApplyOptions.ApplyDenormalizedAppointment;
@@ -369,7 +368,7 @@ namespace Solridex.InScribe.Windows.Main
                     return;
                 }
 
-                IEnumerable<Uri> preselectedArtifactIds = selectedPatient.Rows.Select(i => i.Id);
+                IEnumerable<Uri> preselectedArtifactIds = GetArtifactSelections(job, headerConfiguration.Model.ArtifactSearching.Target);
 
                 ArtifactApplyOptions patientApplyOptions = ArtifactApplyOptions.None;
                 if (ArtifactSettingsSelector.ShouldApplyFirstPatientVisitArtifact(job.PoolSettings, userSettings.SearchSettings)) patientApplyOptions |= ArtifactApplyOptions.ApplyDenormalizedAppointment;
