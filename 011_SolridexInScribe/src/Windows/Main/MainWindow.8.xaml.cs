@@ -145,10 +145,9 @@ namespace Solridex.InScribe.Windows.Main
                     return;
                 }
 
-                // The ids of the chosen patient rows become the preselection for the appointment
-                // grid. Select is deferred, so the sequence is read from selectedPatient.Rows only
-                // when that grid enumerates it.
-                var preselectedArtifactIds = selectedPatient.Rows.Select(i => i.Id);
+                // Appointments already on the job become the preselection for the appointment
+                // grid, looked up under the header configuration's artifact target.
+                var preselectedArtifactIds = GetArtifactSelections(job, headerConfiguration.Model.ArtifactSearching.Target);
 
                 var patientApplyOptions = ArtifactApplyOptions.None;
 
