@@ -154,7 +154,7 @@ namespace Solridex.InScribe.Windows.Main
                     // An empty page means the index ran past either end of the cached results. The
                     // index is put back and the current page stays on screen, so repeated clicks
                     // at an edge never drift the index further.
-                    if (pagedAssociateViewModels.FirstOrDefault() != null)
+                    if (pageSpot >= 0 && pagedAssociateViewModels.FirstOrDefault() != null)
                     {
                         associateSearchViewModel.PagedClientSearchResults = new System.Collections.ObjectModel.ObservableCollection<AssociateViewModel>(pagedAssociateViewModels);
                         associateSearchViewModel.SelectedClientSearchResult = pagedAssociateViewModels.FirstOrDefault();
