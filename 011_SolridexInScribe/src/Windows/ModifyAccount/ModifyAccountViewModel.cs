@@ -230,9 +230,9 @@ namespace Solridex.InScribe.Windows.ModifyAccount
         case nameof(Email):
         case nameof(Phone1):
         case nameof(Phone2):
-          // The error is cleared only while IsModifyingAccount is true; a null value counts as
+          // The error is cleared only while IsModifyingAccount is not true; a null value counts as
           // false.
-          if (IsModifyingAccount ?? false)
+          if (!(IsModifyingAccount ?? false))
           {
             ModifyAccountErrorMessage = null; 
           }
