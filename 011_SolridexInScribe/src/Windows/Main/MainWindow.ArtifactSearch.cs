@@ -82,7 +82,7 @@ namespace Solridex.InScribe.Windows.Main
 
                 // The columns shown, and the links of each row's patient, appointment and order,
                 // which are what the chosen rows are applied by.
-                List<Solridex.Model.HeaderConfiguration.Field> columns = configuration.Columns.Select(i => i.Field)
+                List<Solridex.Model.HeaderConfiguration.Field> columns = (configuration.Columns ?? new List<Column>()).Select(i => i.Field)
                     .Concat(new[] { PatientField.URI.ToField(), PatientVisitField.URI.ToField(), OrderField.URI.ToField() })
                     .ToList();
 
@@ -419,6 +419,10 @@ namespace Solridex.InScribe.Windows.Main
                         return;
                     }
 
+                    // The job's current selections for the artifact target are preselected in its
+                    // search, read before the patient is applied.
+                    IEnumerable<Uri> preselectedArtifactIds = GetArtifactSelections(job, artifactSearching.Target);
+
                     ArtifactApplyOptions patientApplyOptions = ArtifactApplyOptions.None;
                     if (ArtifactSettingsSelector.ShouldApplyFirstPatientVisitArtifact(job.PoolSettings, searchSettings))
                     {
@@ -446,7 +450,7 @@ namespace Solridex.InScribe.Windows.Main
                     }
 
                     ArtifactSearchResult selectedArtifact = await SearchForArtifactsAsync(proxy, artifactOptions, artifactSearching,
-                        CreateFieldDataForArtifactSearchByPatient(patient), selectedPatient.Rows.Select(i => i.Id).ToList(),
+                        CreateFieldDataForArtifactSearchByPatient(patient), preselectedArtifactIds,
                         artifactDataGridSettings, job, session, cancellationToken);
                     if (selectedArtifact.DidUserGoBack)
                     {
