@@ -274,6 +274,12 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
             var visitor = new Visitors.InScribeLabelFieldVisitor(clientLabels, localizedStrings);
             var tagFieldVisitor = new TagFieldVisitor();
 
+            // As in the main window's panels, a missing Columns collection builds no columns.
+            if (searchConfiguration.Columns == null)
+            {
+                return;
+            }
+
             foreach (var column in searchConfiguration.Columns)
             {
                 var dataGridColumn = new DataGridTextColumn();
