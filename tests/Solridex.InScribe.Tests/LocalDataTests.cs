@@ -14,6 +14,7 @@ using Solridex.InScribe.Subsystems.Reporting.CSVReports;
 using Solridex.InScribe.Subsystems.Reporting.Entities;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.ZipArchives;
 using Xunit;
 
 namespace Solridex.InScribe.Tests
@@ -112,6 +113,21 @@ namespace Solridex.InScribe.Tests
             Assert.Equal(new byte[] { 9, 8, 7 }, ReadAll(read.GetCorrectDictationStream()));
 
             await storage.ArchiveActiveJobAsync(job, session);
+            Assert.Empty(await storage.GetActiveJobsForUserAsync(session));
+
+            // Jobs an earlier build stored unencrypted (.job) are archived from that file, and a
+            // deleted one does not come back.
+            var plainJobs = new[] { new Job { TranscriptionID = 43 }, new Job { TranscriptionID = 44 } };
+            foreach (var plainJob in plainJobs)
+            {
+                using (var file = File.Create(Path.Combine(jobsFolder, plainJob.LocalId.ToString("B") + ".job")))
+                using (var plainArchive = new JobZipArchive(file))
+                {
+                    await plainArchive.SaveJobAsync(plainJob);
+                }
+            }
+            await storage.ArchiveActiveJobAsync(plainJobs[0], session);
+            storage.DeleteJobForSession(plainJobs[1], session);
             Assert.Empty(await storage.GetActiveJobsForUserAsync(session));
             string archive = Path.Combine(this.root, "C1", "MT01", "Archive");
             string today = Path.Combine(archive, DateTime.Now.ToString("yyyy-MM-dd"));
