@@ -11,7 +11,7 @@ namespace Solridex.ShadowSync.Model.Serializers
 	// with no known members, and the list serializers the constructor creates.
 	public partial class XmlModelObjectSerializer
 	{
-		// Writes the elements the WorkItem reader (XmlModelObjectSerializer.8.cs) takes, in the
+		// Writes the elements the WorkItem reader (XmlModelObjectSerializer.WorkItemReaderAndUsers.cs) takes, in the
 		// same namespaces: Data in the user-fields namespace, all others in ShadowSync. Null values
 		// are left out and read back as null.
 		async Task IXmlSerializer<WorkItem>.SerializeAsync(WorkItem element, XmlWriter xmlWriter)
