@@ -6,7 +6,7 @@ namespace Solridex.InScribe.Tests
     /// <summary>
     /// The rules of the view models behind the windows the main window opens (the shortcut key
     /// list), as far as they touch no WPF type. The windows themselves run only on Windows, as do
-    /// the main window's refreshes (MainWindow.2.cs) that fill the new transcription window's
+    /// the main window's refreshes (MainWindow.Handlers.NewTranscriptionTransfersAndMarks.cs) that fill the new transcription window's
     /// lists on the user's choice; that window's view model holds no rule of its own.
     /// </summary>
     public class NewWindowTests

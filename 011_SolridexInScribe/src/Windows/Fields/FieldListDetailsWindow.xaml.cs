@@ -1,320 +1,226 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using Solridex.InScribe.ViewModels;
+using System.Windows.Controls;
+using System.Diagnostics;
+using System.Windows.Input;
+
 
 namespace Solridex.InScribe.Windows.Fields
 {
     /// <summary>
-    /// Data for the list field dialog. CurrentField.Value is rebuilt whenever CurrentSelection,
-    /// CurrentSelections, the contents of CurrentSelections or Connector change.
+    /// Interaction logic for FieldListDetailsWindow.xaml
     /// </summary>
-    public class FieldListDetailsViewModel : INotifyPropertyChanged, ICanBeDone
+    public partial class FieldListDetailsWindow : Window
     {
-        public FieldListDetailsViewModel()
+        private readonly TraceSource traceSource;
+
+        public static RoutedCommand SaveField = new RoutedCommand("Save Field", typeof(FieldListDetailsWindow));
+
+        #region View Models
+
+        public static readonly DependencyProperty FieldListDetailsViewModelProperty =
+            DependencyProperty.Register("FieldListDetailsViewModel", typeof(FieldListDetailsViewModel), typeof(FieldListDetailsWindow));
+
+        public FieldListDetailsViewModel FieldListDetailsViewModel
         {
-             // Defaults are a single selection, no free-text value, and "," as the connector.
-             HasField = false;
-             IsDone = false;
-             CanSelectMultiple = false;
-             Connector = ",";
-             CanUseOther = false;
+            get => (FieldListDetailsViewModel)GetValue(FieldListDetailsViewModelProperty);
+            set => SetValue(FieldListDetailsViewModelProperty, value);
         }
-        #region Public Properties
-        public string Caption
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
-            get
+            base.OnPropertyChanged(e);
+
+            // Moving the handler from the old view model to the new one means only the current
+            // view model drives the selection.
+            if (e.Property == FieldListDetailsViewModelProperty)
             {
-                return _Caption;
-            }
-            set
-            {
-                if (_Caption != value)
-                {
-                    _Caption = value;
-                    OnPropertyChanged("Caption");
-                }
-            }
-        }
-        public FieldViewModel CurrentField
-        {
-            get
-            {
-                return _CurrentField;
-            }
-            set
-            {
-                if (_CurrentField != value)
-                {
-                    _CurrentField = value;
-                    OnPropertyChanged("CurrentField");
-                }
+                FieldListDetailsViewModel oldViewModel = e.OldValue as FieldListDetailsViewModel;
+                FieldListDetailsViewModel newViewModel = e.NewValue as FieldListDetailsViewModel;
+
+                if (oldViewModel != null)
+                    oldViewModel.PropertyChanged -= fieldListDetailsViewModel_PropertyChanged;
+
+                if (newViewModel != null)
+                    newViewModel.PropertyChanged += fieldListDetailsViewModel_PropertyChanged;
             }
         }
-        public bool? HasField
+
+        private void fieldListDetailsViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            get
+            try
             {
-                return _HasField;
+                // A non-empty typed value replaces the list selection; clearing the text leaves
+                // the last selection in place.
+                if (e.PropertyName == "OtherValue" && !string.IsNullOrEmpty(FieldListDetailsViewModel.OtherValue))
+                    FieldListDetailsViewModel.CurrentSelection = FieldListDetailsViewModel.OtherValue;
             }
-            set
+            catch (Exception ex)
             {
-                if (_HasField != value)
-                {
-                    _HasField = value;
-                    OnPropertyChanged("HasField");
-                }
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in fieldListDetailsViewModel_PropertyChanged: {0}", ex);
             }
         }
-        /// <summary>
-        /// True if the dialog is done.
-        /// </summary>
-        public bool IsDone
+        
+        #endregion
+
+        public FieldListDetailsWindow()
         {
-            get
+            traceSource = new TraceSource(GetType().FullName);
+            InitializeComponent();
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+
+            traceSource.TraceEvent(TraceEventType.Start, 0, "OnClosed");
+
+            try
             {
-                return _IsDone;
-            }
-            set
-            {
-                if (_IsDone != value)
+                // A save or cancel has already set IsDone, so this only runs when the window is
+                // closed another way, such as the title bar, and then it counts as a cancel. A
+                // saved field is never cleared here.
+                if (!FieldListDetailsViewModel.IsDone)
                 {
-                    _IsDone = value;
-                    OnPropertyChanged("IsDone");
+                    FieldListDetailsViewModel.CurrentField = null;
+                    FieldListDetailsViewModel.IsDone = true;
                 }
+            }
+            catch (Exception ex)
+            {
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in OnClosed: {0}", ex);                
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
-        /// <summary>
-        /// List of available selections.
-        /// </summary>
-        public ObservableCollection<string> AvailableSelections
+
+        private void Button_Click(object sender, RoutedEventArgs e)
         {
-            get
+            traceSource.TraceEvent(TraceEventType.Start, 0, "Button_Click");
+
+            try
             {
-                return _AvailableSelections;
+                // The field is cleared before IsDone turns true, so the cancel result is already
+                // in place when IsDone changes.
+                FieldListDetailsViewModel.CurrentField = null;
+                FieldListDetailsViewModel.IsDone = true;
             }
-            set
+            catch (Exception ex)
             {
-                if (_AvailableSelections != value)
-                {
-                    _AvailableSelections = value;
-                    OnPropertyChanged("AvailableSelections");
-                }
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in Button_Click: {0}", ex);
+                // Closing here sends the failed cancel through OnClosed, which tries the same
+                // reset again.
+                Close();
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
-        /// <summary>
-        /// List of currently selected selections.
-        /// </summary>
-        public ObservableCollection<string> CurrentSelections
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            get
+            traceSource.TraceEvent(TraceEventType.Start, 0, "Window_Loaded");
+
+            try
             {
-                return _CurrentSelections;
-            }
-            set
-            {
-                if (_CurrentSelections != value)
-                {
-                    _CurrentSelections = value;
-                    OnPropertyChanged("CurrentSelections");
-                }
-            }
-        }
-        /// <summary>
-        /// The currently selected selection.
-        /// </summary>
-        public string CurrentSelection
-        {
-            get
-            {
-                return _CurrentSelection;
-            }
-            set
-            {
-                if (_CurrentSelection != value)
-                {
-                    _CurrentSelection = value;
-                    OnPropertyChanged("CurrentSelection");
-                }
-            }
-        }
-        /// <summary>
-        /// The word put before the last of several selections, e.g. "and". Null or empty falls back
-        /// to plain comma joins.
-        /// </summary>
-        public string Connector
-        {
-            get
-            {
-                return _Connector;
-            }
-            set
-            {
-                if (_Connector != value)
-                {
-                    _Connector = value;
-                    OnPropertyChanged("Connector");
-                }
-            }
-        }
-        public bool? CanSelectMultiple
-        {
-            get
-            {
-                return _CanSelectMultiple;
-            }
-            set
-            {
-                if (_CanSelectMultiple != value)
-                {
-                    _CanSelectMultiple = value;
-                    OnPropertyChanged("CanSelectMultiple");
-                }
-            }
-        }
-        public bool? CanUseOther
-        {
-            get
-            {
-                return _CanUseOther;
-            }
-            set
-            {
-                if (_CanUseOther != value)
-                {
-                    _CanUseOther = value;
-                    OnPropertyChanged("CanUseOther");
-                }
-            }
-        }
-        public string OtherValue
-        {
-            get
-            {
-                return _OtherValue;
-            }
-            set
-            {
-                if (_OtherValue != value)
-                {
-                    _OtherValue = value;
-                    OnPropertyChanged("OtherValue");
-                }
-            }
-        }
-        public string StatusMessage
-        {
-            get
-            {
-                return _StatusMessage;
-            }
-            set
-            {
-                if (_StatusMessage != value)
-                {
-                    _StatusMessage = value;
-                    OnPropertyChanged("StatusMessage");
-                }
-            }
-        }
-        #region private functions
-        private void UpdateCurrentFieldValue()
-        {
-            // Nothing is written while CurrentField is null, and setting CurrentField does not
-            // rebuild the value, so set it before the selections.
-            if (CurrentField != null)
-            {
-                // Only true uses the list. False and null both take CurrentSelection, which may be
-                // null.
-                if (CanSelectMultiple == true)
-                {
-                    if (CurrentSelections != null && CurrentSelections.Count > 0)
-                    {
-                        // With no connector the entries are joined by ", ", e.g. "a, b, c".
-                        if (string.IsNullOrEmpty(Connector))
-                        {
-                            CurrentField.Value = CurrentSelections.Aggregate((i, j) => string.Format("{0}, {1}", i, j));
-                        }
-                        else
-                        {
-                            // Each later entry gets ", " before it and the last one gets the
-                            // connector. With a, b, c and "and": "a, b", then "a, b and c". A
-                            // single entry comes back unchanged. Entries are found by first index,
-                            // so if the last one also appears earlier no connector is used: a, b,
-                            // a gives "a, b, a".
-                            CurrentField.Value = CurrentSelections.Aggregate((i, j) => string.Format("{0}{1} {2}", i, ((CurrentSelections.IndexOf(j) == CurrentSelections.Count() - 1) ? " " + Connector : ","), j));
-                        }
-                    }
-                    else
-                    {
-                        // No selection clears the value rather than keeping the previous text.
-                        CurrentField.Value = null;
-                    }
-                }
+                // A null CanSelectMultiple counts as single selection, matching the XAML triggers
+                // that only show multiList for True.
+                if (FieldListDetailsViewModel.CanSelectMultiple.GetValueOrDefault())
+                    SelectAndFocusFirstItem(multiList);
                 else
-                {
-                    CurrentField.Value = CurrentSelection;
-                }
+                    SelectAndFocusFirstItem(singleList);
+            }
+            catch (Exception ex)
+            {
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in Window_Loaded: {0}", ex);
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
-        #endregion
-        #endregion
 
-        #region Fields
-        private string _Caption;
-        private FieldViewModel _CurrentField;
-        private bool? _HasField;
-        private bool _IsDone;
-        private ObservableCollection<string> _AvailableSelections;
-        private ObservableCollection<string> _CurrentSelections;
-        private string _CurrentSelection;
-        private string _Connector;
-        private bool? _CanSelectMultiple;
-        private bool? _CanUseOther;
-        private string _OtherValue;
-        private string _StatusMessage;
-        #endregion
-
-        #region INotifyPropertyChanged Implementation
-        public event PropertyChangedEventHandler PropertyChanged;
-        #endregion
-
-        private void OnPropertyChanged(string propertyName)
+        /// <summary>
+        /// CurrentSelections follows the multiple list's selection in the order the items were
+        /// picked, which is the order the field value joins them in. An entry the list does not
+        /// show as selected, such as the preset default, goes at the first change.
+        /// </summary>
+        private void multiList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var handler = PropertyChanged;
-            if (handler != null)
+            try
             {
-                handler(this, new PropertyChangedEventArgs(propertyName));
-            }
-            // HasField tracks CurrentField. Changing CanSelectMultiple alone does not rebuild the
-            // value.
-            if (propertyName == "CurrentField")
-            {
-                HasField = CurrentField != null;
-            }
-            else if (propertyName == "CurrentSelections")
-            {
-                // Each collection assigned here gets a handler, so adding or removing entries
-                // rebuilds the value. The value is also rebuilt at once for the new collection.
-                if (CurrentSelections != null)
+                var currentSelections = FieldListDetailsViewModel.CurrentSelections;
+
+                foreach (string item in currentSelections.Where(i => !multiList.SelectedItems.Contains(i)).ToList())
+                    currentSelections.Remove(item);
+
+                foreach (string item in e.AddedItems)
                 {
-                    CurrentSelections.CollectionChanged += (object a, System.Collections.Specialized.NotifyCollectionChangedEventArgs b) =>
-                    {
-                        UpdateCurrentFieldValue();
-                    };
+                    if (!currentSelections.Contains(item))
+                        currentSelections.Add(item);
                 }
-                UpdateCurrentFieldValue();
             }
-            else if (propertyName == "CurrentSelection")
+            catch (Exception ex)
             {
-                UpdateCurrentFieldValue();
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in multiList_SelectionChanged: {0}", ex);
             }
-            else if (propertyName == "Connector")
+        }
+
+        private static void SelectAndFocusFirstItem(ListBox listBox)
+        {
+            listBox.Focus();
+            listBox.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
+
+            // An empty list gets focus but no selection.
+            if (listBox.HasItems)
+                listBox.SelectedIndex = 0;
+        }
+
+        private void SaveField_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            try
             {
-                UpdateCurrentFieldValue();
+                // Save is disabled without a view model, when HasField is false or null, or when
+                // CurrentField has no value. Any exception also disables it.
+                if (FieldListDetailsViewModel == null)
+                    e.CanExecute = false;
+                else if (FieldListDetailsViewModel.HasField != true)
+                    e.CanExecute = false;
+                else if (FieldListDetailsViewModel.CurrentField.HasValue != true)
+                    e.CanExecute = false;
+                else
+                    e.CanExecute = true;
+            }
+            catch (Exception ex)
+            {
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in SaveField_CanExecute: {0}", ex);
+                e.CanExecute = false;
+            }
+        }
+
+        private void SaveField_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            traceSource.TraceEvent(TraceEventType.Start, 0, "SaveField_Executed");
+
+            try
+            {
+                // Saving leaves CurrentField as it is and only sets IsDone.
+                FieldListDetailsViewModel.IsDone = true;
+            }
+            catch (Exception ex)
+            {
+                traceSource.TraceEvent(TraceEventType.Error, 0, "Exception in SaveField_Executed: {0}", ex);
+                // This message appears in the status bar through its StatusMessage binding.
+                FieldListDetailsViewModel.StatusMessage = "Unable to Save Field.";
+            }
+            finally
+            {
+                traceSource.TraceEvent(TraceEventType.Stop, 0);
             }
         }
     }

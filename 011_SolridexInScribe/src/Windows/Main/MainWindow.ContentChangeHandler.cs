@@ -31,7 +31,7 @@ namespace Solridex.InScribe.Windows.Main
 {
     public partial class MainWindow
     {
-        // The artifact and template option flags, moved here out of MainWindow.19, whose other
+        // The artifact and template option flags, moved here out of MainWindow.OlderOptionsFunctionHandlers, whose other
         // members are older repeats and stay out of the build.
         /// <summary>
         /// Each member is a separate bit so members can be combined with |, and None (0) means no
@@ -136,7 +136,7 @@ namespace Solridex.InScribe.Windows.Main
         }
 
         /// <summary>
-        /// A content change triggered by choosing another author (MainWindow.4): the client and
+        /// A content change triggered by choosing another author (MainWindow.AuthorChangeAndAutoText): the client and
         /// the new author's client user, the document types that author may use, and whether the
         /// author leaves the additional authenticators and the job its document type.
         /// </summary>
@@ -170,7 +170,7 @@ namespace Solridex.InScribe.Windows.Main
         }
 
         /// <summary>
-        /// A content change triggered by choosing another document type (MainWindow.3): the old and
+        /// A content change triggered by choosing another document type (MainWindow.Handlers.TemplatesDocumentTypeAndPriors): the old and
         /// new document types with their header configurations, and whether the new one asks for
         /// the job's artifacts to be searched again.
         /// </summary>

@@ -20,7 +20,7 @@ using SpellcheckSettings = Solridex.InScribe.Editor.Common.Spellchecking.Spellch
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// The application menu's commands (MainWindow.6): exit, the personal files and their backup,
+    /// The application menu's commands (MainWindow.CommandBindings): exit, the personal files and their backup,
     /// the options and what they change, the shortcut key list, the panel sizes, stopping the
     /// downloads, the training lessons and the QA feedback.
     /// </summary>

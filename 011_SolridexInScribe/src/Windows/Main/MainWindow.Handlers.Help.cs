@@ -14,7 +14,7 @@ using Session = Solridex.InScribe.Subsystems.Session.Session;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// The help menu's commands (MainWindow.6): the knowledge base and the websites, opened in the
+    /// The help menu's commands (MainWindow.CommandBindings): the knowledge base and the websites, opened in the
     /// user's browser, the about window and the company's support notes.
     /// </summary>
     public partial class MainWindow

@@ -21,7 +21,7 @@ using Session = Solridex.InScribe.Subsystems.Session.Session;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// The pool and the transcription log (MainWindow.6's ShowPool and ShowTranscriptionLog):
+    /// The pool and the transcription log (MainWindow.CommandBindings's ShowPool and ShowTranscriptionLog):
     /// windows that stay open beside the main window, read from the company user's pool and log,
     /// and print (the log also saves as CSV) through the reporting subsystem.
     /// </summary>

@@ -28,7 +28,7 @@ using Session = Solridex.InScribe.Subsystems.Session.Session;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// The commands of a transcription's life (MainWindow.6): saving, previewing, locking,
+    /// The commands of a transcription's life (MainWindow.CommandBindings): saving, previewing, locking,
     /// copying and splitting, giving it up (invalidate, repool), checking and completing it,
     /// moving between jobs, recovering its content, its counts, details and notes, and the
     /// author, location and document type lists of its demographics.
@@ -466,7 +466,7 @@ namespace Solridex.InScribe.Windows.Main
 
         /// <summary>
         /// The job before currentJob in loaded order, going round to the last one, as
-        /// GetNextActiveJob (MainWindow.14) goes forward; null when that would be currentJob again.
+        /// GetNextActiveJob (MainWindow.TransfersPanelsAndLocationChange) goes forward; null when that would be currentJob again.
         /// </summary>
         private Job GetPreviousActiveJob(Job currentJob)
         {

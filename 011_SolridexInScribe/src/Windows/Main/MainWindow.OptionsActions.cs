@@ -20,11 +20,11 @@ using Session = Solridex.InScribe.Subsystems.Session.Session;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// What the options window's buttons do (MainWindow.15 wires them): password, account,
+    /// What the options window's buttons do (MainWindow.MTNotesNewTranscriptionsOptionsAndBackup wires them): password, account,
     /// resets, dictionaries, save folders, personal files, foot pedal, Benchmark KB and recalled
     /// jobs. Each reports in the options window's status line. The password, the two resets, the
     /// save folders, the Benchmark KB website and the recalled jobs are the bodies of
-    /// MainWindow.18's options handler, moved here; that file stays out of the build.
+    /// MainWindow.OlderOptionsButtonClick's options handler, moved here; that file stays out of the build.
     /// </summary>
     public partial class MainWindow
     {

@@ -24,7 +24,7 @@ using Solridex.InScribe.Windows.PriorTranscriptions;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// The prior transcriptions window's work, as MainWindow.3 wires it to the window's commands:
+    /// The prior transcriptions window's work, as MainWindow.Handlers.TemplatesDocumentTypeAndPriors wires it to the window's commands:
     /// the window shown for the job, search, view, retrieve and correct, append and unappend.
     /// </summary>
     public partial class MainWindow
@@ -413,7 +413,7 @@ namespace Solridex.InScribe.Windows.Main
         /// Links the selected transcription to the current job as an appended document. The link is
         /// only recorded on the job; nothing is sent here. A null selection throws, and that error
         /// is caught by the general handler below. The window's appended flag follows the job's
-        /// change (MainWindow.3's jobChanged).
+        /// change (MainWindow.Handlers.TemplatesDocumentTypeAndPriors's jobChanged).
         /// </summary>
         void AppendPriorTranscription(TranscriptionViewModel selectedSearchResult, Job job)
         {
@@ -488,7 +488,7 @@ namespace Solridex.InScribe.Windows.Main
         }
 
 #if OLDER_PATIENT_FILTER_HANDLER
-        // Repeats MainWindow.3's jobPatientChanged, which the window is shown with; kept out of
+        // Repeats MainWindow.Handlers.TemplatesDocumentTypeAndPriors's jobPatientChanged, which the window is shown with; kept out of
         // the build.
         /// <summary>
         /// Responds only to changes in the patient's name or code, since these are the two values

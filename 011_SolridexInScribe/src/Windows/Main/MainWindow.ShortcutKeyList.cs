@@ -7,7 +7,7 @@ using Solridex.InScribe.Windows.Shortcuts;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// What the shortcut key list's commands (MainWindow.16) do to its settings: the sections
+    /// What the shortcut key list's commands (MainWindow.AutosaveShortcutWindowAndSessionActivation) do to its settings: the sections
     /// expanded or collapsed together, the favourites cleared, the text size stepped within the
     /// list's bounds and the filter cleared.
     /// </summary>

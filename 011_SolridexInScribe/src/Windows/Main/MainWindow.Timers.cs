@@ -12,7 +12,7 @@ using Session = Solridex.InScribe.Subsystems.Session.Session;
 namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
-    /// The session's timers that the session activation resets (MainWindow.16): checking for new
+    /// The session's timers that the session activation resets (MainWindow.AutosaveShortcutWindowAndSessionActivation): checking for new
     /// dictations, the QA feedback count and the pool count. Each tick stops its timer while it
     /// runs, so a slow tick is never overlapped, and starts it again after.
     /// </summary>

@@ -19,7 +19,7 @@ namespace Solridex.InScribe.Windows.Main
     public partial class MainWindow
     {
         /// <summary>
-        /// Shows the training wizard (its pages driven by MainWindow.17's handlers) and returns
+        /// Shows the training wizard (its pages driven by MainWindow.SubsystemsAndTrainingWizard's handlers) and returns
         /// the loaded jobs of the lessons chosen, in the lessons' order; empty when none was
         /// chosen or none of them is loaded.
         /// </summary>

@@ -13,7 +13,7 @@ namespace Solridex.InScribe.Windows.Main
 {
     /// <summary>
     /// The main window's state and commands. The window's fragments fill the state; the commands
-    /// are created by InitializeCommandBindings (MainWindow.6) through CreateCommand, and the
+    /// are created by InitializeCommandBindings (MainWindow.CommandBindings) through CreateCommand, and the
     /// ribbon binds to them, so every property raises PropertyChanged (the command flows and the
     /// download loop's PropertyChangedAsync wait on it too).
     /// </summary>

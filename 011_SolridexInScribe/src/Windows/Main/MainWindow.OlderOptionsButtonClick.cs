@@ -40,7 +40,7 @@ namespace Solridex.InScribe.Windows.Main
         #region FileModule
         // doViewPriorTranscription, the request to view the prior transcriptions, was moved out
         // of here into MainWindow.PriorTranscriptions.cs as ShowPriorTranscriptionsForJobAsync,
-        // which MainWindow.3 calls.
+        // which MainWindow.Handlers.TemplatesDocumentTypeAndPriors calls.
 
         #region jobChanged
 
