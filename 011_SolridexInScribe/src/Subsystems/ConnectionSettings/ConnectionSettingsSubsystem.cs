@@ -351,11 +351,11 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings
             traceSource.TraceEvent(TraceEventType.Start, 0, "Update Server: {0}", item.Id);
             try
             {
-                var connectionSettings = GetServer(item.Id);
-                connectionSettings.Address = item.Address;
-                connectionSettings.Name = item.Name;
-                connectionSettings.LastConnection = item.LastConnection;
-                return connectionSettings;
+                var server = GetServer(item.Id);
+                server.Address = item.Address;
+                server.Name = item.Name;
+                server.LastConnection = item.LastConnection;
+                return server;
             }
             finally
             {

@@ -50,7 +50,8 @@ namespace Solridex.InScribe.Subsystems.Settings
         #region Solridex.Core.IXmlSerializer<WindowConfiguration> Members
 
         /// <summary>
-        /// Reads the names the writer in .7 writes; a missing one keeps the constructor's value.
+        /// Reads the names the writer in the UserReaderAndWindowWriter part writes; a missing one
+        /// keeps the constructor's value.
         /// </summary>
         async Task<WindowConfiguration> IXmlSerializer<WindowConfiguration>.DeserializeAsync(XmlReader xmlReader)
         {
@@ -370,7 +371,7 @@ namespace Solridex.InScribe.Subsystems.Settings
 
         /// <summary>
         /// The writing half of the column list; the reading half, which reads Column items, is in
-        /// .8.
+        /// the ListSerializers part.
         /// </summary>
         private partial class __InternalSerializer15
         {

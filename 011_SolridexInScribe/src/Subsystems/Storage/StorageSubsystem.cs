@@ -325,8 +325,8 @@ namespace Solridex.InScribe.Subsystems.Storage
                     throw new InvalidOperationException("Cannot archive job: local file does not exist: " + jobFilePath);
 
                 string archiveDateFolderPath = GetFolderPathForArchive(session, DateTime.Now);
-                string archiveFilePath = Path.GetFileName(jobFilePath);
-                string archivePath = Path.Combine(archiveDateFolderPath, archiveFilePath);
+                string archiveFileName = Path.GetFileName(jobFilePath);
+                string archivePath = Path.Combine(archiveDateFolderPath, archiveFileName);
 
                 try
                 {
@@ -434,8 +434,8 @@ namespace Solridex.InScribe.Subsystems.Storage
                         continue;
                     }
 
-                    var fileFolders = Directory.GetFiles(dateFolder);
-                    foreach (var file in fileFolders)
+                    var files = Directory.GetFiles(dateFolder);
+                    foreach (var file in files)
                     {
                         cancellationToken.ThrowIfCancellationRequested();
 
@@ -553,19 +553,19 @@ namespace Solridex.InScribe.Subsystems.Storage
         private string GetFolderPathForArchive(Session.Session session)
         {
             // Path structure is SOURCE_ROOT_PATH + \ + COMPANY CODE + \ + USERNAME + \ + ARCHIVE
-            string folderPathForJobs = Path.Combine(this.GetFolderPathForSession(session), "Archive");
+            string folderPathForArchive = Path.Combine(this.GetFolderPathForSession(session), "Archive");
 
-            Directory.CreateDirectory(folderPathForJobs);
+            Directory.CreateDirectory(folderPathForArchive);
 
-            return folderPathForJobs;
+            return folderPathForArchive;
         }
 
         private string GetFolderPathForArchive(Session.Session session, DateTime date)
         {
             // Path structure is SOURCE_ROOT_PATH + \ + COMPANY CODE + \ + USERNAME + \ + ARCHIVE + \ + DATE
-            string jobFolder = GetFolderPathForArchive(session);
+            string archiveFolder = GetFolderPathForArchive(session);
             string dateFolder = date.ToString(DEFAULT_DATE_FORMAT_STRING);
-            string archiveFolderForDate = Path.Combine(jobFolder, dateFolder);
+            string archiveFolderForDate = Path.Combine(archiveFolder, dateFolder);
 
             Directory.CreateDirectory(archiveFolderForDate);
 

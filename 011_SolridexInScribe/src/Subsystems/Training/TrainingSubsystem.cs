@@ -98,11 +98,11 @@ namespace Solridex.InScribe.Subsystems.Training
 				if (!IsInstalled)
 					return;
 
-				var t = GetProxy();
-				if (t == null)
+				var trainingProxy = GetProxy();
+				if (trainingProxy == null)
 					return;
 
-				await t.LoadProgramsAsync(trainingDirectory);
+				await trainingProxy.LoadProgramsAsync(trainingDirectory);
 			}
 			finally
 			{

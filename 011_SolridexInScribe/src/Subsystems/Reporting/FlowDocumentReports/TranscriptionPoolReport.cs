@@ -31,7 +31,7 @@ namespace Solridex.InScribe.Subsystems.Reporting.FlowDocumentReports
         private const int documentTypeColumnWidth = 100;
         private const int locationColumnWidth = 90;
         private const int priorityColumnWidth = 60;
-        private const int dateRecievedColumnWidth = 80;
+        private const int dateReceivedColumnWidth = 80;
         private const int lengthColumnWidth = 60;
         private const int TATColumnWidth = 60;
         private const int dateDueColumnWidth = 80;
@@ -94,7 +94,7 @@ namespace Solridex.InScribe.Subsystems.Reporting.FlowDocumentReports
             // headers and cells below must follow the same order.
             if (breakReport)
             {
-                landscapePoolTable.Columns.Add(new TableColumn { Width = new GridLength(dateRecievedColumnWidth) });
+                landscapePoolTable.Columns.Add(new TableColumn { Width = new GridLength(dateReceivedColumnWidth) });
                 landscapePoolTable.Columns.Add(new TableColumn { Width = new GridLength(lengthColumnWidth) });
                 landscapePoolTable.Columns.Add(new TableColumn { Width = new GridLength(TATColumnWidth) });
                 landscapePoolTable.Columns.Add(new TableColumn { Width = new GridLength(receiptCodeColumnWidth) });
@@ -107,7 +107,7 @@ namespace Solridex.InScribe.Subsystems.Reporting.FlowDocumentReports
             }
             else
             {
-                poolTable.Columns.Add(new TableColumn { Width = new GridLength(dateRecievedColumnWidth) });
+                poolTable.Columns.Add(new TableColumn { Width = new GridLength(dateReceivedColumnWidth) });
                 poolTable.Columns.Add(new TableColumn { Width = new GridLength(lengthColumnWidth) });
                 poolTable.Columns.Add(new TableColumn { Width = new GridLength(TATColumnWidth) });
                 poolTable.Columns.Add(new TableColumn { Width = new GridLength(receiptCodeColumnWidth) });
