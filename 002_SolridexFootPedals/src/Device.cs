@@ -48,7 +48,7 @@ namespace Solridex.FootPedals
         /// Called once by DeviceFactory right after construction and before the device is stored or
         /// reported, so subclasses must set Id, Name, HIDDevicePath and InputReportLength here.
         /// </summary>
-        internal abstract void Initialize(HIDDevice Device);
+        internal abstract void Initialize(HIDDevice device);
 
         /// <summary>
         /// Processes the device input and determines which foot pedal button is going down or being released.

@@ -394,13 +394,13 @@ namespace Solridex.FootPedals
                 // reports.
                 var inputBuffer = new byte[inputReportLength];
                 var elapsedTokenSource = new CancellationTokenSource();
-                var elaspsedToken = elapsedTokenSource.Token;
+                var elapsedToken = elapsedTokenSource.Token;
 
                 // The elapsed token ends the drain after waitDuration even if reads keep returning
                 // data, for example from a held pedal.
                 elapsedTokenSource.CancelAfter(waitDuration);
 
-                var linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(deviceToken, elaspsedToken);
+                var linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(deviceToken, elapsedToken);
                 var linkedToken = linkedTokenSource.Token;
 
                 var currentTime = DateTime.Now;

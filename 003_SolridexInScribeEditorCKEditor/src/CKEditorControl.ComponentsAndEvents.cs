@@ -430,7 +430,7 @@ namespace Solridex.InScribe.Editor.CKEditor
           SetWpfFocus();
           try
           {
-            if (IsEditorInstaceReady())
+            if (IsEditorInstanceReady())
             {
               var document = CkeDomDocument as IDocumentSelector;
               if (document == null)
@@ -462,7 +462,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
           FocusIn(this, EventArgs.Empty);
         }
-        if (IsEditorInstaceReady())
+        if (IsEditorInstanceReady())
         {
           CommandManager.InvalidateRequerySuggested();
         }
@@ -562,8 +562,8 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
           return;
         }
-        string fontInFamilyStr = webBrowser.InvokeScript("getFontFamily") as string;
-        Selection.FontFamily = new FontFamily(fontInFamilyStr);
+        string fontFamilyName = webBrowser.InvokeScript("getFontFamily") as string;
+        Selection.FontFamily = new FontFamily(fontFamilyName);
         double value;
         // An unparsable size leaves Selection.FontSize unchanged.
         if (double.TryParse(webBrowser.InvokeScript("getFontSizeInPoints") as string, out value))

@@ -42,8 +42,7 @@ namespace Solridex.InScribe.Editor.CKEditor {
 					// The callback completes this call's own source, captured here, not whatever
 					// the field holds later.
 					var tcs = new TaskCompletionSource<bool>();
-					var setEditorContentCompletionSource = tcs;
-					_setEditorContentCompletionSource = setEditorContentCompletionSource;
+					_setEditorContentCompletionSource = tcs;
 
 					try {
 						if (BeforeSetContent != null)
@@ -51,7 +50,7 @@ namespace Solridex.InScribe.Editor.CKEditor {
 
 						// Content is set while writable; the saved read-only state is put back in
 						// the finally below.
-						bool canEdit = IsReadOnly;
+						bool wasReadOnly = IsReadOnly;
 						try {
 							IsReadOnly = false;
 							// Cleared before the replacement so no reference to the previous
@@ -93,7 +92,7 @@ namespace Solridex.InScribe.Editor.CKEditor {
 
 							_isASR = GetIsASR();
 						} finally {
-							IsReadOnly = canEdit;
+							IsReadOnly = wasReadOnly;
 						}
 
 					} finally {
@@ -171,13 +170,13 @@ namespace Solridex.InScribe.Editor.CKEditor {
 			AddBookmark(bookmarkString);
 			var htmlDocument = (IHTMLDocument2)CkeDomDocument;
 			var win = htmlDocument.parentWindow;
-			var elCK = ((IDispatch)htmlDocument.body).As<IHTMLElement2>();
+			var body = ((IDispatch)htmlDocument.body).As<IHTMLElement2>();
 
 
 			// Scroll offsets are taken before the reload and restored last, after the cursor is
 			// moved to the bookmark.
-			var scrollLeft = elCK.scrollLeft;
-			var scrollTop = elCK.scrollTop;
+			var scrollLeft = body.scrollLeft;
+			var scrollTop = body.scrollTop;
 			// Read after AddBookmark so the bookmark is part of the reloaded content.
 			string current = GetEditorContent();
 			await SetEditorContentAsync(current);

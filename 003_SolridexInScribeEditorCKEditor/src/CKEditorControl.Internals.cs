@@ -109,7 +109,7 @@ namespace Solridex.InScribe.Editor.CKEditor
             }
         }
 
-        private bool IsEditorInstaceReady()
+        private bool IsEditorInstanceReady()
         {
             return this._instanceReadyCompletionSource.Task.IsCompleted;
         }
@@ -125,7 +125,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         internal bool IsEditorInteractive()
         {
-            return this.IsEditorInstaceReady() && !this.IsSetEditorContentPending();
+            return this.IsEditorInstanceReady() && !this.IsSetEditorContentPending();
         }
 
         private bool WebBrowserHasFocus()

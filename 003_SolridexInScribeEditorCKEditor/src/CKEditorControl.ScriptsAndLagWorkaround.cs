@@ -62,7 +62,7 @@ namespace Solridex.InScribe.Editor.CKEditor
             this.traceSource.TraceEvent(TraceEventType.Start, 0, "InvokeScriptAsync: {0}", scriptName);
             try
             {
-                if (!this.IsEditorInstaceReady())
+                if (!this.IsEditorInstanceReady())
                     return null;
 
                 // Calls are serialized so that two scripts never run in the browser at the same
@@ -184,10 +184,10 @@ namespace Solridex.InScribe.Editor.CKEditor
                     // such as an image is not restored afterwards.
                     if ((type == "None") || (type == "Text"))
                     {
-                        Interop.IE.IHTMLTxtRange hTMLTxtRange = Interop.IE.As<Interop.IE.IHTMLTxtRange>(selection.createRange());
-                        if (hTMLTxtRange != null)
+                        Interop.IE.IHTMLTxtRange selectionRange = Interop.IE.As<Interop.IE.IHTMLTxtRange>(selection.createRange());
+                        if (selectionRange != null)
                         {
-                            lastSelectionBookmark = hTMLTxtRange.getBookmark();
+                            lastSelectionBookmark = selectionRange.getBookmark();
                         }
                     }
 
@@ -222,9 +222,9 @@ namespace Solridex.InScribe.Editor.CKEditor
                     // Home left it.
                     if (!string.IsNullOrEmpty(lastSelectionBookmark))
                     {
-                        Interop.IE.IHTMLTxtRange value = Interop.IE.As<Interop.IE.IHTMLBodyElement>((Interop.IE.IDispatch)body).createTextRange();
-                        value.moveToBookmark(lastSelectionBookmark);
-                        value.select();
+                        Interop.IE.IHTMLTxtRange range = Interop.IE.As<Interop.IE.IHTMLBodyElement>((Interop.IE.IDispatch)body).createTextRange();
+                        range.moveToBookmark(lastSelectionBookmark);
+                        range.select();
                         window.scrollTo(scrollLeft, scrollTop);
                     }
 

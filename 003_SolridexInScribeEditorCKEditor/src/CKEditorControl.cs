@@ -247,7 +247,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         public async Task InsertTemplateAsync(Stream stream, Encoding encoding, bool processBracketField = false)
         {
             string currentDir = Directory.GetCurrentDirectory();
-            string tempTempFileName = string.Empty;
+            string tempFileName = string.Empty;
             try
             {
                 // Yields to the dispatcher before the synchronous read, so the caller's await
@@ -271,17 +271,16 @@ namespace Solridex.InScribe.Editor.CKEditor
                         this.PerformAsync(() => this.ExecuteCommand("removeBracketFields", contents), ref this._setEditorContentCompletionSource);
                 }
 
-                string convertedStream = contents;
-                tempTempFileName = this.SaveTempContent(convertedStream);
-                await this.LoadDocumentAsync(tempTempFileName, currentDir);
+                tempFileName = this.SaveTempContent(contents);
+                await this.LoadDocumentAsync(tempFileName, currentDir);
             }
             finally
             {
                 // Runs even when loading throws; when the temp file was never written there is
                 // nothing to delete.
-                if (tempTempFileName.Length > 0)
+                if (tempFileName.Length > 0)
                 {
-                    File.Delete(tempTempFileName);
+                    File.Delete(tempFileName);
                 }
                 // Loading the document may change the process working directory, so it is put back
                 // whatever the outcome.
@@ -401,8 +400,8 @@ namespace Solridex.InScribe.Editor.CKEditor
                 this.SetDirty(false);
                 await Task.Delay(20);
                 string htmlContent = new StreamReader(stream, encoding).ReadToEnd();
-                string tempTempFileName = this.SaveTempContent(htmlContent);
-                await this.LoadDocumentAsync(tempTempFileName, currentDir);
+                string tempFileName = this.SaveTempContent(htmlContent);
+                await this.LoadDocumentAsync(tempFileName, currentDir);
             }
             catch (Exception e)
             {
@@ -684,7 +683,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
                 // Before the editor instance is ready the script functions do not exist, so the
                 // getter reports false instead of calling into the page.
-                if (!this.IsEditorInstaceReady())
+                if (!this.IsEditorInstanceReady())
                 {
                     return false;
                 }
@@ -714,7 +713,7 @@ namespace Solridex.InScribe.Editor.CKEditor
             {
                 Debug.Assert(this.Dispatcher.CheckAccess());
 
-                if (!this.IsEditorInstaceReady())
+                if (!this.IsEditorInstanceReady())
                 {
                     return false;
                 }
@@ -777,7 +776,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             CKEditorControl ckeditorControl = (CKEditorControl)d;
 
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -840,7 +839,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             var ckeditorControl = (CKEditorControl)d;
 
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -865,7 +864,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             var ckeditorControl = d as CKEditorControl;
 
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -891,7 +890,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         private static async void OnIsDoubleSpaceAfterSentenceEnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             CKEditorControl ckeditorControl = (CKEditorControl)d;
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -928,7 +927,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                 return;
             }
 
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -968,7 +967,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             var ckeditorControl = d as CKEditorControl;
 
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -993,7 +992,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             var ckeditorControl = d as CKEditorControl;
 
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -1018,7 +1017,7 @@ namespace Solridex.InScribe.Editor.CKEditor
         {
             var ckeditorControl = d as CKEditorControl;
 
-            if (!ckeditorControl.IsEditorInstaceReady())
+            if (!ckeditorControl.IsEditorInstanceReady())
             {
                 return;
             }
@@ -1108,7 +1107,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                                                                                // Before the editor is ready a color change is
                                                                                // dropped and is not replayed later.
                                                                                var ckeditor = o as CKEditorControl;
-                                                                               if (!ckeditor.IsEditorInstaceReady())
+                                                                               if (!ckeditor.IsEditorInstanceReady())
                                                                                {
                                                                                    return;
                                                                                }
@@ -1130,7 +1129,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                                                                             return;
                                                                         }
 
-                                                                        if (!ckeditor.IsEditorInstaceReady())
+                                                                        if (!ckeditor.IsEditorInstanceReady())
                                                                         {
                                                                             return;
                                                                         }
@@ -1226,11 +1225,11 @@ namespace Solridex.InScribe.Editor.CKEditor
                             cachedCkeDocument.parentWindow.focus();
                         }
                     }
-                    catch (Exception E)
+                    catch (Exception ex)
                     {
                         // Focus errors are logged and swallowed, so a failed focus attempt never
                         // propagates to the caller.
-                        this.traceSource.TraceEvent(TraceEventType.Start, 0, "Error while setting focus: {0}", E.ToString());
+                        this.traceSource.TraceEvent(TraceEventType.Start, 0, "Error while setting focus: {0}", ex.ToString());
                     }
                 }
                 finally

@@ -205,9 +205,9 @@ namespace Solridex.InScribe.Editor.CKEditor
                 _spellcheck.AddToDictionary(word);
             }
 
-            public void AddToChangeAll(string word, string word2)
+            public void AddToChangeAll(string word, string replacement)
             {
-                _spellcheck.AddToChangeAll(word, word2);
+                _spellcheck.AddToChangeAll(word, replacement);
             }
 
             public void AddToIgnoreAll(string word)
@@ -294,8 +294,7 @@ namespace Solridex.InScribe.Editor.CKEditor
 
         IHTMLDocument2 GetDocument()
         {
-            var doc = (IHTMLDocument2)_editor.CkeDomDocument;
-            return doc;
+            return (IHTMLDocument2)_editor.CkeDomDocument;
         }
 
         IMarkupPointer GetSelectionPointer()
@@ -345,7 +344,7 @@ namespace Solridex.InScribe.Editor.CKEditor
             public int StartPos { get; set; }
             public int EndPos { get; set; }
 
-            public IHighlightSegment HighlighSegment { get; set; }
+            public IHighlightSegment HighlightSegment { get; set; }
 
             public MarkupRange Range { get; set; }
 
@@ -665,11 +664,11 @@ namespace Solridex.InScribe.Editor.CKEditor
                             int charCount = Math.Min(buf.Length, int.MaxValue != length
                                                 ? remainLength
                                                 : end.GetMarkupPosition() - start.GetMarkupPosition());
-                            _MARKUP_CONTEXT_TYPE t2s;
+                            _MARKUP_CONTEXT_TYPE contextType;
                             previous.MoveToPointer(start);
                             // Reads up to charCount characters to the right and moves start past
                             // them. charCount is updated to how many were read.
-                            start.Right(1, out t2s, out currentScope, ref charCount, buf);
+                            start.Right(1, out contextType, out currentScope, ref charCount, buf);
                             if (charCount > 0)
                             {
                                 // The chunk overran the end pointer. The code steps back and
@@ -681,7 +680,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                                     while (start.IsLeftOf(end))
                                     {
                                         charCount = 1;
-                                        start.Right(1, out t2s, out currentScope, ref charCount,
+                                        start.Right(1, out contextType, out currentScope, ref charCount,
                                             buf);
                                         if (charCount == 0)
                                             break; //end of document
@@ -699,10 +698,10 @@ namespace Solridex.InScribe.Editor.CKEditor
                             if (start.IsRightOfOrEqualTo(end) || remainLength <= 0)
                                 break;
 
-                            if (t2s == _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_Text)
+                            if (contextType == _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_Text)
                                 continue;
 
-                            if (t2s == _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_None)
+                            if (contextType == _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_None)
                             {
                                 //markup
                                 var pos = start.GetMarkupPosition();
@@ -714,14 +713,14 @@ namespace Solridex.InScribe.Editor.CKEditor
                                 continue;
                             }
 
-                            if (t2s == _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_ExitScope)
+                            if (contextType == _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_ExitScope)
                             {
                                 start.MoveAdjacentToElement(currentScope,
                                     _ELEMENT_ADJACENCY.ELEM_ADJ_AfterEnd);
                                 continue;
                             }
 
-                            if (t2s != _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_EnterScope)
+                            if (contextType != _MARKUP_CONTEXT_TYPE.CONTEXT_TYPE_EnterScope)
                             {
                                 continue;
                             }
@@ -794,11 +793,11 @@ namespace Solridex.InScribe.Editor.CKEditor
 
                             await getAsMuchText(badWordRange, rangeFromTo.End, startPos);
                             var endOfWordRange = badWordRange.CopyMarkupPointer(true, true);
-                            var s2 = await getAsMuchText(endOfWordRange, rangeFromTo.End, wordLen);
+                            var rereadWord = await getAsMuchText(endOfWordRange, rangeFromTo.End, wordLen);
 
                             // If the re-read text differs from the engine's word, the offsets no
                             // longer map to the document. Null is returned and the caller throws.
-                            if (s2 != badWord.Word) return null;
+                            if (rereadWord != badWord.Word) return null;
 
                             badWordRange.MoveToText();
 
@@ -825,7 +824,7 @@ namespace Solridex.InScribe.Editor.CKEditor
                                 StartPos = startPos,
                                 EndPos = endPos,
                                 Result = badWord,
-                                HighlighSegment = null,
+                                HighlightSegment = null,
                                 Range = range,
                                 DisplayStart = displayStart,
                                 DisplayEnd = displayEnd

@@ -188,19 +188,19 @@ namespace Solridex.InScribe.TrainingProxy
                 await zipFile.GetDocumentAsync(documentStream);
                 documentStream.Position = 0;
 
-                using( var sStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Solridex.InScribe.TrainingProxy.stylesheet.xslt"))
-                using (var xReader = XmlReader.Create(sStream))
+                using( var stylesheetStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Solridex.InScribe.TrainingProxy.stylesheet.xslt"))
+                using (var stylesheetReader = XmlReader.Create(stylesheetStream))
                 {
                     var documentTransform = new XslCompiledTransform();
-                    documentTransform.Load(xReader);
+                    documentTransform.Load(stylesheetReader);
 
-                    using (var txtReader = XmlReader.Create(documentStream))
+                    using (var documentReader = XmlReader.Create(documentStream))
                     {
                         using (var writer = new StringWriter())
                         {
                             using (var xmlWriter = XmlWriter.Create(writer, documentTransform.OutputSettings))
                             {
-                                documentTransform.Transform(txtReader, xmlWriter);
+                                documentTransform.Transform(documentReader, xmlWriter);
                                 xmlWriter.Flush();
                                 documentText= writer.ToString();              
                             }

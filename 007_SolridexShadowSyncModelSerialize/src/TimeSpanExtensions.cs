@@ -8,15 +8,15 @@ namespace Solridex.ShadowSync.Model.Serializers
         {
             // Total hours are not capped at 24. For example, 26h5m7s gives "26:05:07". Under an
             // hour, the hour part is omitted, as in "05:07".
-            var hourStr = (int)timeSpan.TotalHours;
-            var minStr = timeSpan.Minutes;
-            var secStr = timeSpan.Seconds;
-            if (hourStr == 0)
+            var hours = (int)timeSpan.TotalHours;
+            var minutes = timeSpan.Minutes;
+            var seconds = timeSpan.Seconds;
+            if (hours == 0)
             {
-                return string.Format("{0:00}:{1:00}", minStr, secStr);
+                return string.Format("{0:00}:{1:00}", minutes, seconds);
             }
 
-            return string.Format("{0:00}:{1:00}:{2:00}", hourStr, minStr, secStr);
+            return string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
         }
     }
 }

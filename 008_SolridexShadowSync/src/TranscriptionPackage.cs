@@ -56,9 +56,9 @@ namespace Solridex.ShadowSync
             // stream already holds.
             using (var package = Package.Open(outputStream, FileMode.Create))
             {
-                var fWorkItemPart = package.CreatePart(WorkItemUri, XmlMimeType, CompressionOption.Normal);
+                var workItemPart = package.CreatePart(WorkItemUri, XmlMimeType, CompressionOption.Normal);
 
-                using (var partStream = fWorkItemPart.GetStream())
+                using (var partStream = workItemPart.GetStream())
                 {
                     using (var xmlWriter = XmlWriter.Create(partStream, new XmlWriterSettings { Async = true }))
                     {

@@ -208,11 +208,11 @@ namespace Solridex.InScribe.Editor.Common
         /// <summary>
         /// Initializes an <see cref="IEditor"/> instance.
         /// </summary>
-        /// <param name="ckEdtiorEndpoint">CKEditor endpoint.</param>
+        /// <param name="ckEditorEndpoint">CKEditor endpoint.</param>
         /// <remarks>
         /// This function needs to be called before any other members invoked in this instance.
         /// </remarks>
-        Task InitializeAsync(Uri ckEdtiorEndpoint);
+        Task InitializeAsync(Uri ckEditorEndpoint);
 
         /// <summary>
         /// Gets the object that represents the text selection.

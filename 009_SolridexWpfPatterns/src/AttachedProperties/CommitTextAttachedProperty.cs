@@ -187,7 +187,7 @@ namespace Solridex.WpfPatterns.AttachedProperties
                     be.UpdateSource();
                 }
 
-                ICommand command = (ICommand)GetCommand(textBox);
+                ICommand command = GetCommand(textBox);
                 if( command is not null )
                 {
                     // The command receives the value from before the edit, not the new text.

@@ -161,10 +161,10 @@ namespace Solridex.WpfPatterns.AttachedProperties
                     {
                         // The subscription sits on the watched control and points back at the
                         // label, so focus events there can recolour it.
-                        FocusedControlBehaviorData d1 = GetSubscription(targetControl);
+                        FocusedControlBehaviorData subscription = GetSubscription(targetControl);
                         // A watched control holds one highlight target; a later assignment
                         // replaces the earlier one.
-                        d1.HighlightControl = control;
+                        subscription.HighlightControl = control;
                     }
                 }
             }

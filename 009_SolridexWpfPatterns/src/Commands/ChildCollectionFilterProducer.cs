@@ -47,10 +47,10 @@ namespace Solridex.WpfPatterns.Commands
         private void RefreshParent()
         {
             // override previously existing parent product
-            var hasMappedProductCopy = hasParentProduct;
+            var hasParentProductCopy = hasParentProduct;
             // The child collection is detached with its parent; otherwise a stale collection could
             // still change the product.
-            if (hasMappedProductCopy)
+            if (hasParentProductCopy)
             {
                 parentProduct.PropertyChanged -= parentProduct_PropertyChanged;
                 DetachChildProduct();
@@ -75,7 +75,7 @@ namespace Solridex.WpfPatterns.Commands
                 Product = default(T1);
 
                 // Listeners hear only if a parent existed before.
-                if (hasMappedProductCopy)
+                if (hasParentProductCopy)
                 {
                     // notify product is not valid since this collection has changed from a valid state to no state
                     OnProductChanged();

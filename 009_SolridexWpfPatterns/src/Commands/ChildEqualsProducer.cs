@@ -102,9 +102,9 @@ namespace Solridex.WpfPatterns.Commands
         {
             bool hasProduct = HasProduct;
 
-            var childAccessorCopy = childAccessor(parentProduct);
+            var childValue = childAccessor(parentProduct);
             // comparisonValue must be non-null, since Equals is called on it.
-            if (!comparisonValue.Equals(childAccessorCopy))
+            if (!comparisonValue.Equals(childValue))
             {
                 Product = default(T1);
                 HasProduct = false;
@@ -115,7 +115,7 @@ namespace Solridex.WpfPatterns.Commands
             }
             else
             {
-                Product = childAccessorCopy;
+                Product = childValue;
                 HasProduct = true;
                 OnProductChanged();
             }

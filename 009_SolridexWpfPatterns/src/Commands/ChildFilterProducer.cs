@@ -98,8 +98,8 @@ namespace Solridex.WpfPatterns.Commands
         {
             bool hasProduct = HasProduct;
 
-            var childAccessorCopy = childAccessor(parentProduct);
-            if (!filter(childAccessorCopy))
+            var childValue = childAccessor(parentProduct);
+            if (!filter(childValue))
             {
                 Product = default(T1);
                 HasProduct = false;
@@ -110,7 +110,7 @@ namespace Solridex.WpfPatterns.Commands
             }
             else
             {
-                Product = childAccessorCopy;
+                Product = childValue;
                 HasProduct = true;
                 OnProductChanged();
             }

@@ -98,8 +98,8 @@ namespace Solridex.WpfPatterns.Commands
         {
             bool hasProduct = HasProduct;
 
-            var childAccessorCopy = childAccessor(parentProduct);
-            if (!childAccessorCopy.HasValue)
+            var childValue = childAccessor(parentProduct);
+            if (!childValue.HasValue)
             {
                 Product = default(T1);
                 HasProduct = false;
@@ -111,7 +111,7 @@ namespace Solridex.WpfPatterns.Commands
             else
             {
                 // The nullable is unwrapped, so a child of 5 is produced as plain 5.
-                Product = childAccessorCopy.Value;
+                Product = childValue.Value;
                 HasProduct = true;
                 OnProductChanged();
             }

@@ -197,8 +197,8 @@ namespace Solridex.WpfPatterns.Commands
         private bool RefreshChild(T1 item)
         {
             // pull this child
-            var childAccessorCopy = childAccessor(item);
-            if (!comparisonValue.Equals(childAccessorCopy))
+            var childValue = childAccessor(item);
+            if (!comparisonValue.Equals(childValue))
             {
                 return producedItems.Remove(item);
             }
@@ -230,11 +230,11 @@ namespace Solridex.WpfPatterns.Commands
             registeredItems.Remove(item);
 
             // pull this child directly
-            var childAccessorCopy = childAccessor(item);
+            var childValue = childAccessor(item);
             // we need to make sure it was included in the collection before we remove it
             // this is because if it wasn't produced, removing it may cause a containing application
             // to check if there is a production; but there won't be, ending in a loop
-            if (comparisonValue.Equals(childAccessorCopy))
+            if (comparisonValue.Equals(childValue))
             {
                 return producedItems.Remove(item);
             }

@@ -19,7 +19,7 @@ namespace Solridex.InScribe.Editor.Common.Spellchecking
         CheckResult CheckText(string text, IEnumerable<string> ignoreList, Dictionary<string, string> changeList, int position);
         bool ShowOptionsDialog(IntPtr parentWindow);
         void AddToDictionary(string word);
-        void AddToChangeAll(string word, string word2);
+        void AddToChangeAll(string word, string replacement);
         void AddToIgnoreAll(string word);
         void Restart();
     }

@@ -27,7 +27,7 @@ namespace Solridex.InScribe.Editor.Common.Spellchecking
         IList<string> GetSuggestions(string word);
         bool ShowOptionsDialog(IntPtr parentWindow);
         void AddToDictionary(string word);
-        void AddToChangeAll(string word, string word2);
+        void AddToChangeAll(string word, string replacement);
         void AddToIgnoreAll(string word);
         bool CanExecuteAction(SpellcheckAction action);
     }

@@ -64,8 +64,8 @@ namespace Solridex.WpfPatterns.AttachedProperties.BehaviorData
                 Vector deltaVector = Point.Subtract( currentPoint, RowClickMouseDownPoint );
 
                 // Fairly nominal displacement tolerance of 10
-                double length = deltaVector.LengthSquared; 
-                if( length > 100)
+                double lengthSquared = deltaVector.LengthSquared; 
+                if( lengthSquared > 100)
                 {
                     // This just captures the mouse down location. So if it's
                     // moved 10 pixels we discard the pending claim that we are

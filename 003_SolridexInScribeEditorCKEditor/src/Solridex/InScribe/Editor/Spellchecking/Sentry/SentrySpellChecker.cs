@@ -212,9 +212,9 @@ namespace Solridex.InScribe.Editor.Spellchecking.Sentry
             }
         }
 
-        public void AddToChangeAll(string word, string word2)
+        public void AddToChangeAll(string word, string replacement)
         {
-            this._changeAll[word] = word2;
+            this._changeAll[word] = replacement;
         }
 
         public void AddToIgnoreAll(string word)
