@@ -240,7 +240,7 @@ namespace Solridex.InScribe
             if (associate.DeliveryType == null || !AssociateDeliveryTypes.TryGetValue(associate.DeliveryType, out associateDeliveryType))
             {
                 // Should always default to be mail if the type can't be matched.
-                associateDeliveryType = 1;
+                associateDeliveryType = AssociateDeliveryTypes.Mail;
             }
 
             return new Associate
@@ -293,7 +293,7 @@ namespace Solridex.InScribe
             if (associate.DeliveryType == null || !AssociateDeliveryTypes.TryGetValue(associate.DeliveryType, out associateDeliveryType))
             {
                 // Should always default to be mail if the type can't be matched.
-                associateDeliveryType = 1;
+                associateDeliveryType = AssociateDeliveryTypes.Mail;
             }
 
             return new Associate

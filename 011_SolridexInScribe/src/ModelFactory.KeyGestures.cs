@@ -11,7 +11,7 @@ namespace Solridex.InScribe
         /// <summary>
         /// Creates a modifier string.
         /// </summary>
-        private static string GetKeyGesutreModifierString(ModifierKeys modifiers)
+        private static string GetKeyGestureModifierString(ModifierKeys modifiers)
         {
             // Modifiers are always written in the order Windows, Ctrl, Alt, Shift, each ending in
             // "+". For example, Ctrl and Shift with key D1 give "Ctrl+Shift+1".
@@ -116,7 +116,7 @@ namespace Solridex.InScribe
         /// <param name="modifiers">The key modifiers.</param>
         public static KeyGesture CreateKeyGesture(Key key, ModifierKeys modifiers)
         {
-            var modifierStr = GetKeyGesutreModifierString(modifiers);
+            var modifierStr = GetKeyGestureModifierString(modifiers);
             var keyStr = GetKeyGestureKeyString(key);
 
             var name = $"{modifierStr}{keyStr}";

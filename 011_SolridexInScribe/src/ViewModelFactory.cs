@@ -38,7 +38,7 @@ namespace Solridex.InScribe
                                                                         JobSubsystem jobSubsystem,
                                                                         DatabaseSubsystem databaseSubsystem,
                                                                         Solridex.InScribe.Subsystems.Transfer.TransferSubsystem transferSubsystem,
-                                                                        Solridex.InScribe.Subsystems.Training.TrainingSubsystem trainingSubystem,
+                                                                        Solridex.InScribe.Subsystems.Training.TrainingSubsystem trainingSubsystem,
                                                                         bool? showDocumentTypesByDescription)
         {
             // IsUpload and IsUploading both come from the same IsUploadingJob call on the transfer
@@ -119,7 +119,7 @@ namespace Solridex.InScribe
             }
 
             // The training proxy is fetched for every job, even one without a training program.
-            var trainingProxy = trainingSubystem.GetProxy();
+            var trainingProxy = trainingSubsystem.GetProxy();
             Program program;
             if (null != job.TrainingProgram)
             {
@@ -413,8 +413,8 @@ namespace Solridex.InScribe
         /// </summary>
         public static string GenerateUniqueAssociateCode()
         {
-            DateTime d = DateTime.Now;
-            return $"X{d.Year}{d.Month:00}{d.Day:00}{d.Hour:00}{d.Minute:00}{d.Second:00}";
+            DateTime now = DateTime.Now;
+            return $"X{now.Year}{now.Month:00}{now.Day:00}{now.Hour:00}{now.Minute:00}{now.Second:00}";
         }
 
         public static AssociateViewModel CreatePatientAssociateViewModel(Solridex.InScribe.Subsystems.Job.Patient jobPatient, bool isPrimary)

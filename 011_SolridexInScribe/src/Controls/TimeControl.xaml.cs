@@ -158,9 +158,7 @@ namespace Solridex.InScribe.Controls
             }
 
             // Seconds are always zero.
-            TimeSpan value = new TimeSpan(intHours, intMinutes, 0);
-
-            this.Value = value;
+            this.Value = new TimeSpan(intHours, intMinutes, 0);
          }
          else
          {
@@ -197,8 +195,7 @@ namespace Solridex.InScribe.Controls
 
             if (isPM)
             {
-               string strAMPM = this.AMPMList.Where(i => i == "PM").FirstOrDefault();
-               this.SelectedAMPM = strAMPM;
+               this.SelectedAMPM = this.AMPMList.Where(i => i == "PM").FirstOrDefault();
             }
             else
             {
@@ -297,9 +294,7 @@ namespace Solridex.InScribe.Controls
          // Enter and letters, is swallowed.
          TextBox txtBox = (TextBox)sender;
 
-         Key myKey = e.Key;
-
-         switch (myKey)
+         switch (e.Key)
          {
             case Key.Back:
             case Key.Tab:

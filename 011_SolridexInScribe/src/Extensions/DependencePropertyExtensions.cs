@@ -59,9 +59,9 @@ namespace Solridex.InScribe.Extensions
                 }
                 else
                 {
-                    var logicalChildrenOfType = GetVisualChildrenOfType<T>(child);
-                    if (logicalChildrenOfType != null)
-                        childrenList.AddRange(logicalChildrenOfType);
+                    var visualChildrenOfType = GetVisualChildrenOfType<T>(child);
+                    if (visualChildrenOfType != null)
+                        childrenList.AddRange(visualChildrenOfType);
                 }
             }
             return childrenList;
@@ -107,9 +107,9 @@ namespace Solridex.InScribe.Extensions
                 currentParent = VisualTreeHelper.GetParent(currentParent);
                 if (currentParent != null)
                 {
-                    foreach (System.Type type2 in types)
+                    foreach (System.Type type in types)
                     {
-                        if (currentParent.GetType() == type2)
+                        if (currentParent.GetType() == type)
                             return true;
                     }
                 }

@@ -34,10 +34,10 @@ namespace Solridex.InScribe.ValueConverters
 			string gestureText = (values[1] as System.Windows.Input.KeyGesture) != null ? ((values[1] as System.Windows.Input.KeyGesture).DisplayString ?? string.Empty) : string.Empty;
 			bool isChecked = (values[2] as bool?) ?? false;
 			string searchString = values[3] as string;
-			bool hideChecked = (values[4] as bool?) ?? false;
+			bool hideUnchecked = (values[4] as bool?) ?? false;
 
 			// Nothing is checked or we show all menu items then we are good to show the control
-			bool checkedConditionPassed = isChecked || !hideChecked;
+			bool checkedConditionPassed = isChecked || !hideUnchecked;
 
 			// Continue to evaluate the hide checked conditions if they passed...
 			// ...we check if the search string is empty, if so then the quick filtering should pass, if not the quick filter search string becomes the deciding factor

@@ -78,10 +78,10 @@ namespace Solridex.InScribe.ZipArchives
         /// Cancellation is checked before each file, so entries already written stay in the
         /// archive. An empty list gives an empty result.
         /// </summary>
-        private async Task<List<BackupFileEntryResult>> CreateBackupFileEntriesAsync(string uriPrefix, List<string> results, CancellationToken cancellationToken)
+        private async Task<List<BackupFileEntryResult>> CreateBackupFileEntriesAsync(string uriPrefix, List<string> filePaths, CancellationToken cancellationToken)
         {
             List<BackupFileEntryResult> backupResults = new List<BackupFileEntryResult>();
-            foreach (string result in results)
+            foreach (string filePath in filePaths)
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
@@ -91,14 +91,14 @@ namespace Solridex.InScribe.ZipArchives
                 // Write stream to archive
                 using (var backupFileEntryStream = backupFileEntry.Open())
                 {
-                    using (var filestream = new FileStream(result, FileMode.Open, FileAccess.Read))
+                    using (var filestream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                     {
                         await filestream.CopyToAsync(backupFileEntryStream);
                     }
                 }
 
                 // Create content item
-                var contentItem = new BackupContentItem { Id = new Uri(string.Format("/{0}", entryName), UriKind.Relative), Name = Path.GetFileName(result) };
+                var contentItem = new BackupContentItem { Id = new Uri(string.Format("/{0}", entryName), UriKind.Relative), Name = Path.GetFileName(filePath) };
                 var backupResult = new BackupFileEntryResult { Entry = backupFileEntry, ContentItem = contentItem };
                 backupResults.Add(backupResult);
             }

@@ -60,9 +60,9 @@ namespace Solridex.InScribe.ZipArchives
 
             // Save the job
             ZipArchiveEntry dataEntry = this.CreateEntry(ZIPARCHIVE_DATA_ENTRY);
-            using (var documentEntryStream = dataEntry.Open())
+            using (var dataEntryStream = dataEntry.Open())
             {
-                using (var xmlWriter = XmlWriter.Create(documentEntryStream, new XmlWriterSettings() { Async = true, Indent = true }))
+                using (var xmlWriter = XmlWriter.Create(dataEntryStream, new XmlWriterSettings() { Async = true, Indent = true }))
                 {
                     IXmlSerializer<Job> serializer = new JobXmlObjectSerializer();
 
@@ -76,14 +76,14 @@ namespace Solridex.InScribe.ZipArchives
             ZipArchiveEntry dictationEntry = null;
             // GetDictationStream may return null. A using block accepts null, and in that case no
             // Dictation entry is created or listed in the manifest.
-            using (var documentEntryStream = job.GetDictationStream())
+            using (var dictationStream = job.GetDictationStream())
             {
-                if (documentEntryStream != null)
+                if (dictationStream != null)
                 {
                     dictationEntry = this.CreateEntry(ZIPARCHIVE_DICTATION_ENTRY);
                     using (var dictationEntryStream = dictationEntry.Open())
                     {
-                        await documentEntryStream.CopyToAsync(dictationEntryStream);
+                        await dictationStream.CopyToAsync(dictationEntryStream);
                     }
                 }
             }

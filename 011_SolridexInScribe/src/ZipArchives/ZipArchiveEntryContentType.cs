@@ -30,9 +30,9 @@ namespace Solridex.InScribe.ZipArchives
         /// </summary>
         private const string ZIPARCHIVE_CONTENTTYPES_ENTRY = "[Content_Types].xml";
 
-        private const string ZIPARCHIVE_CONTENTYPES_ENTRY_CONTENT_HEADER = "<?xml version=\"1.0\" encoding=\"utf-8\"?> " +
+        private const string ZIPARCHIVE_CONTENTTYPES_ENTRY_CONTENT_HEADER = "<?xml version=\"1.0\" encoding=\"utf-8\"?> " +
                                                                            "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"> ";
-        private const string ZIPARCHIVE_CONTENTYPES_ENTRY_CONTENT_FOOTER = "</Types>";
+        private const string ZIPARCHIVE_CONTENTTYPES_ENTRY_CONTENT_FOOTER = "</Types>";
         /// <summary>
         /// Each entry gets an Override whose PartName is "/" plus the entry name, so "Data" becomes
         /// PartName="/Data". Names and types are inserted verbatim and must contain no characters
@@ -52,12 +52,12 @@ namespace Solridex.InScribe.ZipArchives
             var contentTypesEntry = archive.CreateEntry(ZIPARCHIVE_CONTENTTYPES_ENTRY);
             using (var writer = new StreamWriter(contentTypesEntry.Open()))
             {
-                writer.WriteLine(ZIPARCHIVE_CONTENTYPES_ENTRY_CONTENT_HEADER);
+                writer.WriteLine(ZIPARCHIVE_CONTENTTYPES_ENTRY_CONTENT_HEADER);
                 foreach (ZipArchiveEntryContentType entry in entryContentTypes)
                 {
                     writer.WriteLine(string.Format(ZIPARCHIVE_CONTENTTYPES_ENTRY_FORMAT, entry.EntryName, entry.ContentType));
                 }
-                writer.WriteLine(ZIPARCHIVE_CONTENTYPES_ENTRY_CONTENT_FOOTER);
+                writer.WriteLine(ZIPARCHIVE_CONTENTTYPES_ENTRY_CONTENT_FOOTER);
             }
             return contentTypesEntry;
         }

@@ -57,13 +57,13 @@ namespace Solridex.InScribe.Controls.Shortcuts
             {
                 this.shortcutList.Add(shortcut);
                 // Every later visibility change of a tracked shortcut recomputes the flag.
-                shortcut.VisibilityChanged += new System.EventHandler<VisibilityChangedEventArgs>(this.ShortcutControl_VisibilityChanged1);
+                shortcut.VisibilityChanged += new System.EventHandler<VisibilityChangedEventArgs>(this.ShortcutControl_VisibilityChanged);
             }
 
             UpdateHasVisibleShortcuts();
         }
 
-        private void ShortcutControl_VisibilityChanged1(object sender, VisibilityChangedEventArgs e)
+        private void ShortcutControl_VisibilityChanged(object sender, VisibilityChangedEventArgs e)
         {
             this.UpdateHasVisibleShortcuts();
         }

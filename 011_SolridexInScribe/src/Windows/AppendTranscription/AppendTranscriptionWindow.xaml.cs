@@ -99,8 +99,8 @@ namespace Solridex.InScribe.Windows.AppendTranscription
 				}
 				else
 				{
-					int L;
-					if (!int.TryParse(this.AppendTranscriptionViewModel.TranscriptionID.ToString(), out L))
+					int transcriptionID;
+					if (!int.TryParse(this.AppendTranscriptionViewModel.TranscriptionID.ToString(), out transcriptionID))
 						e.CanExecute = false;
 					else
 						e.CanExecute = true;

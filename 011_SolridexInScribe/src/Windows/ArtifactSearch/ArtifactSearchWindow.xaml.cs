@@ -108,8 +108,8 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
 
                         var textCriterionViewModel = new ArtifactSearchTextCriterionViewModel(criterion.Field);
                         textBox.DataContext = textCriterionViewModel;
-                        var bindNameValue = new Binding(nameof(textCriterionViewModel.Value)) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
-                        BindingOperations.SetBinding(textBox, TextBox.TextProperty, bindNameValue);
+                        var bindTextCriterionValue = new Binding(nameof(textCriterionViewModel.Value)) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
+                        BindingOperations.SetBinding(textBox, TextBox.TextProperty, bindTextCriterionValue);
 
                         textCriterionViewModel.PropertyChanged += (s, e) =>
                         {

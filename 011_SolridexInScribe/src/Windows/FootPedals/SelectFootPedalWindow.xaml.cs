@@ -143,8 +143,8 @@ namespace Solridex.InScribe.Windows.FootPedals
 
                 // Pedals are matched by Id, so a repeated connect for the same device does not add
                 // a second entry.
-                var fp = footPedals.Where(i => i.Id == device.Id).FirstOrDefault();
-                if (fp == null)
+                var footPedal = footPedals.Where(i => i.Id == device.Id).FirstOrDefault();
+                if (footPedal == null)
                 {
                     var vm = ViewModelFactory.CreateFootPedalViewModel(device);
                     footPedals.Add(vm);

@@ -27,11 +27,11 @@ namespace Solridex.InScribe.Windows.PriorTranscriptions {
 			traceSource = new TraceSource(this.GetType().FullName);
 
 			// Source the ViewModel
-			var viewModel = CommandMediatorFactory.Create<PriorTranscriptionsViewModel>(() => this.PriorTranscriptionsViewModel);
+			var hasViewModel = CommandMediatorFactory.Create<PriorTranscriptionsViewModel>(() => this.PriorTranscriptionsViewModel);
 
 			//CanSearch
 			var canSearch =
-				CommandMediatorFactory.Filter<PriorTranscriptionsViewModel>(viewModel, vm =>
+				CommandMediatorFactory.Filter<PriorTranscriptionsViewModel>(hasViewModel, vm =>
 					vm.IsSearching != true &&
 					((vm.ByPatient && vm.HasPatient == true) ||
 					(vm.ByAuthor && vm.HasAuthor == true) ||
@@ -39,7 +39,7 @@ namespace Solridex.InScribe.Windows.PriorTranscriptions {
 
 			//SelectedSearchResult
 			var selectedSearchResult =
-				CommandMediatorFactory.Extend<PriorTranscriptionsViewModel, TranscriptionViewModel>(viewModel, vm => vm.SelectedSearchResult);
+				CommandMediatorFactory.Extend<PriorTranscriptionsViewModel, TranscriptionViewModel>(hasViewModel, vm => vm.SelectedSearchResult);
 
 			//NonArchive
 			var nonArchiveTranscription =
@@ -56,7 +56,7 @@ namespace Solridex.InScribe.Windows.PriorTranscriptions {
 				CommandMediatorFactory.Filter<PriorTranscriptionsViewModel, TranscriptionViewModel>(selectedSearchResult, (vm, result) => vm.IsJobAppended != true && vm.IsFilteredByPatient == true);
 
 			// CanUnappend
-			var isJobAppended = CommandMediatorFactory.Filter<PriorTranscriptionsViewModel>(viewModel, vm => vm.IsJobAppended == true);
+			var isJobAppended = CommandMediatorFactory.Filter<PriorTranscriptionsViewModel>(hasViewModel, vm => vm.IsJobAppended == true);
 
 			//CanViewTranscription
 			var canViewNonArchiveTranscription =

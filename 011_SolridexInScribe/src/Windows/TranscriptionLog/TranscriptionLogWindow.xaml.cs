@@ -94,7 +94,7 @@ namespace Solridex.InScribe.Windows.TranscriptionLog
             IProductionCommandMediator<TranscriptionLogViewModel> ctx = CommandMediatorFactory.Create<TranscriptionLogViewModel>(((Func<TranscriptionLogViewModel>)(() => this.TranscriptionLogViewModel)));
                         
             // Search needs both dates and a date type. The client is not part of the criteria.
-            var hasValidSearchCritiera = CommandMediatorFactory.Filter<TranscriptionLogViewModel>(ctx, vm => vm.StartDate.HasValue && vm.EndDate.HasValue && vm.SelectedDateType != null);
+            var hasValidSearchCriteria = CommandMediatorFactory.Filter<TranscriptionLogViewModel>(ctx, vm => vm.StartDate.HasValue && vm.EndDate.HasValue && vm.SelectedDateType != null);
             // A null IsSearchComplete is read as false, so Print and Save stay disabled.
             var isSearchComplete = CommandMediatorFactory.Filter<TranscriptionLogViewModel>(ctx, (vm => (vm.IsSearchComplete ?? false)));
             // A null IsSearching is read as not searching, so it does not block a search.
@@ -103,7 +103,7 @@ namespace Solridex.InScribe.Windows.TranscriptionLog
             var hasClient = CommandMediatorFactory.Extend<TranscriptionLogViewModel, ClientViewModel>(ctx, (vm => vm.SelectedClient));
 
             isSearchCompleteCommandMediator = isSearchComplete;           
-            hasValidSearchCriteriaCommandMediator = hasValidSearchCritiera;
+            hasValidSearchCriteriaCommandMediator = hasValidSearchCriteria;
             isNotSearchingCommandMediator = isNotSearching;
             hasClientCommandMediator = hasClient;
 
