@@ -368,7 +368,7 @@ namespace Solridex.InScribe.Windows.Main
                     patientApplyOptions |= ArtifactApplyOptions.UpdateAllArtifactFieldsOnApply;
                 }
 
-                ((System.Collections.IEnumerable)await this.ApplyArtifactSearchSelectionsAsync(session, job, "Patient", cancellationToken, proxy, selectedPatient.Rows, patientApplyOptions)).Cast<ClientPatient>().First();
+                (await this.ApplyArtifactSearchSelectionsAsync(session, job, "Patient", cancellationToken, proxy, selectedPatient.Rows, patientApplyOptions)).Cast<ClientPatient>().First();
 
                 // This starts from None again instead of reusing patientApplyOptions, so
                 // ApplyDenormalizedAppointment from the patient step does not carry over.

@@ -91,8 +91,7 @@ namespace Solridex.InScribe.Windows.Main
 				    var fieldVisitor = new FieldVisitor(automaticFieldReplacementBehavior, this, editorControl);
 				    var field = await editorControl.SelectNextFieldAsync(cancellationToken);
 					if (field == null) break;
-					var shouldContinueProcessingFields = await field.ApplyVisitorAsync(fieldVisitor, cancellationToken);
-					continueFieldProcessing = shouldContinueProcessingFields;
+					continueFieldProcessing = await field.ApplyVisitorAsync(fieldVisitor, cancellationToken);
 				}
 			}
 			finally

@@ -223,8 +223,8 @@ namespace Solridex.InScribe.Windows.Main
         // are left alone.
         if (playbackSettings.RememberVolumeAndRateByAuthor == true)
         {
-          decimal startRate = 1.0m;
-          decimal startVolume = 1.0m;
+          decimal startRate = PlaybackAndZoomSteps.NormalPlaybackRate;
+          decimal startVolume = PlaybackAndZoomSteps.MaximumVolume;
 
           if (author != null && playbackSettingsForAuthors != null)
           {
@@ -602,12 +602,12 @@ namespace Solridex.InScribe.Windows.Main
           strippedContent = content;
         }
 
-        bool notDone = false;
+        bool done = false;
 
         // Each pass removes the first complete "<...>" run and leaves one space in its place, so
         // "a<b>c" becomes "a c". The loop ends once no "<" is left or a "<" has no ">" after it,
         // so text ending in an open tag keeps that tail.
-        while (!notDone)
+        while (!done)
         {
           int tagBegin = strippedContent.IndexOf("<");
           if (tagBegin > -1)
@@ -620,12 +620,12 @@ namespace Solridex.InScribe.Windows.Main
             }
             else
             {
-              notDone = true;
+              done = true;
             }
           }
           else
           {
-            notDone = true;
+            done = true;
           }
         }
 

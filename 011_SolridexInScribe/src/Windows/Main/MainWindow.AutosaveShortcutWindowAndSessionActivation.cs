@@ -152,10 +152,10 @@ namespace Solridex.InScribe.Windows.Main {
 
         // A fresh settings object is filled from the window's final state and then saved, so size
         // and position chosen by the user carry over to the next search.
-        Subsystems.Settings.Entities.AssociateSearchSettings tmp = new Subsystems.Settings.Entities.AssociateSearchSettings();
-        associateSearchWindow.UpdateWindowState(tmp);
+        Subsystems.Settings.Entities.AssociateSearchSettings associateSearchSettings = new Subsystems.Settings.Entities.AssociateSearchSettings();
+        associateSearchWindow.UpdateWindowState(associateSearchSettings);
 
-        SettingsSubsystem.Update(tmp);
+        SettingsSubsystem.Update(associateSearchSettings);
         await SettingsSubsystem.SaveAsync();
 
         // The selection is read from the list the window was driven by; UseBenchmarkSearchResult

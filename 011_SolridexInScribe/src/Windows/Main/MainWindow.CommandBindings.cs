@@ -62,7 +62,7 @@ namespace Solridex.InScribe.Windows.Main
             // Lock, copy, split and complete take their Job from this flow instead of
             // jobContainer. They are not gated by isJobNotDone, so whether they are offered
             // depends on what this flow emits.
-            var containerUserQAFeedbackNotGrounded = TransferSubsystem.CreateGroundedJobFlow(jobContainer);
+            var groundedJobContainer = TransferSubsystem.CreateGroundedJobFlow(jobContainer);
             // Prior transcriptions need pool settings on the job with CanViewPrior set to true. A
             // job without PoolSettings stops here.
             var jobCanViewPrior =
@@ -210,16 +210,16 @@ namespace Solridex.InScribe.Windows.Main
             var voiceVolumeContainer = mainWindowViewModelContainer.Property(nameof(MainWindowViewModel.DictationVolume), i => i.DictationVolume);
 
             // Softer is allowed only above 0.1, so a volume of 0.1 or less disables it.
-            var voiceVolumeIsSofterContainer = voiceVolumeContainer.Filter(i => i > 0.1m);
+            var voiceVolumeIsSofterContainer = voiceVolumeContainer.Filter(i => i > PlaybackAndZoomSteps.MinimumVolume);
             // Louder is allowed only below 1.0, so full volume disables it.
-            var voiceVolumeIsLouderContainer = voiceVolumeContainer.Filter(i => i < 1.0m);
+            var voiceVolumeIsLouderContainer = voiceVolumeContainer.Filter(i => i < PlaybackAndZoomSteps.MaximumVolume);
 
             var voiceSpeedContainer = mainWindowViewModelContainer.Property(nameof(MainWindowViewModel.DictationSpeed), i => i.DictationSpeed);
             // Slower is allowed only above 0.5, so at half speed the command is off.
-            var voiceSpeedIsSlowerContainer = voiceSpeedContainer.Filter(i => i > 0.5m);
+            var voiceSpeedIsSlowerContainer = voiceSpeedContainer.Filter(i => i > PlaybackAndZoomSteps.MinimumPlaybackRate);
             // Faster is allowed only below 2.0, so at double speed the command is off. At 1.0 both
             // slower and faster are enabled.
-            var voiceSpeedIsFasterContainer = voiceSpeedContainer.Filter(i => i < 2.0m);
+            var voiceSpeedIsFasterContainer = voiceSpeedContainer.Filter(i => i < PlaybackAndZoomSteps.MaximumPlaybackRate);
 
             // Exit has no gating flow and is always available.
             MainWindowViewModel.Exit =
@@ -491,14 +491,14 @@ namespace Solridex.InScribe.Windows.Main
             MainWindowViewModel.LockTranscription =
                 CreateCommand<Job>(
                     "LockTranscription",
-                    containerUserQAFeedbackNotGrounded,
+                    groundedJobContainer,
                     OnLockTranscriptionAsync);
 
             MainWindowViewModel.CopyTranscription =
                 CreateCommand<Session, Job>(
                     "CopyTranscription",
                     sessionSubsystemContainer,
-                    containerUserQAFeedbackNotGrounded,
+                    groundedJobContainer,
                     OnCopyTranscriptionAsync,
                     new Operation
                     {
@@ -509,7 +509,7 @@ namespace Solridex.InScribe.Windows.Main
                 CreateCommand<Session, Job>(
                     "CopyDictation",
                     sessionSubsystemContainer,
-                    containerUserQAFeedbackNotGrounded,
+                    groundedJobContainer,
                     OnCopyDictationAsync,
                     new Operation
                     {
@@ -520,7 +520,7 @@ namespace Solridex.InScribe.Windows.Main
                 CreateCommand<Session, Job>(
                     "CopyDictationAndHeader",
                     sessionSubsystemContainer,
-                    containerUserQAFeedbackNotGrounded,
+                    groundedJobContainer,
                     OnCopyDictationAndHeaderAsync,
                     new Operation
                     {
@@ -531,7 +531,7 @@ namespace Solridex.InScribe.Windows.Main
                 CreateCommand<Session, Job>(
                     "SplitTranscription",
                     sessionSubsystemContainer,
-                    containerUserQAFeedbackNotGrounded,
+                    groundedJobContainer,
                     OnSplitTranscriptionAsync,
                     new Operation
                     {
@@ -581,7 +581,7 @@ namespace Solridex.InScribe.Windows.Main
                 CreateCommand<Session, Job>(
                     "CompleteTranscription",
                     sessionSubsystemContainer,
-                    containerUserQAFeedbackNotGrounded,
+                    groundedJobContainer,
                     OnCompleteTranscriptionAsync,
                     new Operation
                     {

@@ -51,8 +51,8 @@ namespace Solridex.InScribe.Windows.Main
             // missing either one cannot be validated.
             if (hcUri == null || hcUrlUri == null)
             {
-                var message2 = String.Format("InScribe was unable to access the header configuration for this transcription.");
-                MessageBox.Show(this, message2, "Missing configuration", MessageBoxButton.OK);
+                var message = String.Format("InScribe was unable to access the header configuration for this transcription.");
+                MessageBox.Show(this, message, "Missing configuration", MessageBoxButton.OK);
                 return false;
             }
 
@@ -104,9 +104,9 @@ namespace Solridex.InScribe.Windows.Main
                 (job.Patient.Birthdate < DateRanges.MinimumDate)))
             {
                 var birthDateLabel = MainWindowViewModel.Labels.BirthDate ?? @"birthdate";
-                var message2 = String.Format("The {0} is not valid. Please verify the date and try again.", birthDateLabel.ToLowerInvariant());
+                var message = String.Format("The {0} is not valid. Please verify the date and try again.", birthDateLabel.ToLowerInvariant());
 
-                MessageBox.Show(this, message2, "Invalid Date", MessageBoxButton.OK);
+                MessageBox.Show(this, message, "Invalid Date", MessageBoxButton.OK);
 
                 return false;
             }
@@ -180,13 +180,13 @@ namespace Solridex.InScribe.Windows.Main
             {
                 // Falls back to the localized default label when the configured label is null,
                 // empty or whitespace.
-                var dicatorLabel = MainWindowViewModel.Labels?.Dictator switch
+                var dictatorLabel = MainWindowViewModel.Labels?.Dictator switch
                 {
                     var labelValue when !String.IsNullOrWhiteSpace(labelValue) => labelValue,
                     _ => LocalizationSubsystem.Current.GlobalStrings.DefaultAuthorLabel,
                 };
 
-                var message = String.Format("No {0} was selected. Please select one before completing this job.", dicatorLabel);
+                var message = String.Format("No {0} was selected. Please select one before completing this job.", dictatorLabel);
 
                 MessageBox.Show(this, message, "Complete", MessageBoxButton.OK);
 
@@ -279,8 +279,8 @@ namespace Solridex.InScribe.Windows.Main
                         {
                             if(value == null)
                             {
-                                var message2 = $"{label} was not entered. Update this field before completing the transcription.";
-                                MessageBox.Show(this, message2, "Complete", MessageBoxButton.OK);
+                                var message = $"{label} was not entered. Update this field before completing the transcription.";
+                                MessageBox.Show(this, message, "Complete", MessageBoxButton.OK);
                                 return false;
                             }
                         }
@@ -333,13 +333,13 @@ namespace Solridex.InScribe.Windows.Main
                 var rc = new List<JumpTarget>();
 
                 var demographyTarget = new JumpTarget('I', "Demographics Tab", Demographics_TabItem);
-                var difChildren = new List<JumpTarget>();
+                var demographyChildren = new List<JumpTarget>();
 
                 // The demographic targets are copied, so the HideKeyTip flag can be set per call
                 // without changing the stored entries.
                 foreach (var child in demographicsControlJumpTargets)
                 {
-                    var ct = new JumpTarget()
+                    var childTarget = new JumpTarget()
                     {
                         HotKey = child.HotKey,
                         Identifier = child.Identifier,
@@ -360,13 +360,13 @@ namespace Solridex.InScribe.Windows.Main
                     // scrolled out of view keeps its jump target but gets no visible key tip.
                     if (uieX < 0 || uieY < 0 || uieX > svWidth || uieY > svHeight)
                     {
-                        ct.HideKeyTip = true;
+                        childTarget.HideKeyTip = true;
                     }
 
-                    difChildren.Add(ct);
+                    demographyChildren.Add(childTarget);
                 }
 
-                demographyTarget.ChildTargets.AddRange(difChildren);
+                demographyTarget.ChildTargets.AddRange(demographyChildren);
 
                 rc.Add(demographyTarget);
 
@@ -395,19 +395,19 @@ namespace Solridex.InScribe.Windows.Main
                     // Single-digit hot keys limit children to nine items, using '1' through '9'.
                     var maxItemKeys = 9;
 
-                    for (var ordersGridTarget1 = 0; ordersGridTarget1 < maxItemKeys && ordersGridTarget1 < OrdersGrid.Items.Count; ++ordersGridTarget1)
+                    for (var orderIndex = 0; orderIndex < maxItemKeys && orderIndex < OrdersGrid.Items.Count; ++orderIndex)
                     {
-                        var hotKey = (char)('1' + ordersGridTarget1);
-                        var container = OrdersGrid.ItemContainerGenerator.ContainerFromIndex(ordersGridTarget1);
+                        var hotKey = (char)('1' + orderIndex);
+                        var container = OrdersGrid.ItemContainerGenerator.ContainerFromIndex(orderIndex);
 
                         // Rows whose container has not been generated yet, because of
                         // virtualization, get no child target. The digits stay tied to row
                         // positions, so a gap can occur.
                         if (container != null)
                         {
-                            var ordersGridTarget2 = new JumpTarget(hotKey, hotKey.ToString(), (UIElement)container);
+                            var orderTarget = new JumpTarget(hotKey, hotKey.ToString(), (UIElement)container);
 
-                            ordersGridTarget.ChildTargets.Add(ordersGridTarget2);
+                            ordersGridTarget.ChildTargets.Add(orderTarget);
                         }
                     }
 
@@ -424,9 +424,9 @@ namespace Solridex.InScribe.Windows.Main
                 {
                     var job = MainWindowViewModel.AvailableJobs[jobIndex1 - 1];
                     var jobIndex0 = jobIndex1 - 1;
-                    var k = (char)('1' + jobIndex0);
+                    var hotKey = (char)('1' + jobIndex0);
 
-                    jobsTarget.ChildTargets.Add(new JumpTarget(k, k.ToString(), jobsDataGridControl, new Point(jobIndex0 * 24, 0)));
+                    jobsTarget.ChildTargets.Add(new JumpTarget(hotKey, hotKey.ToString(), jobsDataGridControl, new Point(jobIndex0 * 24, 0)));
                 }
 
                 rc.Add(jobsTarget);

@@ -82,7 +82,7 @@ namespace Solridex.InScribe.Windows.Main
                 newTranscriptionViewModel.SelectedClient = newTranscriptionViewModel.Clients.FirstOrDefault();
 
                 // Client Refresh
-                var refreshClientListsFuction = new Func<Task>(async () =>
+                var refreshClientListsFunction = new Func<Task>(async () =>
                 {
                     var localRefreshClientsCancellationTokenSource = new CancellationTokenSource();
                     try
@@ -178,10 +178,10 @@ namespace Solridex.InScribe.Windows.Main
                     }
                 });
                 newTranscriptionViewModel.RefreshClientListsCommand =
-                    new ActionCommand(i => refreshClientListsFuction.Invoke());
+                    new ActionCommand(i => refreshClientListsFunction.Invoke());
 
                 // User Refresh
-                var refreshUserListsFuction = new Func<Task>(async () =>
+                var refreshUserListsFunction = new Func<Task>(async () =>
                 {
                     var localRefreshUsersCancellationTokenSource = new CancellationTokenSource();
                     try
@@ -268,10 +268,10 @@ namespace Solridex.InScribe.Windows.Main
                     }
                 });
                 newTranscriptionViewModel.RefreshUserListsCommand =
-                    new ActionCommand(i => refreshUserListsFuction.Invoke());
+                    new ActionCommand(i => refreshUserListsFunction.Invoke());
 
                 // Show By Doc Description
-                var showDocumentTypeByDescriptionFuction = new Func<Task>(async () =>
+                var showDocumentTypeByDescriptionFunction = new Func<Task>(async () =>
                 {
                     try
                     {
@@ -302,7 +302,7 @@ namespace Solridex.InScribe.Windows.Main
                     }
                 });
                 newTranscriptionViewModel.ShowDocumentTypesByDescriptionCommand =
-                    new ActionCommand(i => showDocumentTypeByDescriptionFuction.Invoke());
+                    new ActionCommand(i => showDocumentTypeByDescriptionFunction.Invoke());
 
                 // A false result means the dialog was dismissed; the operation is then marked
                 // Cancelled.
@@ -347,7 +347,7 @@ namespace Solridex.InScribe.Windows.Main
                         .GetClientUserAssociatesAsync(authorViewModel.Id, sessionCancellationToken);
                     var poolDefaultsEntity = await CachingSubsystem
                         .GetCompanyUserClientPoolSettingsAsync(companyUserEntity, clientEntity, sessionCancellationToken);
-                    var locationSymbolEntities = await CachingSubsystem
+                    var documentTypeLocationEntities = await CachingSubsystem
                         .GetClientDocumentTypeLocations(clientEntity, sessionCancellationToken);
                     var programEntities = await CachingSubsystem
                         .GetClientDocumentTypePrograms(clientEntity, sessionCancellationToken);

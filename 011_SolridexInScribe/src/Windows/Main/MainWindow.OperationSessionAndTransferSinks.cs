@@ -642,7 +642,7 @@ namespace Solridex.InScribe.Windows.Main
         {
             // This is a fraction from 0 to 1, not a percentage. For example, 512 of 2048 bytes
             // gives 0.25. A totalBytes of 0 yields NaN or infinity, not an exception.
-            MainWindowViewModel.ProgressPercent = ((double)transferredBytes / (double)totalBytes);
+            MainWindowViewModel.ProgressPercent = ((double)transferredBytes / totalBytes);
         }
 
         #endregion

@@ -206,10 +206,10 @@ namespace Solridex.InScribe.Windows.Main
                             // The cased value is stored into the job's discrete data before hiding
                             // is applied. A hidden field therefore still sets data that later
                             // fields can read.
-                            SetFieldFunctionVisitor setterVisitior = new SetFieldFunctionVisitor(stringValue, mainWindowViewModel.CurrentJobDiscreteDataFields);
+                            SetFieldFunctionVisitor setterVisitor = new SetFieldFunctionVisitor(stringValue, mainWindowViewModel.CurrentJobDiscreteDataFields);
                             foreach (FieldFunction function in functions)
                             {
-                                function.ApplyVisitor(setterVisitior);
+                                function.ApplyVisitor(setterVisitor);
                             }
 
                             // Pushes the updated discrete data to the job after the setter pass

@@ -333,8 +333,7 @@ namespace Solridex.InScribe.Windows.Main
 						{
 							patientProblemViewModel.Id = patientProblem.Id;
 							patientProblemViewModel.ProblemURL = patientProblem.EditMediaURL;
-							StringMediaContent patientProblemListCategoryContentContainer = await proxy.GetPatientProblemListCategoryContentAsync(patientProblem.EditMediaURL, session.Token, cancellationToken);
-							StringMediaContent stringMediaContent = patientProblemListCategoryContentContainer;
+							StringMediaContent stringMediaContent = await proxy.GetPatientProblemListCategoryContentAsync(patientProblem.EditMediaURL, session.Token, cancellationToken);
 							MemoryStream memoryStream;
 							// Missing content loads as an empty document instead of skipping the
 							// load.

@@ -701,8 +701,7 @@ namespace Solridex.InScribe.Windows.Main
                 submitTicketFunction();
             };
 
-            ActionCommand command = new ActionCommand(submitTicketAction);
-            return command;
+            return new ActionCommand(submitTicketAction);
         }
 
         #endregion

@@ -356,26 +356,26 @@ namespace Solridex.InScribe.Windows.Main
 
                 var stateO = updateModifyAccountViewModel.Select(i => wasVerified);
                 var emailIsNotNullOrEmptyO = updateModifyAccountViewModel.Select(i => previousEmailAddress).IsNotNullOrEmpty();
-                var generatedEmailValidationRegex = updateModifyAccountViewModel.Property(nameof(ModifyAccountViewModel.Email), vm => vm.Email).IsNotNullOrEmpty();
+                var currentEmailO = updateModifyAccountViewModel.Property(nameof(ModifyAccountViewModel.Email), vm => vm.Email).IsNotNullOrEmpty();
                 // The verified flag stays true only while the account was verified at open time
                 // and the current e-mail state still matches the stored address's empty or
                 // non-empty state.
-                var emailConfirmationO = FlowFactory.Join(generatedEmailValidationRegex, stateO, emailIsNotNullOrEmptyO).Select(i => i.Item2 && i.Item1 == i.Item3);
+                var isEmailVerifiedO = FlowFactory.Join(currentEmailO, stateO, emailIsNotNullOrEmptyO).Select(i => i.Item2 && i.Item1 == i.Item3);
 
-                var conjuctiOr2 = FlowFactory.Join(generatedEmailValidationRegex, emailConfirmationO).Select(i => !i.Item2);
+                var isEmailNotVerifiedO = FlowFactory.Join(currentEmailO, isEmailVerifiedO).Select(i => !i.Item2);
 
                 var emailResendO = updateModifyAccountViewModel.Property(nameof(ModifyAccountViewModel.CanResendEmail), vm => vm.CanResendEmail).Filter(i => i);
 
                 // Resend stays available only while CanResendEmail is true and the e-mail field
                 // still holds the address that was stored when the dialog opened.
-                var resendInfoO = FlowFactory.Join(emailResendO, generatedEmailValidationRegex.Filter(i => i == previousEmailAddress));
+                var resendInfoO = FlowFactory.Join(emailResendO, currentEmailO.Filter(i => i == previousEmailAddress));
 
                 // The second callback clears the flag when the flow has no value, so a missing
                 // value never reads as verified.
-                emailConfirmationO.Attach(result => modifyAccountViewModel.IsEmailVerified = result,
+                isEmailVerifiedO.Attach(result => modifyAccountViewModel.IsEmailVerified = result,
                     () => modifyAccountViewModel.IsEmailVerified = false);
 
-                conjuctiOr2.Attach(result => modifyAccountViewModel.IsEmailNotVerified = result,
+                isEmailNotVerifiedO.Attach(result => modifyAccountViewModel.IsEmailNotVerified = result,
                     () => modifyAccountViewModel.IsEmailNotVerified = false);
                 
                 Func<Task> modifyAccountFunction = async () =>
