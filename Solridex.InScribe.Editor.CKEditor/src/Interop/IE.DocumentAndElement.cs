@@ -391,14 +391,18 @@ namespace Solridex.InScribe.Editor.CKEditor.Interop
         {
             /// <summary>
             /// These methods are called by the host, not only by managed code. With an IUnknown
-            /// interface, each slot is found by its position, so keep these four in this order. A
-            /// thrown exception goes back to the host as a failure HRESULT. A normal return reports
-            /// success.
+            /// interface, each slot is found by its position, so keep these four in this order. Each
+            /// returns its own HRESULT: S_FALSE lets the host go on with its default handling, S_OK
+            /// tells it the event was consumed.
             /// </summary>
-            void PreHandleEvent(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
-            void PostHandleEvent(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
-            void TranslateAccelerator(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
-            void PostEditorEventNotify(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
+            [PreserveSig]
+            int PreHandleEvent(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
+            [PreserveSig]
+            int PostHandleEvent(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
+            [PreserveSig]
+            int TranslateAccelerator(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
+            [PreserveSig]
+            int PostEditorEventNotify(int inEvtDispId, IE.IHTMLEventObj pIEventObj);
         }
 
         #endregion
