@@ -40,14 +40,10 @@ namespace Solridex.WpfPatterns.AttachedProperties
                     // replaced.
                     if( behav.IsUsingRowClickBehavior is false )
                     {
-                        Style  rowstyle = dataGrid.RowStyle;
-                        if( rowstyle is null )
-                        {
-                            // A new row style is created only when none exists; an existing style
-                            // gets the setters appended.
-                            rowstyle = new Style( typeof(DataGridRow) );
-                            dataGrid.RowStyle = rowstyle;
-                        }
+                        // The grid gets a row style of its own, based on the one it has: a style
+                        // in use is sealed, and one shared with other grids would hand their rows
+                        // this grid's handlers.
+                        Style  rowstyle = new Style( typeof(DataGridRow), dataGrid.RowStyle );
 
                         SetterBaseCollection setters = rowstyle.Setters;
 
@@ -65,6 +61,7 @@ namespace Solridex.WpfPatterns.AttachedProperties
                             UIElement.PreviewMouseLeftButtonUpEvent
                           , new MouseButtonEventHandler( behav.DataGridRow_PreviewMouseLeftButtonUp ) ) );
 
+                        dataGrid.RowStyle = rowstyle;
                         behav.IsUsingRowClickBehavior = true;
                     }
                 }
@@ -90,21 +87,20 @@ namespace Solridex.WpfPatterns.AttachedProperties
                     bool newValue = (bool) e.NewValue;
                     bool oldValue = (bool) e.OldValue;
 
-                    // Setters are added only on a false-to-true change; turning the property off
-                    // removes nothing.
-                    if( newValue && newValue != oldValue )
+                    // The setter is added on the first false-to-true change only; turning the
+                    // property off removes nothing, so turning it on again has nothing to add.
+                    if( newValue && newValue != oldValue && data.IsUsingSelectionHack is false )
                     {
-                        Style cellstyle = dataGrid.CellStyle;
-                        if( cellstyle is null )
-                        {
-                            cellstyle        = new Style( typeof(DataGridCell) );
-                            dataGrid.CellStyle = cellstyle;
-                        }
+                        // As with the row style, the grid gets a cell style of its own, based on
+                        // the one it has.
+                        Style cellstyle = new Style( typeof(DataGridCell), dataGrid.CellStyle );
 
                         SetterBaseCollection setters = cellstyle.Setters;
                         setters.Add( new EventSetter( 
                             UIElement.PreviewMouseLeftButtonDownEvent
                           , new MouseButtonEventHandler( DataGridCell_PreviewMouseLeftButtonDownEvent ) ) );
+                        dataGrid.CellStyle = cellstyle;
+                        data.IsUsingSelectionHack = true;
                     }
                     else if( newValue != oldValue )
                     {

@@ -10,6 +10,7 @@ namespace Solridex.WpfPatterns.AttachedProperties.BehaviorData
     internal class DataGridBehaviorData
     {
         public bool IsUsingRowClickBehavior   = false;
+        public bool IsUsingSelectionHack      = false;
         /// <summary>
         /// Stays true from the left-button down until the pointer moves too far or the gesture
         /// ends.
