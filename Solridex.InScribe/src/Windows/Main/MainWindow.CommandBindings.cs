@@ -51,9 +51,9 @@ namespace Solridex.InScribe.Windows.Main
             // ShowPool depends on CanViewPool holding a value that is true.
             var canViewPoolContainer = mainWindowViewModelContainer.PropertyHasValue(nameof(MainWindowViewModel.CanViewPool), vm => vm.CanViewPool).IsTrue();
             var companyUserSettingsContainer = sessionSubsystemContainer.Select(session => companyUserSettingsFunc(session));
-            var canCreateNewTranscriptionContainer = companyUserSettingsContainer.Select(settings => settings.CanCreateNewTranscriptions).IsTrue();
-            // Unlike the flow above, this one checks for null, so a session without company user
-            // settings disables ViewPriorTranscriptions instead of throwing.
+            // Both flows check for null, so a session without company user settings disables
+            // NewTranscription and ViewPriorTranscriptions instead of throwing.
+            var canCreateNewTranscriptionContainer = companyUserSettingsContainer.Select(settings => settings != null && settings.CanCreateNewTranscriptions == true).IsTrue();
             var canViewPriorTranscriptionsContainer = companyUserSettingsContainer.Select(i => i != null && i.CanViewPriorTranscriptions == true).IsTrue();
             IFlow<Job> jobContainer = __jobContainer;
             // Nearly every command that changes the transcript or its fields is gated on this
@@ -473,14 +473,14 @@ namespace Solridex.InScribe.Windows.Main
                         Description = "Marking for review..."
                     });
 
-            // The QA override needs an unfinished job and the jobQALevel flow.
+            // The QA override needs an unfinished job and a jobQALevel of true.
             MainWindowViewModel.MarkForQA =
                 CreateCommand<Session, Job, bool, bool>(
                     "MarkForQA",
                     sessionSubsystemContainer,
                     jobContainer,
                     isJobNotDone,
-                    jobQALevel,
+                    jobQALevel.IsTrue(),
                     OnMarkForQAAsync,
                     new Operation
                     {
