@@ -294,7 +294,10 @@ namespace Solridex.FootPedals
                 // learning path even if a valid configuration was set before.
                 footPedalDevice.Configuration = null;
 
-                // Learning runs on the device token, so unplugging the device ends it.
+                // The reader already running on the device, if any, stops, so that one reader is
+                // left. Learning runs on the device token, so unplugging the device ends it.
+                footPedalDevice.DeviceCancellationTokenSource.Cancel();
+                footPedalDevice.DeviceCancellationTokenSource = new CancellationTokenSource();
                 StartDeviceAsync(footPedalDevice, footPedalDevice.DeviceCancellationTokenSource.Token, deviceSink, sink);
             }
             catch (Exception exc)
@@ -333,8 +336,6 @@ namespace Solridex.FootPedals
                 //
                 if (footPedalDevice.IsConfigurationValid())
                 {
-                    // Only the learning token is cancelled; the device token, and any read loop
-                    // already using it, keep running.
                     if (footPedalDevice.DeviceConfigurationCancellationTokenSource != null)
                     {
                         footPedalDevice.DeviceConfigurationCancellationTokenSource.Cancel();
@@ -347,6 +348,10 @@ namespace Solridex.FootPedals
                 // new configuration even if the open fails.
                 deviceSink.DeviceConfigurationChanged(footPedalDevice);
 
+                // The reader already running on the device, if any, stops, so that one reader is
+                // left.
+                footPedalDevice.DeviceCancellationTokenSource.Cancel();
+                footPedalDevice.DeviceCancellationTokenSource = new CancellationTokenSource();
                 StartDeviceAsync(footPedalDevice, footPedalDevice.DeviceCancellationTokenSource.Token, deviceSink, null);
             }
             catch (Exception exc)
